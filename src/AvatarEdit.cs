@@ -1,5 +1,4 @@
 using UnityEngine;
-using PathologicalGames;
 using System.IO;
 
 /// <summary>

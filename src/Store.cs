@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Spends and awards the two currencies, checking each balance against a stored hash and encoded

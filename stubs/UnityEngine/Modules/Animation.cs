@@ -1,0 +1,101 @@
+// Stand-in of the Unity engine: Animator (keeps parameters and the last state played; plays nothing),
+// AnimatorStateInfo, AnimatorTransitionInfo, RuntimeAnimatorController, AnimationCurve.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object { }
+
+    public class Animator : Behaviour
+    {
+        // Runtime state: a copy made by Instantiate starts with its own, empty.
+        [NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
+        [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [NonSerialized] readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        [NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        [NonSerialized] int stateHash;
+
+        public float speed { get; set; } = 1f;
+
+        public void SetTrigger(string name) { triggers.Add(name); }
+        public void ResetTrigger(string name) { triggers.Remove(name); }
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void SetInteger(string name, int value) { ints[name] = value; }
+        public int GetInteger(string name) { int v; ints.TryGetValue(name, out v); return v; }
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) { float v; floats.TryGetValue(name, out v); return v; }
+
+        public void Play(string stateName) { stateHash = StringToHash(stateName); }
+        public void Play(string stateName, int layer, float normalizedTime) { stateHash = StringToHash(stateName); }
+        public void Play(int stateNameHash, int layer, float normalizedTime) { stateHash = stateNameHash; }
+
+        // Nothing plays: the last state played is reported as finished and never in a transition.
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(stateHash); }
+        public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
+        public bool IsInTransition(int layerIndex) { return false; }
+
+        // Unity hashes names with CRC-32.
+        public static int StringToHash(string name)
+        {
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name ?? ""))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++)
+                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+            }
+            return (int)~crc;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        readonly int hash;
+        internal AnimatorStateInfo(int hash) { this.hash = hash; }
+
+        public float normalizedTime { get { return 1f; } }
+        public int shortNameHash { get { return hash; } }
+        public int fullPathHash { get { return hash; } }
+        public int nameHash { get { return hash; } }
+        public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
+        // No controller here to hold tags: a state counts as tagged with its own name.
+        public bool IsTag(string tag) { return Animator.StringToHash(tag) == hash; }
+    }
+
+    public struct AnimatorTransitionInfo
+    {
+        public float normalizedTime { get { return 0f; } }
+    }
+
+    public struct Keyframe
+    {
+        public float time { get; set; }
+        public float value { get; set; }
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    public class AnimationCurve
+    {
+        public Keyframe[] keys { get; set; }
+
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+
+        // Linear between keys, clamped at both ends.
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0) return 0f;
+            if (time <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+            {
+                if (time <= keys[i].time)
+                {
+                    Keyframe a = keys[i - 1], b = keys[i];
+                    float span = b.time - a.time;
+                    return span <= 0f ? b.value : a.value + (b.value - a.value) * (time - a.time) / span;
+                }
+            }
+            return keys[keys.Length - 1].value;
+        }
+    }
+}
