@@ -104,7 +104,7 @@ public class Ball : MonoBehaviour, IPause
 		{
 			// In one-vs-one replays the camera stops following the ball once it is within 0.8
 			// units of the basket check, and follows it otherwise.
-			float distance = Vector3.Distance(base.transform.position, ((Component)Game.instance.canastaCheck).transform.position);
+			float distance = Vector3.Distance(base.transform.position, Game.instance.canastaCheck.transform.position);
 			if (distance < 0.8f)
 			{
 				if (Game.instance.replay != null && Game.Instance.replay.isReplayOn && Game.Instance.cameraController.currentState is CameraTeamReplayState)

@@ -226,7 +226,7 @@ public class LevelArcadeController : MonoBehaviour {
 	/// steps that expect no level click, ends the whole tutorial.
 	/// </summary>
 	public void OnButtonClick(){
-		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1_TUTORIALPLAYER && mission!=1 || 
+		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_START_MENU && mission!=1 || 
 			God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE2_ARCADE && mission!=2 ||
 			God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE3 && mission!=3 ||
 			God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE4_ITEM ||

@@ -57,7 +57,7 @@ public class PowerStateController : MonoBehaviour
             count = 0;
         }
 
-        if (Game.instance.matchData != null && Game.instance.matchData.GameType == MatchData.EMatchGameType.CAMPAIGN)
+        if (Game.instance.matchData != null && Game.instance.matchData.GameType == MatchData.EGameType.Arcade)
         {
 
             count = 6;
@@ -224,7 +224,7 @@ public class PowerStateController : MonoBehaviour
 
                 List<EPowerType> possiblePowers = new List<EPowerType>();
 
-                if (Game.instance.matchData.GameType == MatchData.EMatchGameType.CAMPAIGN)
+                if (Game.instance.matchData.GameType == MatchData.EGameType.Arcade)
                 {
                     possiblePowers.Add(EPowerType.P_BONUS_SCORE);
                     possiblePowers.Add(EPowerType.P_BULLETTIME);

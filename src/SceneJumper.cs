@@ -233,7 +233,7 @@ public class SceneJumper {
 				}
 				else
 				{
-					if (data.cartoonImageLose != ENCartoon.EN_CARTOON_TYPE.NONE)
+					if (data.cartoonImageLose != EditedMatch.PopupType.None)
 					{
 						MainArcadeController.cartoonTypeToShow = data.cartoonImageLose;
 						MainArcadeController.cartoonLiteralToShow = data.cartoonLiteralLose;
@@ -261,7 +261,7 @@ public class SceneJumper {
 				}
 				else
 				{
-					if (data.cartoonImageWin != ENCartoon.EN_CARTOON_TYPE.NONE 
+					if (data.cartoonImageWin != EditedMatch.PopupType.None 
 					    && (God.instance.tutorial.status != Tutorial.ETutorialState.T_FASE7_NEW_MEMBER))
 					{
 						MainArcadeController.cartoonTypeToShow = data.cartoonImageWin;

@@ -30,7 +30,7 @@ public class ThreePointIntro : BaseGameState
 		}
 			
 		// Carts setup
-		if ( Game.Instance.gameObjectives.objective.intents.type != Intents.EIntents.INFINITE )
+		if ( Game.Instance.gameObjectives.objective.intents.type != GameObjective.IntentsRestriction.EIntentsRestriction.INFINITE )
 		{
 			int balls = Game.Instance.gameObjectives.objective.intents.intentsRestriction;
 			// The limit is clamped to 25 and split evenly across five shares; for example 23 gives

@@ -35,7 +35,7 @@ public class TutorialGloryBody : MonoBehaviour, ITutorial
 	/// </summary>
 	public void ThisScreenOpened()
 	{
-		if( God.instance.tutorial.status == Tutorial.ETutorialState.NONE && God.instance.tutorial.step == 0 )
+		if( God.instance.tutorial.status == Tutorial.ETutorialState.T_START_MENU && God.instance.tutorial.step == 0 )
 		{
 			God.instance.tutorial.DoMagicStep();
 		}
@@ -82,7 +82,7 @@ public class TutorialGloryBody : MonoBehaviour, ITutorial
 		buttonArrowLeft.interactable = true;
 		buttonArrowRight.interactable = true;
 
-		if( God.instance.tutorial.status == Tutorial.ETutorialState.NONE )
+		if( God.instance.tutorial.status == Tutorial.ETutorialState.T_START_MENU )
 		{
 			buttonArrowLeft.interactable = false;
 			buttonArrowRight.interactable = false;

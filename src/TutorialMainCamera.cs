@@ -76,7 +76,7 @@ public class TutorialMainCamera : MonoBehaviour, ITutorial
 		this.canSwipeLeft = true;
 		this.canSwipeRight= true;
 
-		if( God.instance.tutorial.status == Tutorial.ETutorialState.NONE )
+		if( God.instance.tutorial.status == Tutorial.ETutorialState.T_START_MENU )
 		{
 			this.canSwipeLeft = false;
 			this.canSwipeRight = false;

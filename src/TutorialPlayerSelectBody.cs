@@ -36,7 +36,7 @@ public class TutorialPlayerSelectBody : MonoBehaviour, ITutorial
 
 	public void ThisScreenOpened()
 	{
-		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1)
+		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_START_MENU)
 		{
 			if (God.instance.tutorial.step == 2)
 				God.instance.tutorial.DoMagicStep();
@@ -89,7 +89,7 @@ public class TutorialPlayerSelectBody : MonoBehaviour, ITutorial
 
 	public void PlayClicked()
 	{
-		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1)
+		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_START_MENU)
 		{
 			if (God.instance.tutorial.step == 4)
 				God.instance.tutorial.DoMagicStep();
@@ -134,7 +134,7 @@ public class TutorialPlayerSelectBody : MonoBehaviour, ITutorial
 
 		// FASE1 locks every gear item. FASE2 later unlocks only itemB1 at step 4 so that precision
 		// is the sole choice.
-		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1)
+		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_START_MENU)
 		{
 			itemA1.interactable = false;
 			itemA1.interactable = false;

@@ -64,7 +64,7 @@ public class UIGameBar : MonoBehaviour {
 		if (Game.Instance.replay.isReplayOn || ! Game.Instance.gameStateController.currentState.start)
 			enableBar = false;
 		// Hidden while team 2 attacks in team mode.
-		if (Game.Instance.teamAttacking==Game.ECartIndex.CART_TEAM_2 && s is TeamGameState)
+		if (Game.Instance.teamAttacking==(int)Game.ECartIndex.CART_TEAM_2 && s is TeamGameState)
 			enableBar = false;
 		if (enableBar)
 		{

@@ -30,7 +30,7 @@ public class UIGenericPurchasePopupBox : MonoBehaviour
         imgIcon.sprite = spriteCoin;
         available_coins_icon.sprite = spriteCoin;
         typeCurrency = type;
-        if (type == StoreValues.CoinType.Soft)
+        if (type == StoreValues.CoinType.SoftCoin)
         {
             // Shows the balance in the same currency as the cost, using the same sprite for both
             // icons.

@@ -62,7 +62,7 @@ public class UIXP : MonoBehaviour {
 		// rank up instead.
 		if (currentPlayer.experience >= xpRequired){
 			bool didLevelUp = false;
-			currentPlayer.LevelUp(out didLevelUp);
+			currentPlayer.LevelUp(ref didLevelUp);
 			if (didLevelUp == true){
 				playRankNextFrame = true;
 			}

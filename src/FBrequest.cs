@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A Facebook app request received by the user.
+/// </summary>
+public class FBrequest
+{
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's log.
+/// </summary>
+public static class GGManager
+{
+	public static void Log(string message)
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The in-game web browser (God.web).
+/// </summary>
+public class WebController : MonoBehaviour
+{
+}
