@@ -8,7 +8,7 @@ static class Program
 	static int Main(string[] args)
 	{
 		Application.logMessageReceived += (text, stack, type) => { };
-		Host.Scenes["LoadingScreen"] = () => new GameObject("LoadingController").AddComponent<LoadingController>();
+		Host.Scenes["LoadingScreen"] = Scenes.LoadingScreen;
 
 		Application.LoadLevel("LoadingScreen");
 		Host.Frame(30);

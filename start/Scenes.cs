@@ -1,0 +1,83 @@
+using UnityEngine;
+
+// The host's part of the scenes (what Unity's scene files hold): the root objects that the
+// game's scripts look up. The game's own scripts do the rest.
+public static class Scenes
+{
+	// The persistent God object, as the first scene holds it: its child "connection", the object
+	// "Social", the avatar editor that bakes the player textures, and God's inspector fields.
+	public static God BuildGod()
+	{
+		GameObject root = new GameObject("GodRoot");
+		Object.DontDestroyOnLoad(root);
+
+		new GameObject("Social").AddComponent<FacebookSwipe>().transform.SetParent(root.transform);
+		BuildAvatarEditor().transform.SetParent(root.transform);
+
+		GameObject godObject = new GameObject("God");
+		godObject.SetActive(false);
+		godObject.transform.SetParent(root.transform);
+		GameObject connection = new GameObject("connection");
+		connection.AddComponent<Connection>();
+		connection.transform.SetParent(godObject.transform);
+		God god = godObject.AddComponent<God>();
+		god.campaignCreator = godObject.AddComponent<CampaignCreator>();
+		god.eventsCreator = godObject.AddComponent<EventsCreator>();
+		god.iaValues = godObject.AddComponent<BaseIaValues>();
+		godObject.SetActive(true);
+		return god;
+	}
+
+	static GameObject BuildAvatarEditor()
+	{
+		GameObject editor = new GameObject("AvatarEditor");
+		editor.SetActive(false);
+		AvatarEditController controller = editor.AddComponent<AvatarEditController>();
+		controller.skinCube = Cube(editor, "skin");
+		controller.hairCube = Cube(editor, "hair");
+		controller.shoesCube = Cube(editor, "shoes");
+		controller.shirtCube = Cube(editor, "shirt");
+		controller.bandCube = Cube(editor, "band");
+		controller.armCube = Cube(editor, "arm");
+		controller.eyesCube = Cube(editor, "eyes");
+		controller.mouthCube = Cube(editor, "mouth");
+		controller.shirtName = Label(editor, "shirtName");
+		controller.shirtNumberFront = Label(editor, "shirtNumberFront");
+		controller.shirtNumberBack = Label(editor, "shirtNumberBack");
+		controller.camera = new GameObject("camera");
+		controller.camera.transform.SetParent(editor.transform);
+		controller.cameraSkin = CaptureCamera(editor, "cameraSkin", AvatarEditController.TEXTURE_SKIN_WIDTH, AvatarEditController.TEXTURE_SKIN_HEIGHT);
+		controller.cameraShirt = CaptureCamera(editor, "cameraShirt", AvatarEditController.TEXTURE_SHIRT_WIDTH, AvatarEditController.TEXTURE_SHIRT_HEIGHT);
+		editor.SetActive(true);
+		return editor;
+	}
+
+	static GameObject Cube(GameObject parent, string name)
+	{
+		GameObject cube = new GameObject(name);
+		cube.AddComponent<Renderer>().material = new Material();
+		cube.transform.SetParent(parent.transform);
+		return cube;
+	}
+
+	static GameObject Label(GameObject parent, string name)
+	{
+		GameObject label = new GameObject(name);
+		label.AddComponent<TextMesh>();
+		label.transform.SetParent(parent.transform);
+		return label;
+	}
+
+	static GameObject CaptureCamera(GameObject parent, string name, int width, int height)
+	{
+		GameObject cam = new GameObject(name);
+		cam.AddComponent<Camera>().targetTexture = new RenderTexture(width, height, 24);
+		cam.transform.SetParent(parent.transform);
+		return cam;
+	}
+
+	public static void LoadingScreen()
+	{
+		new GameObject("LoadingController").AddComponent<LoadingController>();
+	}
+}
