@@ -2,7 +2,7 @@ using UnityEngine;
 
 // The host's part of the scenes (what Unity's scene files hold): the root objects that the
 // game's scripts look up. The game's own scripts do the rest.
-public static class Scenes
+public static partial class Scenes
 {
 	// The persistent God object, as the first scene holds it: its child "connection", the object
 	// "Social", the avatar editor that bakes the player textures, and God's inspector fields.
