@@ -15,9 +15,14 @@ public class BaseGameState
 		stateManager = sm;
 	}
 
+	/// <summary>
+	/// A playing state waits for the countdown of the bubble box; its animation ends in
+	/// UIGameBubbleBox.EventStartGame, which calls StartGame.
+	/// </summary>
 	public virtual void OnEnterState()
 	{
-		throw new System.NotImplementedException();
+		start = false;
+		Game.Instance.uiGame.bubbleBox.StartCountDown();
 	}
 
 	public virtual void OnUpdate()
@@ -32,8 +37,20 @@ public class BaseGameState
 	{
 	}
 
+	/// <summary>
+	/// Starts play, or resumes it after the countdown that follows a pause.
+	/// </summary>
 	public void StartGame()
 	{
-		throw new System.NotImplementedException();
+		start = true;
+
+		if (Game.Instance.isPaused)
+		{
+			Game.Instance.isPaused = false;
+			for (int i = 0; i < Game.Instance.pausableObjects.Count; i++)
+			{
+				Game.Instance.pausableObjects[i].OnResum();
+			}
+		}
 	}
 }

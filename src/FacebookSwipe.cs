@@ -1,4 +1,7 @@
 using UnityEngine;
+using System.Collections.Generic;
+using Facebook;
+using Newtonsoft.Json.Linq;
 
 /// <summary>
 /// The game's Facebook features: login, lives asked and sent, friend challenges and app
@@ -6,38 +9,90 @@ using UnityEngine;
 /// </summary>
 public class FacebookSwipe : MonoBehaviour
 {
+	/// <summary>
+	/// The app requests the user has received, read after login.
+	/// </summary>
+	private List<FBrequest> requests = new List<FBrequest>();
+
+	/// <summary>
+	/// The callback gets whether the user is logged in afterwards; on login the user's profile
+	/// takes the Facebook id and the received requests are read.
+	/// </summary>
 	public void LoginFB(System.Action<bool> callback)
 	{
-		throw new System.NotImplementedException();
+		FB.Login("public_profile,user_friends", (FBResult result) => {
+			bool logged = FB.IsLoggedIn;
+			if (logged)
+			{
+				God.usuari.Perfil.FacebookID = FB.UserId;
+				God.gameStates.saveUser();
+				loadRequests();
+			}
+			if (callback != null)
+				callback(logged);
+		});
 	}
 
+	/// <summary>
+	/// Asks a friend for a life; a null id lets the user pick among all friends.
+	/// </summary>
 	public void askForLife(string facebookId, Connection.GeneralCallback callback)
 	{
-		throw new System.NotImplementedException();
+		sendRequest("Send me a life to keep playing!", facebookId, "ask_life", callback);
 	}
 
 	public void sendLife(string facebookId, Connection.GeneralCallback callback)
 	{
-		throw new System.NotImplementedException();
+		sendRequest("Here is a life for you!", facebookId, "send_life", callback);
 	}
 
 	public void sendFriendNewMatch(string facebookId)
 	{
-		throw new System.NotImplementedException();
+		sendRequest("I challenge you to beat my score!", facebookId, "multiplayer", null);
 	}
 
 	public void sendFriendMatchCall(string facebookId)
 	{
-		throw new System.NotImplementedException();
+		sendRequest("Your challenge is still waiting for you!", facebookId, "multiplayer", null);
 	}
 
 	public FBrequest findRequest(string requestId)
 	{
-		throw new System.NotImplementedException();
+		foreach (FBrequest request in requests)
+		{
+			if (request.id == requestId)
+				return request;
+		}
+		return null;
 	}
 
 	public void DeleteRequest(FBrequest request)
 	{
-		throw new System.NotImplementedException();
+		requests.Remove(request);
+		FB.API("/" + request.id, HttpMethod.DELETE, (FBResult result) => { });
+	}
+
+	private void sendRequest(string message, string facebookId, string data, Connection.GeneralCallback callback)
+	{
+		string[] to = (facebookId == null) ? null : new string[] { facebookId };
+		FB.AppRequest(message, to, data, string.Empty, (FBResult result) => {
+			if (callback != null)
+				callback(result.Text, string.IsNullOrEmpty(result.Error));
+		});
+	}
+
+	private void loadRequests()
+	{
+		FB.API("/me/apprequests", HttpMethod.GET, (FBResult result) => {
+			if (!string.IsNullOrEmpty(result.Error))
+				return;
+			requests.Clear();
+			foreach (JToken item in JObject.Parse(result.Text)["data"])
+			{
+				FBrequest request = new FBrequest();
+				request.id = (string)item["id"];
+				requests.Add(request);
+			}
+		});
 	}
 }

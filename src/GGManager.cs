@@ -7,6 +7,6 @@ public static class GGManager
 {
 	public static void Log(string message)
 	{
-		throw new System.NotImplementedException();
+		Debug.Log("GG: " + message);
 	}
 }

@@ -79,40 +79,156 @@ public class Game : MonoBehaviour
 	public CutSceneMaker cutscene2;
 	public Replay replay;
 	public UIGameManager uiGame;
+	public GameObject vignetting;
 	public List<IPause> pausableObjects = new List<IPause>();
 
+	/// <summary>
+	/// The indoor courts have a wooden floor; the ball's floor bounce sounds by it.
+	/// </summary>
 	public static bool isParket()
 	{
-		throw new System.NotImplementedException();
+		return LocationLoader.sceneToLoad == LocationLoader.SCENE.GYM || LocationLoader.sceneToLoad == LocationLoader.SCENE.STADIUM;
 	}
 
+	void Awake()
+	{
+		instance = this;
+	}
+
+	/// <summary>
+	/// The prize wheel's scene sets gameType RULETA and has no match; any other scene plays
+	/// God.matchToPlay.
+	/// </summary>
+	void Start()
+	{
+		isPaused = false;
+		gameTime = 0.0f;
+
+		if (gameType == GAME_TYPE.RULETA)
+		{
+			isMultiplayer = false;
+			gameStateController.ChangeState(EGameState.GS_RULETA_GAME);
+			return;
+		}
+
+		match = God.matchToPlay;
+		matchData = match.MatchData;
+		isMultiplayer = matchData.GameType == MatchData.EGameType.Multiplayer;
+
+		// A multiplayer match against a ghost is played in the versus scene, whatever its type.
+		if (isMultiplayer && matchData.Ghost != null)
+			gameType = GAME_TYPE.VS_COMPUTER_THROW;
+		else if (matchData.matchType == MatchData.MatchType.OneonOne)
+			gameType = GAME_TYPE.TEAM_ONE_VS_ONE;
+		else if (matchData.matchType == MatchData.MatchType.ThreePoints)
+			gameType = GAME_TYPE.THREE_POINT;
+		else if (matchData.matchType == MatchData.MatchType.ShootContestVS)
+			gameType = GAME_TYPE.VS_COMPUTER_THROW;
+		else
+			gameType = GAME_TYPE.ONE_PLAYER;
+
+		gameObjectives = matchData.Objectiu;
+		timeLeft = gameObjectives.objective.time.timeRestriction;
+		// Powers are played only in the shooting rounds.
+		powerUpsEnabled = gameType != GAME_TYPE.TEAM_ONE_VS_ONE && gameType != GAME_TYPE.THREE_POINT;
+
+		for (int i = 0; i < Team1.Length; i++)
+			Team1[i].availableShots = gameObjectives.objective.intents.intentsRestriction;
+		for (int i = 0; i < Team2.Length; i++)
+			Team2[i].availableShots = gameObjectives.objective.intents.intentsRestriction;
+
+		if (gameType == GAME_TYPE.TEAM_ONE_VS_ONE)
+			gameStateController.ChangeState(EGameState.GS_TEAM_INTRO);
+		else if (gameType == GAME_TYPE.THREE_POINT)
+			gameStateController.ChangeState(EGameState.GS_3P_INTRO);
+		else
+			gameStateController.ChangeState(EGameState.GS_SINGLEPLAYER_INTRO);
+	}
+
+	/// <summary>
+	/// The match clock of a timed objective runs while play is on: started, not over, not paused,
+	/// not frozen by the tutorial and not showing a replay.
+	/// </summary>
+	void Update()
+	{
+		if (gameObjectives == null || gameObjectives.objective.time.type != GameObjective.TimeRestriction.ETimeRestriction.TIME)
+			return;
+
+		BaseGameState state = gameStateController.currentState;
+		if (isPaused || state == null || !state.start || state.bEnd || God.instance.tutorial.freeze || replay.isReplayOn)
+			return;
+
+		timeLeft -= Time.deltaTime;
+		if (timeLeft < 0.0f)
+			timeLeft = 0.0f;
+	}
+
+	/// <summary>
+	/// Freezes the match and the objects registered as pausable and opens the pause panel. Play goes
+	/// on through BaseGameState.StartGame once the pause panel's countdown ends.
+	/// </summary>
 	public void Pause()
 	{
-		throw new System.NotImplementedException();
+		if (isPaused)
+			return;
+
+		isPaused = true;
+		for (int i = 0; i < pausableObjects.Count; i++)
+		{
+			pausableObjects[i].OnPause();
+		}
+		uiGame.SetPause(true);
 	}
 
 	public void SetVignetting(bool value)
 	{
-		throw new System.NotImplementedException();
+		vignetting.SetActive(value);
 	}
 
 	public bool IsAnyoneWithBall()
 	{
-		throw new System.NotImplementedException();
+		return GetPlayerWithBall() != null;
 	}
 
 	public PlayerStateController GetPlayerWithBall()
 	{
-		throw new System.NotImplementedException();
+		for (int i = 0; i < Team1.Length; i++)
+		{
+			if (Team1[i].hasBall)
+				return Team1[i];
+		}
+		for (int i = 0; i < Team2.Length; i++)
+		{
+			if (Team2[i].hasBall)
+				return Team2[i];
+		}
+		return null;
 	}
 
+	/// <summary>
+	/// The player of the other team who marks the attacker.
+	/// </summary>
 	public PlayerStateController GetDefenderFromAttacker(PlayerStateController attacker)
 	{
-		throw new System.NotImplementedException();
+		PlayerStateController[] defenders = attacker.team == 1 ? Team2 : Team1;
+		for (int i = 0; i < defenders.Length; i++)
+		{
+			if (defenders[i].playerDefending == attacker)
+				return defenders[i];
+		}
+		return null;
 	}
 
+	/// <summary>
+	/// The player the user controls, whose shot bar and multiplier the HUD shows.
+	/// </summary>
 	public PlayerStateController GetCurrentControllerPlayer()
 	{
-		throw new System.NotImplementedException();
+		for (int i = 0; i < Team1.Length; i++)
+		{
+			if (Team1[i].isControlled)
+				return Team1[i];
+		}
+		return null;
 	}
 }

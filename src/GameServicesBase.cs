@@ -1,27 +1,44 @@
 using UnityEngine;
 
 /// <summary>
-/// The platform's game services: sign-in and achievements.
+/// The platform's game services: sign-in and achievements, through UnityEngine.Social.
 /// </summary>
 public static class GameServicesBase
 {
 	public static bool isLoggedGames()
 	{
-		throw new System.NotImplementedException();
+		return Social.localUser.authenticated;
 	}
 
+	/// <summary>
+	/// Once signed in, the achievements already done are reported to the platform.
+	/// </summary>
 	public static void signInGames()
 	{
-		throw new System.NotImplementedException();
+		Social.localUser.Authenticate((bool success) => {
+			if (success && God.logros != null)
+				God.logros.updateLogrosState();
+		});
 	}
 
+	/// <summary>
+	/// Social has no sign-out; the platform keeps the session and the next sign-in reuses it.
+	/// </summary>
 	public static void signOutGames()
 	{
-		throw new System.NotImplementedException();
 	}
 
 	public static void showAchievements()
 	{
-		throw new System.NotImplementedException();
+		Social.ShowAchievementsUI();
+	}
+
+	/// <summary>
+	/// Marks an achievement unlocked on the platform, when signed in.
+	/// </summary>
+	public static void unlockAchievement(string id)
+	{
+		if (isLoggedGames())
+			Social.ReportProgress(id, 100.0, (bool success) => { });
 	}
 }

@@ -11,14 +11,20 @@ public class GhostData
 	public bool isFilled;
 	public List<GhostEventData> events;
 
+	// Index of the next event to replay; not saved, so a loaded recording replays from its start.
+	int nextEvent = 0;
+
 	public GhostData()
 	{
 		events = new List<GhostEventData>();
 	}
 
+	/// <summary>
+	/// Recorded during the match, so events come in the order of their match time.
+	/// </summary>
 	public void AddEvent(GhostEventData e)
 	{
-		throw new System.NotImplementedException();
+		events.Add(e);
 	}
 
 	/// <summary>
@@ -26,11 +32,29 @@ public class GhostData
 	/// </summary>
 	public GhostEventData GetNextEvent()
 	{
-		throw new System.NotImplementedException();
+		if (events == null || nextEvent >= events.Count)
+			return null;
+
+		GhostEventData e = events[nextEvent];
+		nextEvent++;
+		return e;
 	}
 
+	/// <summary>
+	/// Readies the recording to be sent: events in time order (equal times keep the order they
+	/// were added in) and replay from the first one.
+	/// </summary>
 	public void PackData()
 	{
-		throw new System.NotImplementedException();
+		List<GhostEventData> sorted = new List<GhostEventData>(events.Count);
+		for (int i = 0; i < events.Count; i++)
+		{
+			int pos = sorted.Count;
+			while (pos > 0 && sorted[pos - 1].fTimeEvent > events[i].fTimeEvent)
+				pos--;
+			sorted.Insert(pos, events[i]);
+		}
+		events = sorted;
+		nextEvent = 0;
 	}
 }

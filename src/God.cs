@@ -173,7 +173,7 @@ public class God : MonoBehaviour
 
         // This call is ItemCollection.loadFromResources; its checksum differs in format from the
         // one in loadItemCollection.
-        itemCollection = ItemCollection.loadFromResources("player_items", "EE9767195ED18124F040340532D21E3E");
+        itemCollection = ItemCollection.loadFromResources("player_items", "CBDD99EA380361049E36B4B918700EA2");
 
 		logros = gameObject.AddComponent<Logros>();
 
@@ -228,7 +228,7 @@ public class God : MonoBehaviour
 
     List<Mission> loadDefaultMissions()
     {
-        string csMissions = "5414DB6539CA4BC8BF72DBB1AEBA93CA"; 
+        string csMissions = "2DD9B57CFC013DDAE5240EC81DD29FDE"; 
         string missionsCSV = GameStates.GetTextFile("Misiones_Datos");
 
         // This check always passes; the constant is never null.

@@ -201,9 +201,7 @@ public class MainArcadeController : MonoBehaviour
 			iCurrentPlayer = PlayerPrefs.GetInt("LAST_PLAYER", -1);
 		if (iCurrentPlayer == -1)	//if still -1, go to 0
 			iCurrentPlayer = 0;
-		// The upper bound is players.Length, not Length - 1, so the index can still equal the
-		// length.
-		iCurrentPlayer = Mathf.Clamp(iCurrentPlayer, 0, God.usuari.userTeam.players.Length);
+		iCurrentPlayer = Mathf.Clamp(iCurrentPlayer, 0, God.usuari.userTeam.players.Length - 1);
 		if (God.usuari.userTeam.players[iCurrentPlayer] == null)
 			iCurrentPlayer = 0;
 		

@@ -242,6 +242,7 @@ public class MainMenuController : MonoBehaviour
 						// quantity 7 gives startingLifes + 20.
 						God.maxLifes = God.startingLifes + 5 * (ene > 4 ? 4 : ene);
 						PlayerPrefs.SetInt("missionsID", von.dailyId);
+						God.gameStates.saveMissions();
 						God.usuari.initTiming();//reset counter because of new timeNow
 
 						if (God.usuari != null && God.usuari.userTeam.players != null) 
@@ -294,7 +295,7 @@ public class MainMenuController : MonoBehaviour
 	            }
 	            else if (this.reviewAppState == 2)
 	            {
-		            long timeToShowAgain = PlayerPrefs.GetInt ("swipe2-userReviewPlus2Days", 0);
+		            long timeToShowAgain = long.Parse(PlayerPrefs.GetString ("swipe2-userReviewPlus2Days", "0"));
 
 		            if (GameStates.formatTime (timeToShowAgain) > DateTime.Now)
 		            {

@@ -39,8 +39,18 @@ public class MatchData
 	{
 	}
 
+	/// <summary>
+	/// Keeps a career result that beats the one held (none counts as lower), on the match and in
+	/// the user's CampaignResults under MatchID, the match's NumeroMissio. False when it is not
+	/// better.
+	/// </summary>
 	public bool UpdateArcadeResult(MatchResult result)
 	{
-		throw new System.NotImplementedException();
+		if (Result != null && Result.result >= result.result)
+			return false;
+
+		Result = result;
+		God.usuari.CampaignResults[MatchID] = result;
+		return true;
 	}
 }

@@ -34,18 +34,45 @@ public class MatchEvent : Match
 	{
 	}
 
+	/// <summary>
+	/// The id the server keeps the event's ranking under, as UIEvents asks for it ("evento_" and
+	/// the event's id).
+	/// </summary>
 	public string getRealId()
 	{
-		throw new System.NotImplementedException();
+		return "evento_" + IDEvento;
 	}
 
+	/// <summary>
+	/// How many of the individualRanking scores individualScore has reached: 0 none, up to
+	/// individualRanking.Length when all are.
+	/// </summary>
 	public int getBestAchievedReward()
 	{
-		throw new System.NotImplementedException();
+		int reached = 0;
+		for (int i = 0; i < individualRanking.Length; i++)
+		{
+			if (individualScore >= individualRanking[i])
+				reached = i + 1;
+		}
+		return reached;
 	}
 
+	/// <summary>
+	/// The multiplayer reward tier of rankingMultiPosition: the first tier whose last rank
+	/// (rankingMultiRewards, ascending) it is within; -1 when unranked (0 or less) or below every
+	/// tier.
+	/// </summary>
 	public int getMultirankingReward()
 	{
-		throw new System.NotImplementedException();
+		if (rankingMultiPosition <= 0)
+			return -1;
+
+		for (int i = 0; i < rankingMultiRewards.Length; i++)
+		{
+			if (rankingMultiPosition <= rankingMultiRewards[i])
+				return i;
+		}
+		return -1;
 	}
 }

@@ -1,24 +1,33 @@
 using UnityEngine;
 
 /// <summary>
-/// Three-point wait after a shot (PS_SHOOTING_WAITING in THREE_POINT).
+/// Three-point wait after a shot (PS_SHOOTING_WAITING in THREE_POINT): the player watches the ball
+/// for a moment, then goes back to the cart for the next one.
 /// </summary>
 public class Player3PShootingWait : BasePlayerState
 {
+	float remaining;
+
 	public Player3PShootingWait(PlayerStateController pc) : base(pc) { }
 
 	public override void OnEnterState()
 	{
-		throw new System.NotImplementedException();
+		remaining = 0.6f;
 	}
 
 	public override void OnExitState()
 	{
-		throw new System.NotImplementedException();
 	}
 
 	public override void OnUpdate()
 	{
-		throw new System.NotImplementedException();
+		if (Game.Instance.isPaused)
+			return;
+
+		remaining -= Time.deltaTime;
+		if (remaining > 0)
+			return;
+
+		playerController.ChangeState(EPlayerState.PS_3P_WAIT_GRAB_BALL);
 	}
 }

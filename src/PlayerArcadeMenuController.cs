@@ -7,8 +7,11 @@ public class PlayerArcadeMenuController : MonoBehaviour
 {
 	public CustomizePlayer customizer;
 
+	/// <summary>
+	/// Dresses the marker as the player chosen on the map (MainArcadeController.iCurrentPlayer).
+	/// </summary>
 	public void Initialize()
 	{
-		throw new System.NotImplementedException();
+		customizer.Customize(God.usuari.userTeam.players[MainArcadeController.iCurrentPlayer]);
 	}
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Idle bouncing the ball (PS_IDLE_BOUNCE_BALL).
+/// Idle bouncing the ball (PS_IDLE_BOUNCE_BALL): plays its idle animation and stays
+/// until another state is asked for.
 /// </summary>
 public class PlayerIdleBounceBallState : BasePlayerState
 {
@@ -9,16 +10,15 @@ public class PlayerIdleBounceBallState : BasePlayerState
 
 	public override void OnEnterState()
 	{
-		throw new System.NotImplementedException();
+		playerController.ResetAllTriggers();
+		playerController.animator.SetTrigger("idle_bounceball");
 	}
 
 	public override void OnExitState()
 	{
-		throw new System.NotImplementedException();
 	}
 
 	public override void OnUpdate()
 	{
-		throw new System.NotImplementedException();
 	}
 }

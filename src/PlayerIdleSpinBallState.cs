@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Idle spinning the ball (PS_IDLE_SPINBALL).
+/// Idle spinning the ball on a finger (PS_IDLE_SPINBALL): plays its idle animation and stays
+/// until another state is asked for.
 /// </summary>
 public class PlayerIdleSpinBallState : BasePlayerState
 {
@@ -9,16 +10,15 @@ public class PlayerIdleSpinBallState : BasePlayerState
 
 	public override void OnEnterState()
 	{
-		throw new System.NotImplementedException();
+		playerController.ResetAllTriggers();
+		playerController.animator.SetTrigger("idle_spinball");
 	}
 
 	public override void OnExitState()
 	{
-		throw new System.NotImplementedException();
 	}
 
 	public override void OnUpdate()
 	{
-		throw new System.NotImplementedException();
 	}
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Idle passing the ball under the legs (PS_IDLE_UNDER_LEGS).
+/// Idle passing the ball under the legs (PS_IDLE_UNDER_LEGS): plays its idle animation and stays
+/// until another state is asked for.
 /// </summary>
 public class PlayerIdleUnderLegsState : BasePlayerState
 {
@@ -9,16 +10,15 @@ public class PlayerIdleUnderLegsState : BasePlayerState
 
 	public override void OnEnterState()
 	{
-		throw new System.NotImplementedException();
+		playerController.ResetAllTriggers();
+		playerController.animator.SetTrigger("idle_underlegs");
 	}
 
 	public override void OnExitState()
 	{
-		throw new System.NotImplementedException();
 	}
 
 	public override void OnUpdate()
 	{
-		throw new System.NotImplementedException();
 	}
 }

@@ -1,24 +1,57 @@
 using UnityEngine;
 
 /// <summary>
-/// End of the solo or versus shooting round (GS_SINGLEPLAYER_END).
+/// End of the solo or versus shooting round (GS_SINGLEPLAYER_END): the players lower their balls,
+/// the winner celebrates and the loser hangs his head, and the mission-complete panel appears after
+/// one second of unpaused time.
 /// </summary>
 public class SinglePlayerEndState : BaseGameState
 {
+	float t;
+	bool once = false;
+
 	public SinglePlayerEndState(GameStateController sm) : base(sm) { }
 
 	public override void OnEnterState()
 	{
-		throw new System.NotImplementedException();
+		// Team 1 wins by reaching a medal of its objective; in the versus round the opponent wins
+		// otherwise.
+		bool team1Won = Game.Instance.gameObjectives.CheckObjective() > 0;
+
+		for (int i = 0; i < Game.Instance.Team1.Length; i++)
+		{
+			Game.Instance.Team1[i].DropBall();
+			// The players have ended, so ChangeState refuses them; SetInitialState does not.
+			Game.Instance.Team1[i].SetInitialState(team1Won ? EPlayerState.PS_WIN_CELEBRATION : EPlayerState.PS_LOOSE);
+		}
+		for (int i = 0; i < Game.Instance.Team2.Length; i++)
+		{
+			Game.Instance.Team2[i].DropBall();
+			Game.Instance.Team2[i].SetInitialState(team1Won ? EPlayerState.PS_LOOSE : EPlayerState.PS_WIN_CELEBRATION);
+		}
+
+		t = 1;
+		once = false;
 	}
 
 	public override void OnUpdate()
 	{
-		throw new System.NotImplementedException();
+		if ( Game.Instance.isPaused )
+			return;
+
+		if (once)
+			return;
+
+		t -= Time.deltaTime;
+
+		if (t <= 0.0f)
+		{
+			once = true;
+			Game.Instance.uiGame.missionComplete.gameObject.SetActive(true);
+		}
 	}
 
 	public override void OnExitState()
 	{
-		throw new System.NotImplementedException();
 	}
 }

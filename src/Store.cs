@@ -103,8 +103,8 @@ public class Store:MonoBehaviour
 							if(callback != null)
 								callback(true);
 							
-							// Only soft currency state is refreshed here although hard currency
-							// also changed.
+							// The hard balance changed too, so its state is recorded as well.
+							keepCurrencyState(true);
 							updateCurrencyData(isHardCurrency);
 
 							Tracker.trackPopUps("CoinConversion","Confirm-CoinConversion",1);

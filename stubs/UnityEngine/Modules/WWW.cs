@@ -36,6 +36,11 @@ namespace UnityEngine
             Start(req);
         }
 
+        // Posts the form's fields, as Unity does.
+        public WWW(string url, WWWForm form) : this(url, form.data)
+        {
+        }
+
         void Start(HttpRequestMessage req)
         {
             Task.Run(async () =>

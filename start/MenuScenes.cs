@@ -1,0 +1,578 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// The host's part of the menu scenes "CreateCharScene" and "main_menu" (what their scene files
+// hold): the popup hub, the home menu with its header and screens, and the objects the screens'
+// inspector fields point at. The game's own scripts do the rest.
+public static partial class Scenes
+{
+	// ---- CreateCharScene ----
+
+	public static UICreateCharacter CreateCharScene()
+	{
+		MenuPlayerModels();
+		BuildPopup();
+
+		GameObject root = new GameObject("CreateCharacter");
+		root.SetActive(false);
+		UICreateCharacter create = root.AddComponent<UICreateCharacter>();
+		create.playerClosetCustom = UiAdd<CustomizePlayer>(root, "PlayerCloset");
+		create.buttonMale = UiAdd<Image>(root, "ButtonMale");
+		create.buttonFemale = UiAdd<Image>(root, "ButtonFemale");
+		create.buttonWhite = UiAdd<Button>(root, "ButtonWhite");
+		create.buttonBlack = UiAdd<Button>(root, "ButtonBlack");
+		create.playerName = UiAdd<InputField>(root, "PlayerName");
+		create.playerMastery = UiAdd<Text>(root, "PlayerMastery");
+		create.playerNumber = UiAdd<InputField>(root, "PlayerNumber");
+		create.unselectedColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+		create.selectedColor = Color.white;
+
+		GameObject footer = UiChild(root, "FooterCreateCharacter");
+		UiAdd<Button>(footer, "ButtonContinue");
+		UiAdd<Button>(footer, "ButtonFacebook");
+
+		root.SetActive(true);
+		return create;
+	}
+
+	// ---- main_menu ----
+
+	public static UIHome MainMenu()
+	{
+		MenuPlayerModels();
+		BuildPopup();
+
+		GameObject root = new GameObject("Home");
+		root.SetActive(false);
+		UIHome home = root.AddComponent<UIHome>();
+		home.animBody = UiAdd<Animator>(root, "Body");
+		home.animFooter = UiAdd<Animator>(root, "Footer");
+		home.animHeader = UiAdd<Animator>(root, "Header");
+		home.uiHeader = BuildHeader(home.animHeader.gameObject);
+
+		home.uiTeamManager = BuildTeamManager(home.animBody.gameObject, home.animBody);
+		BuildPlayerDraft(home.animBody.gameObject, home.uiTeamManager);
+		home.uiShop = BuildShop(home.animBody.gameObject);
+		home.uiMissions = BuildMissions(home.animBody.gameObject, home.animFooter.gameObject);
+		home.uiAchievements = BuildAchievements(home.animBody.gameObject);
+		home.uiMail = BuildMailbox(home.animBody.gameObject, home.animFooter.gameObject);
+		home.uiEvents = BuildEvents(home.animBody.gameObject);
+		home.uiMultiplayer = BuildMultiplayer(home.animBody.gameObject);
+		BuildOptions(home.animBody.gameObject);
+
+		UiChild(root, "MainMenu").AddComponent<MainMenuController>();
+
+		root.SetActive(true);
+		return home;
+	}
+
+	// ---- the popup hub every scene holds ----
+
+	public static UIGenericPopup BuildPopup()
+	{
+		GameObject root = new GameObject("GenericPopup");
+		root.SetActive(false);
+		UIGenericPopup popup = root.AddComponent<UIGenericPopup>();
+
+		popup.boss = BuildBoss(root);
+		popup.popupGeneric = BuildPopupBox(root, "PopupGeneric");
+		popup.popupDeletePlayer = BuildPopupBox(root, "PopupDeletePlayer");
+
+		UIGenericPopupLifes lifes = UiAdd<UIGenericPopupLifes>(root, "PopupLifes");
+		lifes.textTitle = UiText(lifes.gameObject, "Title");
+		lifes.textDescription = UiText(lifes.gameObject, "Description");
+		lifes.textPrice = UiText(lifes.gameObject, "Price");
+		UiAdd<Button>(lifes.gameObject, "ButtonWait");
+		UiAdd<Button>(lifes.gameObject, "ButtonBuy");
+		lifes.buttonVideo = UiAdd<Button>(lifes.gameObject, "ButtonVideo");
+		UiAdd<Button>(lifes.gameObject, "ButtonClose");
+		lifes.gameObject.SetActive(false);
+		popup.popupLifes = lifes;
+
+		popup.popupConversion = BuildPurchaseBox(root, "PopupConversion");
+		popup.conversionTitle = UiText(popup.popupConversion.gameObject, "Title");
+		popup.conversionSoftOwned = UiText(popup.popupConversion.gameObject, "SoftOwned");
+		popup.popupRankShow = BuildPurchaseBox(root, "PopupRankShow");
+		popup.rankShowTitle = UiText(popup.popupRankShow.gameObject, "Title");
+		popup.rankShowFrom = UiText(popup.popupRankShow.gameObject, "RankFrom");
+		popup.rankShowTo = UiText(popup.popupRankShow.gameObject, "RankTo");
+
+		popup.popupRateApp = UiChild(root, "PopupRateApp");
+		UiAdd<Button>(popup.popupRateApp, "ButtonRate");
+		UiAdd<Button>(popup.popupRateApp, "ButtonLater");
+		popup.popupRateApp.SetActive(false);
+
+		popup.popupFriends = UiAdd<UIFriendsPopup>(root, "PopupFriends");
+		popup.popupFriends.content = UiChild(popup.popupFriends.gameObject, "Content");
+		UiAdd<Button>(popup.popupFriends.gameObject, "ButtonAccept");
+		UiAdd<Button>(popup.popupFriends.gameObject, "ButtonCancel");
+		GameObject friend = UiPrefab("BoxFriend");
+		UIMCFriendsPopupEntry friendEntry = friend.AddComponent<UIMCFriendsPopupEntry>();
+		friendEntry.name = UiText(friend, "Name");
+		friendEntry.icon = UiAdd<Image>(friend, "Icon").gameObject;
+		friendEntry.checkbox = UiChild(friend, "Checkbox");
+		friendEntry.checktick = UiChild(friend, "Checktick");
+		popup.popupFriends.boxFriend = friend;
+		popup.popupFriends.gameObject.SetActive(false);
+
+		popup.loading = UiChild(root, "Loading");
+		popup.loading.SetActive(false);
+
+		UICurrencyShop shop = UiAdd<UICurrencyShop>(root, "Shop");
+		shop.animator = shop.gameObject.AddComponent<Animator>();
+		shop.items = new UICurrencyShopItem[6];
+		for (int i = 0; i < shop.items.Length; i++)
+		{
+			UICurrencyShopItem item = UiAdd<UICurrencyShopItem>(shop.gameObject, "Item" + (i + 1));
+			item.textNumCoins = UiText(item.gameObject, "NumCoins");
+			item.textPrice = UiText(item.gameObject, "Price");
+			shop.items[i] = item;
+		}
+		shop.gameObject.SetActive(false);
+		popup.shop = shop;
+
+		popup.itemRewarded = UiChild(root, "ItemRewarded");
+		popup.itemRewardedText = UiText(popup.itemRewarded, "Text");
+		popup.itemRewarded.SetActive(false);
+
+		popup.popupTorneo = UiChild(root, "PopupTorneo");
+		popup.popupTorneo.SetActive(false);
+
+		popup.spriteSoft = Resources.Load<Sprite>("Icons/softCur");
+		popup.spriteHard = Resources.Load<Sprite>("Icons/hardCur");
+
+		root.SetActive(true);
+		return popup;
+	}
+
+	static UIBoss BuildBoss(GameObject parent)
+	{
+		UIBoss boss = UiAdd<UIBoss>(parent, "Boss");
+		boss.animBG = UiAdd<Animator>(boss.gameObject, "BG");
+		boss.animBG.gameObject.AddComponent<BossBGAnimEvents>().boss = boss;
+		boss.g = UiChild(boss.gameObject, "Subject");
+		boss.g.AddComponent<Animator>();
+		boss.imageSubject = boss.g.AddComponent<Image>();
+		boss.bocadillo_text = UiText(boss.gameObject, "Bocadillo");
+		boss.animator_text = boss.bocadillo_text.gameObject.AddComponent<Animator>();
+		boss.skipButton = UiAdd<Button>(boss.gameObject, "ButtonSkip");
+		boss.gameObject.SetActive(false);
+		return boss;
+	}
+
+	static UIGenericPopupBox BuildPopupBox(GameObject parent, string name)
+	{
+		UIGenericPopupBox box = UiAdd<UIGenericPopupBox>(parent, name);
+		box.textTitle = UiText(box.gameObject, "Title");
+		box.textDescription = UiText(box.gameObject, "Description");
+		UiAdd<Button>(box.gameObject, "ButtonOk");
+		box.buttonCancel = UiAdd<Button>(box.gameObject, "ButtonCancel").gameObject;
+		box.gameObject.SetActive(false);
+		return box;
+	}
+
+	static UIGenericPurchasePopupBox BuildPurchaseBox(GameObject parent, string name)
+	{
+		UIGenericPurchasePopupBox box = UiAdd<UIGenericPurchasePopupBox>(parent, name);
+		box.textDescription = UiText(box.gameObject, "Description");
+		box.textCost = UiText(box.gameObject, "Cost");
+		box.imgIcon = UiAdd<Image>(box.gameObject, "Icon");
+		box.available_coins_icon = UiAdd<Image>(box.gameObject, "AvailableIcon");
+		box.available_coins = UiText(box.gameObject, "Available");
+		UiAdd<Button>(box.gameObject, "ButtonOk");
+		UiAdd<Button>(box.gameObject, "ButtonCancel");
+		box.gameObject.SetActive(false);
+		return box;
+	}
+
+	// ---- home screens ----
+
+	static UIHeader BuildHeader(GameObject parent)
+	{
+		UIHeader header = UiAdd<UIHeader>(parent, "UIHeader");
+		header.textLifes = UiText(header.gameObject, "Lifes");
+		header.textSoftCurrency = UiText(header.gameObject, "SoftCurrency");
+		header.textHardCurrency = UiText(header.gameObject, "HardCurrency");
+		header.textLevel = UiText(header.gameObject, "Level");
+		TutorialHeader tutorial = header.gameObject.AddComponent<TutorialHeader>();
+		tutorial.butRenmetra = UiAdd<Button>(header.gameObject, "ButtonRenmetra");
+		tutorial.butMenu = UiAdd<Button>(header.gameObject, "ButtonMenu");
+		return header;
+	}
+
+	static UITeamManager BuildTeamManager(GameObject parent, Animator animBody)
+	{
+		UITeamManager team = UiAdd<UITeamManager>(parent, "TeamManager");
+		GameObject go = team.gameObject;
+		team.animBody = animBody;
+		team.myTeam = UiChild(go, "MyTeam");
+		team.player1 = UiAdd<CustomizePlayer>(team.myTeam, "Player1").gameObject;
+		team.player2 = UiAdd<CustomizePlayer>(team.myTeam, "Player2").gameObject;
+		team.player3 = UiAdd<CustomizePlayer>(team.myTeam, "Player3").gameObject;
+		team.player4 = UiAdd<CustomizePlayer>(team.myTeam, "Player4").gameObject;
+		team.player5 = UiAdd<CustomizePlayer>(team.myTeam, "Player5").gameObject;
+		team.playerCloset = UiAdd<CustomizePlayer>(go, "PlayerCloset").gameObject;
+		team.playerCloset.SetActive(false);
+
+		team.playerUIButton = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject slot = UiChild(team.myTeam, "Slot" + (i + 1));
+			UiAdd<Button>(slot, "Block");
+			UiAdd<Button>(slot, "Delete");
+			UiAdd<Button>(slot, "ButtonPlayerEdit");
+			UiAdd<Button>(slot, "ButtonPlayerEditEmpty");
+			UiAdd<Button>(slot, "ButtonPlayerEditDos");
+			UiAdd<Button>(slot, "ButtonPlayerEditEmptyDos");
+			team.playerUIButton[i] = slot;
+		}
+
+		TutorialTeam tutorial = go.AddComponent<TutorialTeam>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.buttonLegendary = UiAdd<Button>(go, "ButtonLegendary");
+		tutorial.buttonBack = UiAdd<Button>(go, "ButtonBackTeam");
+		tutorial.player1 = team.playerUIButton[0];
+		tutorial.player2 = team.playerUIButton[1];
+		tutorial.player3 = team.playerUIButton[2];
+		tutorial.player4 = team.playerUIButton[3];
+		tutorial.player5 = team.playerUIButton[4];
+		team.tutorial = tutorial;
+		return team;
+	}
+
+	static UIPlayerDraft BuildPlayerDraft(GameObject parent, UITeamManager team)
+	{
+		UIPlayerDraft draft = UiAdd<UIPlayerDraft>(parent, "PlayerDraft");
+		GameObject go = draft.gameObject;
+		draft.teamManager = team.gameObject;
+		draft.myTeam = team.myTeam;
+		draft.possibleBuys = UiChild(go, "PossibleBuys");
+		UiAdd<CustomizePlayer>(draft.possibleBuys, "Player1");
+		UiAdd<CustomizePlayer>(draft.possibleBuys, "Player2");
+		UiAdd<CustomizePlayer>(draft.possibleBuys, "Player3");
+		draft.possibleBuys.SetActive(false);
+		draft.costBronzePlayer = UiText(go, "CostBronze");
+		draft.costSilverPlayer = UiText(go, "CostSilver");
+		draft.costGoldPlayer = UiText(go, "CostGold");
+		draft.bronzeMastery = UiText(go, "MasteryBronze");
+		draft.silverMastery = UiText(go, "MasterySilver");
+		draft.goldMastery = UiText(go, "MasteryGold");
+		draft.bronzeLevel = UiText(go, "LevelBronze");
+		draft.silverLevel = UiText(go, "LevelSilver");
+		draft.goldLevel = UiText(go, "LevelGold");
+
+		TutorialDraft tutorial = go.AddComponent<TutorialDraft>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.rectBack = UiChild(go, "BackDraft").GetComponent<RectTransform>();
+		tutorial.buttonBuy1 = UiAdd<Button>(go, "ButtonBuyBronze");
+		tutorial.buttonBuy2 = UiAdd<Button>(go, "ButtonBuySilver");
+		tutorial.buttonBuy3 = UiAdd<Button>(go, "ButtonBuyGold");
+		draft.tutorial = tutorial;
+		return draft;
+	}
+
+	static UIShop BuildShop(GameObject parent)
+	{
+		UIShop shop = UiAdd<UIShop>(parent, "Shop");
+		GameObject go = shop.gameObject;
+		shop.powerups_you_have = new Text[6];
+		shop.powerups_cost = new Text[6];
+		shop.powerups_bar_old = new Image[6];
+		shop.powerups_bar_new = new Image[6];
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject row = UiChild(go, "Powerup" + (i + 1));
+			shop.powerups_you_have[i] = UiText(row, "YouHave");
+			shop.powerups_cost[i] = UiText(UiAdd<Button>(row, "ButtonBuy").gameObject, "Cost");
+			shop.powerups_bar_old[i] = UiAdd<Image>(row, "BarOld");
+			shop.powerups_bar_new[i] = UiAdd<Image>(row, "BarNew");
+			for (int j = 2; j <= 5; j++)
+				UiChild(shop.powerups_bar_new[i].gameObject, "Bar" + j);
+		}
+		shop.consumible_you_have = new Text[5];
+		shop.consumible_cost = new Text[5];
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject row = UiChild(go, "Consumable" + (i + 1));
+			shop.consumible_you_have[i] = UiText(row, "YouHave");
+			Button buy = UiAdd<Button>(row, "ButtonBuy");
+			shop.consumible_cost[i] = UiText(buy.gameObject, "Cost");
+			if (i == 4)
+				shop.buy_maxLifes = buy;
+		}
+		shop.buttonViewVideo = UiAdd<Button>(go, "ButtonViewVideo");
+		return shop;
+	}
+
+	static UiMissions BuildMissions(GameObject parent, GameObject footerParent)
+	{
+		UiMissions missions = UiAdd<UiMissions>(parent, "DailyMissions");
+		GameObject go = missions.gameObject;
+		missions.pantallaActiva = UiChild(go, "PantallaActiva");
+		missions.connectToFace = UiChild(go, "ConnectToFace");
+		GameObject list = UiChild(go, "BoxList");
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject mission = UiChild(list, "Mission" + i);
+			UiText(UiChild(mission, "Title"), "Text");
+			UiText(mission, "Time");
+			UiAdd<Image>(UiChild(mission, "Detail"), "Icon");
+			UiAdd<Button>(mission, "ButtonDisabled");
+			UiAdd<Button>(mission, "ButtonEnabled");
+			UiText(mission, "Conditions");
+			UiText(mission, "Progress");
+
+			GameObject complete = UiChild(list, "Mission" + i + "Complete");
+			UiText(UiChild(complete, "Title"), "Text");
+			UiText(complete, "Time");
+			UiAdd<Image>(UiChild(complete, "Detail"), "Icon");
+			complete.SetActive(false);
+		}
+
+		TutorialDailyMisisons tutorial = go.AddComponent<TutorialDailyMisisons>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.rectWheel = UiChild(go, "ButtonWheel").GetComponent<RectTransform>();
+		missions.tutorial = tutorial;
+
+		UIFooMissions footer = UiAdd<UIFooMissions>(footerParent, "FooterMissions");
+		footer.alertIcon = UiChild(footer.gameObject, "Alert");
+		missions.footer = footer;
+		return missions;
+	}
+
+	static UIAchievements BuildAchievements(GameObject parent)
+	{
+		UIAchievements achievements = UiAdd<UIAchievements>(parent, "Achievements");
+		GameObject go = achievements.gameObject;
+		achievements.content = UiChild(go, "Content");
+		achievements.buttonGoogle = UiAdd<Button>(go, "ButtonGoogle").gameObject;
+		achievements.buttonIOs = UiAdd<Button>(go, "ButtonIOs").gameObject;
+
+		GameObject box = UiPrefab("BoxAchievement");
+		UIMCAchievementEntry entry = box.AddComponent<UIMCAchievementEntry>();
+		entry.name = UiText(box, "Name");
+		entry.text = UiText(box, "Text");
+		entry.price = UiText(box, "Price");
+		entry.button = UiAdd<Button>(box, "Button").gameObject;
+		entry.okay = UiChild(box, "Okay");
+		entry.reward = UiChild(box, "Reward");
+		achievements.boxAchievement = box;
+		return achievements;
+	}
+
+	static UIMailbox BuildMailbox(GameObject parent, GameObject footerParent)
+	{
+		UIMailbox mail = UiAdd<UIMailbox>(parent, "Mailbox");
+		GameObject go = mail.gameObject;
+		mail.content = UiChild(go, "Content");
+		GameObject counter = UiChild(footerParent, "MailCounter");
+		UiText(counter, "Text");
+		mail.mailButtonCounters = new GameObject[] { counter };
+
+		GameObject box = UiPrefab("BoxMail");
+		UIMCMailEntry entry = box.AddComponent<UIMCMailEntry>();
+		entry.friend = UiAdd<Image>(box, "Friend");
+		entry.name = UiText(box, "Name");
+		entry.text = UiText(box, "Text");
+		entry.read = UiChild(box, "Read");
+		entry.unread = UiChild(box, "Unread");
+		entry.reward = UiText(box, "Reward");
+		entry.rewardImg = UiAdd<Image>(box, "RewardImg");
+		entry.buttonPlay = UiAdd<Button>(box, "ButtonPlay").gameObject;
+		entry.boxLife = UiChild(box, "BoxLife");
+		entry.boxAccept = UiChild(box, "BoxAccept");
+		entry.buttonResend = UiAdd<Button>(box, "ButtonResend").gameObject;
+		entry.confeti = UiChild(box, "Confeti");
+		entry.iconSoft = Resources.Load<Sprite>("Icons/softCur");
+		entry.iconHard = Resources.Load<Sprite>("Icons/hardCur");
+		entry.iconConsumible = Resources.Load<Sprite>("Icons/giftCons");
+		entry.iconItem = Resources.Load<Sprite>("Icons/giftShirt");
+		entry.iconPlayer = Resources.Load<Sprite>("Icons/playerBronze");
+		entry.iconLife = Resources.Load<Sprite>("Icons/life");
+		mail.boxMail = box;
+		return mail;
+	}
+
+	static UIEvents BuildEvents(GameObject parent)
+	{
+		UIEvents events = UiAdd<UIEvents>(parent, "Events");
+		GameObject go = events.gameObject;
+		events.eventTitle = UiText(go, "EventTitle");
+		events.remainingTime = UiText(go, "RemainingTime");
+		events.eventDescription = UiText(go, "EventDescription");
+		events.eventActive = UiChild(go, "EventActive");
+		events.boxInfo = UiChild(go, "BoxInfo");
+		events.friendsActive = UiChild(go, "FriendsActive");
+
+		events.progressBar = UiChild(events.eventActive, "ProgressBar");
+		for (int i = 1; i <= 4; i++)
+			UiText(events.progressBar, "TextLvl" + i);
+		events.sliderBar = UiChild(events.progressBar, "Slider").GetComponent<RectTransform>();
+		events.reward1 = BuildEventReward(events.eventActive, "Reward1", "Text");
+		events.reward2 = BuildEventReward(events.eventActive, "Reward2", "Text");
+		events.reward3 = BuildEventReward(events.eventActive, "Reward3", "Text");
+		events.reward4 = BuildEventReward(events.eventActive, "Reward4", "Text");
+
+		GameObject ranking = UiChild(events.eventActive, "Ranking");
+		events.ranksObj = BuildEventReward(ranking, "Rank", "TextRank");
+		events.rankNumber = UiText(ranking, "RankNumber");
+		events.rankingTitle = UiText(ranking, "RankingTitle");
+		events.scoreTitle = UiText(ranking, "ScoreTitle");
+		events.play = UiAdd<Button>(events.eventActive, "ButtonPlay");
+		return events;
+	}
+
+	static GameObject BuildEventReward(GameObject parent, string name, string tickText)
+	{
+		GameObject reward = UiChild(parent, name);
+		GameObject tick = UiChild(reward, "Tick");
+		UiAdd<Image>(tick, "Icon");
+		UiText(tick, tickText);
+		foreach (string slot in new string[] { "RewardSoft", "RewardHard" })
+		{
+			GameObject r = UiChild(reward, slot);
+			UiAdd<Image>(r, "Icon");
+			UiText(r, "Text");
+		}
+		return reward;
+	}
+
+	static UIMultiplayer BuildMultiplayer(GameObject parent)
+	{
+		UIMultiplayer multi = UiAdd<UIMultiplayer>(parent, "Multiplayer");
+		GameObject go = multi.gameObject;
+		multi.tutorial = go.AddComponent<TutorialMultiplayer>();
+		multi.boxList = UiChild(go, "BoxList");
+		multi.content = UiChild(multi.boxList, "Content");
+		multi.buttonFriends = UiAdd<Button>(go, "ButtonFriends").gameObject;
+		multi.buttonForGlory = UiAdd<Button>(go, "ButtonForGlory").gameObject;
+		multi.buttonForFun = UiAdd<Button>(go, "ButtonForFun").gameObject;
+
+		UIPopupMatchInfo info = UiAdd<UIPopupMatchInfo>(go, "PopupMatchInfo");
+		info.youScore = UiText(info.gameObject, "YouScore");
+		info.rivalScore = UiText(info.gameObject, "RivalScore");
+		info.textRival = UiText(info.gameObject, "TextRival");
+		info.textRivalName = UiText(info.gameObject, "TextRivalName");
+		info.textGained = UiText(info.gameObject, "TextGained");
+		info.reward = UiChild(info.gameObject, "Reward");
+		info.rivalImage = UiAdd<Image>(info.gameObject, "RivalImage");
+		info.gameObject.SetActive(false);
+		multi.popup = info.gameObject;
+
+		GameObject box = UiPrefab("BoxMultiplayer");
+		UIMCMultiplayerEntry entry = box.AddComponent<UIMCMultiplayerEntry>();
+		entry.name = UiText(box, "Name");
+		entry.level = UiText(box, "Level");
+		entry.reward = UiText(box, "Reward");
+		entry.icon = UiChild(box, "Icon");
+		entry.inArrow = UiChild(box, "InArrow");
+		entry.outarrow = UiChild(box, "OutArrow");
+		entry.resultWin = UiChild(box, "ResultWin");
+		entry.resultLose = UiChild(box, "ResultLose");
+		entry.modeGlory = UiChild(box, "ModeGlory");
+		entry.modeFun = UiChild(box, "ModeFun");
+		entry.buttonPoke = UiAdd<Button>(box, "ButtonPoke").gameObject;
+		entry.buttonPlay = UiAdd<Button>(box, "ButtonPlay").gameObject;
+		entry.buttonDelete = UiAdd<Button>(box, "ButtonDelete").gameObject;
+		entry.buttonVer = UiAdd<Button>(box, "ButtonVer").gameObject;
+		entry.friend = UiAdd<Image>(box, "Friend");
+		multi.boxLog = box;
+		return multi;
+	}
+
+	static UIOptions BuildOptions(GameObject parent)
+	{
+		UIOptions options = UiAdd<UIOptions>(parent, "Options");
+		GameObject go = options.gameObject;
+		// Start blanks the 4th, 7th and 8th Text under the screen: the labels of the buttons it
+		// hides.
+		options.fb_button = UiAdd<Button>(go, "ButtonFacebook");
+		options.fb_button_text = UiText(options.fb_button.gameObject, "Text");
+		options.gplus_button = UiAdd<Button>(go, "ButtonGoogle").gameObject;
+		options.gplus_button_text = UiText(options.gplus_button, "Text");
+		options.textQuality = UiText(go, "TextQuality");
+		UiText(UiAdd<Button>(go, "ButtonHelp").gameObject, "Text");
+		options.textHand = UiText(go, "TextHand");
+		UiText(UiAdd<Button>(go, "ButtonGoogleOn").gameObject, "Text");
+		UiText(UiAdd<Button>(go, "ButtonFacebookOn").gameObject, "Text");
+		UiText(UiAdd<Button>(go, "ButtonCredits").gameObject, "Text");
+
+		options.promo_code = UiAdd<InputField>(go, "PromoCode");
+		options.sound_toggle = UiAdd<Toggle>(go, "ToggleSound");
+		options.graphics_toggle = UiAdd<Toggle>(go, "ToggleQuality");
+		options.graphics_toggleOff = UiAdd<Toggle>(go, "ToggleQualityOff");
+		options.goToggleHandOn = UiChild(go, "ToggleHandOn");
+		options.gotoggleHandOff = UiChild(go, "ToggleHandOff");
+		options.sound_checkmark = UiAdd<Image>(go, "SoundCheckmark");
+		options.toggle_background = new Sprite[0];
+		options.checkmark_positions = new float[0];
+		options.buttonRestore_iOS = UiAdd<Button>(go, "ButtonRestore").gameObject;
+		return options;
+	}
+
+	// The player models CustomizePlayer loads from Resources ("Prefabs/Players/" + the avatar's
+	// model, or the generic one by gender), where no other scene has put them yet.
+	static void MenuPlayerModels()
+	{
+		System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+		names.Add("GenericMale");
+		names.Add("GenericFemale");
+		foreach (AvatarEdit.MODEL m in System.Enum.GetValues(typeof(AvatarEdit.MODEL)))
+			if (m != AvatarEdit.MODEL.GENERIC)
+				names.Add(m.ToString());
+
+		foreach (string name in names)
+		{
+			string path = "Prefabs/Players/" + name;
+			if (Host.Prefabs.ContainsKey(path) && Host.Prefabs[path] != null)
+				continue;
+			GameObject prefab = new GameObject(name);
+			Host.Prefabs[path] = prefab;
+			PlayerModel model = prefab.AddComponent<PlayerModel>();
+			model.animator = prefab.AddComponent<Animator>();
+			model.renderer = UiChild(prefab, "Body").AddComponent<Renderer>();
+			model.renderer.material = new Material();
+			if (name.StartsWith("Generic"))
+			{
+				model.shirtRenderer = UiChild(prefab, "Shirt").AddComponent<Renderer>();
+				model.shirtRenderer.material = new Material();
+			}
+			model.ballBone = UiChild(prefab, "HandBone").transform;
+		}
+	}
+
+	// The tutorial's pointing hand: a prefab whose first child plays the tap animation.
+	static GameObject HandPrefab()
+	{
+		GameObject mano = UiPrefab("Mano");
+		UiChild(mano, "Hand").AddComponent<Animator>();
+		return mano;
+	}
+
+	// ---- small builders ----
+
+	// An asset the screens instantiate (a prefab set in the inspector).
+	static GameObject UiPrefab(string name)
+	{
+		GameObject prefab = new GameObject(name);
+		Host.Prefabs["MenuScenes/" + name] = prefab;
+		return prefab;
+	}
+
+	static GameObject UiChild(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
+
+	static T UiAdd<T>(GameObject parent, string name) where T : Component
+	{
+		return UiChild(parent, name).AddComponent<T>();
+	}
+
+	static Text UiText(GameObject parent, string name)
+	{
+		return UiAdd<Text>(parent, name);
+	}
+}

@@ -1,0 +1,740 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 9: the menu screens and the career map.
+public class CareerMenuTests
+{
+	// ---- the objects of the main menu scene that these screens use ----
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+
+	static Text Label(GameObject parent, string name)
+	{
+		return Add<Text>(parent, name);
+	}
+
+	// An asset: registered before its components are added, so it is never awoken.
+	static GameObject Prefab(string path)
+	{
+		GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		Host.Prefabs[path] = prefab;
+		return prefab;
+	}
+
+	static GameObject Hand()
+	{
+		GameObject mano = Prefab("CareerMenuTests/Mano");
+		Child(mano, "Hand").AddComponent<Animator>();
+		return mano;
+	}
+
+	// The models CustomizePlayer dresses.
+	static void PlayerModels()
+	{
+		foreach (string name in new[] { "GenericMale", "GenericFemale" })
+		{
+			GameObject prefab = Prefab("Prefabs/Players/" + name);
+			PlayerModel model = prefab.AddComponent<PlayerModel>();
+			model.animator = prefab.AddComponent<Animator>();
+			model.renderer = prefab.AddComponent<Renderer>();
+			model.renderer.material = new Material();
+		}
+	}
+
+	// The home menu with the popup hub and this issue's screens, each hidden until shown.
+	static UIHome Home()
+	{
+		PlayerModels();
+		UIGenericPopup popup = Scenes.BuildPopup();
+		popup.popupFriends.content = Child(popup.popupFriends.gameObject, "Content");
+		GameObject row = Prefab("CareerMenuTests/BoxFriend");
+		UIMCFriendsPopupEntry entry = row.AddComponent<UIMCFriendsPopupEntry>();
+		entry.name = Label(row, "Name");
+		entry.icon = Add<Image>(row, "Icon").gameObject;
+		entry.checkbox = Child(row, "Checkbox");
+		entry.checktick = Child(row, "Checktick");
+		popup.popupFriends.boxFriend = row;
+
+		GameObject root = new GameObject("Home");
+		root.SetActive(false);
+		UIHome home = root.AddComponent<UIHome>();
+		home.animBody = Add<Animator>(root, "Body");
+		home.animFooter = Add<Animator>(root, "Footer");
+		home.animHeader = Add<Animator>(root, "Header");
+		UIHeader header = Add<UIHeader>(home.animHeader.gameObject, "UIHeader");
+		header.textLifes = Label(header.gameObject, "Lifes");
+		header.textSoftCurrency = Label(header.gameObject, "Soft");
+		header.textHardCurrency = Label(header.gameObject, "Hard");
+		header.textLevel = Label(header.gameObject, "Level");
+		home.uiHeader = header;
+
+		GameObject body = home.animBody.gameObject;
+		home.uiGlory = Glory(body);
+		home.uiPlayerSelect = PlayerSelect(body);
+		home.uiPlayerEdit = PlayerEdit(body);
+		home.uiPlayerPowerups = Screen<UIPlayerPowerUps>(body, "PlayerPowerUps");
+		home.uiPlayerPowerups.textPowers = Labels(home.uiPlayerPowerups.gameObject, "Power", 3);
+		home.uiPlayerPowerups.textLevels = Labels(home.uiPlayerPowerups.gameObject, "Level", 3);
+		UILeaderboard leaderboard = Screen<UILeaderboard>(body, "Leaderboard");
+		leaderboard.textGold = Label(leaderboard.gameObject, "Gold");
+		leaderboard.textSilver = Label(leaderboard.gameObject, "Silver");
+		leaderboard.textBronze = Label(leaderboard.gameObject, "Bronze");
+		leaderboard.textScore = Label(leaderboard.gameObject, "Score");
+		leaderboard.textPosition = Label(leaderboard.gameObject, "Position");
+		home.uiLeaderboard = leaderboard;
+		home.uiLegendaryDraft = Screen<UILegendaryDraft>(body, "LegendaryDraft");
+		home.uiLegendaryDraft.textPrice = Label(home.uiLegendaryDraft.gameObject, "Price");
+		root.SetActive(true);
+		return home;
+	}
+
+	static T Screen<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = Child(parent, name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	static Text[] Labels(GameObject parent, string name, int n)
+	{
+		Text[] texts = new Text[n];
+		for (int i = 0; i < n; i++)
+			texts[i] = Label(parent, name + i);
+		return texts;
+	}
+
+	static UIGlory Glory(GameObject parent)
+	{
+		UIGlory glory = Screen<UIGlory>(parent, "Glory");
+		GameObject go = glory.gameObject;
+		glory.textWorld = Label(go, "World");
+		glory.textMedals = Label(go, "Medals");
+		TutorialGloryBody tutorial = go.AddComponent<TutorialGloryBody>();
+		tutorial.prefabMano = Hand();
+		tutorial.buttonArrowLeft = Add<Button>(go, "ArrowLeft");
+		tutorial.buttonArrowRight = Add<Button>(go, "ArrowRight");
+		tutorial.rectBack = Child(go, "Back").GetComponent<RectTransform>();
+		glory.tutorial = tutorial;
+		return glory;
+	}
+
+	static UIPlayerSelect PlayerSelect(GameObject parent)
+	{
+		UIPlayerSelect select = Screen<UIPlayerSelect>(parent, "PlayerSelect");
+		GameObject go = select.gameObject;
+		select.textMissionName = Label(go, "MissionName");
+		select.textMissionDes = Label(go, "MissionDes");
+		select.textLifes = Label(go, "Lifes");
+		select.boxEntryPrice = Child(go, "EntryPrice");
+		select.textEntryPrice = Label(select.boxEntryPrice, "Text");
+		select.textPlayerName = Label(go, "PlayerName");
+		select.textPlayerLevel = Label(go, "PlayerLevel");
+		select.textMastery = Label(go, "Mastery");
+		select.textPowerChangePrice = Label(go, "PowerChangePrice");
+		select.textItems = new Text[3];
+		select.toggleItems = new Toggle[3];
+		for (int i = 0; i < 3; i++)
+		{
+			select.toggleItems[i] = Add<Toggle>(go, "Item" + i);
+			select.textItems[i] = Label(select.toggleItems[i].gameObject, "Quantity");
+		}
+
+		TutorialPlayerSelectBody tutorial = go.AddComponent<TutorialPlayerSelectBody>();
+		tutorial.prefabMano = Hand();
+		tutorial.rectPlay = Child(go, "ButtonPlay").GetComponent<RectTransform>();
+		tutorial.rectPrecision = select.toggleItems[1].GetComponent<RectTransform>();
+		tutorial.rectPowerChange = Child(go, "ButtonPowerChange").GetComponent<RectTransform>();
+		tutorial.rectEnergy = Child(go, "Energy").GetComponent<RectTransform>();
+		tutorial.itemA1 = Add<Button>(go, "ItemA1");
+		tutorial.itemA2 = Add<Button>(go, "ItemA2");
+		tutorial.itemA3 = Add<Button>(go, "ItemA3");
+		tutorial.itemB1 = Add<Button>(go, "ItemB1");
+		tutorial.itemB2 = Add<Button>(go, "ItemB2");
+		tutorial.itemB3 = Add<Button>(go, "ItemB3");
+		tutorial.itemC1 = Add<Button>(go, "ItemC1");
+		tutorial.itemC2 = Add<Button>(go, "ItemC2");
+		tutorial.itemC3 = Add<Button>(go, "ItemC3");
+		select.tutorialPlayerSelect = tutorial;
+		return select;
+	}
+
+	static UIPlayerEdit PlayerEdit(GameObject parent)
+	{
+		UIPlayerEdit edit = Screen<UIPlayerEdit>(parent, "PlayerEdit");
+		GameObject go = edit.gameObject;
+		edit.playerCustom = Add<CustomizePlayer>(go, "PlayerCloset");
+		edit.inputName = Add<InputField>(go, "InputName");
+		edit.inputNumber = Add<InputField>(go, "InputNumber");
+		edit.panelItems = Child(go, "Items");
+		edit.panelPowers = Child(go, "Powers");
+		edit.textItemType = Label(go, "ItemType");
+		edit.textItemBenefit = Label(go, "ItemBenefit");
+		edit.textPrice = Label(go, "Price");
+		edit.imagePrice = Add<Image>(go, "PriceIcon");
+		edit.textLockedLevel = Label(go, "LockedLevel");
+		edit.buttonBuy = Add<Button>(go, "ButtonBuy").gameObject;
+		edit.buttonUnlock = Add<Button>(go, "ButtonUnlock").gameObject;
+		edit.buttonEquip = Add<Button>(go, "ButtonEquip").gameObject;
+		edit.equipped = Child(go, "Equipped");
+
+		TutorialPlayerEdit tutorial = go.AddComponent<TutorialPlayerEdit>();
+		tutorial.buttons = new Button[8];
+		for (int i = 0; i < 8; i++)
+			tutorial.buttons[i] = Add<Button>(go, "Tab" + i);
+		tutorial.rectBall = tutorial.buttons[7].GetComponent<RectTransform>();
+		tutorial.prefabMano = Hand();
+		tutorial.inputName = edit.inputName;
+		tutorial.inputNumber = edit.inputNumber;
+		tutorial.buttonName = Add<Button>(go, "ButtonName");
+		tutorial.buttonNumber = Add<Button>(go, "ButtonNumber");
+		tutorial.nameEventTrigger = go.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+		tutorial.buttonArrowLeft = Add<Button>(go, "ArrowLeft");
+		tutorial.buttonArrowRight = Add<Button>(go, "ArrowRight");
+		tutorial.rectEquip = edit.buttonEquip.GetComponent<RectTransform>();
+		tutorial.rectBack = Child(go, "Back").GetComponent<RectTransform>();
+		tutorial.rectChangeInfo = Child(go, "ChangeInfo").GetComponent<RectTransform>();
+		edit.tutorial = tutorial;
+		return edit;
+	}
+
+	// The world pieces of the career map, with their roads of five level nodes.
+	static readonly string[] pieces = { "Street_legend_formenus", "streetNew_formenus", "slums_formenus", "gym_formenus", "pavilion_formenus" };
+
+	static void WorldPieces()
+	{
+		int roads = God.arcadeData.Max(c => c.GuiType) + 1;
+		foreach (string name in pieces)
+		{
+			GameObject piece = Prefab("Prefabs/" + name);
+			Add<Canvas>(piece, "RoadToGlory");
+			ArcadeController arcade = piece.AddComponent<ArcadeController>();
+			arcade.roads = new RoadArcadeController[roads];
+			for (int r = 0; r < roads; r++)
+			{
+				RoadArcadeController road = Add<RoadArcadeController>(piece, "Road" + r);
+				road.levels = new LevelArcadeController[5];
+				for (int i = 0; i < 5; i++)
+				{
+					GameObject node = Child(road.gameObject, "Level" + (i + 1));
+					node.transform.localPosition = new Vector3(i * 4, 0, 0);
+					foreach (string state in new[] { "Disabled", "Enabled", "Bronze", "Silver", "Gold" })
+					{
+						GameObject s = Child(node, state);
+						Label(s, "Text");
+						s.SetActive(state == "Disabled");
+					}
+					node.AddComponent<Button>();
+					road.levels[i] = node.AddComponent<LevelArcadeController>();
+				}
+				arcade.roads[r] = road;
+			}
+		}
+	}
+
+	// The career map and the menu camera that shows it.
+	static MainArcadeController Arcade(UIHome home)
+	{
+		WorldPieces();
+		GameObject go = new GameObject("Arcade");
+		go.SetActive(false);
+		MainArcadeController arcade = go.AddComponent<MainArcadeController>();
+		arcade.prefabStreet = pieces[0];
+		arcade.prefabStreetNew = pieces[1];
+		arcade.prefabSwag = pieces[2];
+		arcade.prefabGym = pieces[3];
+		arcade.prefabStadium = pieces[4];
+		arcade.input = go.AddComponent<InputManager>();
+		arcade.tutorialArcadeC = go.AddComponent<TutorialArcadeController>();
+		arcade.cameraArcade = Add<Camera>(go, "CameraArcade");
+		arcade.player = Add<PlayerArcadeMenuController>(go, "PlayerMarker");
+		arcade.player.customizer = arcade.player.gameObject.AddComponent<CustomizePlayer>();
+		go.SetActive(true);
+
+		GameObject camera = new GameObject("CameraMain");
+		camera.SetActive(false);
+		camera.AddComponent<Camera>();
+		CameraMainController main = camera.AddComponent<CameraMainController>();
+		main.uiBodyAnimator = home.animBody;
+		main.uiFooterAnimator = home.animFooter;
+		main.uiHeaderAnimator = home.animHeader;
+		main.mainArcade = arcade;
+		main.cameraArcade = arcade.cameraArcade;
+		main.animator = camera.AddComponent<Animator>();
+		camera.SetActive(true);
+		return arcade;
+	}
+
+	// Back to the map, as the end of a match asks it: the menu camera crosses over to the arcade.
+	static void GoToArcade()
+	{
+		CameraMainController.vullAnarATemEdit = false;
+		CameraMainController.vullAanarATeam = false;
+		CameraMainController.vullAanarAMulti = false;
+		CameraMainController.vullAanarAEvento = false;
+		MainArcadeController.cartoonTypeToShow = EditedMatch.PopupType.None;
+		MainArcadeController.completedMission = false;
+		MainArcadeController.goToArcade = true;
+		Host.Frame(6);
+	}
+
+	static List<LevelArcadeController> Nodes(string state)
+	{
+		return Object.FindObjectsOfType<LevelArcadeController>()
+			.Where(n => n.gameObject.activeInHierarchy && n.transform.FindChild(state).gameObject.activeSelf).ToList();
+	}
+
+	static void CloseBoss()
+	{
+		UIGenericPopup.Instance.boss.animBG.GetComponent<BossBGAnimEvents>().OnBGHid();
+	}
+
+	static string SceneFor(Match m)
+	{
+		switch (m.MatchData.matchType)
+		{
+		case MatchData.MatchType.OneonOne: return "game_oneonone";
+		case MatchData.MatchType.ThreePoints: return "game_3p";
+		case MatchData.MatchType.ShootContestVS: return "game_singleplayer_vs";
+		default: return "game_singleplayer";
+		}
+	}
+
+	// ---- career ----
+
+	[Fact]
+	public void CareerLevelOpensPlayerSelectAndPlayLoadsTheMatchScene()
+	{
+		World.Boot();
+		God.instance.tutorial.SkipAll();
+		// The first mission was won with gold, as the saved results say.
+		Match first = God.arcadeData[0].Matches[0];
+		Match second = God.arcadeData[0].Matches[1];
+		MatchResult gold = new MatchResult();
+		gold.result = MatchResult.TypeResult.Gold;
+		God.usuari.CampaignResults[first.NumeroMissio] = gold;
+		MainMenuController.actualitzaCampanya();
+		MainArcadeController.iCurrentPlayer = -1;
+
+		UIHome home = Home();
+		MainArcadeController arcade = Arcade(home);
+		GoToArcade();
+
+		// The player's world is laid out: the won level shows its medal, the next one is open and
+		// the marker stands on it.
+		Assert.Equal("1", home.uiGlory.textWorld.text);
+		Assert.Equal("1/5", home.uiGlory.textMedals.text);
+		Assert.Single(Nodes("Gold"));
+		LevelArcadeController open = Assert.Single(Nodes("Enabled"));
+		Assert.True(arcade.player.gameObject.activeSelf);
+		Assert.Equal(open.transform.position, arcade.player.transform.position);
+
+		// Clicking the open level opens the player select for its match.
+		open.OnButtonClick();
+		UIPlayerSelect select = home.uiPlayerSelect;
+		Assert.Same(second, select.match);
+		Assert.Equal(LocaleManager.getLiteral(second.Name), select.textMissionName.text);
+		Assert.Equal(God.usuari.userTeam.players[0].name, select.textPlayerName.text);
+
+		// Play spends the lives of the court and loads the match scene of its type through the
+		// loading screen.
+		second.MatchData.Playground = 3;
+		select.UpdateData();
+		Assert.Equal("2", select.textLifes.text);
+		string gameScene = SceneFor(second);
+		string loaded = null;
+		System.Action previous;
+		Host.Scenes.TryGetValue(gameScene, out previous);
+		Host.Scenes["LoadingScreen"] = Scenes.LoadingScreen;
+		Host.Scenes[gameScene] = () => { loaded = Application.loadedLevelName; };
+		try
+		{
+			select.OnButtonPlay();
+			Assert.Equal(8, God.usuari.Lifes);
+			Assert.Same(second, God.matchToPlay);
+			Assert.Same(God.usuari.userTeam.players[0], second.MatchData.ControllerPlayer);
+			Assert.Equal(0, PlayerPrefs.GetInt("LAST_PLAYER", -1));
+			Host.Frame(1);
+			Assert.Equal("LoadingScreen", Application.loadedLevelName);
+			for (int i = 0; i < 10 && loaded == null; i++)
+				Host.Frame(1);
+			Assert.Equal(gameScene, loaded);
+		}
+		finally
+		{
+			if (previous != null)
+				Host.Scenes[gameScene] = previous;
+			else
+				Host.Scenes.Remove(gameScene);
+		}
+	}
+
+	[Fact]
+	public void CareerSwipesStopAtTheLastWorld()
+	{
+		World.Boot();
+		God.instance.tutorial.SkipAll();
+		God.arcadeData = God.arcadeData.GetRange(0, 2);
+		// A saved player index past the team: the last slot is empty, so the first player is used.
+		MainArcadeController.iCurrentPlayer = -1;
+		PlayerPrefs.SetInt("LAST_PLAYER", 5);
+
+		UIHome home = Home();
+		MainArcadeController arcade = Arcade(home);
+		GoToArcade();
+		Assert.Equal(0, MainArcadeController.iCurrentPlayer);
+		Assert.Equal("1", home.uiGlory.textWorld.text);
+
+		// A swipe to the left shows the next world.
+		Host.SetMouse(new Vector3(400, 300, 0), true, true, false);
+		Host.Frame(1);
+		Host.SetMouse(new Vector3(100, 300, 0), false, false, true);
+		Host.Frame(12);
+		Assert.Equal("2", home.uiGlory.textWorld.text);
+		Assert.False(arcade.player.gameObject.activeSelf);
+
+		// The second world is the last: no further.
+		arcade.LeftSwipe();
+		Host.Frame(12);
+		Assert.Equal("2", home.uiGlory.textWorld.text);
+
+		arcade.RightSwipe();
+		Host.Frame(12);
+		Assert.Equal("1", home.uiGlory.textWorld.text);
+		Assert.True(arcade.player.gameObject.activeSelf);
+		arcade.RightSwipe();
+		Host.Frame(12);
+		Assert.Equal("1", home.uiGlory.textWorld.text);
+	}
+
+	[Fact]
+	public void PlayerSelectChoosesPlayerItemsAndPrices()
+	{
+		World.Boot();
+		God.instance.tutorial.SkipAll();
+		God.usuari.userTeam.players[2] = new Player().createSilverPlayer();
+		UIHome home = Home();
+		UIPlayerSelect select = home.uiPlayerSelect;
+		MainArcadeController.iCurrentPlayer = 0;
+		UIPlayerSelect.gameType = MatchData.EGameType.Arcade;
+		Match match = God.arcadeData[0].Matches[0];
+		match.MatchData.Playground = 3;
+		select.match = match;
+		select.UpdateData();
+		Assert.False(select.boxEntryPrice.activeSelf);
+
+		// The next player passes over the empty slot; the choice is kept.
+		select.OnButtonNextPlayer();
+		Assert.Equal(God.usuari.userTeam.players[2].name, select.textPlayerName.text);
+		Assert.Equal(2, MainArcadeController.iCurrentPlayer);
+		Assert.Equal(2, PlayerPrefs.GetInt("LAST_PLAYER", -1));
+
+		// Too few lives: the lives popup opens and nothing is spent or loaded.
+		God.usuari.Lifes = 1;
+		select.OnButtonPlay();
+		Assert.True(UIGenericPopup.Instance.popupLifes.gameObject.activeSelf);
+		Assert.Equal(1, God.usuari.Lifes);
+		Assert.Null(God.matchToPlay);
+		UIGenericPopup.Instance.Hide();
+
+		// An item picked goes into the match and is used up; one not held cannot be picked.
+		God.usuari.Lifes = 10;
+		God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_2X].Quantity = 0;
+		God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity = 2;
+		select.UpdateData();
+		Assert.False(select.toggleItems[(int)ItemConsumable.EItemConsumable.IC_2X].interactable);
+		select.toggleItems[(int)ItemConsumable.EItemConsumable.IC_PRECISION].isOn = true;
+		select.OnButtonPlay();
+		Assert.Equal(8, God.usuari.Lifes);
+		Assert.Equal(1, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity);
+		Assert.Equal(new[] { ItemConsumable.EItemConsumable.IC_PRECISION }, God.matchToPlay.MatchData.Items);
+		Assert.Same(God.usuari.userTeam.players[2], God.matchToPlay.MatchData.ControllerPlayer);
+
+		// A match for glory costs the entry price of the player's rank (silver) and one life; the
+		// career match it is played on stays as it was.
+		God.store.awardCurrency(false, 300);
+		UIPlayerSelect.gameType = MatchData.EGameType.Multiplayer;
+		UIPlayerSelect.forFun = false;
+		UIPlayerSelect.multiEntryFriend = null;
+		UIPlayerSelect.multiplayerFunFriend = null;
+		select.UpdateData();
+		Assert.True(select.boxEntryPrice.activeSelf);
+		Assert.Equal("250", select.textEntryPrice.text);
+		select.OnButtonPlay();
+		Assert.Equal(50, God.usuari.SoftCurrency);
+		Assert.Equal(7, God.usuari.Lifes);
+		MatchMulti multi = Assert.IsType<MatchMulti>(God.matchToPlay);
+		Assert.Equal(MatchData.EGameType.Multiplayer, multi.MatchData.GameType);
+		Assert.Equal(MultiplayerEntry.rand_new, multi.Entry.tipo);
+		Assert.Equal(MatchData.EGameType.Arcade, God.arcadeData[0].Matches[0].MatchData.GameType);
+
+		// Short of the entry price: the conversion popup, and no match.
+		God.matchToPlay = null;
+		select.UpdateData();
+		select.OnButtonPlay();
+		Assert.True(UIGenericPopup.Instance.popupConversion.gameObject.activeSelf);
+		Assert.Null(God.matchToPlay);
+		Assert.Equal(7, God.usuari.Lifes);
+	}
+
+	// ---- player edit ----
+
+	[Fact]
+	public void PlayerEditBuysAndEquipsAnItem()
+	{
+		World.Boot();
+		UIHome home = Home();
+		UIPlayerEdit edit = home.uiPlayerEdit;
+		Player player = God.usuari.userTeam.players[0];
+		player.level = 5;
+		God.store.awardCurrency(false, 500);
+
+		edit.startPlayerEdit(0);
+		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Shoes);
+		Assert.True(edit.equipped.activeSelf);
+		// The next shoes need level 3 and cost 300 soft coins.
+		edit.OnButtonNextItem();
+		Assert.True(edit.buttonBuy.activeSelf);
+		Assert.Equal("300", edit.textPrice.text);
+
+		edit.OnButtonBuy();
+		Assert.Equal(200, God.usuari.SoftCurrency);
+		Assert.Equal(161, player.avatar.shoes);
+		Assert.True(edit.equipped.activeSelf);
+		Assert.False(edit.buttonBuy.activeSelf);
+		// Saved, and the avatar's textures baked again with the new shoes.
+		Assert.Equal(161, God.gameStates.loadUser().userTeam.players[0].avatar.shoes);
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, player.avatar.getCacheNameSkin())));
+	}
+
+	[Fact]
+	public void PlayerEditPricesAndShortfalls()
+	{
+		World.Boot();
+		UIHome home = Home();
+		UIPlayerEdit edit = home.uiPlayerEdit;
+		Player player = God.usuari.userTeam.players[0];
+		player.level = 5;
+		int shoes = player.avatar.shoes;
+		God.store.awardCurrency(false, 100);
+
+		edit.startPlayerEdit(0);
+		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Shoes);
+		edit.OnButtonNextItem();
+		// Short of soft coins: the conversion popup.
+		edit.OnButtonBuy();
+		Assert.True(UIGenericPopup.Instance.popupConversion.gameObject.activeSelf);
+		Assert.Equal(shoes, player.avatar.shoes);
+		UIGenericPopup.Instance.Hide();
+
+		// Below the level it needs (6), an item is unlocked for its hard price; short of it, the shop.
+		edit.OnButtonNextItem();
+		Assert.True(edit.buttonUnlock.activeSelf);
+		Assert.False(edit.buttonBuy.activeSelf);
+		Assert.Equal("2", edit.textPrice.text);
+		edit.OnButtonBuy();
+		Assert.True(UIGenericPopup.Instance.shop.gameObject.activeSelf);
+		Assert.Equal(shoes, player.avatar.shoes);
+		Assert.Equal(100, God.usuari.SoftCurrency);
+
+		// A face change costs the price of the player's rank.
+		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Hair);
+		edit.OnButtonNextItem();
+		Assert.True(edit.buttonBuy.activeSelf);
+		Assert.Equal("" + StoreValues.CUSTOMIZE_HAIR[0].val, edit.textPrice.text);
+	}
+
+	[Fact]
+	public void PlayerEditTutorialStageFourAdvancesToTheBack()
+	{
+		World.Boot();
+		UIHome home = Home();
+		UIPlayerEdit edit = home.uiPlayerEdit;
+		Tutorial tutorial = God.instance.tutorial;
+		tutorial.status = Tutorial.ETutorialState.T_FASE4_ITEM;
+		tutorial.step = 4;
+
+		edit.startPlayerEdit(0);
+		edit.gameObject.SetActive(true);
+		home.SetCurrentScreen(EHomeSrcreen.HS_PLAYER_EDIT);
+		// The ball to equip is given, and the coach speaks.
+		Assert.Equal(5, tutorial.step);
+		Assert.True(God.usuari.hasRewardedItem(184));
+		CloseBoss();
+		Assert.Equal(6, tutorial.step);
+
+		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Ball);
+		Assert.Equal(7, tutorial.step);
+		for (int i = 0; i < 10 && tutorial.step == 7; i++)
+			edit.OnButtonNextItem();
+		Assert.Equal(8, tutorial.step);
+		Assert.True(edit.buttonEquip.activeSelf);
+
+		edit.OnButtonEquip();
+		Assert.Equal(9, tutorial.step);
+		Assert.Equal(184, God.usuari.userTeam.players[0].avatar.ball);
+		Assert.False(God.usuari.hasRewardedItem(184));
+		Assert.Equal(0, God.usuari.SoftCurrency + God.usuari.HardCurrency);
+	}
+
+	// ---- power change and legendary draft ----
+
+	[Fact]
+	public void PowerChangeAndLegendaryDraftSpendTheirPrices()
+	{
+		World.Boot();
+		UIHome home = Home();
+		Player player = God.usuari.userTeam.players[0];
+		EPowerType before = player.activePowers[0].powerType;
+		God.store.awardCurrency(true, StoreValues.SHUFFLE_POWERUP[0].val + StoreValues.PURCHASE_LEGENDARY.val);
+
+		UIPlayerSelect select = home.uiPlayerSelect;
+		MainArcadeController.iCurrentPlayer = 0;
+		UIPlayerSelect.gameType = MatchData.EGameType.Arcade;
+		select.match = God.arcadeData[0].Matches[0];
+		select.UpdateData();
+		select.OnButtonPowerChange();
+		Assert.Equal(StoreValues.PURCHASE_LEGENDARY.val, God.usuari.HardCurrency);
+		PowerUp power = player.activePowers[0];
+		Assert.NotEqual(before, power.powerType);
+		Assert.Equal(God.usuari.powerupLevels[(int)power.powerType], power.level);
+		Assert.Equal(power.powerType, God.gameStates.loadUser().userTeam.players[0].activePowers[0].powerType);
+
+		home.uiLegendaryDraft.OnButtonBuy();
+		Assert.Equal(0, God.usuari.HardCurrency);
+		Player legend = God.usuari.userTeam.players[1];
+		Assert.Equal(Player.playerRank.Legend, legend.rank);
+		Assert.Contains(legend.avatar.model, LegendaryPlayerData.models);
+		Assert.Equal(Player.playerRank.Legend, God.gameStates.loadUser().userTeam.players[1].rank);
+	}
+
+	[Fact]
+	public void PowerChangeAndLegendaryDraftRefuseWithoutCoinsOrRoom()
+	{
+		World.Boot();
+		UIHome home = Home();
+		Player player = God.usuari.userTeam.players[0];
+		EPowerType before = player.activePowers[0].powerType;
+
+		// No hard coins: the shop opens, the powers stay.
+		UIPlayerSelect select = home.uiPlayerSelect;
+		MainArcadeController.iCurrentPlayer = 0;
+		UIPlayerSelect.gameType = MatchData.EGameType.Arcade;
+		select.match = God.arcadeData[0].Matches[0];
+		select.UpdateData();
+		select.OnButtonPowerChange();
+		Assert.True(UIGenericPopup.Instance.shop.gameObject.activeSelf);
+		Assert.Equal(before, player.activePowers[0].powerType);
+		UIGenericPopup.Instance.HideShop();
+
+		// A full team: the user is told, and nothing is charged.
+		for (int i = 1; i < 5; i++)
+			God.usuari.userTeam.players[i] = new Player().createBronzePlayer();
+		God.store.awardCurrency(true, StoreValues.PURCHASE_LEGENDARY.val);
+		home.uiLegendaryDraft.OnButtonBuy();
+		Assert.True(UIGenericPopup.Instance.popupGeneric.gameObject.activeSelf);
+		Assert.Equal(StoreValues.PURCHASE_LEGENDARY.val, God.usuari.HardCurrency);
+		Assert.DoesNotContain(God.usuari.userTeam.players, p => p.rank == Player.playerRank.Legend);
+	}
+
+	// ---- home navigation ----
+
+	[Fact]
+	public void HomeNavigationRefreshesTheScreenAndBackClosesThePopupFirst()
+	{
+		World.Boot();
+		UIHome home = Home();
+		Player player = God.usuari.userTeam.players[0];
+		God.usuari.CampaignResults[0] = new MatchResult { result = MatchResult.TypeResult.Silver };
+		MainArcadeController.iCurrentPlayer = 0;
+
+		home.SetCurrentScreen(EHomeSrcreen.HS_PLAYER_POWER_UPS);
+		Assert.Equal(EHomeSrcreen.HS_PLAYER_POWER_UPS, home.currentStateEnum);
+		Assert.Equal(LocaleManager.getLiteral(player.activePowers[0].powerType.ToString()), home.uiPlayerPowerups.textPowers[0].text);
+		Assert.Equal("" + player.activePowers[0].level, home.uiPlayerPowerups.textLevels[0].text);
+
+		home.SetCurrentScreen(EHomeSrcreen.HS_LEADERBOARD);
+		Assert.Equal(EHomeSrcreen.HS_PLAYER_POWER_UPS, home.previousStateEnum);
+		Assert.Equal("1", home.uiLeaderboard.textSilver.text);
+		Assert.Equal("0", home.uiLeaderboard.textGold.text);
+
+		// The back key closes an open popup and does nothing else; a second later it presses Back.
+		home.uiLeaderboard.gameObject.SetActive(true);
+		bool backPressed = false;
+		Button back = new GameObject("ButtonBack").AddComponent<Button>();
+		back.onClick.AddListener(() => backPressed = true);
+		UIGenericPopup.Instance.ShowGeneric("title", "text", true, null);
+		Host.SetKeyDown(KeyCode.Escape);
+		Host.Frame(1);
+		Assert.False(UIGenericPopup.Instance.IsVisible());
+		Assert.False(backPressed);
+		Host.Frame(31);
+		Host.SetKeyDown(KeyCode.Escape);
+		Host.Frame(1);
+		Assert.True(backPressed);
+	}
+
+	// ---- friend picker ----
+
+	[Fact]
+	public void FriendPickerGivesTheChosenFriendToTheMultiplayerScreen()
+	{
+		World.Boot();
+		God.instance.tutorial.SkipAll();
+		God.usuari.generateUniqueSaveName();
+		ProfileData ana = new ProfileData();
+		ana.NamePlayer = "Ana";
+		ana.FacebookID = "fb-ana";
+		ProfileData bob = new ProfileData();
+		bob.NamePlayer = "Bob";
+		bob.FacebookID = "fb-bob";
+		God.userFriends = new Dictionary<string, ProfileData> { { ana.FacebookID, ana }, { bob.FacebookID, bob } };
+
+		UIHome home = Home();
+		UIMultiplayer multi = Screen<UIMultiplayer>(home.animBody.gameObject, "Multiplayer");
+		GameObject go = multi.gameObject;
+		multi.tutorial = go.AddComponent<TutorialMultiplayer>();
+		multi.boxList = Child(go, "BoxList");
+		multi.content = Child(multi.boxList, "Content");
+		multi.buttonFriends = Child(go, "ButtonFriends");
+		multi.buttonForGlory = Child(go, "ButtonForGlory");
+		multi.buttonForFun = Child(go, "ButtonForFun");
+		multi.popup = Child(go, "PopupMatchInfo");
+		go.SetActive(true);
+		home.uiMultiplayer = multi;
+		Host.Frame(1);
+
+		multi.OnButtonForFun();
+		UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;
+		Assert.True(picker.gameObject.activeSelf);
+		UIMCFriendsPopupEntry[] rows = picker.content.GetComponentsInChildren<UIMCFriendsPopupEntry>();
+		Assert.Equal(new[] { "Ana", "Bob" }, rows.Select(r => r.name.text));
+
+		// One friend only: picking Bob clears Ana.
+		rows[0].OnClick();
+		rows[1].OnClick();
+		Assert.False(rows[0].isOn());
+		picker.OnButtonAccept();
+
+		Assert.False(picker.gameObject.activeSelf);
+		Assert.Same(bob, UIPlayerSelect.multiplayerFunFriend);
+		Assert.True(UIPlayerSelect.forFun);
+		MatchMulti match = Assert.IsType<MatchMulti>(home.uiPlayerSelect.match);
+		Assert.Equal(MultiplayerEntry.friendly_new, match.Entry.tipo);
+		Assert.Equal("fb-bob", match.Entry.idPlayer2);
+		Assert.Equal(LocaleManager.getLiteral("multiplayer_fun_des"), home.uiPlayerSelect.textMissionDes.text);
+	}
+}

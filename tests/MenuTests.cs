@@ -1,0 +1,531 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 8: the popups, the header and the first commit's menu screens, in the menu scenes as
+// start/MenuScenes.cs builds them, with the game server stand-in answering.
+public class MenuTests
+{
+	public MenuTests()
+	{
+		Connection.swipe2Url = GameServer.Server.Start(0);
+		World.Boot();
+		God.eventsData = null;
+		God.mensajes = null;
+		Billing.AnswerPaid(false);
+		Host.Scenes["main_menu"] = () => Scenes.MainMenu();
+		Host.Scenes["CreateCharScene"] = () => Scenes.CreateCharScene();
+	}
+
+	// Runs frames until the condition holds (the server's replies arrive on other threads).
+	static void RunUntil(Func<bool> condition)
+	{
+		for (int i = 0; i < 1000 && !condition(); i++)
+		{
+			Host.Frame(1);
+			Thread.Sleep(2);
+		}
+		if (!condition()) System.IO.File.WriteAllText("/tmp/h8-log.txt", string.Join("\n", Log));
+		Assert.True(condition());
+	}
+	static List<string> Log = new List<string>();
+	static MenuTests()
+	{
+		Application.logMessageReceived += (c, st, t) => { if (t != LogType.Log) Log.Add(t + ": " + c + "\n" + st); };
+	}
+
+	// The main menu as the game opens it once the init data of the server is in.
+	static UIHome OpenMainMenu()
+	{
+		RunUntil(() => God.hasToUpdateUser);
+		Application.LoadLevel("main_menu");
+		Host.Frame(2);
+		return UIHome.Instance;
+	}
+
+	static ServerDataUpdates Daily()
+	{
+		string reply = null;
+		ServerData.getDailyData((data, success) => reply = data);
+		RunUntil(() => reply != null);
+		return God.gameStates.loadServerUpdate(reply);
+	}
+
+	[Fact]
+	public void CreateCharacterSavesABronzePlayerAndOpensTheMainMenu()
+	{
+		Host.Scenes["main_menu"] = () => { };
+		Application.LoadLevel("CreateCharScene");
+		Host.Frame(2);
+		UICreateCharacter ui = UnityEngine.Object.FindObjectOfType<UICreateCharacter>();
+		Assert.True(UIGenericPopup.Instance.boss.gameObject.activeSelf);
+
+		ui.changeSex(false);
+		Assert.Equal(ui.selectedColor, ui.buttonFemale.color);
+		ui.changeSkin(false);
+		Assert.Equal(ui.selectedColor, ui.buttonBlack.colors.normalColor);
+		ui.playerName.text = "Nadia";
+		ui.nameEndEdit();
+		ui.playerNumber.text = "23";
+		ui.numberEndEdit();
+		ui.continueButton();
+		Host.Frame(2);
+
+		Assert.Equal("main_menu", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt("first_player_created", 0));
+		Player saved = God.gameStates.loadUser().userTeam.players[0];
+		Assert.Equal("Nadia", saved.name);
+		Assert.Equal("23", saved.numero);
+		Assert.Equal(Player.playerRank.Bronze, saved.rank);
+		Assert.False(saved.avatar.isMale);
+		Assert.True(saved.avatar.isBlack);
+	}
+
+	[Fact]
+	public void CreateCharacterTakesAnEmptyNameAsTypedAndRunsOnlyOnce()
+	{
+		Host.Scenes["main_menu"] = () => { };
+		Application.LoadLevel("CreateCharScene");
+		Host.Frame(2);
+		UICreateCharacter ui = UnityEngine.Object.FindObjectOfType<UICreateCharacter>();
+		ui.playerName.text = string.Empty;
+		ui.nameEndEdit();
+		ui.continueButton();
+		Host.Frame(2);
+		Assert.Equal("main_menu", Application.loadedLevelName);
+		Assert.Equal(string.Empty, God.gameStates.loadUser().userTeam.players[0].name);
+
+		// With a first player made, the screen sets nothing up: no coach, no player.
+		Application.LoadLevel("CreateCharScene");
+		Host.Frame(2);
+		Assert.False(UIGenericPopup.Instance.boss.gameObject.activeSelf);
+		Assert.Equal(string.Empty, UnityEngine.Object.FindObjectOfType<UICreateCharacter>().playerName.text);
+	}
+
+	[Fact]
+	public void TooFewLivesOpenTheLivesPopupWhoseAnswersRefillAddOrAsk()
+	{
+		UIHome home = OpenMainMenu();
+		UIGenericPopup popup = UIGenericPopup.Instance;
+		Match match = new Match(null, null, new MatchData());
+		match.MatchData.GameType = MatchData.EGameType.Arcade;
+		match.MatchData.Playground = 3;
+		God.usuari.Lifes = 1;
+
+		Assert.False(God.CanPlay(match));
+		Assert.True(popup.popupLifes.gameObject.activeSelf);
+		Assert.Equal(LocaleManager.getLiteral("title_no_lifes"), popup.popupLifes.textTitle.text);
+
+		// Buy: 10 hard coins refill the lives.
+		God.store.awardCurrency(true, 25);
+		popup.popupLifes.OnBuy();
+		Assert.Equal(God.maxLifes, God.usuari.Lifes);
+		Assert.Equal(15, God.usuari.HardCurrency);
+		Assert.False(popup.IsVisible());
+
+		// Video: one life more, never past the cap.
+		God.usuari.Lifes = 0;
+		God.CanPlay(match);
+		popup.popupLifes.OnVideo();
+		Assert.Equal(1, God.usuari.Lifes);
+		Assert.Equal("1", home.uiHeader.textLifes.text);
+		God.usuari.Lifes = God.maxLifes;
+		God.showPopupVidas();
+		popup.popupLifes.OnVideo();
+		Assert.Equal(God.maxLifes, God.usuari.Lifes);
+
+		// Wait: asks the friends through Facebook, which is not logged in here; nothing is given.
+		God.usuari.Lifes = 0;
+		God.CanPlay(match);
+		popup.popupLifes.OnWait();
+		Assert.Equal(LocaleManager.getLiteral("ask_for_lifes"), popup.popupGeneric.textTitle.text);
+		popup.popupGeneric.OnOk();
+		Assert.False(popup.IsVisible());
+		Assert.Equal(0, God.usuari.Lifes);
+		Assert.Equal(15, God.usuari.HardCurrency);
+	}
+
+	[Fact]
+	public void SpendingCurrencyPaysOpensTheShopOrConvertsSoftCoins()
+	{
+		OpenMainMenu();
+		UIGenericPopup popup = UIGenericPopup.Instance;
+		God.store.awardCurrency(false, 100);
+		God.store.awardCurrency(true, 100);
+		List<bool> answers = new List<bool>();
+
+		God.store.spendCurrency(new StoreValues.Price(StoreValues.CoinType.SoftCoin, 60), ok => answers.Add(ok));
+		Assert.Equal(new[] { true }, answers);
+		Assert.Equal(40, God.usuari.SoftCurrency);
+		Assert.Equal(40, God.gameStates.loadUser().SoftCurrency);
+
+		// Not enough hard coins: the coin shop opens and nothing is spent.
+		God.store.spendCurrency(new StoreValues.Price(StoreValues.CoinType.HardCoin, 500), ok => answers.Add(ok));
+		Assert.Equal(new[] { true, false }, answers);
+		Assert.True(popup.shop.gameObject.activeSelf);
+		Assert.Equal(100, God.usuari.HardCurrency);
+		popup.HideShop();
+
+		// Not enough soft coins: the shortfall of 560 is offered for 17 hard coins.
+		God.store.spendCurrency(new StoreValues.Price(StoreValues.CoinType.SoftCoin, 600), ok => answers.Add(ok));
+		Assert.True(popup.popupConversion.gameObject.activeSelf);
+		Assert.Equal(LocaleManager.formatNumber(17), popup.popupConversion.textCost.text);
+		popup.popupConversion.OnOk();
+		Assert.Equal(new[] { true, false, true }, answers);
+		Assert.Equal(0, God.usuari.SoftCurrency);
+		Assert.Equal(83, God.usuari.HardCurrency);
+		Assert.False(popup.IsVisible());
+	}
+
+	[Fact]
+	public void TheBalanceCheckRestoresATamperedBalanceButKeepsAConversion()
+	{
+		OpenMainMenu();
+		God.store.awardCurrency(true, 100);
+		God.store.awardCurrency(false, 50);
+
+		// A conversion spends hard coins through the soft path; the new hard balance stands.
+		God.store.spendCurrency(new StoreValues.Price(StoreValues.CoinType.SoftCoin, 150), null);
+		UIGenericPopup.Instance.popupConversion.OnOk();
+		Assert.Equal(97, God.usuari.HardCurrency);
+		God.store.forceCurrencyLegal(true);
+		Assert.Equal(97, God.usuari.HardCurrency);
+
+		// Coins put in behind the store's back are taken away again, before a purchase too.
+		God.usuari.HardCurrency = 5000;
+		God.store.forceCurrencyLegal(true);
+		Assert.Equal(97, God.usuari.HardCurrency);
+		God.usuari.HardCurrency = 5000;
+		bool paid = true;
+		God.store.spendCurrency(new StoreValues.Price(StoreValues.CoinType.HardCoin, 1000), ok => paid = ok);
+		Assert.False(paid);
+		Assert.Equal(97, God.usuari.HardCurrency);
+	}
+
+	[Fact]
+	public void TheDraftSellsAPlayerIntoTheTeamAndTheTeamManagerDeletesOne()
+	{
+		UIHome home = OpenMainMenu();
+		UIPlayerDraft draft = UnityEngine.Object.FindObjectOfType<UIPlayerDraft>();
+		draft.showPossibleBuys();
+		Host.Frame(5);
+		Assert.Equal("600", draft.costBronzePlayer.text);
+		Assert.Equal("5000", draft.costSilverPlayer.text);
+		Assert.Equal("95", draft.costGoldPlayer.text);
+		Assert.NotEqual(string.Empty, draft.goldLevel.text);
+
+		God.store.awardCurrency(false, 1000);
+		draft.buyBronzePlayer();
+		Player bought = God.usuari.userTeam.players[1];
+		Assert.NotNull(bought);
+		Assert.Equal(Player.playerRank.Bronze, bought.rank);
+		Assert.Equal(draft.bronzeLevel.text, bought.avatar.name);
+		Assert.Equal(400, God.usuari.SoftCurrency);
+		Assert.NotNull(God.gameStates.loadUser().userTeam.players[1]);
+		Host.Frame(5);
+
+		// Deleting asks first; the confirmed slot is freed and saved.
+		home.uiTeamManager.deletePlayer(1);
+		UIGenericPopup popup = UIGenericPopup.Instance;
+		Assert.True(popup.popupDeletePlayer.gameObject.activeSelf);
+		popup.popupDeletePlayer.OnOk();
+		Assert.Null(God.usuari.userTeam.players[1]);
+		Assert.Null(God.gameStates.loadUser().userTeam.players[1]);
+		Assert.False(popup.IsVisible());
+
+		// The first player stays, even confirmed.
+		home.uiTeamManager.deletePlayer(0);
+		popup.popupDeletePlayer.OnOk();
+		Assert.NotNull(God.usuari.userTeam.players[0]);
+	}
+
+	[Fact]
+	public void TheShopUpgradesPowerUpsSellsConsumablesAndPaysTheVideo()
+	{
+		UIHome home = OpenMainMenu();
+		UIShop shop = home.uiShop;
+		God.usuari.userTeam.players[1] = new Player().createGoldPlayer();
+		God.store.awardCurrency(false, 1000);
+		God.store.awardCurrency(true, 10);
+		shop.UpdateData();
+		Assert.Equal(LocaleManager.formatNumber(500), shop.powerups_cost[0].text);
+
+		shop.PurchasePowerupButton(0);
+		Assert.Equal(2, God.usuari.powerupLevels[(int)EPowerType.P_PRECISION]);
+		Assert.Equal(500, God.usuari.SoftCurrency);
+		foreach (Player p in new[] { God.usuari.userTeam.players[0], God.usuari.userTeam.players[1] })
+			foreach (PowerUp power in p.activePowers)
+				if (power != null)
+					Assert.Equal(God.usuari.powerupLevels[(int)power.powerType], power.level);
+		Assert.Equal(LocaleManager.formatNumber(2000), shop.powerups_cost[0].text);
+
+		int precision = God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity;
+		shop.PurchaseItemButton(1);
+		Assert.Equal(precision + 1, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity);
+		Assert.Equal(6, God.usuari.HardCurrency);
+
+		shop.ViewVideo();
+		Assert.Equal(7, God.usuari.HardCurrency);
+
+		// An extra life slot is sold through billing, which answers unpaid here.
+		int slots = God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity;
+		shop.PurchaseItemButton(4);
+		Host.Frame(2);
+		Assert.Equal(slots, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity);
+		Assert.Equal(7, God.usuari.HardCurrency);
+	}
+
+	[Fact]
+	public void ClaimingACompletedDailyMissionGivesItsBallOnce()
+	{
+		UIHome home = OpenMainMenu();
+		RunUntil(() => God.missionsData != null && God.missionsData.Count == 3);
+		int i = God.missionsData.FindIndex(m => m.difficulty == 0 || m.difficulty == 1);
+		Mission mission = God.missionsData[i];
+		mission.currentValue = mission.valueToComplete;
+		int balls = God.usuari.GoodRouletteBalls + God.usuari.BadRouletteBalls;
+
+		home.uiMissions.claimReward(i);
+		home.uiMissions.claimReward(i);
+
+		Assert.Equal(balls + 1, God.usuari.GoodRouletteBalls + God.usuari.BadRouletteBalls);
+		Assert.True(mission.claimedReward);
+		Assert.True(God.gameStates.loadMissions()[i].claimedReward);
+		Assert.True(home.uiMissions.footer.alertIcon.activeSelf);
+		RunUntil(() => Daily().daily[i].paid);
+	}
+
+	[Fact]
+	public void TheAchievementsScreenListsTheirStatesAndPaysAClaimOnce()
+	{
+		UIHome home = OpenMainMenu();
+		List<string> ids = new List<string>(God.logros.logros.Keys);
+		God.logros.CompletarLogro(ids[0]);
+		God.logros.CompletarLogro(ids[1]);
+		God.logros.CobrarLogro(ids[1]);
+		int hard = God.usuari.HardCurrency;
+
+		home.uiAchievements.UpdateData();
+		Host.Frame(1);
+		UIMCAchievementEntry[] entries = home.uiAchievements.content.GetComponentsInChildren<UIMCAchievementEntry>(true);
+		Assert.Equal(God.logros.logros.Count, entries.Length);
+		UIMCAchievementEntry done = Array.Find(entries, e => e.name.text == God.logros.logros[ids[0]].title);
+		UIMCAchievementEntry paid = Array.Find(entries, e => e.name.text == God.logros.logros[ids[1]].title);
+		UIMCAchievementEntry open = Array.Find(entries, e => e.name.text == God.logros.logros[ids[2]].title);
+		Assert.True(done.button.activeSelf);
+		Assert.True(paid.okay.activeSelf && !paid.button.activeSelf);
+		Assert.True(open.reward.activeSelf && !open.button.activeSelf && !open.okay.activeSelf);
+
+		done.OnAccept();
+		done.OnAccept();
+		Assert.Equal(hard + God.logros.logros[ids[0]].reward, God.usuari.HardCurrency);
+		Assert.True(done.okay.activeSelf && !done.button.activeSelf);
+		Assert.True(God.gameStates.loadUser().LogrosDone[ids[0]] == Logros.LOGRO_PAID);
+	}
+
+	[Fact]
+	public void MailGiftsAreGivenOnceAndDeletedOnTheServer()
+	{
+		UIHome home = OpenMainMenu();
+		RunUntil(() => ServerData.isCloudConnected());
+		ItemClothing item = God.itemCollection.Closet[ItemClothing.ItemType.Shirt][0];
+		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_SOFT + "0", "coins", 250);
+		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_ITEM + item.ItemID, "item", 1);
+		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_VIDA + "0", "life", 1);
+		God.mensajes = Daily().mensajes;
+		God.usuari.Lifes = 3;
+		int soft = God.usuari.SoftCurrency;
+
+		home.uiMail.UpdateData();
+		Host.Frame(1);
+		UIMCMailEntry[] entries = home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true);
+		Assert.Equal(3, entries.Length);
+		Assert.Equal("3", home.uiMail.mailButtonCounters[0].transform.FindChild("Text").GetComponent<Text>().text);
+		foreach (UIMCMailEntry entry in entries)
+			entry.OnAccept();
+		Host.Frame(1);
+
+		Assert.Equal(soft + 250, God.usuari.SoftCurrency);
+		Assert.Equal(1, God.usuari.RewardedItems[item.ItemID]);
+		Assert.True(UIGenericPopup.Instance.itemRewarded.activeSelf);
+		Assert.Equal(4, God.usuari.Lifes);
+		Assert.Empty(home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true));
+		RunUntil(() => God.mensajes.Count == 0);
+		Assert.Empty(Daily().mensajes);
+		Assert.False(home.uiMail.mailButtonCounters[0].activeSelf);
+	}
+
+	[Fact]
+	public void OptionsSaveTheTogglesAndReportLoginsAndARefusedPromoCode()
+	{
+		OpenMainMenu();
+		UIOptions options = UnityEngine.Object.FindObjectOfType<UIOptions>();
+		options.toggleSoundChange(false);
+		options.toggleQualityChange(false);
+		options.ToggleHandChange(false);
+		options.UpdateData();
+		Assert.False(options.sound_toggle.isOn);
+		Assert.True(AudioListener.pause);
+		Assert.True(options.graphics_toggleOff.gameObject.activeSelf);
+		Assert.Equal(LocaleManager.getLiteral("_low_quality"), options.textQuality.text);
+		Assert.True(options.gotoggleHandOff.activeSelf);
+		Assert.Equal(LocaleManager.getLiteral("left_handed"), options.textHand.text);
+		options.toggleSoundChange(true);
+		Assert.False(AudioListener.pause);
+
+		options.fbButtonClick();
+		Assert.Equal(LocaleManager.getLiteral("_fb_login"), options.fb_button_text.text);
+		Assert.True(options.fb_button.interactable);
+		options.gplusButtonClick();
+		Host.Frame(1);
+		Assert.Equal(LocaleManager.getLiteral("_gplus_login"), options.gplus_button_text.text);
+
+		options.promo_code.text = "NOT-A-CODE";
+		options.promoCodeButtonClick();
+		UIGenericPopup popup = UIGenericPopup.Instance;
+		RunUntil(() => popup.popupGeneric.gameObject.activeSelf);
+		Assert.Equal(LocaleManager.getLiteral("_promocode_error_title"), popup.popupGeneric.textTitle.text);
+		popup.popupGeneric.OnOk();
+		Assert.False(popup.IsVisible());
+	}
+
+	[Fact]
+	public void TheEventsScreenShowsTheServersEventAndTheMultiplayerScreenItsMatches()
+	{
+		UIHome home = OpenMainMenu();
+		RunUntil(() => God.eventsData != null);
+		UIEvents events = home.uiEvents;
+		events.rankNumber.text = string.Empty;
+		events.UpdateData();
+		Assert.True(events.eventActive.activeSelf);
+		Assert.Equal(LocaleManager.getLiteral(God.eventsData.EventName), events.eventTitle.text);
+		Assert.Equal(LocaleManager.formatNumber(God.eventsData.individualRanking[0]), events.progressBar.transform.FindChild("TextLvl1").GetComponent<Text>().text);
+		Assert.Equal(LocaleManager.formatNumber(God.eventsData.individualRanking[1]), events.reward2.transform.FindChild("Tick").FindChild("Text").GetComponent<Text>().text);
+		RunUntil(() => events.rankNumber.text == "-");
+		Assert.Equal("0", events.scoreTitle.text);
+
+		string reply = null;
+		ServerData.newMatchFriend("friend-7", "3", "25", God.gameStates.GetAsString(new MatchData()), (data, success) => reply = data);
+		RunUntil(() => reply != null);
+		UIMultiplayer multi = home.uiMultiplayer;
+		multi.UpdateData();
+		RunUntil(() => multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length == 1);
+		Assert.True(multi.boxList.activeSelf);
+		Assert.Equal("3", multi.content.GetComponentInChildren<UIMCMultiplayerEntry>().level.text);
+	}
+
+	[Fact]
+	public void TheMainMenuAppliesTheServersDataAndAsksForARatingAfterPlaying()
+	{
+		OpenMainMenu();
+		RunUntil(() => God.eventsData != null && God.missionsData != null && God.missionsData.Count == 3);
+		ServerDataUpdates daily = Daily();
+		for (int i = 0; i < 3; i++)
+			Assert.Equal(daily.daily[i].id, God.missionsData[i].missionID.ToString());
+		Assert.Equal(daily.dailyId, God.missionDayID);
+		Assert.Equal(3, God.gameStates.loadMissions().Count);
+		Assert.Equal(daily.daily[0].id, God.gameStates.loadMissions()[0].missionID.ToString());
+		Assert.Equal(God.tempServerData.getEventFromID(daily.evento.evento.id).IDEvento, God.eventsData.IDEvento);
+		Assert.Equal(daily.evento.evento.endDate, God.eventsData.EndDate);
+
+		UIGenericPopup popup = UIGenericPopup.Instance;
+		God.gameTotalSpentTime = 600;
+		Host.Frame(31);
+		Assert.False(popup.popupRateApp.activeSelf);
+		God.gameTotalSpentTime = 721;
+		Host.Frame(31);
+		Assert.True(popup.popupRateApp.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("swipe2-userReviewState", 0));
+
+		// Later: asked again after 2880 s, then not again within the two days that follow.
+		popup.OnRateAppCancel();
+		God.gameTotalSpentTime = 2881;
+		Host.Frame(31);
+		Assert.True(popup.popupRateApp.activeSelf);
+		popup.OnRateAppCancel();
+		Host.Frame(31);
+		Assert.Equal(3, PlayerPrefs.GetInt("swipe2-userReviewState", 0));
+	}
+
+	[Fact]
+	public void ATutorialStageIsSavedAndEveryListenerFollowsIt()
+	{
+		OpenMainMenu();
+		Tutorial tutorial = God.instance.tutorial;
+		TutorialDraft draft = UnityEngine.Object.FindObjectOfType<TutorialDraft>();
+		Assert.Contains(draft, tutorial.lTutorials);
+
+		tutorial.SetState(Tutorial.ETutorialState.T_FINISHED);
+		Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.gameStates.loadUser().tutorialState);
+		Assert.True(draft.buttonBuy1.interactable && draft.buttonBuy3.interactable);
+
+		tutorial.step = 4;
+		tutorial.SetState(Tutorial.ETutorialState.T_FASE3);
+		Assert.Equal(0, tutorial.step);
+		Assert.Equal(Tutorial.ETutorialState.T_FASE3, God.usuari.tutorialState);
+		Assert.Equal(Tutorial.ETutorialState.T_FASE3, God.gameStates.loadUser().tutorialState);
+		Assert.False(draft.buttonBuy1.interactable || draft.buttonBuy3.interactable);
+	}
+
+	[Fact]
+	public void PopupsAnswerThroughTheirButtonsAndTheRatingIsAskedUntilGiven()
+	{
+		OpenMainMenu();
+		UIGenericPopup popup = UIGenericPopup.Instance;
+		List<string> heard = new List<string>();
+
+		popup.ShowGeneric("T", "D", false, ok => heard.Add("generic " + ok));
+		Assert.False(popup.popupGeneric.buttonCancel.activeSelf);
+		Assert.Equal("D", popup.popupGeneric.textDescription.text);
+		popup.popupGeneric.OnOk();
+		Assert.True(popup.popupGeneric.gameObject.activeSelf);
+
+		// A new popup takes the place of the open one; Hide closes it, then runs its callback.
+		popup.ShowPopupDeletePlayer("I", "D", ok => heard.Add("delete " + ok));
+		Assert.False(popup.popupGeneric.gameObject.activeSelf);
+		popup.popupDeletePlayer.OnCancel();
+		popup.Hide(() => heard.Add("hidden " + popup.IsVisible()));
+
+		// Cancel of a purchase box answers no and closes it.
+		popup.ShowPopupRankShow("R", "D", StoreValues.RANK_UP_TO_GOLD, Player.playerRank.Silver, Player.playerRank.Gold, ok => heard.Add("rank " + ok));
+		Assert.Equal(LocaleManager.getLiteral("goldRank"), popup.rankShowTo.text);
+		Assert.Equal(LocaleManager.formatNumber(60), popup.popupRankShow.textCost.text);
+		popup.popupRankShow.OnCancel();
+		Assert.False(popup.IsVisible());
+
+		popup.showPopupLifes("L", "D", "10", action => heard.Add("lifes " + action));
+		popup.popupLifes.OnClose();
+		Assert.Equal(new[] { "generic True", "delete False", "hidden False", "rank False", "lifes CLOSE" }, heard);
+
+		popup.ShowPopupRateApp();
+		popup.OnRateAppOk();
+		Assert.False(popup.IsVisible());
+		Assert.Equal(1, PlayerPrefs.GetInt("swipe2-userhasreviewed", 0));
+	}
+
+	[Fact]
+	public void ASwipeIsReadFromTheTouchAndItsLongerAxis()
+	{
+		InputManager input = new GameObject("input").AddComponent<InputManager>();
+		InputManager.INPUT Gesture(Vector3 from, Vector3 to)
+		{
+			Host.SetMouse(from, true, true, false);
+			Assert.Equal(InputManager.INPUT.NONE, input.DetectSwipe());
+			Host.Frame(1);
+			Host.SetMouse(to, false, false, true);
+			InputManager.INPUT result = input.DetectSwipe();
+			Host.Frame(1);
+			return result;
+		}
+
+		Assert.Equal(InputManager.INPUT.SWIPE_LEFT, Gesture(new Vector3(300, 200, 0), new Vector3(100, 230, 0)));
+		Assert.Equal(InputManager.INPUT.SWIPE_RIGHT, Gesture(new Vector3(100, 200, 0), new Vector3(300, 150, 0)));
+		Assert.Equal(InputManager.INPUT.SWIPE_DOWN, Gesture(new Vector3(100, 400, 0), new Vector3(120, 100, 0)));
+		Assert.Equal(InputManager.INPUT.SWIPE_UP, Gesture(new Vector3(100, 100, 0), new Vector3(80, 400, 0)));
+		Assert.Equal(InputManager.INPUT.TAP, Gesture(new Vector3(100, 100, 0), new Vector3(105, 102, 0)));
+		Assert.Equal(InputManager.INPUT.NONE, input.DetectSwipe());
+	}
+}

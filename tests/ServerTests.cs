@@ -1,0 +1,294 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 7: the game server stand-in through ServerData and Connection, profile pictures,
+// achievements, billing and Facebook.
+public class ServerTests
+{
+	static string serverUrl;
+
+	public ServerTests()
+	{
+		serverUrl = GameServer.Server.Start(0);
+		Connection.swipe2Url = serverUrl;
+		God.hasToUpdateUser = false;
+		World.Boot();
+		RunUntil(() => God.hasToUpdateUser);
+	}
+
+	// Runs frames until the condition holds (the HTTP replies arrive on other threads).
+	static void RunUntil(Func<bool> condition)
+	{
+		for (int i = 0; i < 1000 && !condition(); i++)
+		{
+			Host.Frame(1);
+			Thread.Sleep(2);
+		}
+		Assert.True(condition());
+	}
+
+	// Makes a server call and runs frames until its reply arrives.
+	static string Call(Action<Connection.GeneralCallback> call)
+	{
+		string reply = null;
+		call((data, success) => reply = data);
+		RunUntil(() => reply != null);
+		return reply;
+	}
+
+	static ServerDataUpdates Daily()
+	{
+		return God.gameStates.loadServerUpdate(Call(cb => ServerData.getDailyData(cb)));
+	}
+
+	[Fact]
+	public void ServerRoundTrip()
+	{
+		// God.Start asked for the init data: the server's missions and events, with their hashes.
+		Assert.NotEmpty(God.tempServerData.misiones);
+		Assert.NotEmpty(God.tempServerData.eventos);
+		Assert.NotEmpty(God.tempServerData.camino);
+		Assert.False(string.IsNullOrEmpty(God.tempServerData.hm));
+		Assert.True(ServerData.isCloudConnected());
+
+		ServerDataUpdates daily = Daily();
+		Assert.Equal(3, daily.daily.Length);
+		foreach (DailyMissionUpdates d in daily.daily)
+			Assert.NotNull(God.tempServerData.getMissionFromID(d.id));
+		Assert.NotNull(God.tempServerData.getEventFromID(daily.evento.evento.id));
+		Assert.True(daily.dailyEnd > daily.thisTimeCheckin);
+
+		God.usuari.SoftCurrency = 4321;
+		God.usuari.versionNumber = 7;
+		Call(cb => ServerData.updateUserData(cb));
+		daily = Daily();
+		Assert.Equal(God.usuari.saveName, daily.usuario.saveName);
+		Assert.Equal(4321, daily.usuario.SoftCurrency);
+		Assert.Equal(7, daily.usuario.versionNumber);
+	}
+
+	[Fact]
+	public void ServerKeepsHashesChallengesMessagesAndClaims()
+	{
+		Call(cb => ServerData.updateUserData(cb));
+
+		// The campaigns are left out when the game holds the server's hash of them.
+		God.gameStates.setArcadeHash(God.tempServerData.hc);
+		ServerDataClass init = God.gameStates.loadServerData(Call(cb => ServerData.getInitData(cb)));
+		Assert.Null(init.camino);
+		Assert.NotEmpty(init.misiones);
+
+		// A friend challenge, answered, then deleted.
+		Call(cb => ServerData.newMatchFriend("friend-1", "3", "25", God.gameStates.GetAsString(new MatchData()), cb));
+		MultiplayerVO list = God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb)));
+		MultiplayerEntry entry = Assert.Single(list.lista);
+		Assert.Equal(MultiplayerEntry.friendly_pending, entry.tipo);
+		Assert.Equal(MultiplayerEntry.EMultiState.pending, entry.state);
+		Assert.Equal(25, entry.res1);
+		Assert.Equal("friend-1", entry.idPlayer2);
+		Assert.NotNull(entry.partidoDatos);
+
+		Call(cb => ServerData.respondFriendMatch(entry.idMultiplayer, "30", cb));
+		entry = God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb))).lista[0];
+		Assert.Equal(MultiplayerEntry.EMultiState.played, entry.state);
+		Assert.Equal(30, entry.res2);
+
+		Call(cb => ServerData.deleteMultiplayer(entry.idMultiplayer, cb));
+		Assert.Empty(God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb))).lista);
+
+		// A won match for glory is listed with its reward; the multiplayer rank follows.
+		Call(cb => ServerData.sendMultiChallenge("3", "1", "77", "40", "20", cb));
+		entry = God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb))).lista[0];
+		Assert.Equal(MultiplayerEntry.rand_result, entry.tipo);
+		Assert.Equal(500, entry.reward);
+		Assert.Equal(1, Daily().evento.evento.posMulti);
+
+		// A message in the mailbox, deleted.
+		int id = GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_SOFT + "0", "A gift", 100);
+		Mensaje m = Assert.Single(Daily().mensajes);
+		Assert.Equal(id, m.id);
+		Assert.Equal(100, m.regalo);
+		Assert.Equal("{\"error\":0}", Call(cb => ServerData.deleteMessage(id + string.Empty, cb)));
+		Assert.Empty(Daily().mensajes);
+
+		// A daily mission claimed is paid in later replies; a mission not of today is refused.
+		ServerDataUpdates daily = Daily();
+		CallbackMission claim = God.gameStates.LoadStateFromJson<CallbackMission>(Call(cb => ServerData.achieveDailyMission(daily.daily[1].id, cb)));
+		Assert.Equal(0, claim.error);
+		daily = Daily();
+		Assert.False(daily.daily[0].paid);
+		Assert.True(daily.daily[1].paid);
+		Assert.Equal(1, God.gameStates.LoadStateFromJson<CallbackMission>(Call(cb => ServerData.achieveDailyMission("-1", cb))).error);
+	}
+
+	[Fact]
+	public void ProfilePictureIsFetchedAndCached()
+	{
+		string url = serverUrl + "avatar/someone.png";
+		ProfileData first = new ProfileData();
+		first.Image = url;
+		RunUntil(() => first.ProfileImage != null && first.ProfileImage.width == 64);
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, Connection.Md5Sum(url))));
+
+		// From memory at once, without a frame.
+		ProfileData second = new ProfileData();
+		second.Image = url;
+		Assert.Same(first.ProfileImage, second.ProfileImage);
+
+		// From disk once memory is gone.
+		God.images = new ImageCache();
+		ProfileData third = new ProfileData();
+		third.Image = url;
+		Assert.Equal(64, third.ProfileImage.height);
+	}
+
+	[Fact]
+	public void FailedRequestsReportFailure()
+	{
+		// Nothing listens at this address.
+		Connection.swipe2Url = "http://127.0.0.1:9/";
+		bool? ok = null;
+		string text = null;
+		ServerData.getDailyData((data, success) => { text = data; ok = success; });
+		RunUntil(() => ok != null);
+		Assert.False(ok.Value);
+		Assert.Equal(string.Empty, text);
+		Assert.False(ServerData.isCloudConnected());
+
+		Texture2D tex = null;
+		ok = null;
+		God.connection.fetchImage("http://127.0.0.1:9/nothing.png", (t, success) => { tex = t; ok = success; });
+		RunUntil(() => ok != null);
+		Assert.False(ok.Value);
+		Assert.Null(tex);
+		Assert.False(God.images.has("http://127.0.0.1:9/nothing.png"));
+
+		// A promo code is never valid.
+		Connection.swipe2Url = serverUrl;
+		Assert.Equal("0", Call(cb => God.connection.postUrl(Connection.swipe2Url + "consume_promocode.php", new System.Collections.Generic.Dictionary<string, string> { { "code", "FREE" } }, cb)));
+	}
+
+	static UIMCAchievementEntry AchievementEntry()
+	{
+		GameObject go = new GameObject("AchievementEntry");
+		go.SetActive(false);
+		UIMCAchievementEntry entry = go.AddComponent<UIMCAchievementEntry>();
+		entry.name = new GameObject("Name").AddComponent<Text>();
+		entry.text = new GameObject("Text").AddComponent<Text>();
+		entry.price = new GameObject("Price").AddComponent<Text>();
+		entry.button = new GameObject("Button");
+		entry.okay = new GameObject("Okay");
+		entry.reward = new GameObject("Reward");
+		go.SetActive(true);
+		return entry;
+	}
+
+	[Fact]
+	public void AchievementRewardIsPaidOnce()
+	{
+		const string id = "ACHIEVEMENT_BANK_SHOT_ID";
+		int hard = God.usuari.HardCurrency;
+		Logro logro = God.logros.logros[id];
+
+		God.logros.CompletarLogro(id);
+		UIMCAchievementEntry entry = AchievementEntry();
+		entry.Fill(logro);
+		Assert.True(entry.button.activeSelf);
+
+		entry.OnAccept();
+		entry.OnAccept();
+		Assert.Equal(hard + logro.reward, God.usuari.HardCurrency);
+		Assert.Equal(Logros.LOGRO_PAID, God.gameStates.loadUser().LogrosDone[id]);
+	}
+
+	[Fact]
+	public void AchievementRules()
+	{
+		int hard = God.usuari.HardCurrency;
+
+		// Unknown ids do nothing; an achievement not done can't be claimed.
+		God.logros.CompletarLogro("NO_SUCH_ACHIEVEMENT");
+		God.logros.CobrarLogro("NO_SUCH_ACHIEVEMENT");
+		God.logros.CobrarLogro("ACHIEVEMENT_PERFECT_GAME_ID");
+		Assert.Equal(hard, God.usuari.HardCurrency);
+		Assert.Empty(God.usuari.LogrosDone);
+		Assert.False(God.logros.logros["ACHIEVEMENT_PERFECT_GAME_ID"].paid);
+
+		// Every id the game passes is known.
+		foreach (string known in new[] { "ACHIEVEMENT_ID_PLACEHOLDER", "ACHIEVEMENT_BUZZER_BEATER_ID", "ACHIEVEMENT_CLEAN_9_ID", "ACHIEVEMENT_STREAK_15_ID", "ACHIEVEMENT_MISSED_DUNK_ID", "ACHIEVEMENT_LOW_SCORE_ID", "YOUR_ACHIEVEMENT_ID_3", "ACHIEVEMENT_ID_PLACEHOLDER_2" })
+			Assert.True(God.logros.logros.ContainsKey(known), known);
+
+		// The state follows the user's saved LogrosDone (e.g. a cloud save replacing the user).
+		God.usuari.LogrosDone["ACHIEVEMENT_STREAK_3_ID"] = Logros.LOGRO_DONE;
+		God.usuari.LogrosDone["ACHIEVEMENT_STREAK_6_ID"] = Logros.LOGRO_PAID;
+		God.logros.updateLogrosState();
+		Assert.True(God.logros.logros["ACHIEVEMENT_STREAK_3_ID"].done);
+		Assert.False(God.logros.logros["ACHIEVEMENT_STREAK_3_ID"].paid);
+		Assert.True(God.logros.logros["ACHIEVEMENT_STREAK_6_ID"].paid);
+		God.logros.CobrarLogro("ACHIEVEMENT_STREAK_6_ID");
+		Assert.Equal(hard, God.usuari.HardCurrency);
+	}
+
+	[Fact]
+	public void CoinPackIsAwardedOnlyWhenPaid()
+	{
+		UICurrencyShop shop = new GameObject("CurrencyShop").AddComponent<UICurrencyShop>();
+		int hard = God.usuari.HardCurrency;
+		try
+		{
+			shop.OnStoreClicked(2);
+			Assert.Equal(hard, God.usuari.HardCurrency);
+
+			Billing.AnswerPaid(true);
+			shop.OnStoreClicked(2);
+			Assert.Equal(hard + 115, God.usuari.HardCurrency);
+			Assert.Equal(hard + 115, God.gameStates.loadUser().HardCurrency);
+		}
+		finally
+		{
+			Billing.AnswerPaid(false);
+		}
+	}
+
+	[Fact]
+	public void LifeSlotIsAwardedOnlyWhenPaid()
+	{
+		InAppBase store = InAppBase.GetInstance();
+		int slots = God.usuari.Items[4].Quantity;
+		try
+		{
+			store.RequestPurchase(store.getProductByID(6).name_id);
+			Assert.Equal(slots, God.usuari.Items[4].Quantity);
+
+			Billing.AnswerPaid(true);
+			store.RequestPurchase(store.getProductByID(6).name_id);
+			Assert.Equal(slots + 1, God.usuari.Items[4].Quantity);
+			Assert.Equal(God.startingLifes + 5 * (slots + 1), God.maxLifes);
+		}
+		finally
+		{
+			Billing.AnswerPaid(false);
+			God.maxLifes = God.startingLifes;
+		}
+	}
+
+	[Fact]
+	public void FacebookCallsReportNotLoggedIn()
+	{
+		bool? login = null;
+		God.facebookSwipe.LoginFB(res => login = res);
+		Assert.False(login);
+
+		bool? asked = null, sent = null;
+		God.facebookSwipe.askForLife(null, (data, success) => asked = success);
+		God.facebookSwipe.sendLife("friend-1", (data, success) => sent = success);
+		Assert.False(asked);
+		Assert.False(sent);
+		Assert.Null(God.facebookSwipe.findRequest("request-1"));
+		Assert.Equal(string.Empty, God.usuari.Perfil.FacebookID);
+	}
+}
