@@ -357,7 +357,7 @@ public static partial class Scenes
 		ui.multiplier.animator = ui.multiplier.gameObject.AddComponent<Animator>();
 		ui.multiplier.animatorText = ui.multiplier.textMultiplier.gameObject.AddComponent<Animator>();
 		ui.multiplier.colorMin = Color.white;
-		ui.multiplier.colorMax = Color.red;
+		ui.multiplier.colorMax = new Color(1f, 0.3f, 0f, 1f);
 
 		ui.scoreText = GsAdd<UIScoreText>(go, "ScoreText");
 		ui.scoreText.text = GsAdd<Text>(ui.scoreText.gameObject, "Text");

@@ -1,24 +1,35 @@
+using System;
+using System.Threading;
 using UnityEngine;
+using Xunit;
 
 // Shared test set-up: a fresh world (no objects, no saved data) and the booted God object.
 static class World
 {
 	public static void Reset()
 	{
+		Restart();
+		PlayerPrefs.DeleteAll();
+	}
+
+	// As a new start of the program: no objects and God's statics cleared, the saved data kept.
+	public static void Restart()
+	{
 		Host.Scenes["Empty"] = () => { };
 		Application.LoadLevel("Empty");
 		Host.Frame(1);
-		foreach (Transform t in Object.FindObjectsOfType<Transform>())
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			if (t != null && t.parent == null)
-				Object.Destroy(t.gameObject);
+				UnityEngine.Object.Destroy(t.gameObject);
 		Host.Frame(1);
-		PlayerPrefs.DeleteAll();
 		God.hasInited = false;
+		God.hasToUpdateUser = false;
 		God.instance = null;
 		God.usuari = null;
 		God.arcadeData = null;
 		God.matchToPlay = null;
 		Time.timeScale = 1f;
+		Connection.swipe2Url = GameServer.Server.Start(0);
 	}
 
 	// A fresh world with the persistent God object booted as the first scene holds it.
@@ -28,5 +39,16 @@ static class World
 		God god = Scenes.BuildGod();
 		Host.Frame(1);
 		return god;
+	}
+
+	// Runs frames until the condition holds (server replies arrive on other threads).
+	public static void RunUntil(Func<bool> condition)
+	{
+		for (int i = 0; i < 1000 && !condition(); i++)
+		{
+			Host.Frame(1);
+			Thread.Sleep(2);
+		}
+		Assert.True(condition());
 	}
 }
