@@ -267,7 +267,7 @@ public static partial class Scenes
 		game.freeThrowPosition2.position = new Vector3(4.6f, 0f, 1f);
 		game.freeThrowPositionCenter = GsChild(court, "FreeThrowPositionCenter").transform;
 		game.freeThrowPositionCenter.position = new Vector3(4.6f, 0f, 0f);
-		GsChild(court, "floor");
+		GsChild(court, "floor").AddComponent<Collider>();
 	}
 
 	// A player of the match: its state controller, input, powers, the customizer that loads its

@@ -279,14 +279,14 @@ public class CareerMenuTests
 	}
 
 	// Back to the map, as the end of a match asks it: the menu camera crosses over to the arcade.
-	static void GoToArcade()
+	static void GoToArcade(bool completedMission = false)
 	{
 		CameraMainController.vullAnarATemEdit = false;
 		CameraMainController.vullAanarATeam = false;
 		CameraMainController.vullAanarAMulti = false;
 		CameraMainController.vullAanarAEvento = false;
 		MainArcadeController.cartoonTypeToShow = EditedMatch.PopupType.None;
-		MainArcadeController.completedMission = false;
+		MainArcadeController.completedMission = completedMission;
 		MainArcadeController.goToArcade = true;
 		Host.Frame(6);
 	}
@@ -331,16 +331,17 @@ public class CareerMenuTests
 
 		UIHome home = Home();
 		MainArcadeController arcade = Arcade(home);
-		GoToArcade();
+		GoToArcade(true);
 
 		// The player's world is laid out: the won level shows its medal, the next one is open and
-		// the marker stands on it.
+		// the marker has walked on to it.
 		Assert.Equal("1", home.uiGlory.textWorld.text);
 		Assert.Equal("1/5", home.uiGlory.textMedals.text);
 		Assert.Single(Nodes("Gold"));
 		LevelArcadeController open = Assert.Single(Nodes("Enabled"));
 		Assert.True(arcade.player.gameObject.activeSelf);
 		Assert.Equal(open.transform.position, arcade.player.transform.position);
+		Assert.False(MainArcadeController.completedMission);
 
 		// Clicking the open level opens the player select for its match.
 		open.OnButtonClick();

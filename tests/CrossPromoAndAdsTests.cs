@@ -236,5 +236,11 @@ public class CrossPromoAndAdsTests
 		AdColony.OnV4VCResult(true, "coins", 25);
 		AdColony.OnV4VCResult(false, "coins", 25);
 		Assert.Equal(new[] { "coins:25" }, rewards);
+
+		// Unity Ads' finished show reaches the callback, leaving the amount to the receiver.
+		Advertisement.AnswerFinished(true);
+		try { unityAds.showRewardedVideo(); }
+		finally { Advertisement.AnswerFinished(false); }
+		Assert.Equal(new[] { "coins:25", ":0" }, rewards);
 	}
 }

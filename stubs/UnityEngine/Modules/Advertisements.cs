@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine's ads package (UnityEngine.Advertisements): no ad is ever ready, so a
-// show ends at once as failed.
+// show ends at once as failed; only a test's own call (AnswerFinished) makes a show end as finished.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,6 +14,9 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool debugMode { get; set; }
+        static bool answerFinished;
+
+        public static void AnswerFinished(bool finished) { answerFinished = finished; }
 
         public static void Initialize(string appId) { }
 
@@ -24,7 +27,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string zoneId, ShowOptions options)
         {
             if (options != null && options.resultCallback != null)
-                options.resultCallback(ShowResult.Failed);
+                options.resultCallback(answerFinished ? ShowResult.Finished : ShowResult.Failed);
         }
     }
 }
