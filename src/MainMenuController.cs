@@ -265,7 +265,8 @@ public class MainMenuController : MonoBehaviour
 			});
 
 			// These saves run right after the request is sent, so they store the campaign and
-			// missions taken from tempServerData, not the daily reply.
+			// missions taken from tempServerData; the daily reply's missions are saved when it
+			// arrives.
 			God.gameStates.saveArcade();
 			God.gameStates.saveMissions();
 

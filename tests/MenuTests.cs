@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,7 +10,6 @@ public class MenuTests
 {
 	public MenuTests()
 	{
-		Connection.swipe2Url = GameServer.Server.Start(0);
 		World.Boot();
 		God.eventsData = null;
 		God.mensajes = null;
@@ -20,27 +18,10 @@ public class MenuTests
 		Host.Scenes["CreateCharScene"] = () => Scenes.CreateCharScene();
 	}
 
-	// Runs frames until the condition holds (the server's replies arrive on other threads).
-	static void RunUntil(Func<bool> condition)
-	{
-		for (int i = 0; i < 1000 && !condition(); i++)
-		{
-			Host.Frame(1);
-			Thread.Sleep(2);
-		}
-		if (!condition()) System.IO.File.WriteAllText("/tmp/h8-log.txt", string.Join("\n", Log));
-		Assert.True(condition());
-	}
-	static List<string> Log = new List<string>();
-	static MenuTests()
-	{
-		Application.logMessageReceived += (c, st, t) => { if (t != LogType.Log) Log.Add(t + ": " + c + "\n" + st); };
-	}
-
 	// The main menu as the game opens it once the init data of the server is in.
 	static UIHome OpenMainMenu()
 	{
-		RunUntil(() => God.hasToUpdateUser);
+		World.RunUntil(() => God.hasToUpdateUser);
 		Application.LoadLevel("main_menu");
 		Host.Frame(2);
 		return UIHome.Instance;
@@ -50,7 +31,7 @@ public class MenuTests
 	{
 		string reply = null;
 		ServerData.getDailyData((data, success) => reply = data);
-		RunUntil(() => reply != null);
+		World.RunUntil(() => reply != null);
 		return God.gameStates.loadServerUpdate(reply);
 	}
 
@@ -166,6 +147,7 @@ public class MenuTests
 		God.store.spendCurrency(new StoreValues.Price(StoreValues.CoinType.HardCoin, 500), ok => answers.Add(ok));
 		Assert.Equal(new[] { true, false }, answers);
 		Assert.True(popup.shop.gameObject.activeSelf);
+		Assert.Equal(LocaleManager.formatNumber(115), popup.shop.items[1].textNumCoins.text);
 		Assert.Equal(100, God.usuari.HardCurrency);
 		popup.HideShop();
 
@@ -282,7 +264,7 @@ public class MenuTests
 	public void ClaimingACompletedDailyMissionGivesItsBallOnce()
 	{
 		UIHome home = OpenMainMenu();
-		RunUntil(() => God.missionsData != null && God.missionsData.Count == 3);
+		World.RunUntil(() => God.missionsData != null && God.missionsData.Count == 3);
 		int i = God.missionsData.FindIndex(m => m.difficulty == 0 || m.difficulty == 1);
 		Mission mission = God.missionsData[i];
 		mission.currentValue = mission.valueToComplete;
@@ -295,7 +277,7 @@ public class MenuTests
 		Assert.True(mission.claimedReward);
 		Assert.True(God.gameStates.loadMissions()[i].claimedReward);
 		Assert.True(home.uiMissions.footer.alertIcon.activeSelf);
-		RunUntil(() => Daily().daily[i].paid);
+		World.RunUntil(() => Daily().daily[i].paid);
 	}
 
 	[Fact]
@@ -330,7 +312,7 @@ public class MenuTests
 	public void MailGiftsAreGivenOnceAndDeletedOnTheServer()
 	{
 		UIHome home = OpenMainMenu();
-		RunUntil(() => ServerData.isCloudConnected());
+		World.RunUntil(() => ServerData.isCloudConnected());
 		ItemClothing item = God.itemCollection.Closet[ItemClothing.ItemType.Shirt][0];
 		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_SOFT + "0", "coins", 250);
 		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_ITEM + item.ItemID, "item", 1);
@@ -353,7 +335,7 @@ public class MenuTests
 		Assert.True(UIGenericPopup.Instance.itemRewarded.activeSelf);
 		Assert.Equal(4, God.usuari.Lifes);
 		Assert.Empty(home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true));
-		RunUntil(() => God.mensajes.Count == 0);
+		World.RunUntil(() => God.mensajes.Count == 0);
 		Assert.Empty(Daily().mensajes);
 		Assert.False(home.uiMail.mailButtonCounters[0].activeSelf);
 	}
@@ -386,7 +368,7 @@ public class MenuTests
 		options.promo_code.text = "NOT-A-CODE";
 		options.promoCodeButtonClick();
 		UIGenericPopup popup = UIGenericPopup.Instance;
-		RunUntil(() => popup.popupGeneric.gameObject.activeSelf);
+		World.RunUntil(() => popup.popupGeneric.gameObject.activeSelf);
 		Assert.Equal(LocaleManager.getLiteral("_promocode_error_title"), popup.popupGeneric.textTitle.text);
 		popup.popupGeneric.OnOk();
 		Assert.False(popup.IsVisible());
@@ -396,7 +378,7 @@ public class MenuTests
 	public void TheEventsScreenShowsTheServersEventAndTheMultiplayerScreenItsMatches()
 	{
 		UIHome home = OpenMainMenu();
-		RunUntil(() => God.eventsData != null);
+		World.RunUntil(() => God.eventsData != null);
 		UIEvents events = home.uiEvents;
 		events.rankNumber.text = string.Empty;
 		events.UpdateData();
@@ -404,15 +386,15 @@ public class MenuTests
 		Assert.Equal(LocaleManager.getLiteral(God.eventsData.EventName), events.eventTitle.text);
 		Assert.Equal(LocaleManager.formatNumber(God.eventsData.individualRanking[0]), events.progressBar.transform.FindChild("TextLvl1").GetComponent<Text>().text);
 		Assert.Equal(LocaleManager.formatNumber(God.eventsData.individualRanking[1]), events.reward2.transform.FindChild("Tick").FindChild("Text").GetComponent<Text>().text);
-		RunUntil(() => events.rankNumber.text == "-");
+		World.RunUntil(() => events.rankNumber.text == "-");
 		Assert.Equal("0", events.scoreTitle.text);
 
 		string reply = null;
 		ServerData.newMatchFriend("friend-7", "3", "25", God.gameStates.GetAsString(new MatchData()), (data, success) => reply = data);
-		RunUntil(() => reply != null);
+		World.RunUntil(() => reply != null);
 		UIMultiplayer multi = home.uiMultiplayer;
 		multi.UpdateData();
-		RunUntil(() => multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length == 1);
+		World.RunUntil(() => multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length == 1);
 		Assert.True(multi.boxList.activeSelf);
 		Assert.Equal("3", multi.content.GetComponentInChildren<UIMCMultiplayerEntry>().level.text);
 	}
@@ -421,7 +403,7 @@ public class MenuTests
 	public void TheMainMenuAppliesTheServersDataAndAsksForARatingAfterPlaying()
 	{
 		OpenMainMenu();
-		RunUntil(() => God.eventsData != null && God.missionsData != null && God.missionsData.Count == 3);
+		World.RunUntil(() => God.eventsData != null && God.missionsData != null && God.missionsData.Count == 3);
 		ServerDataUpdates daily = Daily();
 		for (int i = 0; i < 3; i++)
 			Assert.Equal(daily.daily[i].id, God.missionsData[i].missionID.ToString());

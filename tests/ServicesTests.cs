@@ -30,7 +30,7 @@ public class ServicesTests
 		God.gameStates.saveUser();
 		string saveName = God.usuari.saveName;
 
-		string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+		string file = Path.Combine(Application.persistentDataPath, "prefs", "PlayerPrefs.json");
 		string saved = File.ReadAllText(file);
 		Assert.DoesNotContain("48213", saved);
 		Assert.DoesNotContain("SoftCurrency", saved);

@@ -224,7 +224,7 @@ namespace UnityEngine
         {
             c.destroyed = true;
             MonoBehaviour mb = c as MonoBehaviour;
-            if (mb == null) return;
+            if ((object)mb == null) return;
             RemoveRef(behaviours, mb);
             StopCoroutines(mb, null, null, null);
             CancelInvoke(mb, null);

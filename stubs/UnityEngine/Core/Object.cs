@@ -152,7 +152,10 @@ namespace UnityEngine
                 }
                 if (firstOnly && res.Count > 0) break;
             }
-            return res.ToArray();
+            // An array of the asked type, as Unity gives, so callers may cast it (e.g. to GameObject[]).
+            Object[] typed = (Object[])Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), res.Count);
+            res.CopyTo(typed);
+            return typed;
         }
     }
 }

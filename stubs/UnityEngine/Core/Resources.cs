@@ -84,7 +84,8 @@ namespace UnityEngine
         }
     }
 
-    // Kept in PlayerPrefs.json under Application.persistentDataPath; written on every change,
+    // Kept in prefs/PlayerPrefs.json under Application.persistentDataPath (a folder of its own, as on a
+    // device they are not among the app's files); written on every change,
     // re-read when the path or the file's write time/length changes.
     public static class PlayerPrefs
     {
@@ -93,7 +94,7 @@ namespace UnityEngine
         static DateTime loadedStamp;
         static long loadedLength = -1;
 
-        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs", "PlayerPrefs.json"); } }
 
         static void Sync()
         {
@@ -116,6 +117,7 @@ namespace UnityEngine
         static void Write()
         {
             string p = FilePath;
+            Directory.CreateDirectory(Path.GetDirectoryName(p));
             File.WriteAllText(p, JsonSerializer.Serialize(data));
             loadedPath = p;
             loadedStamp = File.GetLastWriteTimeUtc(p);
