@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Plays a player's intro cutscene of a match: the player walks from where he stands to his
-/// shooting spot while the cutscene lasts, and the callback is called when it ends. Cancelling it
-/// (the intro skipped) stops it without calling back.
+/// shooting spot while the cutscene lasts, and ends there facing the basket; the callback is called
+/// then, and the state it starts gives the player his next animation. Cancelling it (the intro
+/// skipped) stops it without calling back.
 /// </summary>
 public class CutSceneMaker : MonoBehaviour
 {
@@ -67,8 +68,6 @@ public class CutSceneMaker : MonoBehaviour
 		if (t >= duration)
 		{
 			playing = false;
-			player.ResetAllTriggers();
-			player.animator.SetTrigger("idle_noball");
 			LookTowards(player.canasta.position);
 
 			OnFinished callback = onFinished;

@@ -165,7 +165,7 @@ public class InputDetection : MonoBehaviour
 
 	/// <summary>
 	/// Points and scoring window for a shot from where the player stands: three beyond the line,
-	/// one from the free-throw spot the free-throw power gives, two elsewhere. The window is higher
+	/// one from the free-throw spot the free-throw power sends the player to, two elsewhere. The window is higher
 	/// on the bar the further the shot, and wider with the precision factor.
 	/// </summary>
 	void SetTarget(PlayerStateController player)
@@ -174,7 +174,8 @@ public class InputDetection : MonoBehaviour
 		Vector3 basket = player.canasta.position;
 		float distance = Vector2.Distance(new Vector2(pos.x, pos.z), new Vector2(basket.x, basket.z));
 
-		if (player.powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive)
+		// While the free-throw power lasts, GetNewCourtPosition is the free-throw spot.
+		if (player.powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive && Vector3.Distance(pos, player.GetNewCourtPosition()) < 0.05f)
 			Points = 1;
 		else if (distance > THREE_POINT_DISTANCE)
 			Points = 3;

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The prize-wheel shot (GS_RULETA_GAME): the user's first player waits without a ball until Ruleta
-/// asks for a new ball, shoots it once, and goes back to wait. A missed ball gives the wheel's
-/// buttons back, as cancelling it does; a scored one is Ruleta's to award.
+/// asks for a new ball, shoots it once, and goes back to wait. A ball that lands without going in
+/// gives the wheel's buttons back, as cancelling it does; a scored one is Ruleta's to award.
 /// </summary>
 public class RuletaGameState : BaseGameState
 {
@@ -11,6 +11,7 @@ public class RuletaGameState : BaseGameState
 	Ruleta ruleta;
 	bool ballInPlay;
 	int shotsBeforeBall;
+	Ball shot;
 
 	public RuletaGameState(GameStateController sm) : base(sm) { }
 
@@ -33,12 +34,11 @@ public class RuletaGameState : BaseGameState
 
 		Game.Instance.canastaCheck.SetActive(true);
 		ballInPlay = false;
+		shot = null;
 		bEnd = false;
 		start = true;
 
 		player.ChangeState(EPlayerState.PS_IDLE_NO_BALL);
-
-		PlayerStateController.eOnFail += OnFail;
 	}
 
 	public override void OnUpdate()
@@ -52,13 +52,23 @@ public class RuletaGameState : BaseGameState
 		if (ballInPlay && player.shotsFired > shotsBeforeBall)
 		{
 			ballInPlay = false;
+			shot = player.ballShot;
 			player.ChangeState(EPlayerState.PS_IDLE_NO_BALL);
+		}
+
+		// The hoop marks a scored ball (possessionScored); one that lands unmarked is lost.
+		if (shot != null && !shot.bUpInTheAir)
+		{
+			shot = null;
+			if (!Game.Instance.possessionScored)
+			{
+				ruleta.cancelBall();
+			}
 		}
 	}
 
 	public override void OnExitState()
 	{
-		PlayerStateController.eOnFail -= OnFail;
 	}
 
 	/// <summary>
@@ -67,7 +77,9 @@ public class RuletaGameState : BaseGameState
 	public void NewBall()
 	{
 		ballInPlay = true;
+		shot = null;
 		shotsBeforeBall = player.shotsFired;
+		Game.Instance.possessionScored = false;
 		player.ChangeState(EPlayerState.PS_WAITING_TO_SHOOT);
 	}
 
@@ -83,10 +95,5 @@ public class RuletaGameState : BaseGameState
 			player.DropBall();
 		}
 		player.ChangeState(EPlayerState.PS_IDLE_NO_BALL);
-	}
-
-	void OnFail()
-	{
-		ruleta.cancelBall();
 	}
 }

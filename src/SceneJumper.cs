@@ -299,8 +299,9 @@ public class SceneJumper {
 
 				if(me.tipo == MultiplayerEntry.friendly_new){
 					God.facebookSwipe.sendFriendNewMatch(me.idPlayer2);
-					// Ghost data is packed before the match data is serialised and sent with the
-					// new friend challenge.
+					// The controlled player's recording is packed before the match data is serialised
+					// and sent with the new friend challenge.
+					Game.Instance.matchData.Ghost = Game.Instance.GetCurrentControllerPlayer().ghost;
 					if(Game.Instance.matchData.Ghost != null){
 						Game.Instance.matchData.Ghost.PackData();
 					}

@@ -69,6 +69,7 @@ public static partial class Scenes
 			float angle = (-80f + 40f * i) * Mathf.Deg2Rad;
 			Vector3 pos = new Vector3(6.75f * (float)System.Math.Cos(angle), 0f, 6.75f * (float)System.Math.Sin(angle));
 			BallCart cart = GsAdd<BallCart>(carts, "Cart" + (i + 1));
+			game.carts[i] = cart;
 			cart.transform.position = pos;
 			cart.balls = new List<Ball>();
 			for (int j = 0; j < 5; j++)
@@ -253,6 +254,7 @@ public static partial class Scenes
 		game.canastaCheck.AddComponent<Collider>();
 		game.canastaCheck.AddComponent<CanastaCheckTrigger>();
 		game.animatorAro = GsAdd<Animator>(court, "aro");
+		game.animatorAro.gameObject.AddComponent<Collider>();
 		game.fxCanasta = GsChild(court, "FxCanasta");
 		game.fxCanasta.SetActive(false);
 		game.fxCanastaFire = GsChild(court, "FxCanastaFire");

@@ -28,7 +28,7 @@ static class World
 		God.usuari = null;
 		God.arcadeData = null;
 		God.matchToPlay = null;
-		Time.timeScale = 1f;
+		TimeManagement.SetTimeScale(1f);
 		Connection.swipe2Url = GameServer.Server.Start(0);
 	}
 
