@@ -1,25 +1,50 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 // The host's part of the scenes (what Unity's scene files hold): the root objects that the
 // game's scripts look up. The game's own scripts do the rest.
 public static partial class Scenes
 {
+	// Every scene the scripts load, by the name they load it under.
+	public static void Register()
+	{
+		Host.Scenes["LoadingScreen"] = LoadingScreen;
+		Host.Scenes["CreateCharScene"] = () => CreateCharScene();
+		Host.Scenes["main_menu"] = () => MainMenu();
+		RegisterGameScenes();
+	}
+
+	// The first scene: the persistent God object and the managers that keep themselves alive
+	// across scenes (interstitials, rewarded videos, device integration, cross-promotion).
+	public static God BuildFirstScene()
+	{
+		new GameObject("InterstialManager").AddComponent<InterstialManager>();
+		new GameObject("AdVideoManager").AddComponent<AdVideoManager>();
+		new GameObject("mobileIntegration").AddComponent<mobileIntegration>();
+		GameObject promo = new GameObject("Crosspromo");
+		promo.SetActive(false);
+		RenmeTraCrosspromo crosspromo = promo.AddComponent<RenmeTraCrosspromo>();
+		crosspromo.promoPanel = new GameObject("PromoPanel");
+		crosspromo.promoPanel.transform.SetParent(promo.transform);
+		crosspromo.promoImage = crosspromo.promoPanel.AddComponent<Image>();
+		crosspromo.promoPanel.SetActive(false);
+		promo.SetActive(true);
+		return BuildGod();
+	}
+
 	// The persistent God object, as the first scene holds it: its child "connection", the object
 	// "Social", the avatar editor that bakes the player textures, and God's inspector fields.
 	public static God BuildGod()
 	{
-		GameObject root = new GameObject("GodRoot");
-		Object.DontDestroyOnLoad(root);
-
-		new GameObject("Social").AddComponent<FacebookSwipe>().transform.SetParent(root.transform);
-		BuildAvatarEditor().transform.SetParent(root.transform);
-
 		GameObject godObject = new GameObject("God");
 		godObject.SetActive(false);
-		godObject.transform.SetParent(root.transform);
 		GameObject connection = new GameObject("connection");
 		connection.AddComponent<Connection>();
 		connection.transform.SetParent(godObject.transform);
+		GameObject social = new GameObject("Social");
+		social.AddComponent<FacebookSwipe>();
+		social.transform.SetParent(godObject.transform);
+		BuildAvatarEditor().transform.SetParent(godObject.transform);
 		God god = godObject.AddComponent<God>();
 		god.campaignCreator = godObject.AddComponent<CampaignCreator>();
 		god.eventsCreator = godObject.AddComponent<EventsCreator>();
