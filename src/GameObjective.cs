@@ -133,55 +133,27 @@ public class GameObjective
 		if (Game.Instance.Team2 != null && Game.Instance.Team2.Length > 0)
 			rival = Game.Instance.Team2[0];
 
-		int value;
-		int bronze;
-		int silver;
-		int gold;
+		ScoreObjective score = objective.score;
+		ShotsObjective shots = objective.shots;
 
-		if (objective.score.type == ScoreObjective.EScoreObjective.MINIMUM)
-		{
-			value = player.score;
-			bronze = objective.score.bronzeScore;
-			silver = objective.score.silverScore;
-			gold = objective.score.goldScore;
-		}
-		else if (objective.score.type == ScoreObjective.EScoreObjective.GEATER_THAN_OPONENT)
-		{
-			value = player.score - rival.score;
-			if (value <= 0)
-				return 0;
-			bronze = objective.score.bronzeScore;
-			silver = objective.score.silverScore;
-			gold = objective.score.goldScore;
-		}
-		else if (objective.shots.type == ShotsObjective.EShotsObjective.MINIMUM)
-		{
-			value = player.shotsIn;
-			bronze = objective.shots.bronzeBaskets;
-			silver = objective.shots.silverBaskets;
-			gold = objective.shots.goldBaskets;
-		}
-		else if (objective.shots.type == ShotsObjective.EShotsObjective.GEATER_THAN_OPONENT)
-		{
-			value = player.shotsIn - rival.shotsIn;
-			if (value <= 0)
-				return 0;
-			bronze = objective.shots.bronzeBaskets;
-			silver = objective.shots.silverBaskets;
-			gold = objective.shots.goldBaskets;
-		}
-		else if (objective.shots.type == ShotsObjective.EShotsObjective.CONSECUTIVE_SHOTS)
-		{
-			value = player.maxConsecutiveShots;
-			bronze = objective.shots.bronzeBaskets;
-			silver = objective.shots.silverBaskets;
-			gold = objective.shots.goldBaskets;
-		}
-		else
-		{
+		if (score.type == ScoreObjective.EScoreObjective.MINIMUM)
+			return Medal(player.score, score.bronzeScore, score.silverScore, score.goldScore);
+		if (score.type == ScoreObjective.EScoreObjective.GEATER_THAN_OPONENT)
+			return Medal(player.score - rival.score, score.bronzeScore, score.silverScore, score.goldScore, overRival: true);
+		if (shots.type == ShotsObjective.EShotsObjective.MINIMUM)
+			return Medal(player.shotsIn, shots.bronzeBaskets, shots.silverBaskets, shots.goldBaskets);
+		if (shots.type == ShotsObjective.EShotsObjective.GEATER_THAN_OPONENT)
+			return Medal(player.shotsIn - rival.shotsIn, shots.bronzeBaskets, shots.silverBaskets, shots.goldBaskets, overRival: true);
+		if (shots.type == ShotsObjective.EShotsObjective.CONSECUTIVE_SHOTS)
+			return Medal(player.maxConsecutiveShots, shots.bronzeBaskets, shots.silverBaskets, shots.goldBaskets);
+		return 0;
+	}
+
+	// A margin over the rival gives no medal unless it is above 0.
+	static int Medal(int value, int bronze, int silver, int gold, bool overRival = false)
+	{
+		if (overRival && value <= 0)
 			return 0;
-		}
-
 		if (value >= gold)
 			return 3;
 		if (value >= silver)

@@ -4,10 +4,8 @@ using UnityEngine;
 /// Three-point wait after a shot (PS_SHOOTING_WAITING in THREE_POINT): the player watches the ball
 /// for a moment, then goes back to the cart for the next one.
 /// </summary>
-public class Player3PShootingWait : BasePlayerState
+public class Player3PShootingWait : PlayerTimedState
 {
-	float remaining;
-
 	public Player3PShootingWait(PlayerStateController pc) : base(pc) { }
 
 	public override void OnEnterState()
@@ -19,15 +17,8 @@ public class Player3PShootingWait : BasePlayerState
 	{
 	}
 
-	public override void OnUpdate()
+	protected override void OnTimeUp()
 	{
-		if (Game.Instance.isPaused)
-			return;
-
-		remaining -= Time.deltaTime;
-		if (remaining > 0)
-			return;
-
 		playerController.ChangeState(EPlayerState.PS_3P_WAIT_GRAB_BALL);
 	}
 }

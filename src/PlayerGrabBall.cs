@@ -4,10 +4,8 @@ using UnityEngine;
 /// Three-point grab of the next ball from the cart (PS_3P_GRAB_BALL): the ball goes to the hand and,
 /// once the grab has played, the player waits to shoot it.
 /// </summary>
-public class PlayerGrabBall : BasePlayerState
+public class PlayerGrabBall : PlayerTimedState
 {
-	float remaining;
-
 	public PlayerGrabBall(PlayerStateController pc) : base(pc) { }
 
 	public override void OnEnterState()
@@ -22,15 +20,8 @@ public class PlayerGrabBall : BasePlayerState
 	{
 	}
 
-	public override void OnUpdate()
+	protected override void OnTimeUp()
 	{
-		if (Game.Instance.isPaused)
-			return;
-
-		remaining -= Time.deltaTime;
-		if (remaining > 0)
-			return;
-
 		// With no ball taken (the cart ran out) the wait state moves on to the next cart.
 		if (playerController.CurrentBall == null)
 			playerController.ChangeState(EPlayerState.PS_3P_WAIT_GRAB_BALL);

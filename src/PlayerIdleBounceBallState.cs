@@ -1,24 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Idle bouncing the ball (PS_IDLE_BOUNCE_BALL): plays its idle animation and stays
-/// until another state is asked for.
+/// Idle bouncing the ball (PS_IDLE_BOUNCE_BALL): one of the idle animations.
 /// </summary>
-public class PlayerIdleBounceBallState : BasePlayerState
+public class PlayerIdleBounceBallState : PlayerIdleAnimationState
 {
-	public PlayerIdleBounceBallState(PlayerStateController pc) : base(pc) { }
-
-	public override void OnEnterState()
-	{
-		playerController.ResetAllTriggers();
-		playerController.animator.SetTrigger("idle_bounceball");
-	}
-
-	public override void OnExitState()
-	{
-	}
-
-	public override void OnUpdate()
-	{
-	}
+	public PlayerIdleBounceBallState(PlayerStateController pc) : base(pc, "idle_bounceball") { }
 }

@@ -1,24 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Idle spinning the ball on a finger (PS_IDLE_SPINBALL): plays its idle animation and stays
-/// until another state is asked for.
+/// Idle spinning the ball on a finger (PS_IDLE_SPINBALL): one of the idle animations.
 /// </summary>
-public class PlayerIdleSpinBallState : BasePlayerState
+public class PlayerIdleSpinBallState : PlayerIdleAnimationState
 {
-	public PlayerIdleSpinBallState(PlayerStateController pc) : base(pc) { }
-
-	public override void OnEnterState()
-	{
-		playerController.ResetAllTriggers();
-		playerController.animator.SetTrigger("idle_spinball");
-	}
-
-	public override void OnExitState()
-	{
-	}
-
-	public override void OnUpdate()
-	{
-	}
+	public PlayerIdleSpinBallState(PlayerStateController pc) : base(pc, "idle_spinball") { }
 }

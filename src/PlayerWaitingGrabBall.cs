@@ -4,10 +4,8 @@ using UnityEngine;
 /// Three-point wait before taking the next ball from the cart (PS_3P_WAIT_GRAB_BALL). When the
 /// current cart is empty the player runs to the next one; after the last cart it stays idle.
 /// </summary>
-public class PlayerWaitingGrabBall : BasePlayerState
+public class PlayerWaitingGrabBall : PlayerTimedState
 {
-	float remaining;
-
 	public PlayerWaitingGrabBall(PlayerStateController pc) : base(pc) { }
 
 	public override void OnEnterState()
@@ -21,15 +19,8 @@ public class PlayerWaitingGrabBall : BasePlayerState
 	{
 	}
 
-	public override void OnUpdate()
+	protected override void OnTimeUp()
 	{
-		if (Game.Instance.isPaused)
-			return;
-
-		remaining -= Time.deltaTime;
-		if (remaining > 0)
-			return;
-
 		BallCart[] carts = Game.Instance.carts;
 		if (playerController.currentCart < carts.Length && !carts[playerController.currentCart].isEmpty())
 		{

@@ -3,13 +3,10 @@ using UnityEngine;
 /// <summary>
 /// End of the solo or versus shooting round (GS_SINGLEPLAYER_END): the players lower their balls,
 /// the winner celebrates and the loser hangs his head, and the mission-complete panel appears after
-/// one second of unpaused time.
+/// one second of unpaused time, as at the end of the three-point contest.
 /// </summary>
-public class SinglePlayerEndState : BaseGameState
+public class SinglePlayerEndState : ThreePointEnd
 {
-	float t;
-	bool once = false;
-
 	public SinglePlayerEndState(GameStateController sm) : base(sm) { }
 
 	public override void OnEnterState()
@@ -32,26 +29,5 @@ public class SinglePlayerEndState : BaseGameState
 
 		t = 1;
 		once = false;
-	}
-
-	public override void OnUpdate()
-	{
-		if ( Game.Instance.isPaused )
-			return;
-
-		if (once)
-			return;
-
-		t -= Time.deltaTime;
-
-		if (t <= 0.0f)
-		{
-			once = true;
-			Game.Instance.uiGame.missionComplete.gameObject.SetActive(true);
-		}
-	}
-
-	public override void OnExitState()
-	{
 	}
 }

@@ -7,8 +7,8 @@ using UnityEngine;
 public class ThreePointEnd : BaseGameState  
 {
 
-	float t;
-	bool once = false;
+	protected float t;
+	protected bool once = false;
 
 	int result;
 

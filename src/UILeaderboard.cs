@@ -34,8 +34,16 @@ public class UILeaderboard : BaseUI
 		textSilver.text = LocaleManager.formatNumber(silver);
 		textBronze.text = LocaleManager.formatNumber(bronze);
 
-		// The reply comes later; a missing or unreadable one leaves the old text.
-		ServerData.getFullRanking("arcade", delegate(string rankingJson, bool success)
+		ServerData.getFullRanking("arcade", ShowRanking(textScore, textPosition));
+	}
+
+	/// <summary>
+	/// The server's answer to a ranking call, shown in the two texts. The reply comes later; a
+	/// missing or unreadable one leaves the old text.
+	/// </summary>
+	public static Connection.GeneralCallback ShowRanking(Text textScore, Text textPosition)
+	{
+		return delegate(string rankingJson, bool success)
 		{
 			if (success && rankingJson != null)
 			{
@@ -47,7 +55,7 @@ public class UILeaderboard : BaseUI
 					textPosition.text = (d.pos > 0) ? d.pos.ToString() : "-";
 				}
 			}
-		});
+		};
 	}
 
 	public override EHomeSrcreen GetScreen()

@@ -18,20 +18,7 @@ public class UILeaderboardEvents : BaseUI
 		textTitle.text = LocaleManager.getLiteral(data.EventName);
 		textMyScore.text = LocaleManager.formatNumber((int)data.individualScore);
 
-		// The reply comes later; a missing or unreadable one leaves the old text.
-		ServerData.getRanking(data.getRealId(), delegate(string rankingJson, bool success)
-		{
-			if (success && rankingJson != null)
-			{
-				RankingData d = God.gameStates.LoadStateFromJson<RankingData>(rankingJson);
-				if (d != null)
-				{
-					textScore.text = "" + d.score;
-					// A position of 0 or less is shown as "-" (no rank).
-					textPosition.text = (d.pos > 0) ? d.pos.ToString() : "-";
-				}
-			}
-		});
+		ServerData.getRanking(data.getRealId(), UILeaderboard.ShowRanking(textScore, textPosition));
 	}
 
 	public override EHomeSrcreen GetScreen()

@@ -95,7 +95,7 @@ public class UIPlayerEdit : BaseUI
 		currentIndex = 0;
 		for (int i = 0; i < items.Length; i++)
 		{
-			if (items[i].ItemID == GetWorn(type))
+			if (items[i].ItemID == Worn(type))
 				currentIndex = i;
 		}
 		textItemType.text = ItemClothing.GetItemTypeText(itemTypes[(int)type], player.avatar.isMale ? ItemClothing.ConditionGender.Male : ItemClothing.ConditionGender.Female);
@@ -129,7 +129,7 @@ public class UIPlayerEdit : BaseUI
 		imagePrice.sprite = (price.type == StoreValues.CoinType.SoftCoin) ? spriteSoft : spriteHard;
 		textLockedLevel.text = "" + item.condititionMinumumLevel;
 
-		bool isWorn = item.ItemID == GetWorn(currentType);
+		bool isWorn = item.ItemID == Worn(currentType);
 		bool isFree = God.usuari.hasRewardedItem(item.ItemID) || price.val == 0;
 
 		equipped.SetActive(isWorn);
@@ -190,58 +190,33 @@ public class UIPlayerEdit : BaseUI
 
 	void Equip(ItemClothing item)
 	{
-		switch (currentType)
-		{
-		case PlayerEditableItem.Hair:
-			player.avatar.hair = item.ItemID;
-			break;
-		case PlayerEditableItem.Eyes:
-			player.avatar.eyes = item.ItemID;
-			break;
-		case PlayerEditableItem.Mouth:
-			player.avatar.mouth = item.ItemID;
-			break;
-		case PlayerEditableItem.Band:
-			player.avatar.band = item.ItemID;
-			break;
-		case PlayerEditableItem.Shirt:
-			player.avatar.shirtNumber = item.ItemID;
-			break;
-		case PlayerEditableItem.Arm:
-			player.avatar.armNumber = item.ItemID;
-			break;
-		case PlayerEditableItem.Shoes:
-			player.avatar.shoes = item.ItemID;
-			break;
-		case PlayerEditableItem.Ball:
-			player.avatar.ball = item.ItemID;
-			break;
-		}
+		Worn(currentType) = item.ItemID;
 		SavePlayer();
 		tutorial.EquippedItem();
 		ShowItem();
 	}
 
-	int GetWorn(PlayerEditableItem type)
+	// The avatar's field that holds the item of a kind worn.
+	ref int Worn(PlayerEditableItem type)
 	{
 		switch (type)
 		{
 		case PlayerEditableItem.Hair:
-			return player.avatar.hair;
+			return ref player.avatar.hair;
 		case PlayerEditableItem.Eyes:
-			return player.avatar.eyes;
+			return ref player.avatar.eyes;
 		case PlayerEditableItem.Mouth:
-			return player.avatar.mouth;
+			return ref player.avatar.mouth;
 		case PlayerEditableItem.Band:
-			return player.avatar.band;
+			return ref player.avatar.band;
 		case PlayerEditableItem.Shirt:
-			return player.avatar.shirtNumber;
+			return ref player.avatar.shirtNumber;
 		case PlayerEditableItem.Arm:
-			return player.avatar.armNumber;
+			return ref player.avatar.armNumber;
 		case PlayerEditableItem.Shoes:
-			return player.avatar.shoes;
+			return ref player.avatar.shoes;
 		default:
-			return player.avatar.ball;
+			return ref player.avatar.ball;
 		}
 	}
 

@@ -37,11 +37,7 @@ public class UIPowerSlot : MonoBehaviour
 	/// </summary>
 	public void Generating(EPowerType type)
 	{
-		shownPower = null;
-		icon.enabled = true;
-		icon.sprite = visualizer.iconSprites[(int)type];
-		fillTime.fillAmount = 1.0f;
-		PlayOnce("SlotGenerating");
+		ShowIcon(type, 1.0f, "SlotGenerating");
 	}
 
 	/// <summary>
@@ -62,11 +58,17 @@ public class UIPowerSlot : MonoBehaviour
 
 	public void Breaking(EPowerType type)
 	{
+		ShowIcon(type, 0.0f, "SlotBreaking");
+	}
+
+	// The icon of a power not running, with the bar full or empty.
+	void ShowIcon(EPowerType type, float fill, string state)
+	{
 		shownPower = null;
 		icon.enabled = true;
 		icon.sprite = visualizer.iconSprites[(int)type];
-		fillTime.fillAmount = 0.0f;
-		PlayOnce("SlotBreaking");
+		fillTime.fillAmount = fill;
+		PlayOnce(state);
 	}
 
 	// StepUpdate calls every frame: the animation starts only when the slot changes what it shows.

@@ -125,7 +125,7 @@ public class MatchTests
 			// A basket by team 1 is replayed, then team 2 attacks.
 			MatchPlay.Until(() => p1.currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING, 300);
 			Host.Frame(20);
-			Ball b = MatchPlay.Shoot(p1, EPlayerState.PS_TEAM_IDLE_BOUNCING);
+			Ball b = MatchPlay.Shoot(p1, waiting: EPlayerState.PS_TEAM_IDLE_BOUNCING);
 			MatchPlay.Score(game, b);
 			Assert.True(p1.score >= 2);
 			MatchPlay.Until(() => game.replay.isReplayOn, 90);
@@ -162,18 +162,11 @@ public class MatchTests
 			MatchPlay.Server(cb => ServerData.newMatchFriend(friend, "1", "10", "", cb));
 			string id = MatchPlay.Challenge(friend)["idMultiplayer"].ToString();
 
-			MatchMulti m = new MatchMulti();
-			m.MatchData = new MatchData();
-			m.MatchData.GameType = MatchData.EGameType.Multiplayer;
-			m.MatchData.matchType = MatchData.MatchType.ShootContest;
-			m.MatchData.Objectiu = God.arcadeData[0].Matches[0].MatchData.Objectiu;
-			m.MatchData.EnemyPlayer = God.arcadeData[0].Matches[0].MatchData.EnemyPlayer;
+			MatchMulti m = MatchPlay.MultiplayerMatch();
 			m.Entry = new MultiplayerEntry();
 			m.Entry.tipo = MultiplayerEntry.friendly_pending;
 			m.Entry.idMultiplayer = id;
-			Game game = MatchPlay.Start(m);
-			MatchPlay.SkipIntro();
-			game.uiGame.bubbleBox.EventStartGame();
+			Game game = MatchPlay.StartPlaying(m);
 			Host.Frame(10);
 
 			game.uiGame.header.OnButtonPause();
@@ -223,9 +216,7 @@ public class MatchTests
 
 			// Score at least 10 points in 30 seconds: 10 bronze, 15 silver, 20 gold.
 			Match m = God.arcadeData[0].Matches[0];
-			Game game = MatchPlay.Start(m);
-			MatchPlay.SkipIntro();
-			game.uiGame.bubbleBox.EventStartGame();
+			Game game = MatchPlay.StartPlaying(m);
 			for (int i = 0; i < 4; i++)
 			{
 				Ball b = MatchPlay.Shoot(game.Team1[0]);
@@ -337,9 +328,7 @@ public class MatchTests
 			// A match of the second world costs one life.
 			Match m = God.arcadeData[1].Matches[0];
 			Assert.Equal(1, God.GetConsumedLifesForMatch(m));
-			Game game = MatchPlay.Start(m);
-			MatchPlay.SkipIntro();
-			game.uiGame.bubbleBox.EventStartGame();
+			Game game = MatchPlay.StartPlaying(m);
 
 			God.usuari.Lifes = 0;
 			game.Pause();
@@ -361,9 +350,7 @@ public class MatchTests
 			// The end panel's retry after a lost match: one shot, missed.
 			MatchPlay.Until(() => Application.loadedLevelName == "game_singleplayer", 60);
 			m.MatchData.Objectiu.objective.intents.intentsRestriction = 1;
-			game = MatchPlay.Start(m);
-			MatchPlay.SkipIntro();
-			game.uiGame.bubbleBox.EventStartGame();
+			game = MatchPlay.StartPlaying(m);
 			Ball b = MatchPlay.Shoot(game.Team1[0]);
 			MatchPlay.Hit(b, "floor");
 			MatchPlay.Until(() => game.uiGame.missionComplete.gameObject.activeSelf, 60);
@@ -472,130 +459,5 @@ public class MatchTests
 		public override int GetHashCode() { return soft ^ hard ^ consumables ^ items; }
 
 		public override string ToString() { return "soft " + soft + " hard " + hard + " consumables " + consumables + " items " + items; }
-	}
-}
-
-// The host's part of a match, as the engine and the player would do it.
-static class MatchPlay
-{
-	public static Game Start(Match m)
-	{
-		// As the main menu does before a match: no slow motion left from another.
-		TimeManagement.SetTimeScale(1f);
-		if (m.MatchData.ControllerPlayer == null)
-			m.MatchData.ControllerPlayer = God.usuari.userTeam.players[0];
-		Game game = Scenes.BuildMatch(m);
-		Host.Frame(1);
-		return game;
-	}
-
-	// A click skips the intro.
-	public static void SkipIntro()
-	{
-		Host.SetMouse(Vector3.zero, false, false, true);
-		Host.Frame(1);
-	}
-
-	public static void Until(Func<bool> done, int frames)
-	{
-		for (int i = 0; i < frames && !done(); i++)
-			Host.Frame(1);
-		Assert.True(done(), "not reached in " + frames + " frames");
-	}
-
-	// An upward swipe over half the screen.
-	public static void Swipe()
-	{
-		Host.SetMouse(new Vector3(640f, 100f, 0f), true, true, false);
-		Host.Frame(1);
-		Host.SetMouse(new Vector3(640f, 400f, 0f), false, true, false);
-		Host.Frame(1);
-		Host.SetMouse(new Vector3(640f, 400f, 0f), false, false, true);
-		Host.Frame(1);
-	}
-
-	// The player waits for his shot, swipes, and the release animation lets the ball go.
-	public static Ball Shoot(PlayerStateController p, EPlayerState waiting = EPlayerState.PS_WAITING_TO_SHOOT)
-	{
-		Until(() => p.currentStateEnum == waiting && p.CurrentBall != null, 600);
-		Swipe();
-		Assert.Equal(EPlayerState.PS_SHOOTING, p.currentStateEnum);
-		Ball b = p.CurrentBall;
-		p.OnAnimationEventRelaseBall();
-		Assert.True(b.bUpInTheAir);
-		return b;
-	}
-
-	// The ball goes through the hoop.
-	public static void Score(Game game, Ball b)
-	{
-		game.canastaCheck.SendMessage("OnTriggerEnter", b.GetComponent<Collider>());
-	}
-
-	// The ball hits a collider of the court ("floor", "aro").
-	public static void Hit(Ball b, string collider)
-	{
-		b.SendMessage("OnCollisionEnter", new Collision(GameObject.Find(collider).GetComponent<Collider>()));
-	}
-
-	public static void Press(GameObject parent, string button)
-	{
-		parent.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-	}
-
-	// The loading screen goes on to an empty main menu.
-	public static void RegisterMenuLoads()
-	{
-		Host.Scenes["LoadingScreen"] = Scenes.LoadingScreen;
-		Host.Scenes["main_menu"] = () => { };
-		Host.Scenes["game_singleplayer"] = () => { };
-	}
-
-	// A server call, run until it answers.
-	public static void Server(Action<Connection.GeneralCallback> call)
-	{
-		bool answered = false;
-		call(delegate(string data, bool success) { answered = true; });
-		World.RunUntil(() => answered);
-	}
-
-	// The user's challenge with a friend, as the server lists it.
-	public static JObject Challenge(string friend)
-	{
-		string list = null;
-		bool answered = false;
-		ServerData.getMultiList(delegate(string data, bool success) { list = data; answered = true; });
-		World.RunUntil(() => answered);
-		foreach (JObject c in (JArray)JObject.Parse(list)["lista"])
-			if ((string)c["idPlayer2"] == friend)
-				return c;
-		throw new InvalidOperationException("no challenge with " + friend);
-	}
-}
-
-// Fails a test on any exception or error the engine logged while running the scripts.
-sealed class MatchLog : IDisposable
-{
-	readonly List<string> errors = new List<string>();
-	readonly Application.LogCallback callback;
-
-	public MatchLog()
-	{
-		callback = (text, stack, type) =>
-		{
-			if (type == LogType.Exception || type == LogType.Error)
-				errors.Add(text + "\n" + stack);
-		};
-		Application.logMessageReceived += callback;
-	}
-
-	public void AssertNoErrors()
-	{
-		Assert.True(errors.Count == 0, string.Join("\n", errors));
-	}
-
-	public void Dispose()
-	{
-		Application.logMessageReceived -= callback;
 	}
 }

@@ -2,7 +2,6 @@
 // Dictionary<string,object> (objects), List<object> (arrays), long (integers), double (other
 // numbers), string, bool or null. success tells whether the text was valid JSON.
 using System.Collections.Generic;
-using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -10,13 +9,14 @@ namespace fastJSON
 {
 	public class JsonParser
 	{
+		static readonly JsonTree tree = new JsonTree(() => new Dictionary<string, object>(), () => new List<object>(),
+			n => n.Type == JTokenType.Integer ? (object)(long)n : (double)n);
+
 		public static object JsonDecode(string json, ref bool success)
 		{
 			try
 			{
-				JsonTextReader reader = new JsonTextReader(new StringReader(json));
-				reader.DateParseHandling = DateParseHandling.None;
-				object result = Convert(JToken.ReadFrom(reader));
+				object result = tree.Read(json);
 				success = true;
 				return result;
 			}
@@ -24,33 +24,6 @@ namespace fastJSON
 			{
 				success = false;
 				return null;
-			}
-		}
-
-		static object Convert(JToken token)
-		{
-			switch (token.Type)
-			{
-				case JTokenType.Object:
-					Dictionary<string, object> dict = new Dictionary<string, object>();
-					foreach (JProperty p in ((JObject)token).Properties())
-						dict[p.Name] = Convert(p.Value);
-					return dict;
-				case JTokenType.Array:
-					List<object> list = new List<object>();
-					foreach (JToken item in (JArray)token)
-						list.Add(Convert(item));
-					return list;
-				case JTokenType.Integer:
-					return (long)token;
-				case JTokenType.Float:
-					return (double)token;
-				case JTokenType.Boolean:
-					return (bool)token;
-				case JTokenType.Null:
-					return null;
-				default:
-					return (string)token;
 			}
 		}
 	}
