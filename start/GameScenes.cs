@@ -68,7 +68,7 @@ public static partial class Scenes
 		{
 			float angle = (-80f + 40f * i) * Mathf.Deg2Rad;
 			Vector3 pos = new Vector3(6.75f * (float)System.Math.Cos(angle), 0f, 6.75f * (float)System.Math.Sin(angle));
-			BallCart cart = GsAdd<BallCart>(carts, "Cart" + (i + 1));
+			BallCart cart = UiAdd<BallCart>(carts, "Cart" + (i + 1));
 			game.carts[i] = cart;
 			cart.transform.position = pos;
 			cart.balls = new List<Ball>();
@@ -102,7 +102,7 @@ public static partial class Scenes
 		data.positions = new PositionData[5];
 		for (int i = 0; i < 5; i++)
 		{
-			PositionData p = GsAdd<PositionData>(spots, i.ToString());
+			PositionData p = UiAdd<PositionData>(spots, i.ToString());
 			p.transform.position = at[i];
 			p.transform.rotation = Quaternion.LookRotation(new Vector3(-at[i].x, 0f, -at[i].z));
 			p.distanceToBasket = distance[i];
@@ -127,7 +127,7 @@ public static partial class Scenes
 	public static Game SceneLoteria()
 	{
 		BuildPopup();
-		MenuPlayerModels();
+		PlayerModels();
 		BallPrefab();
 
 		GameObject gameObject = GsObject("Game");
@@ -145,7 +145,7 @@ public static partial class Scenes
 		ruleta.spinningMaterial = new Material();
 		ruleta.prizeMaterial = new Material();
 		ruleta.theRenderer = wheel.AddComponent<Renderer>();
-		ruleta.fxStarExplosion = GsAdd<ParticleSystem>(wheel, "FxStarExplosion");
+		ruleta.fxStarExplosion = UiAdd<ParticleSystem>(wheel, "FxStarExplosion");
 		ruleta.values = new Vector2[0];
 		ruleta.ballMaterials = new Material[] { new Material(), new Material(), new Material() };
 		ruleta.prizeTextures = new Texture2D[29];
@@ -155,38 +155,38 @@ public static partial class Scenes
 		ruleta.textPrizes = new Text[4];
 		for (int i = 0; i < 4; i++)
 		{
-			ruleta.prizes[i] = GsChild(wheel, "Prize" + (i + 1));
+			ruleta.prizes[i] = UiChild(wheel, "Prize" + (i + 1));
 			ruleta.prizes[i].AddComponent<Renderer>();
-			ruleta.textPrizes[i] = GsAdd<Text>(ruleta.prizes[i], "Text");
+			ruleta.textPrizes[i] = UiAdd<Text>(ruleta.prizes[i], "Text");
 		}
 
 		GameObject ui = GsObject("UIRuleta");
-		ruleta.goldBallButton = GsChild(ui, "GoldBall");
-		Button gold = GsAdd<Button>(ruleta.goldBallButton, "ButtonWheel");
+		ruleta.goldBallButton = UiChild(ui, "GoldBall");
+		Button gold = UiAdd<Button>(ruleta.goldBallButton, "ButtonWheel");
 		gold.onClick.AddListener(ruleta.prepareGoldBall);
-		GsAdd<Button>(ruleta.goldBallButton, "ButtonWheelActive").onClick.AddListener(ruleta.prepareGoldBall);
-		ruleta.silverBallButton = GsChild(ui, "SilverBall");
-		Button silver = GsAdd<Button>(ruleta.silverBallButton, "ButtonWheel");
+		UiAdd<Button>(ruleta.goldBallButton, "ButtonWheelActive").onClick.AddListener(ruleta.prepareGoldBall);
+		ruleta.silverBallButton = UiChild(ui, "SilverBall");
+		Button silver = UiAdd<Button>(ruleta.silverBallButton, "ButtonWheel");
 		silver.onClick.AddListener(ruleta.prepareSilverBall);
-		Button silverActive = GsAdd<Button>(ruleta.silverBallButton, "ButtonWheelActive");
+		Button silverActive = UiAdd<Button>(ruleta.silverBallButton, "ButtonWheelActive");
 		silverActive.onClick.AddListener(ruleta.prepareSilverBall);
-		GsAdd<Button>(ruleta.silverBallButton, "ButtonWheelVideo").onClick.AddListener(ruleta.viewVideo);
+		UiAdd<Button>(ruleta.silverBallButton, "ButtonWheelVideo").onClick.AddListener(ruleta.viewVideo);
 
-		UIFooRuleta foo = GsAdd<UIFooRuleta>(ui, "FooRuleta");
-		foo.numSilverBalls = GsAdd<Text>(foo.gameObject, "NumSilverBalls");
-		foo.numGoldBalls = GsAdd<Text>(foo.gameObject, "NumGoldBalls");
-		foo.numActiveSilverBalls = GsAdd<Text>(foo.gameObject, "NumActiveSilverBalls");
-		foo.numActiveGoldBalls = GsAdd<Text>(foo.gameObject, "NumActiveGoldBalls");
-		foo.iconNormalSilverBall = GsChild(foo.gameObject, "IconNormalSilverBall");
-		foo.iconBuySilverBall = GsChild(foo.gameObject, "IconBuySilverBall");
-		foo.iconNormalGoldBall = GsChild(foo.gameObject, "IconNormalGoldBall");
-		foo.iconBuyGoldBall = GsChild(foo.gameObject, "IconBuyGoldBall");
-		Button back = GsAdd<Button>(foo.gameObject, "ButtonBack");
+		UIFooRuleta foo = UiAdd<UIFooRuleta>(ui, "FooRuleta");
+		foo.numSilverBalls = UiAdd<Text>(foo.gameObject, "NumSilverBalls");
+		foo.numGoldBalls = UiAdd<Text>(foo.gameObject, "NumGoldBalls");
+		foo.numActiveSilverBalls = UiAdd<Text>(foo.gameObject, "NumActiveSilverBalls");
+		foo.numActiveGoldBalls = UiAdd<Text>(foo.gameObject, "NumActiveGoldBalls");
+		foo.iconNormalSilverBall = UiChild(foo.gameObject, "IconNormalSilverBall");
+		foo.iconBuySilverBall = UiChild(foo.gameObject, "IconBuySilverBall");
+		foo.iconNormalGoldBall = UiChild(foo.gameObject, "IconNormalGoldBall");
+		foo.iconBuyGoldBall = UiChild(foo.gameObject, "IconBuyGoldBall");
+		Button back = UiAdd<Button>(foo.gameObject, "ButtonBack");
 		back.onClick.AddListener(foo.onButtonBack);
 		ruleta.uiRuleta = foo;
 		ruleta.header = GameHeader(ui, "UIHeader");
 
-		TutorialRuleta tutorial = GsAdd<TutorialRuleta>(ui, "TutorialRuleta");
+		TutorialRuleta tutorial = UiAdd<TutorialRuleta>(ui, "TutorialRuleta");
 		tutorial.prefabMano = HandPrefab();
 		tutorial.rectSilver = (RectTransform)ruleta.silverBallButton.transform;
 		tutorial.buttonBack = back;
@@ -206,7 +206,7 @@ public static partial class Scenes
 	static Game MatchRoot()
 	{
 		BuildPopup();
-		MenuPlayerModels();
+		PlayerModels();
 		BallPrefab();
 
 		GameObject gameObject = GsObject("Game");
@@ -215,7 +215,7 @@ public static partial class Scenes
 		game.replay = gameObject.AddComponent<Replay>();
 		Court(game);
 		game.cameraController = GameCamera();
-		game.vignetting = GsChild(game.cameraController.gameObject, "Vignetting");
+		game.vignetting = UiChild(game.cameraController.gameObject, "Vignetting");
 		game.vignetting.SetActive(false);
 		return game;
 	}
@@ -224,10 +224,10 @@ public static partial class Scenes
 	{
 		game.startingShoot2.transform.position = new Vector3(5f, 0f, 1f);
 
-		game.cutscene1 = GsAdd<CutSceneMaker>(game.gameObject, "Cutscene1");
+		game.cutscene1 = UiAdd<CutSceneMaker>(game.gameObject, "Cutscene1");
 		game.cutscene1.player = game.Team1[0];
 		game.cutscene1.vsFinalPosition = game.startingShoot1.transform;
-		game.cutscene2 = GsAdd<CutSceneMaker>(game.gameObject, "Cutscene2");
+		game.cutscene2 = UiAdd<CutSceneMaker>(game.gameObject, "Cutscene2");
 		game.cutscene2.player = game.Team2.Length > 0 ? game.Team2[0] : null;
 		game.cutscene2.vsFinalPosition = game.startingShoot2.transform;
 
@@ -247,29 +247,29 @@ public static partial class Scenes
 	static void Court(Game game)
 	{
 		GameObject court = GsObject("Court");
-		game.canasta = GsChild(court, "canasta").transform;
+		game.canasta = UiChild(court, "canasta").transform;
 		game.canasta.position = HoopPosition;
-		game.canastaCheck = GsChild(court, "canastaCheck");
+		game.canastaCheck = UiChild(court, "canastaCheck");
 		game.canastaCheck.transform.position = HoopPosition - new Vector3(0f, 0.15f, 0f);
 		game.canastaCheck.AddComponent<Collider>();
 		game.canastaCheck.AddComponent<CanastaCheckTrigger>();
-		game.animatorAro = GsAdd<Animator>(court, "aro");
+		game.animatorAro = UiAdd<Animator>(court, "aro");
 		game.animatorAro.gameObject.AddComponent<Collider>();
-		game.fxCanasta = GsChild(court, "FxCanasta");
+		game.fxCanasta = UiChild(court, "FxCanasta");
 		game.fxCanasta.SetActive(false);
-		game.fxCanastaFire = GsChild(court, "FxCanastaFire");
+		game.fxCanastaFire = UiChild(court, "FxCanastaFire");
 		game.fxCanastaFire.SetActive(false);
 		game.matBall = new Material();
-		game.startingShoot1 = GsChild(court, "StartingShoot1");
+		game.startingShoot1 = UiChild(court, "StartingShoot1");
 		game.startingShoot1.transform.position = new Vector3(5f, 0f, -1f);
-		game.startingShoot2 = GsChild(court, "StartingShoot2");
-		game.freeThrowPosition1 = GsChild(court, "FreeThrowPosition1").transform;
+		game.startingShoot2 = UiChild(court, "StartingShoot2");
+		game.freeThrowPosition1 = UiChild(court, "FreeThrowPosition1").transform;
 		game.freeThrowPosition1.position = new Vector3(4.6f, 0f, -1f);
-		game.freeThrowPosition2 = GsChild(court, "FreeThrowPosition2").transform;
+		game.freeThrowPosition2 = UiChild(court, "FreeThrowPosition2").transform;
 		game.freeThrowPosition2.position = new Vector3(4.6f, 0f, 1f);
-		game.freeThrowPositionCenter = GsChild(court, "FreeThrowPositionCenter").transform;
+		game.freeThrowPositionCenter = UiChild(court, "FreeThrowPositionCenter").transform;
 		game.freeThrowPositionCenter.position = new Vector3(4.6f, 0f, 0f);
-		GsChild(court, "floor").AddComponent<Collider>();
+		UiChild(court, "floor").AddComponent<Collider>();
 	}
 
 	// A player of the match: its state controller, input, powers, the customizer that loads its
@@ -285,8 +285,8 @@ public static partial class Scenes
 		player.input = go.AddComponent<InputDetection>();
 		player.inputManager = go.AddComponent<InputManager>();
 		player.powerController = go.AddComponent<PowerStateController>();
-		player.aura = GsAdd<ParticleSystem>(go, "Aura");
-		GsAdd<Camera>(go, "CameraEnd");
+		player.aura = UiAdd<ParticleSystem>(go, "Aura");
+		UiAdd<Camera>(go, "CameraEnd");
 		return player;
 	}
 
@@ -297,14 +297,14 @@ public static partial class Scenes
 		go.AddComponent<Camera>();
 		go.AddComponent<Animator>();
 		CameraStateController camera = go.AddComponent<CameraStateController>();
-		camera.cRampage = GsAdd<Camera>(go, "CameraRampage");
-		camera.cFirst = GsAdd<Camera>(go, "CameraFirst");
-		camera.cSecond = GsAdd<Camera>(go, "CameraSecond");
-		camera.cMiddle = GsAdd<Camera>(go, "CameraMiddle");
-		camera.cFourth = GsAdd<Camera>(go, "CameraFourth");
-		camera.cLast = GsAdd<Camera>(go, "CameraLast");
-		camera.dunkPosFromLeft = GsChild(go, "DunkPosFromLeft").transform;
-		camera.dunkPosFromRight = GsChild(go, "DunkPosFromRight").transform;
+		camera.cRampage = UiAdd<Camera>(go, "CameraRampage");
+		camera.cFirst = UiAdd<Camera>(go, "CameraFirst");
+		camera.cSecond = UiAdd<Camera>(go, "CameraSecond");
+		camera.cMiddle = UiAdd<Camera>(go, "CameraMiddle");
+		camera.cFourth = UiAdd<Camera>(go, "CameraFourth");
+		camera.cLast = UiAdd<Camera>(go, "CameraLast");
+		camera.dunkPosFromLeft = UiChild(go, "DunkPosFromLeft").transform;
+		camera.dunkPosFromRight = UiChild(go, "DunkPosFromRight").transform;
 		return camera;
 	}
 
@@ -321,7 +321,7 @@ public static partial class Scenes
 
 	static Ball GsBall(GameObject parent, string name)
 	{
-		GameObject go = GsChild(parent, name);
+		GameObject go = UiChild(parent, name);
 		return GsBallParts(go);
 	}
 
@@ -333,10 +333,10 @@ public static partial class Scenes
 		Ball ball = go.AddComponent<Ball>();
 		ball.mat1 = new Material();
 		ball.matBonus = new Material();
-		ball.fxFire = GsChild(go, "FxFire");
-		ball.fxBonus = GsChild(go, "FxBonus");
-		ball.fxPrec = GsChild(go, "FxPrec");
-		ball.fxRampage = GsChild(go, "FxRampage");
+		ball.fxFire = UiChild(go, "FxFire");
+		ball.fxBonus = UiChild(go, "FxBonus");
+		ball.fxPrec = UiChild(go, "FxPrec");
+		ball.fxRampage = UiChild(go, "FxRampage");
 		ball.fxFire.SetActive(false);
 		ball.fxBonus.SetActive(false);
 		ball.fxPrec.SetActive(false);
@@ -354,18 +354,18 @@ public static partial class Scenes
 		UIGameManager ui = go.AddComponent<UIGameManager>();
 		go.AddComponent<TutorialGame>();
 
-		ui.multiplier = GsAdd<UIMultiplier>(go, "Multiplier");
-		ui.multiplier.textMultiplier = GsAdd<Text>(ui.multiplier.gameObject, "Text");
+		ui.multiplier = UiAdd<UIMultiplier>(go, "Multiplier");
+		ui.multiplier.textMultiplier = UiAdd<Text>(ui.multiplier.gameObject, "Text");
 		ui.multiplier.animator = ui.multiplier.gameObject.AddComponent<Animator>();
 		ui.multiplier.animatorText = ui.multiplier.textMultiplier.gameObject.AddComponent<Animator>();
 		ui.multiplier.colorMin = Color.white;
 		ui.multiplier.colorMax = new Color(1f, 0.3f, 0f, 1f);
 
-		ui.scoreText = GsAdd<UIScoreText>(go, "ScoreText");
-		ui.scoreText.text = GsAdd<Text>(ui.scoreText.gameObject, "Text");
+		ui.scoreText = UiAdd<UIScoreText>(go, "ScoreText");
+		ui.scoreText.text = UiAdd<Text>(ui.scoreText.gameObject, "Text");
 		ui.scoreText.animator = ui.scoreText.gameObject.AddComponent<Animator>();
 
-		ui.bar = GsAdd<UIGameBar>(go, "Bar");
+		ui.bar = UiAdd<UIGameBar>(go, "Bar");
 		ui.bar.animator = ui.bar.gameObject.AddComponent<Animator>();
 		ui.bar.rectBG = GsRect(ui.bar.gameObject, "BG");
 		ui.bar.rectIndicator = GsRect(ui.bar.gameObject, "Indicator");
@@ -373,11 +373,11 @@ public static partial class Scenes
 		ui.bar.rectArrowBottom = GsRect(ui.bar.gameObject, "ArrowBottom");
 		ui.bar.rectUser = GsRect(ui.bar.gameObject, "User");
 		ui.bar.imageUser = ui.bar.rectUser.gameObject.AddComponent<Image>();
-		ui.bar.imageGreen = GsAdd<Image>(ui.bar.gameObject, "Green");
+		ui.bar.imageGreen = UiAdd<Image>(ui.bar.gameObject, "Green");
 
 		ui.header = GameHudHeader(go);
 
-		ui.powers = GsAdd<UIGamePowerVisualizer>(go, "Powers");
+		ui.powers = UiAdd<UIGamePowerVisualizer>(go, "Powers");
 		ui.powers.thisRect = (RectTransform)ui.powers.transform;
 		ui.powers.iconSprites = new Sprite[6];
 		for (int i = 0; i < 6; i++)
@@ -385,103 +385,103 @@ public static partial class Scenes
 		ui.powers.uiSlots = new UIPowerSlot[6];
 		for (int i = 0; i < 6; i++)
 		{
-			UIPowerSlot slot = GsAdd<UIPowerSlot>(ui.powers.gameObject, "Slot" + (i + 1));
-			slot.icon = GsAdd<Image>(slot.gameObject, "Icon");
-			slot.fillTime = GsAdd<Image>(slot.gameObject, "FillTime");
+			UIPowerSlot slot = UiAdd<UIPowerSlot>(ui.powers.gameObject, "Slot" + (i + 1));
+			slot.icon = UiAdd<Image>(slot.gameObject, "Icon");
+			slot.fillTime = UiAdd<Image>(slot.gameObject, "FillTime");
 			slot.animator = slot.gameObject.AddComponent<Animator>();
 			ui.powers.uiSlots[i] = slot;
 		}
 
-		ui.possessionFive = GsAdd<UIPosessionFiveDisplay>(go, "PossessionFive");
-		ui.possessionFive.textPossession = GsAdd<Text>(ui.possessionFive.gameObject, "Possession");
-		ui.possessionFive.goFive = GsChild(ui.possessionFive.gameObject, "Five");
-		ui.possessionFive.textFive = GsAdd<Text>(ui.possessionFive.goFive, "Text");
+		ui.possessionFive = UiAdd<UIPosessionFiveDisplay>(go, "PossessionFive");
+		ui.possessionFive.textPossession = UiAdd<Text>(ui.possessionFive.gameObject, "Possession");
+		ui.possessionFive.goFive = UiChild(ui.possessionFive.gameObject, "Five");
+		ui.possessionFive.textFive = UiAdd<Text>(ui.possessionFive.goFive, "Text");
 
 		ui.missionComplete = MissionComplete(go);
 
-		ui.bubbleBox = GsAdd<UIGameBubbleBox>(go, "BubbleBox");
+		ui.bubbleBox = UiAdd<UIGameBubbleBox>(go, "BubbleBox");
 		ui.bubbleBox.animator = ui.bubbleBox.gameObject.AddComponent<Animator>();
-		ui.bubbleBox.textCount = GsAdd<Text>(ui.bubbleBox.gameObject, "Count");
-		ui.bubbleBox.textInfo = GsAdd<Text>(ui.bubbleBox.gameObject, "Info");
+		ui.bubbleBox.textCount = UiAdd<Text>(ui.bubbleBox.gameObject, "Count");
+		ui.bubbleBox.textInfo = UiAdd<Text>(ui.bubbleBox.gameObject, "Info");
 
-		ui.info = GsAdd<UIGameInfo>(go, "Info");
+		ui.info = UiAdd<UIGameInfo>(go, "Info");
 		ui.info.animator = ui.info.gameObject.AddComponent<Animator>();
-		ui.info.info = GsAdd<Text>(ui.info.gameObject, "Text");
+		ui.info.info = UiAdd<Text>(ui.info.gameObject, "Text");
 
-		ui.pause = GsAdd<UIPause>(go, "Pause");
+		ui.pause = UiAdd<UIPause>(go, "Pause");
 		ui.pause.animator = ui.pause.gameObject.AddComponent<Animator>();
-		ui.pause.textMissionName = GsAdd<Text>(ui.pause.gameObject, "MissionName");
-		ui.pause.textMissionDes = GsAdd<Text>(ui.pause.gameObject, "MissionDes");
-		GsAdd<Button>(ui.pause.gameObject, "ButtonContinue").onClick.AddListener(ui.pause.OnButtonContinue);
-		Button retry = GsAdd<Button>(ui.pause.gameObject, "ButtonRetry");
+		ui.pause.textMissionName = UiAdd<Text>(ui.pause.gameObject, "MissionName");
+		ui.pause.textMissionDes = UiAdd<Text>(ui.pause.gameObject, "MissionDes");
+		UiAdd<Button>(ui.pause.gameObject, "ButtonContinue").onClick.AddListener(ui.pause.OnButtonContinue);
+		Button retry = UiAdd<Button>(ui.pause.gameObject, "ButtonRetry");
 		retry.onClick.AddListener(ui.pause.OnbuttonRetry);
 		ui.pause.buttonRetry = retry.gameObject;
-		GsAdd<Button>(ui.pause.gameObject, "ButtonExit").onClick.AddListener(ui.pause.OnButtonExit);
+		UiAdd<Button>(ui.pause.gameObject, "ButtonExit").onClick.AddListener(ui.pause.OnButtonExit);
 		ui.pause.header = GameHeader(ui.pause.gameObject, "UIHeader");
-		ui.pause.goCostLifes = GsChild(retry.gameObject, "CostLifes");
-		ui.pause.textCostLifes = GsAdd<Text>(ui.pause.goCostLifes, "Text");
+		ui.pause.goCostLifes = UiChild(retry.gameObject, "CostLifes");
+		ui.pause.textCostLifes = UiAdd<Text>(ui.pause.goCostLifes, "Text");
 
-		ui.tutorial = GsAdd<UIGameTutorial>(go, "Tutorial");
-		ui.tutorial.animatorArrowUp = GsAdd<Animator>(ui.tutorial.gameObject, "ArrowUp");
-		ui.tutorial.animatorArrowDown = GsAdd<Animator>(ui.tutorial.gameObject, "ArrowDown");
-		ui.tutorial.animatorArrowLeft = GsAdd<Animator>(ui.tutorial.gameObject, "ArrowLeft");
-		ui.tutorial.animatorArrowRight = GsAdd<Animator>(ui.tutorial.gameObject, "ArrowRight");
+		ui.tutorial = UiAdd<UIGameTutorial>(go, "Tutorial");
+		ui.tutorial.animatorArrowUp = UiAdd<Animator>(ui.tutorial.gameObject, "ArrowUp");
+		ui.tutorial.animatorArrowDown = UiAdd<Animator>(ui.tutorial.gameObject, "ArrowDown");
+		ui.tutorial.animatorArrowLeft = UiAdd<Animator>(ui.tutorial.gameObject, "ArrowLeft");
+		ui.tutorial.animatorArrowRight = UiAdd<Animator>(ui.tutorial.gameObject, "ArrowRight");
 
 		return ui;
 	}
 
 	static UIGameHeader GameHudHeader(GameObject parent)
 	{
-		UIGameHeader header = GsAdd<UIGameHeader>(parent, "Header");
+		UIGameHeader header = UiAdd<UIGameHeader>(parent, "Header");
 		GameObject go = header.gameObject;
-		header.goBoxTime = GsChild(go, "BoxTime");
-		header.textBoxTime = GsAdd<Text>(header.goBoxTime, "Text");
-		header.goBoxInfo = GsChild(go, "BoxInfo");
-		header.textBoxInfo = GsAdd<Text>(header.goBoxInfo, "Text");
-		header.goBoxInfo2 = GsChild(go, "BoxInfo2");
-		header.textBoxInfo2 = GsAdd<Text>(header.goBoxInfo2, "Text");
-		header.goBoxPoints = GsChild(go, "BoxPoints");
-		header.goBoxScore = GsChild(header.goBoxPoints, "BoxScore");
-		header.goBoxObjetivo = GsChild(header.goBoxPoints, "BoxObjetivo");
-		header.textScore = GsAdd<Text>(header.goBoxScore, "Score");
-		header.imgScore = GsAdd<Image>(header.goBoxScore, "ImgScore");
-		header.textPerformance = GsAdd<Text>(header.goBoxPoints, "Performance");
-		header.imgPerformance = GsAdd<Image>(header.goBoxPoints, "ImgPerformance");
-		header.imgPerformanceRank = GsAdd<Image>(header.goBoxPoints, "ImgPerformanceRank");
-		header.textObjetivo = GsAdd<Text>(header.goBoxObjetivo, "Objetivo");
-		header.imgObjetivoRank = GsAdd<Image>(header.goBoxObjetivo, "ImgObjetivoRank");
-		header.goBox1v1_vs = GsChild(go, "Box1v1_vs");
-		header.textPlayer1 = GsAdd<Text>(header.goBox1v1_vs, "Player1");
-		header.imgPlayer1 = GsAdd<Image>(header.goBox1v1_vs, "ImgPlayer1");
-		header.imgPlayer1Rank = GsAdd<Image>(header.goBox1v1_vs, "ImgPlayer1Rank");
-		header.textPlayer2 = GsAdd<Text>(header.goBox1v1_vs, "Player2");
-		header.imgPlayer2 = GsAdd<Image>(header.goBox1v1_vs, "ImgPlayer2");
+		header.goBoxTime = UiChild(go, "BoxTime");
+		header.textBoxTime = UiAdd<Text>(header.goBoxTime, "Text");
+		header.goBoxInfo = UiChild(go, "BoxInfo");
+		header.textBoxInfo = UiAdd<Text>(header.goBoxInfo, "Text");
+		header.goBoxInfo2 = UiChild(go, "BoxInfo2");
+		header.textBoxInfo2 = UiAdd<Text>(header.goBoxInfo2, "Text");
+		header.goBoxPoints = UiChild(go, "BoxPoints");
+		header.goBoxScore = UiChild(header.goBoxPoints, "BoxScore");
+		header.goBoxObjetivo = UiChild(header.goBoxPoints, "BoxObjetivo");
+		header.textScore = UiAdd<Text>(header.goBoxScore, "Score");
+		header.imgScore = UiAdd<Image>(header.goBoxScore, "ImgScore");
+		header.textPerformance = UiAdd<Text>(header.goBoxPoints, "Performance");
+		header.imgPerformance = UiAdd<Image>(header.goBoxPoints, "ImgPerformance");
+		header.imgPerformanceRank = UiAdd<Image>(header.goBoxPoints, "ImgPerformanceRank");
+		header.textObjetivo = UiAdd<Text>(header.goBoxObjetivo, "Objetivo");
+		header.imgObjetivoRank = UiAdd<Image>(header.goBoxObjetivo, "ImgObjetivoRank");
+		header.goBox1v1_vs = UiChild(go, "Box1v1_vs");
+		header.textPlayer1 = UiAdd<Text>(header.goBox1v1_vs, "Player1");
+		header.imgPlayer1 = UiAdd<Image>(header.goBox1v1_vs, "ImgPlayer1");
+		header.imgPlayer1Rank = UiAdd<Image>(header.goBox1v1_vs, "ImgPlayer1Rank");
+		header.textPlayer2 = UiAdd<Text>(header.goBox1v1_vs, "Player2");
+		header.imgPlayer2 = UiAdd<Image>(header.goBox1v1_vs, "ImgPlayer2");
 		header.spriteIntents = Resources.Load<Sprite>("Icons/intents");
 		header.spriteScore = Resources.Load<Sprite>("Icons/score");
 		header.spriteShots = Resources.Load<Sprite>("Icons/shots");
 		header.spriteRankGold = Resources.Load<Sprite>("Icons/rankGold");
 		header.spriteRankSilver = Resources.Load<Sprite>("Icons/rankSilver");
 		header.spriteRankBronze = Resources.Load<Sprite>("Icons/rankBronze");
-		header.animTimer = GsAdd<Animator>(header.goBoxTime, "Timer");
-		GsAdd<Button>(go, "ButtonPause").onClick.AddListener(header.OnButtonPause);
+		header.animTimer = UiAdd<Animator>(header.goBoxTime, "Timer");
+		UiAdd<Button>(go, "ButtonPause").onClick.AddListener(header.OnButtonPause);
 		return header;
 	}
 
 	// The end panel, hidden until the end state shows it.
 	static UIMissionComplete MissionComplete(GameObject parent)
 	{
-		GameObject go = GsChild(parent, "MissionComplete");
+		GameObject go = UiChild(parent, "MissionComplete");
 		go.SetActive(false);
 		UIMissionComplete panel = go.AddComponent<UIMissionComplete>();
 		panel.header = GameHeader(go, "UIHeader");
-		panel.textScore = GsAdd<Text>(go, "Score");
-		panel.goStars = new GameObject[] { GsChild(go, "StarBronze"), GsChild(go, "StarSilver"), GsChild(go, "StarGold") };
-		GsAdd<Button>(go, "ButtonContinue").onClick.AddListener(panel.OnButtonContinue);
-		Button retry = GsAdd<Button>(go, "ButtonRetry");
+		panel.textScore = UiAdd<Text>(go, "Score");
+		panel.goStars = new GameObject[] { UiChild(go, "StarBronze"), UiChild(go, "StarSilver"), UiChild(go, "StarGold") };
+		UiAdd<Button>(go, "ButtonContinue").onClick.AddListener(panel.OnButtonContinue);
+		Button retry = UiAdd<Button>(go, "ButtonRetry");
 		retry.onClick.AddListener(panel.OnButtonRetry);
 		panel.buttonRetry = retry.gameObject;
 
-		panel.reward = GsAdd<UIMCReward>(go, "Reward");
+		panel.reward = UiAdd<UIMCReward>(go, "Reward");
 		panel.reward.items = new UIMCRewardItem[3];
 		for (int i = 0; i < 3; i++)
 			panel.reward.items[i] = RewardItem(panel.reward.gameObject, "RewardItem" + (i + 1), panel.header);
@@ -490,49 +490,50 @@ public static partial class Scenes
 
 	static UIMCRewardItem RewardItem(GameObject parent, string name, UIHeader header)
 	{
-		UIMCRewardItem item = GsAdd<UIMCRewardItem>(parent, name);
+		UIMCRewardItem item = UiAdd<UIMCRewardItem>(parent, name);
 		GameObject go = item.gameObject;
 		go.AddComponent<Animator>();
 		item.sprtieGold = Resources.Load<Sprite>("Icons/rankGold");
 		item.spriteSilver = Resources.Load<Sprite>("Icons/rankSilver");
 		item.spriteBronze = Resources.Load<Sprite>("Icons/rankBronze");
-		item.softImgs = new Image[] { GsAdd<Image>(go, "SoftCoin1"), GsAdd<Image>(go, "SoftCoin2") };
-		item.hardImgs = new Image[] { GsAdd<Image>(go, "HardCoin1"), GsAdd<Image>(go, "HardCoin2") };
-		item.goXP = GsChild(go, "XP");
-		item.xpImgIcon = GsAdd<Image>(item.goXP, "Icon");
-		item.xpImgBar = GsAdd<Image>(item.goXP, "Bar");
-		item.particleBarXp = GsChild(item.goXP, "ParticleBar");
-		item.xpPrevLvl = GsAdd<Text>(item.goXP, "PrevLevel");
-		item.xpNextLvl = GsAdd<Text>(item.goXP, "NextLevel");
-		item.xpGain = GsAdd<Text>(item.goXP, "Gain");
-		item.xgGOSlide = GsChild(item.goXP, "Slide");
-		item.xpGORankUp = GsChild(item.goXP, "RankUp");
-		item.xpGOLevelUp = GsChild(item.goXP, "LevelUp");
+		item.softImgs = new Image[] { UiAdd<Image>(go, "SoftCoin1"), UiAdd<Image>(go, "SoftCoin2") };
+		item.hardImgs = new Image[] { UiAdd<Image>(go, "HardCoin1"), UiAdd<Image>(go, "HardCoin2") };
+		item.goXP = UiChild(go, "XP");
+		item.xpImgIcon = UiAdd<Image>(item.goXP, "Icon");
+		item.xpImgBar = UiAdd<Image>(item.goXP, "Bar");
+		item.particleBarXp = UiChild(item.goXP, "ParticleBar");
+		item.xpPrevLvl = UiAdd<Text>(item.goXP, "PrevLevel");
+		item.xpNextLvl = UiAdd<Text>(item.goXP, "NextLevel");
+		item.xpGain = UiAdd<Text>(item.goXP, "Gain");
+		item.xgGOSlide = UiChild(item.goXP, "Slide");
+		item.xpGORankUp = UiChild(item.goXP, "RankUp");
+		item.xpGOLevelUp = UiChild(item.goXP, "LevelUp");
 		item.rectParticles = GsRect(item.goXP, "Particles");
-		item.unlockedItemText = GsAdd<Text>(item.goXP, "UnlockedItem");
-		item.goSoft = GsChild(go, "Soft");
-		item.sText = GsAdd<Text>(item.goSoft, "Text");
-		item.goHard = GsChild(go, "Hard");
-		item.hText = GsAdd<Text>(item.goHard, "Text");
+		item.unlockedItemText = UiAdd<Text>(item.goXP, "UnlockedItem");
+		item.goSoft = UiChild(go, "Soft");
+		item.sText = UiAdd<Text>(item.goSoft, "Text");
+		item.goHard = UiChild(go, "Hard");
+		item.hText = UiAdd<Text>(item.goHard, "Text");
 		item.iconSoft = header.textSoftCurrency.gameObject;
 		item.iconHard = header.textHardCurrency.gameObject;
-		item.pCurrecySoft = GsChild(go, "ParticlesSoft");
-		item.pCurrecyHard = GsChild(go, "ParticlesHard");
+		item.pCurrecySoft = UiChild(go, "ParticlesSoft");
+		item.pCurrecyHard = UiChild(go, "ParticlesHard");
 		return item;
 	}
 
-	// The currencies and lives bar of the pause panel, the end panel and the wheel.
+	// The currencies and lives bar of the pause panel, the end panel and the wheel (and of the
+	// home menu's header).
 	static UIHeader GameHeader(GameObject parent, string name)
 	{
-		UIHeader header = GsAdd<UIHeader>(parent, name);
-		header.textLifes = GsAdd<Text>(header.gameObject, "Lifes");
-		header.textSoftCurrency = GsAdd<Text>(header.gameObject, "SoftCurrency");
-		header.textHardCurrency = GsAdd<Text>(header.gameObject, "HardCurrency");
-		header.textLevel = GsAdd<Text>(header.gameObject, "Level");
+		UIHeader header = UiAdd<UIHeader>(parent, name);
+		header.textLifes = UiText(header.gameObject, "Lifes");
+		header.textSoftCurrency = UiText(header.gameObject, "SoftCurrency");
+		header.textHardCurrency = UiText(header.gameObject, "HardCurrency");
+		header.textLevel = UiText(header.gameObject, "Level");
 		return header;
 	}
 
-	// ---- small builders ----
+	// ---- small builders (and those of start/MenuScenes.cs) ----
 
 	// A root object of the scene, built inactive and activated once the scene is complete, so the
 	// scripts' Awake and OnEnable find their inspector fields set.
@@ -544,20 +545,8 @@ public static partial class Scenes
 		return go;
 	}
 
-	static GameObject GsChild(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform, false);
-		return child;
-	}
-
-	static T GsAdd<T>(GameObject parent, string name) where T : Component
-	{
-		return GsChild(parent, name).AddComponent<T>();
-	}
-
 	static RectTransform GsRect(GameObject parent, string name)
 	{
-		return (RectTransform)GsChild(parent, name).transform;
+		return (RectTransform)UiChild(parent, name).transform;
 	}
 }

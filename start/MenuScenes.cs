@@ -10,7 +10,7 @@ public static partial class Scenes
 
 	public static UICreateCharacter CreateCharScene()
 	{
-		MenuPlayerModels();
+		PlayerModels();
 		BuildPopup();
 
 		GameObject root = new GameObject("CreateCharacter");
@@ -39,7 +39,7 @@ public static partial class Scenes
 
 	public static UIHome MainMenu()
 	{
-		MenuPlayerModels();
+		PlayerModels();
 		BuildPopup();
 
 		GameObject root = new GameObject("Home");
@@ -60,9 +60,23 @@ public static partial class Scenes
 		home.uiMultiplayer = BuildMultiplayer(home.animBody.gameObject);
 		BuildOptions(home.animBody.gameObject);
 
+		// The career screens, each hidden until shown.
+		GameObject body = home.animBody.gameObject;
+		home.uiGlory = BuildGlory(body);
+		home.uiPlayerSelect = BuildPlayerSelect(body);
+		home.uiPlayerEdit = BuildPlayerEdit(body);
+		home.uiPlayerPowerups = UiScreen<UIPlayerPowerUps>(body, "PlayerPowerUps");
+		home.uiPlayerPowerups.textPowers = UiTexts(home.uiPlayerPowerups.gameObject, "Power", 3);
+		home.uiPlayerPowerups.textLevels = UiTexts(home.uiPlayerPowerups.gameObject, "Level", 3);
+		home.uiLeaderboard = BuildLeaderboard(body);
+		home.uiLeaderboardEvents = BuildLeaderboardEvents(body);
+		home.uiLegendaryDraft = UiScreen<UILegendaryDraft>(body, "LegendaryDraft");
+		home.uiLegendaryDraft.textPrice = UiText(home.uiLegendaryDraft.gameObject, "Price");
+
 		UiChild(root, "MainMenu").AddComponent<MainMenuController>();
 
 		root.SetActive(true);
+		BuildArcade(home);
 		return home;
 	}
 
@@ -189,11 +203,7 @@ public static partial class Scenes
 
 	static UIHeader BuildHeader(GameObject parent)
 	{
-		UIHeader header = UiAdd<UIHeader>(parent, "UIHeader");
-		header.textLifes = UiText(header.gameObject, "Lifes");
-		header.textSoftCurrency = UiText(header.gameObject, "SoftCurrency");
-		header.textHardCurrency = UiText(header.gameObject, "HardCurrency");
-		header.textLevel = UiText(header.gameObject, "Level");
+		UIHeader header = GameHeader(parent, "UIHeader");
 		TutorialHeader tutorial = header.gameObject.AddComponent<TutorialHeader>();
 		tutorial.butRenmetra = UiAdd<Button>(header.gameObject, "ButtonRenmetra");
 		tutorial.butMenu = UiAdd<Button>(header.gameObject, "ButtonMenu");
@@ -510,9 +520,206 @@ public static partial class Scenes
 		return options;
 	}
 
+	// ---- the career screens ----
+
+	static UIGlory BuildGlory(GameObject parent)
+	{
+		UIGlory glory = UiScreen<UIGlory>(parent, "Glory");
+		GameObject go = glory.gameObject;
+		glory.textWorld = UiText(go, "World");
+		glory.textMedals = UiText(go, "Medals");
+		TutorialGloryBody tutorial = go.AddComponent<TutorialGloryBody>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.buttonArrowLeft = UiAdd<Button>(go, "ArrowLeft");
+		tutorial.buttonArrowRight = UiAdd<Button>(go, "ArrowRight");
+		tutorial.rectBack = UiChild(go, "Back").GetComponent<RectTransform>();
+		glory.tutorial = tutorial;
+		return glory;
+	}
+
+	static UIPlayerSelect BuildPlayerSelect(GameObject parent)
+	{
+		UIPlayerSelect select = UiScreen<UIPlayerSelect>(parent, "PlayerSelect");
+		GameObject go = select.gameObject;
+		select.textMissionName = UiText(go, "MissionName");
+		select.textMissionDes = UiText(go, "MissionDes");
+		select.textLifes = UiText(go, "Lifes");
+		select.boxEntryPrice = UiChild(go, "EntryPrice");
+		select.textEntryPrice = UiText(select.boxEntryPrice, "Text");
+		select.textPlayerName = UiText(go, "PlayerName");
+		select.textPlayerLevel = UiText(go, "PlayerLevel");
+		select.textMastery = UiText(go, "Mastery");
+		select.textPowerChangePrice = UiText(go, "PowerChangePrice");
+		select.textItems = new Text[3];
+		select.toggleItems = new Toggle[3];
+		for (int i = 0; i < 3; i++)
+		{
+			select.toggleItems[i] = UiAdd<Toggle>(go, "Item" + i);
+			select.textItems[i] = UiText(select.toggleItems[i].gameObject, "Quantity");
+		}
+
+		TutorialPlayerSelectBody tutorial = go.AddComponent<TutorialPlayerSelectBody>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.rectPlay = UiChild(go, "ButtonPlay").GetComponent<RectTransform>();
+		tutorial.rectPrecision = select.toggleItems[1].GetComponent<RectTransform>();
+		tutorial.rectPowerChange = UiChild(go, "ButtonPowerChange").GetComponent<RectTransform>();
+		tutorial.rectEnergy = UiChild(go, "Energy").GetComponent<RectTransform>();
+		tutorial.itemA1 = UiAdd<Button>(go, "ItemA1");
+		tutorial.itemA2 = UiAdd<Button>(go, "ItemA2");
+		tutorial.itemA3 = UiAdd<Button>(go, "ItemA3");
+		tutorial.itemB1 = UiAdd<Button>(go, "ItemB1");
+		tutorial.itemB2 = UiAdd<Button>(go, "ItemB2");
+		tutorial.itemB3 = UiAdd<Button>(go, "ItemB3");
+		tutorial.itemC1 = UiAdd<Button>(go, "ItemC1");
+		tutorial.itemC2 = UiAdd<Button>(go, "ItemC2");
+		tutorial.itemC3 = UiAdd<Button>(go, "ItemC3");
+		select.tutorialPlayerSelect = tutorial;
+		return select;
+	}
+
+	static UIPlayerEdit BuildPlayerEdit(GameObject parent)
+	{
+		UIPlayerEdit edit = UiScreen<UIPlayerEdit>(parent, "PlayerEdit");
+		GameObject go = edit.gameObject;
+		edit.playerCustom = UiAdd<CustomizePlayer>(go, "PlayerCloset");
+		edit.inputName = UiAdd<InputField>(go, "InputName");
+		edit.inputNumber = UiAdd<InputField>(go, "InputNumber");
+		edit.panelItems = UiChild(go, "Items");
+		edit.panelPowers = UiChild(go, "Powers");
+		edit.textItemType = UiText(go, "ItemType");
+		edit.textItemBenefit = UiText(go, "ItemBenefit");
+		edit.textPrice = UiText(go, "Price");
+		edit.imagePrice = UiAdd<Image>(go, "PriceIcon");
+		edit.textLockedLevel = UiText(go, "LockedLevel");
+		edit.buttonBuy = UiAdd<Button>(go, "ButtonBuy").gameObject;
+		edit.buttonUnlock = UiAdd<Button>(go, "ButtonUnlock").gameObject;
+		edit.buttonEquip = UiAdd<Button>(go, "ButtonEquip").gameObject;
+		edit.equipped = UiChild(go, "Equipped");
+
+		TutorialPlayerEdit tutorial = go.AddComponent<TutorialPlayerEdit>();
+		tutorial.buttons = new Button[8];
+		for (int i = 0; i < 8; i++)
+			tutorial.buttons[i] = UiAdd<Button>(go, "Tab" + i);
+		tutorial.rectBall = tutorial.buttons[7].GetComponent<RectTransform>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.inputName = edit.inputName;
+		tutorial.inputNumber = edit.inputNumber;
+		tutorial.buttonName = UiAdd<Button>(go, "ButtonName");
+		tutorial.buttonNumber = UiAdd<Button>(go, "ButtonNumber");
+		tutorial.nameEventTrigger = go.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+		tutorial.buttonArrowLeft = UiAdd<Button>(go, "ArrowLeft");
+		tutorial.buttonArrowRight = UiAdd<Button>(go, "ArrowRight");
+		tutorial.rectEquip = edit.buttonEquip.GetComponent<RectTransform>();
+		tutorial.rectBack = UiChild(go, "Back").GetComponent<RectTransform>();
+		tutorial.rectChangeInfo = UiChild(go, "ChangeInfo").GetComponent<RectTransform>();
+		edit.tutorial = tutorial;
+		return edit;
+	}
+
+	static UILeaderboard BuildLeaderboard(GameObject parent)
+	{
+		UILeaderboard leaderboard = UiScreen<UILeaderboard>(parent, "Leaderboard");
+		GameObject go = leaderboard.gameObject;
+		leaderboard.textGold = UiText(go, "Gold");
+		leaderboard.textSilver = UiText(go, "Silver");
+		leaderboard.textBronze = UiText(go, "Bronze");
+		leaderboard.textScore = UiText(go, "Score");
+		leaderboard.textPosition = UiText(go, "Position");
+		return leaderboard;
+	}
+
+	static UILeaderboardEvents BuildLeaderboardEvents(GameObject parent)
+	{
+		UILeaderboardEvents leaderboard = UiScreen<UILeaderboardEvents>(parent, "LeaderboardEvents");
+		GameObject go = leaderboard.gameObject;
+		leaderboard.textTitle = UiText(go, "Title");
+		leaderboard.textMyScore = UiText(go, "MyScore");
+		leaderboard.textScore = UiText(go, "Score");
+		leaderboard.textPosition = UiText(go, "Position");
+		return leaderboard;
+	}
+
+	// ---- the career map ----
+
+	// The world pieces MainArcadeController loads from Resources ("Prefabs/" + name), each with a
+	// road of five level nodes for every road kind (Campaign.GuiType) the worlds use.
+	static readonly string[] arcadePieces = { "Street_legend_formenus", "streetNew_formenus", "slums_formenus", "gym_formenus", "pavilion_formenus" };
+
+	static void ArcadePieces()
+	{
+		int roads = 1;
+		foreach (Campaign c in God.arcadeData)
+			roads = System.Math.Max(roads, c.GuiType + 1);
+
+		foreach (string name in arcadePieces)
+		{
+			string path = "Prefabs/" + name;
+			if (Host.Prefabs.ContainsKey(path) && Host.Prefabs[path] != null)
+				continue;
+			GameObject piece = new GameObject(name);
+			Host.Prefabs[path] = piece;
+			UiAdd<Canvas>(piece, "RoadToGlory");
+			ArcadeController arcade = piece.AddComponent<ArcadeController>();
+			arcade.roads = new RoadArcadeController[roads];
+			for (int r = 0; r < roads; r++)
+			{
+				RoadArcadeController road = UiAdd<RoadArcadeController>(piece, "Road" + r);
+				road.levels = new LevelArcadeController[5];
+				for (int i = 0; i < 5; i++)
+				{
+					GameObject node = UiChild(road.gameObject, "Level" + (i + 1));
+					node.transform.localPosition = new Vector3(i * 4, 0, 0);
+					foreach (string state in new string[] { "Disabled", "Enabled", "Bronze", "Silver", "Gold" })
+					{
+						GameObject s = UiChild(node, state);
+						UiText(s, "Text");
+						s.SetActive(state == "Disabled");
+					}
+					node.AddComponent<Button>();
+					road.levels[i] = node.AddComponent<LevelArcadeController>();
+				}
+				arcade.roads[r] = road;
+			}
+		}
+	}
+
+	// The career map and the menu camera that crosses over to it.
+	static MainArcadeController BuildArcade(UIHome home)
+	{
+		ArcadePieces();
+		GameObject go = new GameObject("Arcade");
+		go.SetActive(false);
+		MainArcadeController arcade = go.AddComponent<MainArcadeController>();
+		arcade.prefabStreet = arcadePieces[0];
+		arcade.prefabStreetNew = arcadePieces[1];
+		arcade.prefabSwag = arcadePieces[2];
+		arcade.prefabGym = arcadePieces[3];
+		arcade.prefabStadium = arcadePieces[4];
+		arcade.input = go.AddComponent<InputManager>();
+		arcade.tutorialArcadeC = go.AddComponent<TutorialArcadeController>();
+		arcade.cameraArcade = UiAdd<Camera>(go, "CameraArcade");
+		arcade.player = UiAdd<PlayerArcadeMenuController>(go, "PlayerMarker");
+		arcade.player.customizer = arcade.player.gameObject.AddComponent<CustomizePlayer>();
+		go.SetActive(true);
+
+		GameObject camera = new GameObject("CameraMain");
+		camera.SetActive(false);
+		camera.AddComponent<Camera>();
+		CameraMainController main = camera.AddComponent<CameraMainController>();
+		main.uiBodyAnimator = home.animBody;
+		main.uiFooterAnimator = home.animFooter;
+		main.uiHeaderAnimator = home.animHeader;
+		main.mainArcade = arcade;
+		main.cameraArcade = arcade.cameraArcade;
+		main.tutorialMainC = camera.AddComponent<TutorialMainCamera>();
+		main.animator = camera.AddComponent<Animator>();
+		camera.SetActive(true);
+		return arcade;
+	}
+
 	// The player models CustomizePlayer loads from Resources ("Prefabs/Players/" + the avatar's
 	// model, or the generic one by gender), where no other scene has put them yet.
-	static void MenuPlayerModels()
+	public static void PlayerModels()
 	{
 		System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
 		names.Add("GenericMale");
@@ -549,7 +756,7 @@ public static partial class Scenes
 		return mano;
 	}
 
-	// ---- small builders ----
+	// ---- small builders (the match scenes use them too) ----
 
 	// An asset the screens instantiate (a prefab set in the inspector).
 	static GameObject UiPrefab(string name)
@@ -574,5 +781,21 @@ public static partial class Scenes
 	static Text UiText(GameObject parent, string name)
 	{
 		return UiAdd<Text>(parent, name);
+	}
+
+	static Text[] UiTexts(GameObject parent, string name, int n)
+	{
+		Text[] texts = new Text[n];
+		for (int i = 0; i < n; i++)
+			texts[i] = UiText(parent, name + i);
+		return texts;
+	}
+
+	// A screen of the home menu, hidden until shown.
+	static T UiScreen<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = UiChild(parent, name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
 	}
 }

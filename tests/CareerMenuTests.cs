@@ -8,290 +8,38 @@ using Xunit;
 // Issue 9: the menu screens and the career map.
 public class CareerMenuTests
 {
-	// ---- the objects of the main menu scene that these screens use ----
-
-	static GameObject Child(GameObject parent, string name)
+	// The career map of the main menu that start/MenuScenes.cs builds.
+	static MainArcadeController Arcade()
 	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform, false);
-		return child;
+		return Object.FindObjectOfType<MainArcadeController>();
 	}
 
-	static T Add<T>(GameObject parent, string name) where T : Component
-	{
-		return Child(parent, name).AddComponent<T>();
-	}
-
-	static Text Label(GameObject parent, string name)
-	{
-		return Add<Text>(parent, name);
-	}
-
-	// An asset: registered before its components are added, so it is never awoken.
-	static GameObject Prefab(string path)
-	{
-		GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		Host.Prefabs[path] = prefab;
-		return prefab;
-	}
-
-	static GameObject Hand()
-	{
-		GameObject mano = Prefab("CareerMenuTests/Mano");
-		Child(mano, "Hand").AddComponent<Animator>();
-		return mano;
-	}
-
-	// The models CustomizePlayer dresses.
-	static void PlayerModels()
-	{
-		foreach (string name in new[] { "GenericMale", "GenericFemale" })
-		{
-			GameObject prefab = Prefab("Prefabs/Players/" + name);
-			PlayerModel model = prefab.AddComponent<PlayerModel>();
-			model.animator = prefab.AddComponent<Animator>();
-			model.renderer = prefab.AddComponent<Renderer>();
-			model.renderer.material = new Material();
-		}
-	}
-
-	// The home menu with the popup hub and this issue's screens, each hidden until shown.
-	static UIHome Home()
-	{
-		PlayerModels();
-		UIGenericPopup popup = Scenes.BuildPopup();
-		popup.popupFriends.content = Child(popup.popupFriends.gameObject, "Content");
-		GameObject row = Prefab("CareerMenuTests/BoxFriend");
-		UIMCFriendsPopupEntry entry = row.AddComponent<UIMCFriendsPopupEntry>();
-		entry.name = Label(row, "Name");
-		entry.icon = Add<Image>(row, "Icon").gameObject;
-		entry.checkbox = Child(row, "Checkbox");
-		entry.checktick = Child(row, "Checktick");
-		popup.popupFriends.boxFriend = row;
-
-		GameObject root = new GameObject("Home");
-		root.SetActive(false);
-		UIHome home = root.AddComponent<UIHome>();
-		home.animBody = Add<Animator>(root, "Body");
-		home.animFooter = Add<Animator>(root, "Footer");
-		home.animHeader = Add<Animator>(root, "Header");
-		UIHeader header = Add<UIHeader>(home.animHeader.gameObject, "UIHeader");
-		header.textLifes = Label(header.gameObject, "Lifes");
-		header.textSoftCurrency = Label(header.gameObject, "Soft");
-		header.textHardCurrency = Label(header.gameObject, "Hard");
-		header.textLevel = Label(header.gameObject, "Level");
-		home.uiHeader = header;
-
-		GameObject body = home.animBody.gameObject;
-		home.uiGlory = Glory(body);
-		home.uiPlayerSelect = PlayerSelect(body);
-		home.uiPlayerEdit = PlayerEdit(body);
-		home.uiPlayerPowerups = Screen<UIPlayerPowerUps>(body, "PlayerPowerUps");
-		home.uiPlayerPowerups.textPowers = Labels(home.uiPlayerPowerups.gameObject, "Power", 3);
-		home.uiPlayerPowerups.textLevels = Labels(home.uiPlayerPowerups.gameObject, "Level", 3);
-		UILeaderboard leaderboard = Screen<UILeaderboard>(body, "Leaderboard");
-		leaderboard.textGold = Label(leaderboard.gameObject, "Gold");
-		leaderboard.textSilver = Label(leaderboard.gameObject, "Silver");
-		leaderboard.textBronze = Label(leaderboard.gameObject, "Bronze");
-		leaderboard.textScore = Label(leaderboard.gameObject, "Score");
-		leaderboard.textPosition = Label(leaderboard.gameObject, "Position");
-		home.uiLeaderboard = leaderboard;
-		home.uiLegendaryDraft = Screen<UILegendaryDraft>(body, "LegendaryDraft");
-		home.uiLegendaryDraft.textPrice = Label(home.uiLegendaryDraft.gameObject, "Price");
-		root.SetActive(true);
-		return home;
-	}
-
-	static T Screen<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = Child(parent, name);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
-	static Text[] Labels(GameObject parent, string name, int n)
-	{
-		Text[] texts = new Text[n];
-		for (int i = 0; i < n; i++)
-			texts[i] = Label(parent, name + i);
-		return texts;
-	}
-
-	static UIGlory Glory(GameObject parent)
-	{
-		UIGlory glory = Screen<UIGlory>(parent, "Glory");
-		GameObject go = glory.gameObject;
-		glory.textWorld = Label(go, "World");
-		glory.textMedals = Label(go, "Medals");
-		TutorialGloryBody tutorial = go.AddComponent<TutorialGloryBody>();
-		tutorial.prefabMano = Hand();
-		tutorial.buttonArrowLeft = Add<Button>(go, "ArrowLeft");
-		tutorial.buttonArrowRight = Add<Button>(go, "ArrowRight");
-		tutorial.rectBack = Child(go, "Back").GetComponent<RectTransform>();
-		glory.tutorial = tutorial;
-		return glory;
-	}
-
-	static UIPlayerSelect PlayerSelect(GameObject parent)
-	{
-		UIPlayerSelect select = Screen<UIPlayerSelect>(parent, "PlayerSelect");
-		GameObject go = select.gameObject;
-		select.textMissionName = Label(go, "MissionName");
-		select.textMissionDes = Label(go, "MissionDes");
-		select.textLifes = Label(go, "Lifes");
-		select.boxEntryPrice = Child(go, "EntryPrice");
-		select.textEntryPrice = Label(select.boxEntryPrice, "Text");
-		select.textPlayerName = Label(go, "PlayerName");
-		select.textPlayerLevel = Label(go, "PlayerLevel");
-		select.textMastery = Label(go, "Mastery");
-		select.textPowerChangePrice = Label(go, "PowerChangePrice");
-		select.textItems = new Text[3];
-		select.toggleItems = new Toggle[3];
-		for (int i = 0; i < 3; i++)
-		{
-			select.toggleItems[i] = Add<Toggle>(go, "Item" + i);
-			select.textItems[i] = Label(select.toggleItems[i].gameObject, "Quantity");
-		}
-
-		TutorialPlayerSelectBody tutorial = go.AddComponent<TutorialPlayerSelectBody>();
-		tutorial.prefabMano = Hand();
-		tutorial.rectPlay = Child(go, "ButtonPlay").GetComponent<RectTransform>();
-		tutorial.rectPrecision = select.toggleItems[1].GetComponent<RectTransform>();
-		tutorial.rectPowerChange = Child(go, "ButtonPowerChange").GetComponent<RectTransform>();
-		tutorial.rectEnergy = Child(go, "Energy").GetComponent<RectTransform>();
-		tutorial.itemA1 = Add<Button>(go, "ItemA1");
-		tutorial.itemA2 = Add<Button>(go, "ItemA2");
-		tutorial.itemA3 = Add<Button>(go, "ItemA3");
-		tutorial.itemB1 = Add<Button>(go, "ItemB1");
-		tutorial.itemB2 = Add<Button>(go, "ItemB2");
-		tutorial.itemB3 = Add<Button>(go, "ItemB3");
-		tutorial.itemC1 = Add<Button>(go, "ItemC1");
-		tutorial.itemC2 = Add<Button>(go, "ItemC2");
-		tutorial.itemC3 = Add<Button>(go, "ItemC3");
-		select.tutorialPlayerSelect = tutorial;
-		return select;
-	}
-
-	static UIPlayerEdit PlayerEdit(GameObject parent)
-	{
-		UIPlayerEdit edit = Screen<UIPlayerEdit>(parent, "PlayerEdit");
-		GameObject go = edit.gameObject;
-		edit.playerCustom = Add<CustomizePlayer>(go, "PlayerCloset");
-		edit.inputName = Add<InputField>(go, "InputName");
-		edit.inputNumber = Add<InputField>(go, "InputNumber");
-		edit.panelItems = Child(go, "Items");
-		edit.panelPowers = Child(go, "Powers");
-		edit.textItemType = Label(go, "ItemType");
-		edit.textItemBenefit = Label(go, "ItemBenefit");
-		edit.textPrice = Label(go, "Price");
-		edit.imagePrice = Add<Image>(go, "PriceIcon");
-		edit.textLockedLevel = Label(go, "LockedLevel");
-		edit.buttonBuy = Add<Button>(go, "ButtonBuy").gameObject;
-		edit.buttonUnlock = Add<Button>(go, "ButtonUnlock").gameObject;
-		edit.buttonEquip = Add<Button>(go, "ButtonEquip").gameObject;
-		edit.equipped = Child(go, "Equipped");
-
-		TutorialPlayerEdit tutorial = go.AddComponent<TutorialPlayerEdit>();
-		tutorial.buttons = new Button[8];
-		for (int i = 0; i < 8; i++)
-			tutorial.buttons[i] = Add<Button>(go, "Tab" + i);
-		tutorial.rectBall = tutorial.buttons[7].GetComponent<RectTransform>();
-		tutorial.prefabMano = Hand();
-		tutorial.inputName = edit.inputName;
-		tutorial.inputNumber = edit.inputNumber;
-		tutorial.buttonName = Add<Button>(go, "ButtonName");
-		tutorial.buttonNumber = Add<Button>(go, "ButtonNumber");
-		tutorial.nameEventTrigger = go.AddComponent<UnityEngine.EventSystems.EventTrigger>();
-		tutorial.buttonArrowLeft = Add<Button>(go, "ArrowLeft");
-		tutorial.buttonArrowRight = Add<Button>(go, "ArrowRight");
-		tutorial.rectEquip = edit.buttonEquip.GetComponent<RectTransform>();
-		tutorial.rectBack = Child(go, "Back").GetComponent<RectTransform>();
-		tutorial.rectChangeInfo = Child(go, "ChangeInfo").GetComponent<RectTransform>();
-		edit.tutorial = tutorial;
-		return edit;
-	}
-
-	// The world pieces of the career map, with their roads of five level nodes.
-	static readonly string[] pieces = { "Street_legend_formenus", "streetNew_formenus", "slums_formenus", "gym_formenus", "pavilion_formenus" };
-
-	static void WorldPieces()
-	{
-		int roads = God.arcadeData.Max(c => c.GuiType) + 1;
-		foreach (string name in pieces)
-		{
-			GameObject piece = Prefab("Prefabs/" + name);
-			Add<Canvas>(piece, "RoadToGlory");
-			ArcadeController arcade = piece.AddComponent<ArcadeController>();
-			arcade.roads = new RoadArcadeController[roads];
-			for (int r = 0; r < roads; r++)
-			{
-				RoadArcadeController road = Add<RoadArcadeController>(piece, "Road" + r);
-				road.levels = new LevelArcadeController[5];
-				for (int i = 0; i < 5; i++)
-				{
-					GameObject node = Child(road.gameObject, "Level" + (i + 1));
-					node.transform.localPosition = new Vector3(i * 4, 0, 0);
-					foreach (string state in new[] { "Disabled", "Enabled", "Bronze", "Silver", "Gold" })
-					{
-						GameObject s = Child(node, state);
-						Label(s, "Text");
-						s.SetActive(state == "Disabled");
-					}
-					node.AddComponent<Button>();
-					road.levels[i] = node.AddComponent<LevelArcadeController>();
-				}
-				arcade.roads[r] = road;
-			}
-		}
-	}
-
-	// The career map and the menu camera that shows it.
-	static MainArcadeController Arcade(UIHome home)
-	{
-		WorldPieces();
-		GameObject go = new GameObject("Arcade");
-		go.SetActive(false);
-		MainArcadeController arcade = go.AddComponent<MainArcadeController>();
-		arcade.prefabStreet = pieces[0];
-		arcade.prefabStreetNew = pieces[1];
-		arcade.prefabSwag = pieces[2];
-		arcade.prefabGym = pieces[3];
-		arcade.prefabStadium = pieces[4];
-		arcade.input = go.AddComponent<InputManager>();
-		arcade.tutorialArcadeC = go.AddComponent<TutorialArcadeController>();
-		arcade.cameraArcade = Add<Camera>(go, "CameraArcade");
-		arcade.player = Add<PlayerArcadeMenuController>(go, "PlayerMarker");
-		arcade.player.customizer = arcade.player.gameObject.AddComponent<CustomizePlayer>();
-		go.SetActive(true);
-
-		GameObject camera = new GameObject("CameraMain");
-		camera.SetActive(false);
-		camera.AddComponent<Camera>();
-		CameraMainController main = camera.AddComponent<CameraMainController>();
-		main.uiBodyAnimator = home.animBody;
-		main.uiFooterAnimator = home.animFooter;
-		main.uiHeaderAnimator = home.animHeader;
-		main.mainArcade = arcade;
-		main.cameraArcade = arcade.cameraArcade;
-		main.animator = camera.AddComponent<Animator>();
-		camera.SetActive(true);
-		return arcade;
-	}
-
-	// Back to the map, as the end of a match asks it: the menu camera crosses over to the arcade.
-	static void GoToArcade(bool completedMission = false)
+	// No request of another test left to route the menu or the end of a match elsewhere.
+	internal static void ClearMenuRoutes()
 	{
 		CameraMainController.vullAnarATemEdit = false;
 		CameraMainController.vullAanarATeam = false;
 		CameraMainController.vullAanarAMulti = false;
 		CameraMainController.vullAanarAEvento = false;
+		UITeamManager.goToTeamManager = false;
+		UIMultiplayer.goToMultiplayer = false;
+		SceneJumper.showPopupNewPlayer = false;
 		MainArcadeController.cartoonTypeToShow = EditedMatch.PopupType.None;
+		MainArcadeController.completedMission = false;
+		MainArcadeController.goToArcade = false;
+	}
+
+	// Back to the map, as the end of a match asks it: the menu camera crosses over to the arcade.
+	static void GoToArcade(bool completedMission = false)
+	{
+		ClearMenuRoutes();
 		MainArcadeController.completedMission = completedMission;
 		MainArcadeController.goToArcade = true;
 		Host.Frame(6);
 	}
 
-	static List<LevelArcadeController> Nodes(string state)
+	// The level nodes of the worlds laid out that show the state given.
+	internal static List<LevelArcadeController> Nodes(string state)
 	{
 		return Object.FindObjectsOfType<LevelArcadeController>()
 			.Where(n => n.gameObject.activeInHierarchy && n.transform.FindChild(state).gameObject.activeSelf).ToList();
@@ -320,6 +68,9 @@ public class CareerMenuTests
 	{
 		World.Boot();
 		God.instance.tutorial.SkipAll();
+		MainArcadeController.iCurrentPlayer = -1;
+		UIHome home = MenuTests.OpenMainMenu();
+		MainArcadeController arcade = Arcade();
 		// The first mission was won with gold, as the saved results say.
 		Match first = God.arcadeData[0].Matches[0];
 		Match second = God.arcadeData[0].Matches[1];
@@ -327,10 +78,6 @@ public class CareerMenuTests
 		gold.result = MatchResult.TypeResult.Gold;
 		God.usuari.CampaignResults[first.NumeroMissio] = gold;
 		MainMenuController.actualitzaCampanya();
-		MainArcadeController.iCurrentPlayer = -1;
-
-		UIHome home = Home();
-		MainArcadeController arcade = Arcade(home);
 		GoToArcade(true);
 
 		// The player's world is laid out: the won level shows its medal, the next one is open and
@@ -388,13 +135,12 @@ public class CareerMenuTests
 	{
 		World.Boot();
 		God.instance.tutorial.SkipAll();
-		God.arcadeData = God.arcadeData.GetRange(0, 2);
 		// A saved player index past the team: the last slot is empty, so the first player is used.
 		MainArcadeController.iCurrentPlayer = -1;
 		PlayerPrefs.SetInt("LAST_PLAYER", 5);
-
-		UIHome home = Home();
-		MainArcadeController arcade = Arcade(home);
+		UIHome home = MenuTests.OpenMainMenu();
+		MainArcadeController arcade = Arcade();
+		God.arcadeData = God.arcadeData.GetRange(0, 2);
 		GoToArcade();
 		Assert.Equal(0, MainArcadeController.iCurrentPlayer);
 		Assert.Equal("1", home.uiGlory.textWorld.text);
@@ -427,7 +173,7 @@ public class CareerMenuTests
 		World.Boot();
 		God.instance.tutorial.SkipAll();
 		God.usuari.userTeam.players[2] = new Player().createSilverPlayer();
-		UIHome home = Home();
+		UIHome home = MenuTests.OpenMainMenu();
 		UIPlayerSelect select = home.uiPlayerSelect;
 		MainArcadeController.iCurrentPlayer = 0;
 		UIPlayerSelect.gameType = MatchData.EGameType.Arcade;
@@ -497,7 +243,7 @@ public class CareerMenuTests
 	public void PlayerEditBuysAndEquipsAnItem()
 	{
 		World.Boot();
-		UIHome home = Home();
+		UIHome home = MenuTests.OpenMainMenu();
 		UIPlayerEdit edit = home.uiPlayerEdit;
 		Player player = God.usuari.userTeam.players[0];
 		player.level = 5;
@@ -525,7 +271,7 @@ public class CareerMenuTests
 	public void PlayerEditPricesAndShortfalls()
 	{
 		World.Boot();
-		UIHome home = Home();
+		UIHome home = MenuTests.OpenMainMenu();
 		UIPlayerEdit edit = home.uiPlayerEdit;
 		Player player = God.usuari.userTeam.players[0];
 		player.level = 5;
@@ -562,7 +308,7 @@ public class CareerMenuTests
 	public void PlayerEditTutorialStageFourAdvancesToTheBack()
 	{
 		World.Boot();
-		UIHome home = Home();
+		UIHome home = MenuTests.OpenMainMenu();
 		UIPlayerEdit edit = home.uiPlayerEdit;
 		Tutorial tutorial = God.instance.tutorial;
 		tutorial.status = Tutorial.ETutorialState.T_FASE4_ITEM;
@@ -597,7 +343,7 @@ public class CareerMenuTests
 	public void PowerChangeAndLegendaryDraftSpendTheirPrices()
 	{
 		World.Boot();
-		UIHome home = Home();
+		UIHome home = MenuTests.OpenMainMenu();
 		Player player = God.usuari.userTeam.players[0];
 		EPowerType before = player.activePowers[0].powerType;
 		God.store.awardCurrency(true, StoreValues.SHUFFLE_POWERUP[0].val + StoreValues.PURCHASE_LEGENDARY.val);
@@ -626,7 +372,7 @@ public class CareerMenuTests
 	public void PowerChangeAndLegendaryDraftRefuseWithoutCoinsOrRoom()
 	{
 		World.Boot();
-		UIHome home = Home();
+		UIHome home = MenuTests.OpenMainMenu();
 		Player player = God.usuari.userTeam.players[0];
 		EPowerType before = player.activePowers[0].powerType;
 
@@ -657,7 +403,7 @@ public class CareerMenuTests
 	public void HomeNavigationRefreshesTheScreenAndBackClosesThePopupFirst()
 	{
 		World.Boot();
-		UIHome home = Home();
+		UIHome home = MenuTests.OpenMainMenu();
 		Player player = God.usuari.userTeam.players[0];
 		God.usuari.CampaignResults[0] = new MatchResult { result = MatchResult.TypeResult.Silver };
 		MainArcadeController.iCurrentPlayer = 0;
@@ -673,6 +419,9 @@ public class CareerMenuTests
 		Assert.Equal("0", home.uiLeaderboard.textGold.text);
 
 		// The back key closes an open popup and does nothing else; a second later it presses Back.
+		// Only the leaderboard is on screen: every screen shown answers the key.
+		foreach (BaseUI screen in Object.FindObjectsOfType<BaseUI>())
+			screen.gameObject.SetActive(false);
 		home.uiLeaderboard.gameObject.SetActive(true);
 		bool backPressed = false;
 		Button back = new GameObject("ButtonBack").AddComponent<Button>();
@@ -704,19 +453,8 @@ public class CareerMenuTests
 		bob.FacebookID = "fb-bob";
 		God.userFriends = new Dictionary<string, ProfileData> { { ana.FacebookID, ana }, { bob.FacebookID, bob } };
 
-		UIHome home = Home();
-		UIMultiplayer multi = Screen<UIMultiplayer>(home.animBody.gameObject, "Multiplayer");
-		GameObject go = multi.gameObject;
-		multi.tutorial = go.AddComponent<TutorialMultiplayer>();
-		multi.boxList = Child(go, "BoxList");
-		multi.content = Child(multi.boxList, "Content");
-		multi.buttonFriends = Child(go, "ButtonFriends");
-		multi.buttonForGlory = Child(go, "ButtonForGlory");
-		multi.buttonForFun = Child(go, "ButtonForFun");
-		multi.popup = Child(go, "PopupMatchInfo");
-		go.SetActive(true);
-		home.uiMultiplayer = multi;
-		Host.Frame(1);
+		UIHome home = MenuTests.OpenMainMenu();
+		UIMultiplayer multi = home.uiMultiplayer;
 
 		multi.OnButtonForFun();
 		UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;

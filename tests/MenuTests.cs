@@ -14,17 +14,26 @@ public class MenuTests
 		God.eventsData = null;
 		God.mensajes = null;
 		Billing.AnswerPaid(false);
-		Host.Scenes["main_menu"] = () => Scenes.MainMenu();
 		Host.Scenes["CreateCharScene"] = () => Scenes.CreateCharScene();
 	}
 
 	// The main menu as the game opens it once the init data of the server is in.
-	static UIHome OpenMainMenu()
+	internal static UIHome OpenMainMenu()
 	{
 		World.RunUntil(() => God.hasToUpdateUser);
+		Host.Scenes["main_menu"] = () => Scenes.MainMenu();
 		Application.LoadLevel("main_menu");
 		Host.Frame(2);
 		return UIHome.Instance;
+	}
+
+	// The character creation of a first start; its continue goes on to an empty main menu.
+	static UICreateCharacter OpenCreateCharacter()
+	{
+		Host.Scenes["main_menu"] = () => { };
+		Application.LoadLevel("CreateCharScene");
+		Host.Frame(2);
+		return UnityEngine.Object.FindObjectOfType<UICreateCharacter>();
 	}
 
 	static ServerDataUpdates Daily()
@@ -38,10 +47,7 @@ public class MenuTests
 	[Fact]
 	public void CreateCharacterSavesABronzePlayerAndOpensTheMainMenu()
 	{
-		Host.Scenes["main_menu"] = () => { };
-		Application.LoadLevel("CreateCharScene");
-		Host.Frame(2);
-		UICreateCharacter ui = UnityEngine.Object.FindObjectOfType<UICreateCharacter>();
+		UICreateCharacter ui = OpenCreateCharacter();
 		Assert.True(UIGenericPopup.Instance.boss.gameObject.activeSelf);
 
 		ui.changeSex(false);
@@ -68,10 +74,7 @@ public class MenuTests
 	[Fact]
 	public void CreateCharacterTakesAnEmptyNameAsTypedAndRunsOnlyOnce()
 	{
-		Host.Scenes["main_menu"] = () => { };
-		Application.LoadLevel("CreateCharScene");
-		Host.Frame(2);
-		UICreateCharacter ui = UnityEngine.Object.FindObjectOfType<UICreateCharacter>();
+		UICreateCharacter ui = OpenCreateCharacter();
 		ui.playerName.text = string.Empty;
 		ui.nameEndEdit();
 		ui.continueButton();
@@ -80,10 +83,9 @@ public class MenuTests
 		Assert.Equal(string.Empty, God.gameStates.loadUser().userTeam.players[0].name);
 
 		// With a first player made, the screen sets nothing up: no coach, no player.
-		Application.LoadLevel("CreateCharScene");
-		Host.Frame(2);
+		ui = OpenCreateCharacter();
 		Assert.False(UIGenericPopup.Instance.boss.gameObject.activeSelf);
-		Assert.Equal(string.Empty, UnityEngine.Object.FindObjectOfType<UICreateCharacter>().playerName.text);
+		Assert.Equal(string.Empty, ui.playerName.text);
 	}
 
 	[Fact]

@@ -327,8 +327,7 @@ public class PlayerStateTests
 	public void SkillsComeFromRankLevelAndItemsAndTheModelFromTheAvatar()
 	{
 		World.Boot();
-		foreach (string name in new[] { "GenericMale", "GenericFemale", "BOSS3" })
-			Play.ModelPrefab(name);
+		Scenes.PlayerModels();
 		CustomizePlayer c = new GameObject("Closet").AddComponent<CustomizePlayer>();
 
 		Player bronze = new Player().createBronzePlayer();
@@ -376,24 +375,5 @@ public class PlayerStateTests
 		Assert.Equal("GenericMale", c.Model.name);
 		Host.Frame(1);
 		Assert.Single(c.GetComponentsInChildren<PlayerModel>());
-	}
-}
-
-static class Play
-{
-	// A player model as the scene's Resources hold it.
-	public static void ModelPrefab(string name)
-	{
-		string path = "Prefabs/Players/" + name;
-		if (Host.Prefabs.ContainsKey(path) && Host.Prefabs[path] != null)
-			return;
-		GameObject prefab = new GameObject(name);
-		Host.Prefabs[path] = prefab;
-		PlayerModel model = prefab.AddComponent<PlayerModel>();
-		model.animator = prefab.AddComponent<Animator>();
-		model.renderer = prefab.AddComponent<Renderer>();
-		GameObject hand = new GameObject("HandBone");
-		hand.transform.SetParent(prefab.transform, false);
-		model.ballBone = hand.transform;
 	}
 }

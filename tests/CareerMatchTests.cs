@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Issue 12: a career match from the main menu, with the scenes registered as the start registers
+// them: a level of the map, the player select, the loading screen, the match scene, its result
+// and back to the map.
+public class CareerMatchTests
+{
+	// After a start (World.Boot()): the loading screen opens the main menu, whose Play shows the
+	// career map.
+	static UIHome OpenCareerMap()
+	{
+		CareerMenuTests.ClearMenuRoutes();
+		God.instance.tutorial.SkipAll();
+		PlayerPrefs.SetInt("first_player_created", 1);
+		Scenes.Register();
+		World.RunUntil(() => God.hasToUpdateUser);
+		LoadingController.sceneToLoad = string.Empty;
+		Application.LoadLevel("LoadingScreen");
+		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 10);
+		Host.Frame(1);
+		Object.FindObjectOfType<CameraMainController>().BeginCameraArcadeTransition();
+		Host.Frame(5);
+		return UIHome.Instance;
+	}
+
+	// Play on the player select of the level clicked, then the loading screen on to the match
+	// scene.
+	static Game PlayLevel(UIHome home, LevelArcadeController level, string scene)
+	{
+		level.OnButtonClick();
+		home.uiPlayerSelect.OnButtonPlay();
+		Host.Frame(1);
+		Assert.Equal("LoadingScreen", Application.loadedLevelName);
+		MatchPlay.Until(() => Application.loadedLevelName == scene, 10);
+		Host.Frame(1);
+		return Game.Instance;
+	}
+
+	[Fact]
+	public void ACareerMatchIsPlayedFromTheMapAndItsResultOpensTheNextMission()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			World.Boot();
+			UIHome home = OpenCareerMap();
+			Match first = God.arcadeData[0].Matches[0];
+			Match second = God.arcadeData[0].Matches[1];
+			LevelArcadeController level = Assert.Single(CareerMenuTests.Nodes("Enabled"));
+
+			// The first mission: at least 10 points in 30 seconds (10 bronze, 15 silver, 20 gold).
+			Game game = PlayLevel(home, level, "game_singleplayer");
+			Assert.Same(first, game.match);
+			// Not a fifth mission: no boss.
+			Assert.Equal(AvatarEdit.MODEL.GENERIC, first.MatchData.EnemyPlayer.avatar.model);
+			MatchPlay.SkipIntro();
+			game.uiGame.bubbleBox.EventStartGame();
+			PlayerStateController p = game.Team1[0];
+			for (int i = 0; i < 4; i++)
+			{
+				Ball b = MatchPlay.Shoot(p);
+				MatchPlay.Score(game, b);
+				MatchPlay.Hit(b, "floor");
+			}
+			int medal = p.score >= 20 ? 3 : p.score >= 15 ? 2 : 1;
+			MatchPlay.Until(() => game.uiGame.missionComplete.gameObject.activeSelf, 31 * 30);
+
+			// Continue: back through the loading screen to the map.
+			MatchPlay.Press(game.uiGame.missionComplete.gameObject, "ButtonContinue");
+			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 15);
+			Host.Frame(6);
+			home = UIHome.Instance;
+
+			// The medal is saved with the user and the career.
+			MatchResult.TypeResult won = (MatchResult.TypeResult)medal;
+			Assert.Equal(won, God.gameStates.loadUser().CampaignResults[first.MatchData.MatchID].result);
+			Assert.Equal(won, God.gameStates.loadArcade()[0].Matches[0].MatchData.Result.result);
+
+			// The map shows the medal, and the marker walks on to the second mission, now open.
+			Assert.Equal("1/5", home.uiGlory.textMedals.text);
+			Assert.Single(CareerMenuTests.Nodes(won.ToString()));
+			LevelArcadeController open = Assert.Single(CareerMenuTests.Nodes("Enabled"));
+			MainArcadeController arcade = Object.FindObjectOfType<MainArcadeController>();
+			Assert.Equal(open.transform.position, arcade.player.transform.position);
+			open.OnButtonClick();
+			Assert.Same(second, home.uiPlayerSelect.match);
+			log.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void EveryFifthMissionIsAgainstTheBossOfItsWorld()
+	{
+		World.Boot();
+		// The first world won, and the second up to its fifth mission.
+		List<Match> won = new List<Match>(God.arcadeData[0].Matches);
+		won.AddRange(God.arcadeData[1].Matches.GetRange(0, 4));
+		foreach (Match m in won)
+			God.usuari.CampaignResults[m.MatchData.MatchID] = new MatchResult { result = MatchResult.TypeResult.Bronze };
+		UIHome home = OpenCareerMap();
+		Assert.Equal("2", home.uiGlory.textWorld.text);
+
+		Match fifth = God.arcadeData[1].Matches[4];
+		Game game = PlayLevel(home, Assert.Single(CareerMenuTests.Nodes("Enabled")), "game_oneonone");
+		Assert.Same(fifth, game.match);
+		Assert.Equal(AvatarEdit.MODEL.BOSS2, fifth.MatchData.EnemyPlayer.avatar.model);
+		Assert.Equal("BOSS2", game.Team2[0].customizer.Model.name);
+	}
+}
