@@ -466,6 +466,7 @@ public static partial class Scenes
 		info.textGained = UiText(info.gameObject, "TextGained");
 		info.reward = UiChild(info.gameObject, "Reward");
 		info.rivalImage = UiAdd<Image>(info.gameObject, "RivalImage");
+		info.gameObject.AddComponent<Animator>();
 		info.gameObject.SetActive(false);
 		multi.popup = info.gameObject;
 

@@ -1,0 +1,648 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 12: one test for each job of shared/JOBS.md that no other test takes through the game's
+// own code: home navigation, achievement toasts, an event match, multiplayer challenges, lives in
+// the mailbox, friends, the tutorial's first stage and the device integration.
+public class JobsTests
+{
+	// ---- the host's part ----
+
+	// The main menu as the game opens it once the server's init data is in; the loading screen
+	// and the match scenes registered as start/ does.
+	static UIHome MainMenu(bool skipTutorial = true, Action<UIHome> opened = null)
+	{
+		World.Boot();
+		if (skipTutorial)
+			God.instance.tutorial.SkipAll();
+		// What earlier tests may have left in the statics that live across scenes.
+		God.eventsData = null;
+		God.mensajes = null;
+		CameraMainController.vullAnarATemEdit = false;
+		CameraMainController.vullAanarATeam = false;
+		CameraMainController.vullAanarAMulti = false;
+		CameraMainController.vullAanarAEvento = false;
+		MainArcadeController.goToArcade = false;
+		MainArcadeController.completedMission = false;
+		MainArcadeController.cartoonTypeToShow = EditedMatch.PopupType.None;
+		MainArcadeController.iCurrentPlayer = -1;
+		UITeamManager.goToTeamManager = false;
+		UIMultiplayer.goToMultiplayer = false;
+		UIPlayerSelect.multiEntryFriend = null;
+		UIPlayerSelect.multiplayerFunFriend = null;
+		LoadingController.sceneToLoad = string.Empty;
+
+		Host.Scenes["main_menu"] = () =>
+		{
+			UIHome built = Scenes.MainMenu();
+			if (opened != null)
+				opened(built);
+		};
+		Host.Scenes["LoadingScreen"] = Scenes.LoadingScreen;
+		Scenes.RegisterGameScenes();
+		World.RunUntil(() => God.hasToUpdateUser);
+		Application.LoadLevel("main_menu");
+		Host.Frame(2);
+		return UIHome.Instance;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+
+	// An asset set in an inspector: never awoken itself, only its copies are.
+	static GameObject Prefab(string name)
+	{
+		GameObject prefab = new GameObject(name);
+		Host.Prefabs["JobsTests/" + name] = prefab;
+		return prefab;
+	}
+
+	static bool Playing(Animator animator, string state)
+	{
+		return animator.GetCurrentAnimatorStateInfo(0).IsName(state);
+	}
+
+	// The coach's popup as its animation runs it: the portrait loads, the entrance event shows the
+	// text, a tap continues and the end event closes it. Returns what the coach said.
+	static string CoachSpeaks()
+	{
+		UIBoss boss = UIGenericPopup.Instance.boss;
+		Assert.True(boss.gameObject.activeSelf);
+		Host.Frame(4);
+		BossBGAnimEvents events = boss.animBG.GetComponent<BossBGAnimEvents>();
+		events.BeginEntrancePlayer();
+		string said = boss.bocadillo_text.text;
+		boss.OnButtonContinue();
+		events.OnBGHid();
+		return said;
+	}
+
+	// A server call, as another player's game makes it: that player's save name and Facebook id.
+	static void AsPlayer(string saveName, string facebookId, Action<Connection.GeneralCallback> call)
+	{
+		string mySave = God.usuari.saveName;
+		string myId = God.usuari.Perfil.FacebookID;
+		God.usuari.saveName = saveName;
+		God.usuari.Perfil.FacebookID = facebookId;
+		try
+		{
+			MatchPlay.Server(call);
+		}
+		finally
+		{
+			God.usuari.saveName = mySave;
+			God.usuari.Perfil.FacebookID = myId;
+		}
+	}
+
+	static List<JObject> ServerChallenges()
+	{
+		string list = null;
+		ServerData.getMultiList((data, success) => list = data);
+		World.RunUntil(() => list != null);
+		return ((JArray)JObject.Parse(list)["lista"]).Cast<JObject>().ToList();
+	}
+
+	static ServerDataUpdates Daily()
+	{
+		string reply = null;
+		ServerData.getDailyData((data, success) => reply = data);
+		World.RunUntil(() => reply != null);
+		return God.gameStates.loadServerUpdate(reply);
+	}
+
+	// Plays the match of the game scene loaded to its end panel: the first shots go in, the rest
+	// miss.
+	static UIMissionComplete PlayToTheEnd(Game game, int baskets)
+	{
+		MatchPlay.SkipIntro();
+		game.uiGame.bubbleBox.EventStartGame();
+		PlayerStateController p = game.Team1[0];
+		GameObject panel = game.uiGame.missionComplete.gameObject;
+		bool timed = game.gameObjectives.objective.time.type == GameObjective.TimeRestriction.ETimeRestriction.TIME;
+		for (int frame = 0; frame < 90 * 30 && !panel.activeSelf; frame++)
+		{
+			// No shot is started in the last second of a timed match.
+			if (p.currentStateEnum == EPlayerState.PS_WAITING_TO_SHOOT && p.CurrentBall != null && !p.end && (!timed || game.timeLeft > 1f))
+			{
+				Ball b = MatchPlay.Shoot(p);
+				if (baskets-- > 0)
+					MatchPlay.Score(game, b);
+				MatchPlay.Hit(b, "floor");
+			}
+			else
+				Host.Frame(1);
+		}
+		Assert.True(panel.activeSelf);
+		return game.uiGame.missionComplete;
+	}
+
+	// The rewards the end panel shows, by kind: 's' soft coins, 'h' hard coins, 'x' experience.
+	static Dictionary<char, string> Rewards(UIMCReward reward)
+	{
+		Dictionary<char, string> shown = new Dictionary<char, string>();
+		foreach (UIMCRewardItem item in reward.items)
+		{
+			if (!item.gameObject.activeSelf)
+				continue;
+			shown[item.typ] = item.typ == 's' ? item.sText.text : item.typ == 'h' ? item.hText.text : item.xpGain.text;
+		}
+		return shown;
+	}
+
+	static List<string> Log(Action action)
+	{
+		List<string> log = new List<string>();
+		Application.LogCallback cb = (text, stack, type) => log.Add(text);
+		Application.logMessageReceived += cb;
+		try { action(); }
+		finally { Application.logMessageReceived -= cb; }
+		return log;
+	}
+
+	// ---- 5. home navigation ----
+
+	[Fact]
+	public void TheMenuCameraRoutesOneRequestAFrameAndTheAnimationEventsRelayToTheHome()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			UIHome home = MainMenu();
+			UIGenericPopup popup = UIGenericPopup.Instance;
+
+			// Thirty frames after the menu opens, the camera takes the loading popup away.
+			popup.ShowLoading();
+			Host.Frame(30);
+			Assert.False(popup.loading.activeSelf);
+
+			// Back from a match that asked for the player edit and for the events: the edit first.
+			CameraMainController.vullAnarATemEdit = true;
+			CameraMainController.vullAanarAEvento = true;
+			Host.Frame(1);
+			Assert.False(CameraMainController.vullAnarATemEdit);
+			Assert.True(CameraMainController.vullAanarAEvento);
+			Assert.True(Playing(home.animBody, "PlayerEditIn"));
+			Assert.Equal(3, home.animBody.GetInteger("Screen"));
+			Assert.True(home.uiTeamManager.playerCloset.activeSelf);
+			Assert.Equal(God.usuari.userTeam.players[0].name, home.uiPlayerEdit.inputName.text);
+
+			Host.Frame(1);
+			Assert.False(CameraMainController.vullAanarAEvento);
+			Assert.True(Playing(home.animBody, "EventsRightIn"));
+			Assert.True(Playing(home.animFooter, "FooterEventsIn"));
+			Assert.Equal(2, home.animBody.GetInteger("Screen"));
+
+			// The team manager: its screen, with the team shown again.
+			UITeamManager.goToTeamManager = true;
+			Host.Frame(3);
+			Assert.False(UITeamManager.goToTeamManager);
+			Assert.True(Playing(home.animBody, "TeamLeftIn"));
+			Assert.Equal(3, home.animBody.GetInteger("Screen"));
+			Assert.True(home.uiTeamManager.myTeam.activeSelf);
+			Assert.False(home.uiTeamManager.playerCloset.activeSelf);
+			Assert.False(popup.loading.activeSelf);
+
+			UIMultiplayer.goToMultiplayer = true;
+			Host.Frame(1);
+			Assert.False(UIMultiplayer.goToMultiplayer);
+			Assert.Equal(1, home.animBody.GetInteger("Screen"));
+
+			// The animation events of the menu's screens.
+			EventsUI relay = home.animBody.gameObject.AddComponent<EventsUI>();
+			relay.UpdateDataBody(EHomeSrcreen.HS_SHOP);
+			Assert.Equal(EHomeSrcreen.HS_SHOP, home.currentStateEnum);
+			Assert.Equal(LocaleManager.formatNumber(500), home.uiShop.powerups_cost[0].text);
+			God.usuari.Lifes = 7;
+			relay.UpdateHeader();
+			Assert.Equal("7", home.uiHeader.textLifes.text);
+			popup.ShowLoading();
+			relay.HideLoading();
+			Assert.False(popup.loading.activeSelf);
+			log.AssertNoErrors();
+		}
+	}
+
+	// ---- 19. achievements ----
+
+	[Fact]
+	public void AchievementsWonInAMatchAreToastedOneAfterTheOther()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			World.Boot();
+			GameObject go = new GameObject("MCAchievment");
+			go.SetActive(false);
+			UIMCAchievment toast = go.AddComponent<UIMCAchievment>();
+			toast.animator = go.AddComponent<Animator>();
+			toast.title = Add<Text>(go, "Title");
+			toast.des = Add<Text>(go, "Description");
+			go.SetActive(true);
+
+			// Three clean baskets in a row: two achievements at once.
+			Game game = MatchPlay.StartPlaying(God.arcadeData[0].Matches[1]);
+			for (int i = 0; i < 3; i++)
+			{
+				Ball b = MatchPlay.Shoot(game.Team1[0]);
+				MatchPlay.Score(game, b);
+				MatchPlay.Hit(b, "floor");
+			}
+			Logro clean = God.logros.logros["ACHIEVEMENT_CLEAN_3_ID"];
+			Logro streak = God.logros.logros["ACHIEVEMENT_STREAK_3_ID"];
+			UserData saved = God.gameStates.loadUser();
+			Assert.Equal(Logros.LOGRO_DONE, saved.LogrosDone[clean.id]);
+			Assert.Equal(Logros.LOGRO_DONE, saved.LogrosDone[streak.id]);
+
+			// The first shows for two seconds; the second waits until the first has gone out.
+			Host.Frame(1);
+			Assert.Equal(clean.title, toast.title.text);
+			Assert.Equal(clean.description, toast.des.text);
+			Assert.True(Playing(toast.animator, "MCAchievIn"));
+			Host.Frame(61);
+			Assert.True(Playing(toast.animator, "MCAchievOut"));
+			Assert.Equal(clean.title, toast.title.text);
+			toast.SetInvisible();
+			Host.Frame(1);
+			Assert.Equal(streak.title, toast.title.text);
+			Assert.True(Playing(toast.animator, "MCAchievIn"));
+
+			// An achievement is toasted once; with no toast in the scene the alert shows it.
+			God.logros.CompletarLogro(clean.id);
+			toast.SetInvisible();
+			Host.Frame(1);
+			Assert.Equal(streak.title, toast.title.text);
+			UnityEngine.Object.Destroy(go);
+			Host.Frame(1);
+			GameObject alertGo = new GameObject("AlertAchievement");
+			alertGo.AddComponent<Animator>();
+			UIAlertAchievement alert = alertGo.AddComponent<UIAlertAchievement>();
+			alert.titleObj = Add<Text>(alertGo, "Title");
+			alert.descObj = Add<Text>(alertGo, "Description");
+			Logro bank = God.logros.logros["ACHIEVEMENT_BANK_SHOT_ID"];
+			God.logros.CompletarLogro(bank.id);
+			Assert.Equal(bank.title, alert.titleObj.text);
+			Assert.Equal(bank.description, alert.descObj.text);
+			log.AssertNoErrors();
+		}
+	}
+
+	// ---- 20. events ----
+
+	[Fact]
+	public void AnEventMatchFromTheEventsScreenPaysItsTierAndGoesBackToTheEvents()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			UIHome home = MainMenu();
+			World.RunUntil(() => God.eventsData != null);
+			MatchEvent ev = God.eventsData;
+			int lifes = God.usuari.Lifes;
+			int soft = God.usuari.SoftCurrency;
+			int hard = God.usuari.HardCurrency;
+			Player player = God.usuari.userTeam.players[0];
+			int xp = player.experience;
+
+			home.uiEvents.goToMatch();
+			UIPlayerSelect select = home.uiPlayerSelect;
+			Assert.Equal(LocaleManager.getLiteral(ev.EventName), select.textMissionName.text);
+			select.OnButtonPlay();
+			Assert.Same(ev, God.matchToPlay);
+			Assert.Equal(lifes - 1, God.usuari.Lifes);
+			MatchPlay.Until(() => Application.loadedLevelName == "game_singleplayer", 30);
+			Host.Frame(1);
+
+			UIMissionComplete panel = PlayToTheEnd(Game.Instance, 12);
+			int stars = Game.Instance.gameObjectives.CheckObjective();
+			Assert.True(stars > 0);
+
+			// An event pays the tier of the medal won, and the event's experience.
+			Dictionary<char, string> shown = Rewards(panel.reward);
+			if (ev.awardSoft[stars] > 0)
+				Assert.Equal("+ " + LocaleManager.formatNumber(ev.awardSoft[stars]), shown['s']);
+			if (ev.awardHard[stars] > 0)
+				Assert.Equal("+ " + LocaleManager.formatNumber(ev.awardHard[stars]), shown['h']);
+			Assert.StartsWith("+ " + LocaleManager.formatNumber(ev.expForMatch), shown['x']);
+
+			panel.OnButtonContinue();
+			Assert.Equal(soft + ev.awardSoft[stars], God.usuari.SoftCurrency);
+			Assert.Equal(hard + ev.awardHard[stars], God.usuari.HardCurrency);
+			Assert.Equal(xp + ev.expForMatch, player.experience);
+			Assert.Equal(soft + ev.awardSoft[stars], God.gameStates.loadUser().SoftCurrency);
+
+			// Back in the menu, the camera opens the events screen.
+			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
+			Host.Frame(2);
+			Assert.False(CameraMainController.vullAanarAEvento);
+			Assert.True(Playing(UIHome.Instance.animBody, "EventsRightIn"));
+			log.AssertNoErrors();
+		}
+	}
+
+	// ---- 21. multiplayer ----
+
+	[Fact]
+	public void ChallengesArePlayedPokedViewedAndDeletedAndAPlayedOneSendsTheScore()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			UIHome home = MainMenu();
+			World.RunUntil(() => ServerData.isCloudConnected());
+			God.usuari.Perfil.FacebookID = "fb-me";
+			MatchData career = God.arcadeData[0].Matches[0].MatchData;
+			string match = God.gameStates.GetAsString(career);
+
+			// Ana challenged the user; the user challenged Bob, and won a match for glory.
+			AsPlayer("save-ana", "fb-ana", cb => ServerData.newMatchFriend("fb-me", "4", "12", match, cb));
+			MatchPlay.Server(cb => ServerData.newMatchFriend("fb-bob", "3", "25", match, cb));
+			MatchPlay.Server(cb => ServerData.sendMultiChallenge("3", "0", "7", "30", "10", cb));
+
+			UIMultiplayer multi = home.uiMultiplayer;
+			multi.UpdateData();
+			UIMCMultiplayerEntry[] rows = null;
+			World.RunUntil(() => (rows = multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true)).Length == 3);
+			UIMCMultiplayerEntry fromAna = rows.Single(r => r.name.text == "fb-ana");
+			UIMCMultiplayerEntry toBob = rows.Single(r => r.name.text == "fb-bob");
+			UIMCMultiplayerEntry glory = rows.Single(r => r.name.text == "Street rival");
+			Assert.True(fromAna.buttonPlay.activeSelf && !fromAna.buttonPoke.activeSelf && fromAna.inArrow.activeSelf && fromAna.modeFun.activeSelf);
+			Assert.True(toBob.buttonPoke.activeSelf && !toBob.buttonPlay.activeSelf && toBob.outarrow.activeSelf);
+			Assert.True(glory.buttonVer.activeSelf && glory.resultWin.activeSelf && glory.modeGlory.activeSelf && glory.icon.activeSelf);
+			Assert.Equal("200", glory.reward.text);
+
+			// The result, from the user's side.
+			glory.OnButtonVer();
+			UIPopupMatchInfo info = multi.popup.GetComponent<UIPopupMatchInfo>();
+			Assert.True(Playing(multi.popup.GetComponent<Animator>(), "PopupShow"));
+			Assert.Equal("30", info.youScore.text);
+			Assert.Equal("10", info.rivalScore.text);
+			Assert.Equal("200", info.textGained.text);
+			Assert.Equal("Street rival", info.textRivalName.text);
+			World.RunUntil(() => info.rivalImage.sprite != null);
+
+			// A poke once a day; a deleted challenge goes from the list and from the server.
+			Button poke = toBob.buttonPoke.GetComponent<Button>();
+			toBob.OnButtonPoke();
+			Assert.False(poke.interactable);
+			Host.Frame(1);
+			Assert.False(poke.interactable);
+			toBob.OnButtonDelete();
+			Host.Frame(1);
+			Assert.Equal(2, multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length);
+			World.RunUntil(() => ServerChallenges().All(c => (string)c["idPlayer2"] != "fb-bob"));
+
+			// Ana's challenge, played: a life paid, her match loaded.
+			God.store.awardCurrency(false, 1000);
+			fromAna.OnButtonPlay();
+			UIPlayerSelect select = home.uiPlayerSelect;
+			MatchMulti played = Assert.IsType<MatchMulti>(select.match);
+			Assert.Equal(MultiplayerEntry.friendly_pending, played.Entry.tipo);
+			int lifes = God.usuari.Lifes;
+			select.OnButtonPlay();
+			Assert.Equal(lifes - 1, God.usuari.Lifes);
+			MatchPlay.Until(() => Application.loadedLevelName == "game_singleplayer", 30);
+			Host.Frame(1);
+
+			UIMissionComplete panel = PlayToTheEnd(Game.Instance, 3);
+			Assert.False(panel.buttonRetry.activeSelf);
+			int score = Game.Instance.Team1[0].score;
+			panel.OnButtonContinue();
+			World.RunUntil(() => Application.loadedLevelName == "main_menu");
+			JObject answered = ServerChallenges().Single(c => (string)c["idPlayer1"] == "fb-ana");
+			Assert.Equal("played", (string)answered["state"]);
+			Assert.Equal(score, (int)answered["res2"]);
+
+			// The menu opens on the multiplayer screen.
+			Host.Frame(2);
+			Assert.False(CameraMainController.vullAanarAMulti);
+			Assert.Equal(1, UIHome.Instance.animBody.GetInteger("Screen"));
+			log.AssertNoErrors();
+		}
+	}
+
+	// ---- 22. mailbox ----
+
+	[Fact]
+	public void AFriendsAskForALifeAndAGivenLifeAreAnsweredFromTheMailbox()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			UIHome home = MainMenu();
+			World.RunUntil(() => ServerData.isCloudConnected());
+			GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_INFO, "ask_life", "Ana needs a life", 0);
+			GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_VIDA + "0", "A life from Bob", 1);
+			God.mensajes = Daily().mensajes;
+			// They come from the friends' Facebook requests, which name the sender.
+			God.mensajes[0].sender = new ProfileData { NamePlayer = "Ana", FacebookID = "fb-ana" };
+			God.mensajes[1].sender = new ProfileData { NamePlayer = "Bob", FacebookID = "fb-bob" };
+			God.usuari.Lifes = 3;
+
+			home.uiMail.UpdateData();
+			Host.Frame(1);
+			UIMCMailEntry[] entries = home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true);
+			UIMCMailEntry ask = entries.Single(e => e.name.text == "Ana");
+			UIMCMailEntry life = entries.Single(e => e.name.text == "Bob");
+			Assert.True(ask.boxLife.activeSelf && ask.rewardImg.sprite == ask.iconLife);
+			Assert.True(life.boxLife.activeSelf && life.rewardImg.sprite == life.iconLife);
+
+			// Answering the ask sends a life through Facebook and takes one too; so does sending one
+			// back for a life received.
+			ask.OnAccept();
+			Assert.Equal(4, God.usuari.Lifes);
+			Assert.Equal("4", home.uiHeader.textLifes.text);
+			life.OnResend();
+			Assert.Equal(5, God.usuari.Lifes);
+			Assert.Equal(5, God.gameStates.loadUser().Lifes);
+			Host.Frame(1);
+			Assert.Empty(home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true));
+			World.RunUntil(() => God.mensajes.Count == 0);
+			Assert.Empty(Daily().mensajes);
+			Assert.False(home.uiMail.mailButtonCounters[0].activeSelf);
+			log.AssertNoErrors();
+		}
+	}
+
+	// ---- 23. friends ----
+
+	[Fact]
+	public void TheFriendsScreenListsTheFriendsWithTheirPicturesAndAFriendsRowShowsTheScore()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			World.Boot();
+			World.RunUntil(() => ServerData.isCloudConnected());
+			ProfileData ana = new ProfileData { NamePlayer = "Ana", FacebookID = "fb-ana", Image = Connection.swipe2Url + "avatar/ana.png" };
+			ProfileData bob = new ProfileData { NamePlayer = "Bob", FacebookID = "fb-bob", Image = Connection.swipe2Url + "avatar/bob.png" };
+			God.userFriends = new Dictionary<string, ProfileData> { { ana.FacebookID, ana }, { bob.FacebookID, bob } };
+
+			GameObject go = new GameObject("Social");
+			go.SetActive(false);
+			UISocial social = go.AddComponent<UISocial>();
+			social.content = Child(go, "Content");
+			GameObject box = Prefab("BoxSocial");
+			UIMCSocial row = box.AddComponent<UIMCSocial>();
+			row.name = Add<Text>(box, "Name");
+			row.image = Add<Image>(box, "Image");
+			row.lvl = Add<Text>(box, "Level");
+			row.score = Add<Text>(box, "Score");
+			social.boxSocial = box;
+			go.SetActive(true);
+			Host.Frame(1);
+
+			UIMCSocial[] rows = social.content.GetComponentsInChildren<UIMCSocial>();
+			Assert.Equal(new[] { "Ana", "Bob" }, rows.Select(r => r.name.text));
+			World.RunUntil(() => rows.All(r => r.image.sprite != null));
+			Assert.Equal(64, rows[0].image.sprite.texture.width);
+			// Asking a friend for a life goes through Facebook, which is not logged in here.
+			rows[0].SendLife();
+
+			// Shown again, the list is rebuilt, not doubled.
+			social.UpdateData();
+			Host.Frame(1);
+			Assert.Equal(2, social.content.GetComponentsInChildren<UIMCSocial>().Length);
+
+			// A friend in a ranking: the name, the score without decimals, the picture.
+			GameObject friendGo = new GameObject("Friend");
+			UIMCFriend friend = friendGo.AddComponent<UIMCFriend>();
+			friend.textName = Add<Text>(friendGo, "Name");
+			friend.textScoreNumber = Add<Text>(friendGo, "Score");
+			friend.imgRank = Add<Image>(friendGo, "Rank");
+			friend.imgFriend = Add<Image>(friendGo, "Picture");
+			friend.spriteSilver = Resources.Load<Sprite>("Icons/rankSilver");
+			UserRanking ranked = new UserRanking { NamePlayer = "Ana", Result = 1234.7f, Image = ana.Image };
+			friend.Fill(ranked, MatchResult.TypeResult.Silver);
+			Assert.Equal("Ana", friend.textName.text);
+			Assert.Equal(LocaleManager.formatNumber(1234), friend.textScoreNumber.text);
+			Assert.False(friend.imgRank.gameObject.activeSelf);
+			Assert.Same(friend.spriteSilver, friend.imgRank.sprite);
+			World.RunUntil(() => friend.imgFriend.sprite != null);
+			log.AssertNoErrors();
+		}
+	}
+
+	// ---- 25. tutorial ----
+
+	[Fact]
+	public void TheFirstTutorialStageLeadsANewPlayerFromTheMapToHisFirstMatch()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			// The menu's body animator starts in its entry state "PreIntro", in which the screens
+			// leave their tutorials alone, and leaves it when the intro has played.
+			UIHome home = MainMenu(false, built => built.animBody.Play("PreIntro"));
+			Assert.False(God.instance.tutorial.isMultiplayer);
+			home.animBody.Play("Intro");
+			Tutorial tutorial = God.instance.tutorial;
+			Assert.Equal(Tutorial.ETutorialState.T_START_MENU, tutorial.status);
+			TutorialMainCamera camera = UnityEngine.Object.FindObjectOfType<TutorialMainCamera>();
+			Assert.True(camera.canShoot);
+			Assert.False(camera.canSwipe || camera.canSwipeLeft || camera.canSwipeRight);
+
+			// To the map: the glory screen comes in, and its animation event refreshes it.
+			MainArcadeController.goToArcade = true;
+			Host.Frame(6);
+			home.uiGlory.gameObject.SetActive(true);
+			home.animBody.gameObject.AddComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+
+			// The coach speaks twice; then a hand points at the first level, the arrows locked.
+			Assert.Equal(1, tutorial.step);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_1", "nombre", string.Empty), CoachSpeaks());
+			Assert.Equal(1, tutorial.step);
+			string name = God.usuari.userTeam.players[0].avatar.name;
+			Assert.Equal(LocaleManager.getLiteral("1_1_inicio", "nombre", name), CoachSpeaks());
+			Assert.Equal(2, tutorial.step);
+			Assert.NotNull(home.uiGlory.transform.Find("Mano(Clone)"));
+			Assert.False(home.uiGlory.tutorial.buttonArrowLeft.interactable || home.uiGlory.tutorial.buttonArrowRight.interactable);
+			Assert.False(MainArcadeController.goToArcade);
+
+			// The level: the player select, where the coach speaks, the gear is locked and a hand
+			// points at Play.
+			LevelArcadeController level = UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
+				.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf);
+			level.OnButtonClick();
+			Assert.Same(God.arcadeData[0].Matches[0], home.uiPlayerSelect.match);
+			Assert.Equal(3, tutorial.step);
+			home.uiPlayerSelect.gameObject.SetActive(true);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_2", "nombre", string.Empty), CoachSpeaks());
+			Assert.Equal(4, tutorial.step);
+			TutorialPlayerSelectBody selectTutorial = home.uiPlayerSelect.tutorialPlayerSelect;
+			Assert.False(selectTutorial.itemA1.interactable || selectTutorial.itemB1.interactable || selectTutorial.itemC3.interactable);
+			Assert.NotNull(selectTutorial.rectPlay.Find("Mano(Clone)"));
+
+			home.uiPlayerSelect.OnButtonPlay();
+			Assert.Equal(5, tutorial.step);
+			Assert.Equal(Tutorial.ETutorialState.T_START_MENU, tutorial.status);
+			Assert.Same(God.arcadeData[0].Matches[0], God.matchToPlay);
+			log.AssertNoErrors();
+		}
+	}
+
+	// ---- 27. device integration ----
+
+	[Fact]
+	public void TheDeviceIsToldOfRefilledLivesAndTheEventsEndAndTheRatingOpensTheMarket()
+	{
+		using (MatchLog matchLog = new MatchLog())
+		{
+			World.Boot();
+			World.RunUntil(() => God.hasToUpdateUser);
+			UIGenericPopup popup = Scenes.BuildPopup();
+			new GameObject("mobileIntegration").AddComponent<mobileIntegration>();
+
+			// Six lives spent of ten: the device is told when all are back, a minute after.
+			God.usuari.Lifes = God.maxLifes;
+			List<string> log = Log(() => God.usuari.SpendLife(6));
+			Assert.Contains("GG: Notifications schedule 1 in " + (6 * God.timePerLife + 60) + " s", log);
+			God.usuari.Lifes = God.maxLifes;
+			log = Log(() => God.usuari.SpendLife(2));
+			Assert.DoesNotContain(log, l => l.StartsWith("GG: Notifications schedule"));
+
+			// The career screen shows the time left of the event and tells the device when it ends.
+			ServerDataUpdates daily = Daily();
+			God.eventsData = God.tempServerData.getEventFromID(daily.evento.evento.id);
+			God.eventsData.EndDate = daily.evento.evento.endDate;
+			GameObject go = new GameObject("Arcade");
+			go.SetActive(false);
+			UIArcade arcade = go.AddComponent<UIArcade>();
+			TutorialArcadeBody tutorial = go.AddComponent<TutorialArcadeBody>();
+			tutorial.prefabMano = Prefab("Mano");
+			Child(tutorial.prefabMano, "Hand").AddComponent<Animator>();
+			tutorial.goAlert = Child(go, "Alert");
+			tutorial.buttonPlay = Add<Button>(go, "Play");
+			tutorial.buttonEvents = Add<Button>(go, "Events");
+			tutorial.buttonMulti = Add<Button>(go, "Multi");
+			tutorial.buttonTeam = Add<Button>(go, "Team");
+			arcade.tutorial = tutorial;
+			arcade.imageEventsTime = Add<Image>(go, "EventsTime");
+			arcade.textEventsTime = Add<Text>(arcade.imageEventsTime.gameObject, "Text");
+			arcade.missionsIcon = Child(go, "MissionsIcon");
+			arcade.imageMultiplayerTime = Add<Image>(go, "MultiplayerTime");
+			arcade.textMultiplayerTime = Add<Text>(arcade.imageMultiplayerTime.gameObject, "Text");
+			arcade.shopAlert = Add<Image>(go, "ShopAlert");
+			go.SetActive(true);
+			log = Log(() => Host.Frame(2));
+			TimeSpan left = GameStates.formatTime(God.eventsData.EndDate) - God.getNow();
+			string notice = log.Single(l => l.StartsWith("GG: Notifications schedule 2 in "));
+			int seconds = int.Parse(notice.Split(' ')[5]);
+			Assert.InRange(seconds, (int)left.TotalSeconds - 11 * 60, (int)left.TotalSeconds);
+			Assert.Matches(@"^\d+d \d\dh \d\dm \d\ds$", arcade.textEventsTime.text);
+
+			// Rating the game opens its market page.
+			popup.ShowPopupRateApp();
+			log = Log(() => popup.OnRateAppOk());
+			Assert.Contains("OpenURL: " + mobileIntegration.MARKET_URL, log);
+			matchLog.AssertNoErrors();
+		}
+	}
+}
