@@ -21,15 +21,24 @@ public static partial class Scenes
 		new GameObject("InterstialManager").AddComponent<InterstialManager>();
 		new GameObject("AdVideoManager").AddComponent<AdVideoManager>();
 		new GameObject("mobileIntegration").AddComponent<mobileIntegration>();
-		GameObject promo = new GameObject("Crosspromo");
-		promo.SetActive(false);
-		RenmeTraCrosspromo crosspromo = promo.AddComponent<RenmeTraCrosspromo>();
-		crosspromo.promoPanel = new GameObject("PromoPanel");
-		crosspromo.promoPanel.transform.SetParent(promo.transform);
-		crosspromo.promoImage = crosspromo.promoPanel.AddComponent<Image>();
-		crosspromo.promoPanel.SetActive(false);
-		promo.SetActive(true);
+		Crosspromo();
 		return BuildGod();
+	}
+
+	// The cross-promotion banner: its panel, hidden, with the banner image.
+	public static RenmeTraCrosspromo Crosspromo()
+	{
+		GameObject go = new GameObject("CrossPromo");
+		go.SetActive(false);
+		RenmeTraCrosspromo promo = go.AddComponent<RenmeTraCrosspromo>();
+		promo.gameID = int.Parse(mobileIntegration.PRODUCT_ID);
+		promo.promoPanel = new GameObject("PromoPanel");
+		promo.promoPanel.transform.SetParent(go.transform);
+		promo.promoPanel.SetActive(false);
+		promo.promoImage = new GameObject("PromoImage").AddComponent<Image>();
+		promo.promoImage.transform.SetParent(promo.promoPanel.transform);
+		go.SetActive(true);
+		return promo;
 	}
 
 	// The persistent God object, as the first scene holds it: its child "connection", the object

@@ -113,31 +113,12 @@ public class CrossPromoAndAdsTests
 		return Json(Offer);
 	}
 
-	// The promo object as its scene holds it: the panel (hidden) with the banner image.
+	// The promo object as its scene holds it, on a device installed three hours ago.
 	static RenmeTraCrosspromo BuildPromo()
 	{
 		// Installed three hours ago, so the first-session cap has passed.
 		PlayerPrefs.SetString("first_install_time", DateTime.Now.AddHours(-3).ToString("yyyy/MM/dd HH:mm:ss"));
-		GameObject go = new GameObject("CrossPromo");
-		go.SetActive(false);
-		RenmeTraCrosspromo promo = go.AddComponent<RenmeTraCrosspromo>();
-		promo.gameID = 42;
-		promo.promoPanel = new GameObject("PromoPanel");
-		promo.promoPanel.transform.SetParent(go.transform);
-		promo.promoPanel.SetActive(false);
-		promo.promoImage = new GameObject("PromoImage").AddComponent<Image>();
-		promo.promoImage.transform.SetParent(promo.promoPanel.transform);
-		go.SetActive(true);
-		return promo;
-	}
-
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++)
-		{
-			Host.Frame(1);
-			Thread.Sleep(5);
-		}
+		return Scenes.Crosspromo();
 	}
 
 	// Runs frames while the promo's requests are answered, then a little longer.
@@ -158,7 +139,7 @@ public class CrossPromoAndAdsTests
 		using (PromoServer server = new PromoServer(OfferAndImage))
 		{
 			RenmeTraCrosspromo promo = BuildPromo();
-			RunUntil(() => promo.promoPanel.activeSelf);
+			World.RunUntil(() => promo.promoPanel.activeSelf);
 			Assert.True(promo.promoPanel.activeSelf);
 			Assert.Equal(3, promo.promoImage.sprite.texture.width);
 			Assert.StartsWith("POST http://www.melrotia.example/banner_server.php", server.Requests[0]);
@@ -191,7 +172,7 @@ public class CrossPromoAndAdsTests
 			using (PromoServer server = new PromoServer(answer))
 			{
 				RenmeTraCrosspromo promo = BuildPromo();
-				RunUntil(() => server.Count > 0);
+				World.RunUntil(() => server.Count > 0);
 				RunFor(200);
 				Assert.False(promo.promoPanel.activeSelf);
 				Assert.False(promo.isReadyToShow);
@@ -205,7 +186,7 @@ public class CrossPromoAndAdsTests
 		using (PromoServer server = new PromoServer(OfferAndImage))
 		{
 			RenmeTraCrosspromo promo = BuildPromo();
-			RunUntil(() => server.Count > 0);
+			World.RunUntil(() => server.Count > 0);
 			RunFor(200);
 			Assert.Equal(1, server.Count);
 			Assert.False(promo.promoPanel.activeSelf);

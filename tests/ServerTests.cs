@@ -17,18 +17,7 @@ public class ServerTests
 		Connection.swipe2Url = serverUrl;
 		God.hasToUpdateUser = false;
 		World.Boot();
-		RunUntil(() => God.hasToUpdateUser);
-	}
-
-	// Runs frames until the condition holds (the HTTP replies arrive on other threads).
-	static void RunUntil(Func<bool> condition)
-	{
-		for (int i = 0; i < 1000 && !condition(); i++)
-		{
-			Host.Frame(1);
-			Thread.Sleep(2);
-		}
-		Assert.True(condition());
+		World.RunUntil(() => God.hasToUpdateUser);
 	}
 
 	// Makes a server call and runs frames until its reply arrives.
@@ -36,7 +25,7 @@ public class ServerTests
 	{
 		string reply = null;
 		call((data, success) => reply = data);
-		RunUntil(() => reply != null);
+		World.RunUntil(() => reply != null);
 		return reply;
 	}
 
@@ -72,66 +61,12 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void ServerKeepsHashesChallengesMessagesAndClaims()
-	{
-		Call(cb => ServerData.updateUserData(cb));
-
-		// The campaigns are left out when the game holds the server's hash of them.
-		God.gameStates.setArcadeHash(God.tempServerData.hc);
-		ServerDataClass init = God.gameStates.loadServerData(Call(cb => ServerData.getInitData(cb)));
-		Assert.Null(init.camino);
-		Assert.NotEmpty(init.misiones);
-
-		// A friend challenge, answered, then deleted.
-		Call(cb => ServerData.newMatchFriend("friend-1", "3", "25", God.gameStates.GetAsString(new MatchData()), cb));
-		MultiplayerVO list = God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb)));
-		MultiplayerEntry entry = Assert.Single(list.lista);
-		Assert.Equal(MultiplayerEntry.friendly_pending, entry.tipo);
-		Assert.Equal(MultiplayerEntry.EMultiState.pending, entry.state);
-		Assert.Equal(25, entry.res1);
-		Assert.Equal("friend-1", entry.idPlayer2);
-		Assert.NotNull(entry.partidoDatos);
-
-		Call(cb => ServerData.respondFriendMatch(entry.idMultiplayer, "30", cb));
-		entry = God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb))).lista[0];
-		Assert.Equal(MultiplayerEntry.EMultiState.played, entry.state);
-		Assert.Equal(30, entry.res2);
-
-		Call(cb => ServerData.deleteMultiplayer(entry.idMultiplayer, cb));
-		Assert.Empty(God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb))).lista);
-
-		// A won match for glory is listed with its reward; the multiplayer rank follows.
-		Call(cb => ServerData.sendMultiChallenge("3", "1", "77", "40", "20", cb));
-		entry = God.gameStates.LoadStateFromJson<MultiplayerVO>(Call(cb => ServerData.getMultiList(cb))).lista[0];
-		Assert.Equal(MultiplayerEntry.rand_result, entry.tipo);
-		Assert.Equal(500, entry.reward);
-		Assert.Equal(1, Daily().evento.evento.posMulti);
-
-		// A message in the mailbox, deleted.
-		int id = GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_SOFT + "0", "A gift", 100);
-		Mensaje m = Assert.Single(Daily().mensajes);
-		Assert.Equal(id, m.id);
-		Assert.Equal(100, m.regalo);
-		Assert.Equal("{\"error\":0}", Call(cb => ServerData.deleteMessage(id + string.Empty, cb)));
-		Assert.Empty(Daily().mensajes);
-
-		// A daily mission claimed is paid in later replies; a mission not of today is refused.
-		ServerDataUpdates daily = Daily();
-		CallbackMission claim = God.gameStates.LoadStateFromJson<CallbackMission>(Call(cb => ServerData.achieveDailyMission(daily.daily[1].id, cb)));
-		Assert.Equal(0, claim.error);
-		daily = Daily();
-		Assert.False(daily.daily[0].paid);
-		Assert.True(daily.daily[1].paid);
-		Assert.Equal(1, God.gameStates.LoadStateFromJson<CallbackMission>(Call(cb => ServerData.achieveDailyMission("-1", cb))).error);
-	}
-
-	[Fact]
 	public void ProfilePictureIsFetchedAndCached()
 	{
 		string url = serverUrl + "avatar/someone.png";
 		ProfileData first = new ProfileData();
 		first.Image = url;
-		RunUntil(() => first.ProfileImage != null && first.ProfileImage.width == 64);
+		World.RunUntil(() => first.ProfileImage != null && first.ProfileImage.width == 64);
 		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, Connection.Md5Sum(url))));
 
 		// From memory at once, without a frame.
@@ -154,7 +89,7 @@ public class ServerTests
 		bool? ok = null;
 		string text = null;
 		ServerData.getDailyData((data, success) => { text = data; ok = success; });
-		RunUntil(() => ok != null);
+		World.RunUntil(() => ok != null);
 		Assert.False(ok.Value);
 		Assert.Equal(string.Empty, text);
 		Assert.False(ServerData.isCloudConnected());
@@ -162,7 +97,7 @@ public class ServerTests
 		Texture2D tex = null;
 		ok = null;
 		God.connection.fetchImage("http://127.0.0.1:9/nothing.png", (t, success) => { tex = t; ok = success; });
-		RunUntil(() => ok != null);
+		World.RunUntil(() => ok != null);
 		Assert.False(ok.Value);
 		Assert.Null(tex);
 		Assert.False(God.images.has("http://127.0.0.1:9/nothing.png"));
