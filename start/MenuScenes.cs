@@ -767,14 +767,14 @@ public static partial class Scenes
 		return prefab;
 	}
 
-	static GameObject UiChild(GameObject parent, string name)
+	public static GameObject UiChild(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.SetParent(parent.transform, false);
 		return child;
 	}
 
-	static T UiAdd<T>(GameObject parent, string name) where T : Component
+	public static T UiAdd<T>(GameObject parent, string name) where T : Component
 	{
 		return UiChild(parent, name).AddComponent<T>();
 	}

@@ -11,7 +11,6 @@ public class CareerMatchTests
 	// career map.
 	static UIHome OpenCareerMap()
 	{
-		CareerMenuTests.ClearMenuRoutes();
 		God.instance.tutorial.SkipAll();
 		PlayerPrefs.SetInt("first_player_created", 1);
 		Scenes.Register();

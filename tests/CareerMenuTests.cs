@@ -14,25 +14,10 @@ public class CareerMenuTests
 		return Object.FindObjectOfType<MainArcadeController>();
 	}
 
-	// No request of another test left to route the menu or the end of a match elsewhere.
-	internal static void ClearMenuRoutes()
-	{
-		CameraMainController.vullAnarATemEdit = false;
-		CameraMainController.vullAanarATeam = false;
-		CameraMainController.vullAanarAMulti = false;
-		CameraMainController.vullAanarAEvento = false;
-		UITeamManager.goToTeamManager = false;
-		UIMultiplayer.goToMultiplayer = false;
-		SceneJumper.showPopupNewPlayer = false;
-		MainArcadeController.cartoonTypeToShow = EditedMatch.PopupType.None;
-		MainArcadeController.completedMission = false;
-		MainArcadeController.goToArcade = false;
-	}
-
 	// Back to the map, as the end of a match asks it: the menu camera crosses over to the arcade.
 	static void GoToArcade(bool completedMission = false)
 	{
-		ClearMenuRoutes();
+		World.ClearMenuRoutes();
 		MainArcadeController.completedMission = completedMission;
 		MainArcadeController.goToArcade = true;
 		Host.Frame(6);

@@ -20,23 +20,6 @@ public class JobsTests
 		World.Boot();
 		if (skipTutorial)
 			God.instance.tutorial.SkipAll();
-		// What earlier tests may have left in the statics that live across scenes.
-		God.eventsData = null;
-		God.mensajes = null;
-		CameraMainController.vullAnarATemEdit = false;
-		CameraMainController.vullAanarATeam = false;
-		CameraMainController.vullAanarAMulti = false;
-		CameraMainController.vullAanarAEvento = false;
-		MainArcadeController.goToArcade = false;
-		MainArcadeController.completedMission = false;
-		MainArcadeController.cartoonTypeToShow = EditedMatch.PopupType.None;
-		MainArcadeController.iCurrentPlayer = -1;
-		UITeamManager.goToTeamManager = false;
-		UIMultiplayer.goToMultiplayer = false;
-		UIPlayerSelect.multiEntryFriend = null;
-		UIPlayerSelect.multiplayerFunFriend = null;
-		LoadingController.sceneToLoad = string.Empty;
-
 		Host.Scenes["main_menu"] = () =>
 		{
 			UIHome built = Scenes.MainMenu();
@@ -49,18 +32,6 @@ public class JobsTests
 		Application.LoadLevel("main_menu");
 		Host.Frame(2);
 		return UIHome.Instance;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform, false);
-		return child;
-	}
-
-	static T Add<T>(GameObject parent, string name) where T : Component
-	{
-		return Child(parent, name).AddComponent<T>();
 	}
 
 	// An asset set in an inspector: never awoken itself, only its copies are.
@@ -248,8 +219,8 @@ public class JobsTests
 			go.SetActive(false);
 			UIMCAchievment toast = go.AddComponent<UIMCAchievment>();
 			toast.animator = go.AddComponent<Animator>();
-			toast.title = Add<Text>(go, "Title");
-			toast.des = Add<Text>(go, "Description");
+			toast.title = Scenes.UiAdd<Text>(go, "Title");
+			toast.des = Scenes.UiAdd<Text>(go, "Description");
 			go.SetActive(true);
 
 			// Three clean baskets in a row: two achievements at once.
@@ -289,8 +260,8 @@ public class JobsTests
 			GameObject alertGo = new GameObject("AlertAchievement");
 			alertGo.AddComponent<Animator>();
 			UIAlertAchievement alert = alertGo.AddComponent<UIAlertAchievement>();
-			alert.titleObj = Add<Text>(alertGo, "Title");
-			alert.descObj = Add<Text>(alertGo, "Description");
+			alert.titleObj = Scenes.UiAdd<Text>(alertGo, "Title");
+			alert.descObj = Scenes.UiAdd<Text>(alertGo, "Description");
 			Logro bank = God.logros.logros["ACHIEVEMENT_BANK_SHOT_ID"];
 			God.logros.CompletarLogro(bank.id);
 			Assert.Equal(bank.title, alert.titleObj.text);
@@ -489,13 +460,13 @@ public class JobsTests
 			GameObject go = new GameObject("Social");
 			go.SetActive(false);
 			UISocial social = go.AddComponent<UISocial>();
-			social.content = Child(go, "Content");
+			social.content = Scenes.UiChild(go, "Content");
 			GameObject box = Prefab("BoxSocial");
 			UIMCSocial row = box.AddComponent<UIMCSocial>();
-			row.name = Add<Text>(box, "Name");
-			row.image = Add<Image>(box, "Image");
-			row.lvl = Add<Text>(box, "Level");
-			row.score = Add<Text>(box, "Score");
+			row.name = Scenes.UiAdd<Text>(box, "Name");
+			row.image = Scenes.UiAdd<Image>(box, "Image");
+			row.lvl = Scenes.UiAdd<Text>(box, "Level");
+			row.score = Scenes.UiAdd<Text>(box, "Score");
 			social.boxSocial = box;
 			go.SetActive(true);
 			Host.Frame(1);
@@ -515,10 +486,10 @@ public class JobsTests
 			// A friend in a ranking: the name, the score without decimals, the picture.
 			GameObject friendGo = new GameObject("Friend");
 			UIMCFriend friend = friendGo.AddComponent<UIMCFriend>();
-			friend.textName = Add<Text>(friendGo, "Name");
-			friend.textScoreNumber = Add<Text>(friendGo, "Score");
-			friend.imgRank = Add<Image>(friendGo, "Rank");
-			friend.imgFriend = Add<Image>(friendGo, "Picture");
+			friend.textName = Scenes.UiAdd<Text>(friendGo, "Name");
+			friend.textScoreNumber = Scenes.UiAdd<Text>(friendGo, "Score");
+			friend.imgRank = Scenes.UiAdd<Image>(friendGo, "Rank");
+			friend.imgFriend = Scenes.UiAdd<Image>(friendGo, "Picture");
 			friend.spriteSilver = Resources.Load<Sprite>("Icons/rankSilver");
 			UserRanking ranked = new UserRanking { NamePlayer = "Ana", Result = 1234.7f, Image = ana.Image };
 			friend.Fill(ranked, MatchResult.TypeResult.Silver);
@@ -617,19 +588,19 @@ public class JobsTests
 			UIArcade arcade = go.AddComponent<UIArcade>();
 			TutorialArcadeBody tutorial = go.AddComponent<TutorialArcadeBody>();
 			tutorial.prefabMano = Prefab("Mano");
-			Child(tutorial.prefabMano, "Hand").AddComponent<Animator>();
-			tutorial.goAlert = Child(go, "Alert");
-			tutorial.buttonPlay = Add<Button>(go, "Play");
-			tutorial.buttonEvents = Add<Button>(go, "Events");
-			tutorial.buttonMulti = Add<Button>(go, "Multi");
-			tutorial.buttonTeam = Add<Button>(go, "Team");
+			Scenes.UiChild(tutorial.prefabMano, "Hand").AddComponent<Animator>();
+			tutorial.goAlert = Scenes.UiChild(go, "Alert");
+			tutorial.buttonPlay = Scenes.UiAdd<Button>(go, "Play");
+			tutorial.buttonEvents = Scenes.UiAdd<Button>(go, "Events");
+			tutorial.buttonMulti = Scenes.UiAdd<Button>(go, "Multi");
+			tutorial.buttonTeam = Scenes.UiAdd<Button>(go, "Team");
 			arcade.tutorial = tutorial;
-			arcade.imageEventsTime = Add<Image>(go, "EventsTime");
-			arcade.textEventsTime = Add<Text>(arcade.imageEventsTime.gameObject, "Text");
-			arcade.missionsIcon = Child(go, "MissionsIcon");
-			arcade.imageMultiplayerTime = Add<Image>(go, "MultiplayerTime");
-			arcade.textMultiplayerTime = Add<Text>(arcade.imageMultiplayerTime.gameObject, "Text");
-			arcade.shopAlert = Add<Image>(go, "ShopAlert");
+			arcade.imageEventsTime = Scenes.UiAdd<Image>(go, "EventsTime");
+			arcade.textEventsTime = Scenes.UiAdd<Text>(arcade.imageEventsTime.gameObject, "Text");
+			arcade.missionsIcon = Scenes.UiChild(go, "MissionsIcon");
+			arcade.imageMultiplayerTime = Scenes.UiAdd<Image>(go, "MultiplayerTime");
+			arcade.textMultiplayerTime = Scenes.UiAdd<Text>(arcade.imageMultiplayerTime.gameObject, "Text");
+			arcade.shopAlert = Scenes.UiAdd<Image>(go, "ShopAlert");
 			go.SetActive(true);
 			log = Log(() => Host.Frame(2));
 			TimeSpan left = GameStates.formatTime(God.eventsData.EndDate) - God.getNow();

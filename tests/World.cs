@@ -30,6 +30,28 @@ static class World
 		God.matchToPlay = null;
 		TimeManagement.SetTimeScale(1f);
 		Connection.swipe2Url = GameServer.Server.Start(0);
+		ClearMenuRoutes();
+	}
+
+	// The statics that route between scenes (which screen the menu opens, what the map shows).
+	public static void ClearMenuRoutes()
+	{
+		God.eventsData = null;
+		God.mensajes = null;
+		CameraMainController.vullAnarATemEdit = false;
+		CameraMainController.vullAanarATeam = false;
+		CameraMainController.vullAanarAMulti = false;
+		CameraMainController.vullAanarAEvento = false;
+		UITeamManager.goToTeamManager = false;
+		UIMultiplayer.goToMultiplayer = false;
+		UIPlayerSelect.multiEntryFriend = null;
+		UIPlayerSelect.multiplayerFunFriend = null;
+		SceneJumper.showPopupNewPlayer = false;
+		MainArcadeController.cartoonTypeToShow = EditedMatch.PopupType.None;
+		MainArcadeController.completedMission = false;
+		MainArcadeController.goToArcade = false;
+		MainArcadeController.iCurrentPlayer = -1;
+		LoadingController.sceneToLoad = string.Empty;
 	}
 
 	// A fresh world with the persistent God object booted as the first scene holds it.
