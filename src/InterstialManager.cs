@@ -193,6 +193,8 @@ public class InterstialManager : MonoBehaviour {
 			
 		Instance = this;
 			
+		// Rules for any other platform are dropped at load time by LoadConditionList.
+		current_platform = Platform.GooglePlay; // Hardcore for GP version
 		string data = GameStates.GetTextFile ("interstitials");
 		LoadConditionList(data);		
 		DontDestroyOnLoad (gameObject);
@@ -217,9 +219,6 @@ public class InterstialManager : MonoBehaviour {
 		}else{
 			install_start_time = DateTime.Parse(aux);
 		}
-
-		// Rules for any other platform are dropped at load time by LoadConditionList.
-		current_platform = Platform.GooglePlay; // Hardcore for GP version
 
 	}
 

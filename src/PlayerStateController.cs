@@ -526,7 +526,7 @@ public class PlayerStateController : MonoBehaviour
             MoveSpeed = Mathf.Lerp(2.0f, 5.0f, skills.velocity / 100.0f);
         }
 
-        if (Game.Instance.matchData != null && Game.Instance.matchData.Items != null)
+        if (Game.Instance.matchData != null && Game.Instance.matchData.Items != null && isControlled)
         {
             for (int i = 0; i < (int)Game.Instance.matchData.Items.Length; ++i)
             {

@@ -226,6 +226,7 @@ public class UIMCRewardItem : MonoBehaviour {
         {
             Game.Instance.match.MatchData.ControllerPlayer.experience += (xpToGain - xpAdd);
             awarded = true;
+            bEXPGain = false;
         }
     }
     

@@ -307,6 +307,9 @@ public class JobsTests
 				Assert.Equal("+ " + LocaleManager.formatNumber(ev.awardHard[stars]), shown['h']);
 			Assert.StartsWith("+ " + LocaleManager.formatNumber(ev.expForMatch), shown['x']);
 
+			// The experience has begun to count up; leaving pays the rest of it, once.
+			Array.Find(panel.reward.items, it => it.gameObject.activeSelf && it.typ == 'x').PlayXPGain();
+			Host.Frame(1);
 			panel.OnButtonContinue();
 			Assert.Equal(soft + ev.awardSoft[stars], God.usuari.SoftCurrency);
 			Assert.Equal(hard + ev.awardHard[stars], God.usuari.HardCurrency);
@@ -316,6 +319,7 @@ public class JobsTests
 			// Back in the menu, the camera opens the events screen.
 			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
 			Host.Frame(2);
+			Assert.Equal(xp + ev.expForMatch, player.experience);
 			Assert.False(CameraMainController.vullAanarAEvento);
 			Assert.True(Playing(UIHome.Instance.animBody, "EventsRightIn"));
 			log.AssertNoErrors();

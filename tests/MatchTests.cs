@@ -113,10 +113,14 @@ public class MatchTests
 		{
 			World.Boot();
 			Match m = God.arcadeData[0].Matches[4];
+			m.MatchData.Items = new[] { ItemConsumable.EItemConsumable.IC_SPEED };
 			Game game = MatchPlay.Start(m);
 			PlayerStateController p1 = game.Team1[0];
 			PlayerStateController p2 = game.Team2[0];
 			Assert.Equal(Game.GAME_TYPE.TEAM_ONE_VS_ONE, game.gameType);
+			// The speed item quickens only the player who took it.
+			Assert.Equal(Mathf.Lerp(2f, 5f, p1.skills.velocity / 100f) * 1.25f, p1.MoveSpeed);
+			Assert.Equal(Mathf.Lerp(2f, 5f, p2.skills.velocity / 100f), p2.MoveSpeed);
 			Assert.Equal(EGameState.GS_TEAM_GAME, game.gameStateController.currentStateEnum);
 			Assert.Equal(1, game.teamAttacking);
 			Assert.Same(p1, game.GetPlayerWithBall());
