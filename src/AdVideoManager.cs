@@ -76,7 +76,19 @@ public class AdVideoManager : MonoBehaviour
 	/// <param name="gameZone">Game zone.</param>
 	public static bool isAwardedVideoAvailable(string gameZone)
 	{
-		return true;
+		return rewardedVideoPlatform() != null;
+	}
+
+	/// <summary>
+	/// The first platform, in list order, that has a rewarded video ready; null when none has.
+	/// </summary>
+	private static AdVideoPlatform rewardedVideoPlatform()
+	{
+		if (plataformas != null)
+			foreach (AdVideoPlatform plataformaVideo in plataformas)
+				if (plataformaVideo.isRewardedVideoAvailable())
+					return plataformaVideo;
+		return null;
 	}
 	
 	/// <summary>
@@ -100,9 +112,11 @@ public class AdVideoManager : MonoBehaviour
 		// The callback is static, so a later call replaces it, and it stays set after the reward
 		// is passed on.
 		callback = _callb;
-		// Calls awardedVideoViewed directly with an amount of 20; no platform show method is
-		// called here.
-		awardedVideoViewed(gameZone,20);
+		gameZoneVideo = gameZone;
+		// The platform that shows the video pays through awardedVideoViewed, with its own amount.
+		AdVideoPlatform plataformaVideo = rewardedVideoPlatform();
+		if (plataformaVideo != null)
+			plataformaVideo.showRewardedVideo();
 	}
 	
 	/// <summary>

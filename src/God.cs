@@ -95,7 +95,8 @@ public class God : MonoBehaviour
     public static int missionDayID = 0;
 
     /// <summary>
-    /// Counting starts from a full interval.
+    /// Seconds left to the next life; counting starts from a full interval, and God.Update counts
+    /// it down while lives are below maxLifes.
     /// </summary>
     public static int remainingTimePerLife = timePerLife;
     public static int lastTimeCheckin = 0;
@@ -305,8 +306,22 @@ public class God : MonoBehaviour
             }
 		}
 
+		// One second of real time off the next life; at zero, initTiming grants it over the full
+		// interval counted since the last check-in, saves, and restarts the countdown.
+		if (usuari != null && usuari.Lifes < maxLifes && Time.realtimeSinceStartup - lastLifeSecond >= 1f)
+		{
+			lastLifeSecond = Time.realtimeSinceStartup;
+			if (--remainingTimePerLife <= 0)
+			{
+				usuari.thisTimeCheckin = usuari.lastTimeCheckin + timePerLife;
+				usuari.initTiming();
+				if (UIActual != null && UIActual.GetComponent<UIHome>() != null)
+					UIActual.GetComponent<UIHome>().uiHeader.UpdateData();
+			}
+		}
 	}
 
+	private float lastLifeSecond = 0;
 	private int lastupdatesecond = 0;
     public static int gameTotalSpentTime = 0;
     public static int gameTimeSavePeriod = 0;

@@ -19,10 +19,16 @@ public static partial class Scenes
 	public static God BuildFirstScene()
 	{
 		new GameObject("InterstialManager").AddComponent<InterstialManager>();
-		new GameObject("AdVideoManager").AddComponent<AdVideoManager>();
+		AdVideos();
 		new GameObject("mobileIntegration").AddComponent<mobileIntegration>();
 		Crosspromo();
 		return BuildGod();
+	}
+
+	// The rewarded videos, through the ad platforms.
+	public static AdVideoManager AdVideos()
+	{
+		return new GameObject("AdVideoManager").AddComponent<AdVideoManager>();
 	}
 
 	// The cross-promotion banner: its panel, hidden, with the banner image.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -109,16 +110,30 @@ public class MenuTests
 		Assert.Equal(15, God.usuari.HardCurrency);
 		Assert.False(popup.IsVisible());
 
-		// Video: one life more, never past the cap.
+		// Video: the ad platforms have none here, so its button is off and nothing is paid; a
+		// finished video gives one life more, once, never past the cap.
+		Scenes.AdVideos();
+		Host.Frame(1);
 		God.usuari.Lifes = 0;
 		God.CanPlay(match);
+		Assert.False(popup.popupLifes.buttonVideo.interactable);
 		popup.popupLifes.OnVideo();
-		Assert.Equal(1, God.usuari.Lifes);
-		Assert.Equal("1", home.uiHeader.textLifes.text);
-		God.usuari.Lifes = God.maxLifes;
-		God.showPopupVidas();
-		popup.popupLifes.OnVideo();
-		Assert.Equal(God.maxLifes, God.usuari.Lifes);
+		Assert.Equal(0, God.usuari.Lifes);
+		popup.popupLifes.OnClose();
+		Advertisement.AnswerFinished(true);
+		try
+		{
+			God.CanPlay(match);
+			Assert.True(popup.popupLifes.buttonVideo.interactable);
+			popup.popupLifes.OnVideo();
+			Assert.Equal(1, God.usuari.Lifes);
+			Assert.Equal("1", home.uiHeader.textLifes.text);
+			God.usuari.Lifes = God.maxLifes;
+			God.showPopupVidas();
+			popup.popupLifes.OnVideo();
+			Assert.Equal(God.maxLifes, God.usuari.Lifes);
+		}
+		finally { Advertisement.AnswerFinished(false); }
 
 		// Wait: asks the friends through Facebook, which is not logged in here; nothing is given.
 		God.usuari.Lifes = 0;
@@ -129,6 +144,19 @@ public class MenuTests
 		Assert.False(popup.IsVisible());
 		Assert.Equal(0, God.usuari.Lifes);
 		Assert.Equal(15, God.usuari.HardCurrency);
+
+		// A life comes back each 300 s while the menu runs (counted after the daily sync, which
+		// restarts the count from the server's time), saved; a restart right after does not grant
+		// it again.
+		World.RunUntil(() => God.eventsData != null);
+		God.usuari.Lifes = 8;
+		Host.Frame(30 * God.timePerLife);
+		Assert.Equal("9", home.uiHeader.textLifes.text);
+		Assert.Equal(9, God.gameStates.loadUser().Lifes);
+		World.Restart();
+		Scenes.BuildGod();
+		Host.Frame(1);
+		Assert.Equal(9, God.usuari.Lifes);
 	}
 
 	[Fact]
@@ -227,7 +255,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheShopUpgradesPowerUpsSellsConsumablesAndPaysTheVideo()
+	public void TheShopUpgradesPowerUpsSellsConsumablesAndOffersNoVideoWithoutOne()
 	{
 		UIHome home = OpenMainMenu();
 		UIShop shop = home.uiShop;
@@ -251,15 +279,20 @@ public class MenuTests
 		Assert.Equal(precision + 1, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity);
 		Assert.Equal(6, God.usuari.HardCurrency);
 
+		// No video is ready from the ad platforms here: the button is off, and nothing is paid.
+		Scenes.AdVideos();
+		Host.Frame(1);
+		shop.UpdateData();
+		Assert.False(shop.buttonViewVideo.interactable);
 		shop.ViewVideo();
-		Assert.Equal(7, God.usuari.HardCurrency);
+		Assert.Equal(6, God.usuari.HardCurrency);
 
 		// An extra life slot is sold through billing, which answers unpaid here.
 		int slots = God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity;
 		shop.PurchaseItemButton(4);
 		Host.Frame(2);
 		Assert.Equal(slots, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity);
-		Assert.Equal(7, God.usuari.HardCurrency);
+		Assert.Equal(6, God.usuari.HardCurrency);
 	}
 
 	[Fact]

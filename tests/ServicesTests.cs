@@ -145,17 +145,6 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void RewardedVideoCallsBackWithZoneAndAmount()
-	{
-		World.Reset();
-		string zone = null;
-		int amount = 0;
-		AdVideoManager.ShowAwardedVideo("GetLifeVideo", (name, num) => { zone = name; amount = num; });
-		Assert.Equal("GetLifeVideo", zone);
-		Assert.Equal(20, amount);
-	}
-
-	[Fact]
 	public void LocalisedTextFillsPlaceholdersAndFormatsNumbers()
 	{
 		World.Reset();

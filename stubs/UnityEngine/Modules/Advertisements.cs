@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine's ads package (UnityEngine.Advertisements): no ad is ever ready, so a
-// show ends at once as failed; only a test's own call (AnswerFinished) makes a show end as finished.
+// show ends at once as failed; only a test's own call (AnswerFinished) makes an ad ready and its
+// show end as finished.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -20,7 +21,7 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string appId) { }
 
-        public static bool IsReady() { return false; }
+        public static bool IsReady() { return answerFinished; }
 
         public static void Show(string zoneId) { Show(zoneId, null); }
 
