@@ -9,7 +9,7 @@ public class SceneJumper {
 	private static int m_previous = 0;
 	private static int m_after = 0;
 	/// <summary>
-	/// Written by SaveMatchResult and read by EndGame when sending multiplayer scores, so
+	/// Written by SaveMatchResult and read by EndGame when sending multiplayer and event scores, so
 	/// SaveMatchResult must run first for the current match.
 	/// </summary>
 	private static MatchResult result;
@@ -280,6 +280,7 @@ public class SceneJumper {
 					LocationLoader.sceneToLoad = (LocationLoader.SCENE)(God.arcadeData[w].Background);
 				}
 			}else if(data.MatchData.GameType == MatchData.EGameType.Events){
+				ServerData.sendEventScore(God.eventsData.getRealId(), ""+result.Res1, God.callbackEventScore);
 				if (retry && God.CanPlay(God.eventsData))
 				{
 					God.usuari.SpendLife(God.GetConsumedLifesForMatch(Game.Instance.match));

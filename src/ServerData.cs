@@ -86,6 +86,17 @@ public static class ServerData
 		post("ranking.php", form, callback);
 	}
 
+	/// <summary>
+	/// An event match's score, added to the user's total in the event's ranking.
+	/// </summary>
+	public static void sendEventScore(string eventId, string score, Connection.GeneralCallback callback)
+	{
+		Dictionary<string, string> form = newForm();
+		form.Add("event", eventId);
+		form.Add("score", score);
+		post("event_score.php", form, callback);
+	}
+
 	public static void getFullRanking(string rankingId, Connection.GeneralCallback callback)
 	{
 		Dictionary<string, string> form = newForm();

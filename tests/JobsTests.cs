@@ -277,6 +277,8 @@ public class JobsTests
 	{
 		using (MatchLog log = new MatchLog())
 		{
+			// The event of 20 balls whose tiers are 10, 25, 50 and 100 baskets.
+			GameServer.Server.RunEvent("2");
 			UIHome home = MainMenu();
 			World.RunUntil(() => God.eventsData != null);
 			MatchEvent ev = God.eventsData;
@@ -322,6 +324,30 @@ public class JobsTests
 			Assert.Equal(xp + ev.expForMatch, player.experience);
 			Assert.False(CameraMainController.vullAanarAEvento);
 			Assert.True(Playing(UIHome.Instance.animBody, "EventsRightIn"));
+
+			// A second match of 9 baskets; after a new start the events screen shows the event's
+			// total score on the server, its first tier reached, and the rank.
+			UIHome.Instance.uiEvents.goToMatch();
+			UIHome.Instance.uiPlayerSelect.OnButtonPlay();
+			MatchPlay.Until(() => Application.loadedLevelName == "game_singleplayer", 30);
+			Host.Frame(1);
+			PlayToTheEnd(Game.Instance, 9).OnButtonContinue();
+			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
+			World.Restart();
+			Scenes.BuildGod();
+			World.RunUntil(() => God.hasToUpdateUser);
+			Application.LoadLevel("main_menu");
+			World.RunUntil(() => God.eventsData != null);
+			UIEvents events = UIHome.Instance.uiEvents;
+			events.UpdateData();
+			World.RunUntil(() => events.rankNumber.text == "1");
+			Assert.Equal("21", events.scoreTitle.text);
+			Assert.True(events.reward1.transform.Find("Tick/Icon").gameObject.activeSelf);
+			Assert.False(events.reward2.transform.Find("Tick/Icon").gameObject.activeSelf);
+			AsPlayer("rival", "fb-rival", cb => ServerData.sendEventScore(God.eventsData.getRealId(), "30", cb));
+			events.UpdateData();
+			World.RunUntil(() => events.rankNumber.text == "2");
+			GameServer.Server.RunEvent(null);
 			log.AssertNoErrors();
 		}
 	}

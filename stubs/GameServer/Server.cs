@@ -1,7 +1,7 @@
 // Stand-in of the game's server: answers the endpoints that the game's ServerData and UIOptions post
 // to (form fields in, JSON out, in the shapes the game parses) and serves profile pictures. It keeps
-// everything in memory: the users as they last sent themselves, their mailboxes and paid daily
-// missions, and the multiplayer challenges. Startable in-process (Server.Start) or as a program.
+// everything in memory: the users as they last sent themselves, their mailboxes, paid daily
+// missions and event scores, and the multiplayer challenges. Startable in-process (Server.Start) or as a program.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -36,6 +36,7 @@ namespace GameServer
 		static Dictionary<string, User> users = new Dictionary<string, User>();
 		static List<Challenge> challenges = new List<Challenge>();
 		static int nextMessageId = 1, nextChallengeId = 1;
+		static string eventOfTheWeek;
 
 		class User
 		{
@@ -45,6 +46,7 @@ namespace GameServer
 			public List<JObject> mensajes = new List<JObject>();
 			public HashSet<string> paidMissions = new HashSet<string>();   // "day:missionId"
 			public int gloryPlayed, gloryWins;
+			public Dictionary<string, int> eventScores = new Dictionary<string, int>();   // by ranking id, "evento_<IDEvento>"
 		}
 
 		class Challenge
@@ -93,6 +95,14 @@ namespace GameServer
 				GetUser(saveName).mensajes.Add(m);
 				return (int)m["id"];
 			}
+		}
+
+		// For a host or test: the event that runs from now on, by its IDEvento (by default the events
+		// take turns week by week).
+		public static void RunEvent(string idEvento)
+		{
+			lock (gate)
+				eventOfTheWeek = idEvento;
 		}
 
 		static void LoadData()
@@ -194,10 +204,12 @@ namespace GameServer
 					me.data = JToken.Parse(form["data"]);
 					return Ok(true);
 				case "achieve_daily_mission.php": return AchieveDailyMission(me, form["mission"]);
+				case "event_score.php":
+					me.eventScores[form["event"]] = EventScore(me, form["event"]) + Int(form["score"]);
+					return Ok(true);
 				case "ranking.php":
 				case "full_ranking.php":
-					// No call sends event scores, so every user stands at 0, unranked.
-					return new JObject(new JProperty("score", 0), new JProperty("pos", 0)).ToString(Formatting.None);
+					return Ranking(me, form["event"] ?? form["ranking"]);
 				case "multi_list.php": return MultiList(me);
 				case "delete_message.php":
 					return Ok(me.mensajes.RemoveAll(m => (string)m["id"] == form["id"]) > 0);
@@ -248,6 +260,22 @@ namespace GameServer
 			return o.ToString(Formatting.None);
 		}
 
+		// The user's total in an event's ranking, and his place in it: 1 + the users with more, or 0
+		// (unranked) before his first score.
+		static int EventScore(User u, string eventId)
+		{
+			int score;
+			u.eventScores.TryGetValue(eventId, out score);
+			return score;
+		}
+
+		static string Ranking(User me, string eventId)
+		{
+			int score = EventScore(me, eventId);
+			int pos = me.eventScores.ContainsKey(eventId) ? 1 + users.Values.Count(u => EventScore(u, eventId) > score) : 0;
+			return new JObject(new JProperty("score", score), new JProperty("pos", pos)).ToString(Formatting.None);
+		}
+
 		static long Now()
 		{
 			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -276,10 +304,10 @@ namespace GameServer
 					new JProperty("inc", 0),
 					new JProperty("paid", me.paidMissions.Contains(day + ":" + id))));
 
-			JObject ev = (JObject)eventos[(int)(week % eventos.Count)];
+			JObject ev = (JObject)(eventos.FirstOrDefault(e => (string)e["IDEvento"] == eventOfTheWeek) ?? eventos[(int)(week % eventos.Count)]);
 			JObject evento = new JObject(
 				new JProperty("id", ev["IDEvento"]),
-				new JProperty("IndividualScore", "0"),
+				new JProperty("IndividualScore", EventScore(me, "evento_" + ev["IDEvento"]).ToString()),
 				new JProperty("posMulti", MultiPosition(me)),
 				new JProperty("iniDate", week * Week),
 				new JProperty("endDate", (week + 1) * Week),
@@ -292,7 +320,7 @@ namespace GameServer
 			o["dailyIni"] = day * Day;
 			o["dailyEnd"] = (day + 1) * Day;
 			o["daily"] = daily;
-			o["evento"] = new JObject(new JProperty("id", week.ToString()), new JProperty("evento", evento));
+			o["evento"] = new JObject(new JProperty("id", ev["IDEvento"]), new JProperty("evento", evento));
 			o["usuario"] = me.data ?? JValue.CreateNull();
 			o["mensajes"] = new JArray(me.mensajes);
 			return o.ToString(Formatting.None);
