@@ -39,6 +39,7 @@ public class UIMissionComplete : MonoBehaviour
 		bool hasReward = !multiplayer && reward.Init(stars);
 
 		SceneJumper.SaveMatchResult(Game.Instance.match, stars);
+		AdvanceTutorial();
 
 		if (hasReward)
 			reward.Begin();
@@ -67,6 +68,25 @@ public class UIMissionComplete : MonoBehaviour
 	{
 		PayRewards();
 		SceneJumper.EndGame(Game.Instance.match, stars, true);
+	}
+
+	/// <summary>
+	/// The tutorial stages that play a career mission, in mission order (missions 1 to 5), and the
+	/// stage each one leads on to once its mission is won.
+	/// </summary>
+	static readonly Tutorial.ETutorialState[] missionStages = { Tutorial.ETutorialState.T_START_MENU, Tutorial.ETutorialState.T_FASE2_ARCADE, Tutorial.ETutorialState.T_FASE3, Tutorial.ETutorialState.T_FASE5, Tutorial.ETutorialState.T_FASE6_BOSS };
+	static readonly Tutorial.ETutorialState[] nextStages = { Tutorial.ETutorialState.T_FASE2_ARCADE, Tutorial.ETutorialState.T_FASE3, Tutorial.ETutorialState.T_FASE4_ITEM, Tutorial.ETutorialState.T_FASE6_BOSS, Tutorial.ETutorialState.T_FASE7_NEW_MEMBER };
+
+	/// <summary>
+	/// A won career match of the tutorial stage's own mission moves the tutorial to the next stage;
+	/// a lost one leaves it.
+	/// </summary>
+	void AdvanceTutorial()
+	{
+		Tutorial tutorial = God.instance.tutorial;
+		int stage = System.Array.IndexOf(missionStages, tutorial.status);
+		if (stars > 0 && stage >= 0 && Game.Instance.matchData.GameType == MatchData.EGameType.Arcade && Game.Instance.match.NumeroMissio == stage)
+			tutorial.SetState(nextStages[stage]);
 	}
 
 	/// <summary>
