@@ -421,6 +421,12 @@ public static partial class Scenes
 		ui.pause.goCostLifes = UiChild(retry.gameObject, "CostLifes");
 		ui.pause.textCostLifes = UiAdd<Text>(ui.pause.goCostLifes, "Text");
 
+		// The toast of the achievements completed in the match.
+		UIMCAchievment toast = UiAdd<UIMCAchievment>(go, "MCAchievment");
+		toast.animator = toast.gameObject.AddComponent<Animator>();
+		toast.title = UiAdd<Text>(toast.gameObject, "Title");
+		toast.des = UiAdd<Text>(toast.gameObject, "Description");
+
 		ui.tutorial = UiAdd<UIGameTutorial>(go, "Tutorial");
 		ui.tutorial.animatorArrowUp = UiAdd<Animator>(ui.tutorial.gameObject, "ArrowUp");
 		ui.tutorial.animatorArrowDown = UiAdd<Animator>(ui.tutorial.gameObject, "ArrowDown");

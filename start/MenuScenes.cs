@@ -46,6 +46,10 @@ public static partial class Scenes
 		root.SetActive(false);
 		UIHome home = root.AddComponent<UIHome>();
 		home.animBody = UiAdd<Animator>(root, "Body");
+		// The body's controller enters in "PreIntro" (its clips go on from there); the clips'
+		// events call the EventsUI beside it.
+		home.animBody.Play("PreIntro");
+		home.animBody.gameObject.AddComponent<EventsUI>();
 		home.animFooter = UiAdd<Animator>(root, "Footer");
 		home.animHeader = UiAdd<Animator>(root, "Header");
 		home.uiHeader = BuildHeader(home.animHeader.gameObject);
@@ -59,6 +63,9 @@ public static partial class Scenes
 		home.uiEvents = BuildEvents(home.animBody.gameObject);
 		home.uiMultiplayer = BuildMultiplayer(home.animBody.gameObject);
 		BuildOptions(home.animBody.gameObject);
+		home.uiArcade = BuildArcadeScreen(home.animBody.gameObject);
+		home.uiSocial = BuildSocial(home.animBody.gameObject);
+		BuildAlertAchievement(root);
 
 		// The career screens, each hidden until shown.
 		GameObject body = home.animBody.gameObject;
@@ -208,6 +215,51 @@ public static partial class Scenes
 		tutorial.butRenmetra = UiAdd<Button>(header.gameObject, "ButtonRenmetra");
 		tutorial.butMenu = UiAdd<Button>(header.gameObject, "ButtonMenu");
 		return header;
+	}
+
+	// The career screen, the menu's root screen: BaseUI's back key exits the game from the screen
+	// named "Arcade".
+	static UIArcade BuildArcadeScreen(GameObject parent)
+	{
+		UIArcade arcade = UiAdd<UIArcade>(parent, "Arcade");
+		GameObject go = arcade.gameObject;
+		arcade.imageEventsTime = UiAdd<Image>(go, "EventsTime");
+		arcade.textEventsTime = UiText(arcade.imageEventsTime.gameObject, "Text");
+		arcade.missionsIcon = UiChild(go, "MissionsIcon");
+		arcade.imageMultiplayerTime = UiAdd<Image>(go, "MultiplayerTime");
+		arcade.textMultiplayerTime = UiText(arcade.imageMultiplayerTime.gameObject, "Text");
+		arcade.shopAlert = UiAdd<Image>(go, "ShopAlert");
+
+		TutorialArcadeBody tutorial = go.AddComponent<TutorialArcadeBody>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.goAlert = UiChild(go, "Alert");
+		tutorial.buttonPlay = UiAdd<Button>(go, "ButtonPlay");
+		tutorial.buttonEvents = UiAdd<Button>(go, "ButtonEvents");
+		tutorial.buttonMulti = UiAdd<Button>(go, "ButtonMultiplayer");
+		tutorial.buttonTeam = UiAdd<Button>(go, "ButtonTeam");
+		arcade.tutorial = tutorial;
+		return arcade;
+	}
+
+	static UISocial BuildSocial(GameObject parent)
+	{
+		UISocial social = UiAdd<UISocial>(parent, "Social");
+		social.content = UiChild(social.gameObject, "Content");
+		GameObject box = UiPrefab("BoxSocial");
+		UIMCSocial entry = box.AddComponent<UIMCSocial>();
+		entry.name = UiText(box, "Name");
+		entry.image = UiAdd<Image>(box, "Image");
+		social.boxSocial = box;
+		return social;
+	}
+
+	// The achievement alert (Logros shows it where no toast is in the scene).
+	static void BuildAlertAchievement(GameObject parent)
+	{
+		UIAlertAchievement alert = UiAdd<UIAlertAchievement>(parent, "AlertAchievement");
+		alert.gameObject.AddComponent<Animator>();
+		alert.titleObj = UiText(alert.gameObject, "Title");
+		alert.descObj = UiText(alert.gameObject, "Description");
 	}
 
 	static UITeamManager BuildTeamManager(GameObject parent, Animator animBody)
@@ -688,7 +740,7 @@ public static partial class Scenes
 	static MainArcadeController BuildArcade(UIHome home)
 	{
 		ArcadePieces();
-		GameObject go = new GameObject("Arcade");
+		GameObject go = new GameObject("ArcadeMap");
 		go.SetActive(false);
 		MainArcadeController arcade = go.AddComponent<MainArcadeController>();
 		arcade.prefabStreet = arcadePieces[0];

@@ -19,6 +19,7 @@ public class CareerMatchTests
 		Application.LoadLevel("LoadingScreen");
 		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 10);
 		Host.Frame(1);
+		World.MenuIntro();
 		Object.FindObjectOfType<CameraMainController>().BeginCameraArcadeTransition();
 		Host.Frame(5);
 		return UIHome.Instance;
@@ -68,8 +69,8 @@ public class CareerMatchTests
 			// Continue: back through the loading screen to the map.
 			MatchPlay.Press(game.uiGame.missionComplete.gameObject, "ButtonContinue");
 			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 15);
+			home = World.MenuIntro();
 			Host.Frame(6);
-			home = UIHome.Instance;
 
 			// The medal is saved with the user and the career.
 			MatchResult.TypeResult won = (MatchResult.TypeResult)medal;

@@ -13,33 +13,18 @@ public class JobsTests
 {
 	// ---- the host's part ----
 
-	// The main menu as the game opens it once the server's init data is in; the loading screen
-	// and the match scenes registered as start/ does.
-	static UIHome MainMenu(bool skipTutorial = true, Action<UIHome> opened = null)
+	// The main menu as the game opens it once the server's init data is in, the scenes registered
+	// as start/ does; its intro has played.
+	static UIHome MainMenu(bool skipTutorial = true)
 	{
 		World.Boot();
 		if (skipTutorial)
 			God.instance.tutorial.SkipAll();
-		Host.Scenes["main_menu"] = () =>
-		{
-			UIHome built = Scenes.MainMenu();
-			if (opened != null)
-				opened(built);
-		};
-		Host.Scenes["LoadingScreen"] = Scenes.LoadingScreen;
-		Scenes.RegisterGameScenes();
+		Scenes.Register();
 		World.RunUntil(() => God.hasToUpdateUser);
 		Application.LoadLevel("main_menu");
 		Host.Frame(2);
-		return UIHome.Instance;
-	}
-
-	// An asset set in an inspector: never awoken itself, only its copies are.
-	static GameObject Prefab(string name)
-	{
-		GameObject prefab = new GameObject(name);
-		Host.Prefabs["JobsTests/" + name] = prefab;
-		return prefab;
+		return World.MenuIntro();
 	}
 
 	static bool Playing(Animator animator, string state)
@@ -193,7 +178,7 @@ public class JobsTests
 			Assert.Equal(1, home.animBody.GetInteger("Screen"));
 
 			// The animation events of the menu's screens.
-			EventsUI relay = home.animBody.gameObject.AddComponent<EventsUI>();
+			EventsUI relay = home.animBody.GetComponent<EventsUI>();
 			relay.UpdateDataBody(EHomeSrcreen.HS_SHOP);
 			Assert.Equal(EHomeSrcreen.HS_SHOP, home.currentStateEnum);
 			Assert.Equal(LocaleManager.formatNumber(500), home.uiShop.powerups_cost[0].text);
@@ -203,6 +188,12 @@ public class JobsTests
 			popup.ShowLoading();
 			relay.HideLoading();
 			Assert.False(popup.loading.activeSelf);
+
+			// The career screen: with coins to spare for an upgrade, the shop's alert shows.
+			Assert.False(home.uiArcade.shopAlert.gameObject.activeSelf);
+			God.store.awardCurrency(false, 1200);
+			relay.UpdateDataBody(EHomeSrcreen.HS_ARCADE);
+			Assert.True(home.uiArcade.shopAlert.gameObject.activeSelf);
 			log.AssertNoErrors();
 		}
 	}
@@ -215,16 +206,11 @@ public class JobsTests
 		using (MatchLog log = new MatchLog())
 		{
 			World.Boot();
-			GameObject go = new GameObject("MCAchievment");
-			go.SetActive(false);
-			UIMCAchievment toast = go.AddComponent<UIMCAchievment>();
-			toast.animator = go.AddComponent<Animator>();
-			toast.title = Scenes.UiAdd<Text>(go, "Title");
-			toast.des = Scenes.UiAdd<Text>(go, "Description");
-			go.SetActive(true);
+			Scenes.Register();
 
 			// Three clean baskets in a row: two achievements at once.
 			Game game = MatchPlay.StartPlaying(God.arcadeData[0].Matches[1]);
+			UIMCAchievment toast = UnityEngine.Object.FindObjectOfType<UIMCAchievment>();
 			for (int i = 0; i < 3; i++)
 			{
 				Ball b = MatchPlay.Shoot(game.Team1[0]);
@@ -250,18 +236,14 @@ public class JobsTests
 			Assert.Equal(streak.title, toast.title.text);
 			Assert.True(Playing(toast.animator, "MCAchievIn"));
 
-			// An achievement is toasted once; with no toast in the scene the alert shows it.
+			// An achievement is toasted once; in the main menu the alert shows it.
 			God.logros.CompletarLogro(clean.id);
 			toast.SetInvisible();
 			Host.Frame(1);
 			Assert.Equal(streak.title, toast.title.text);
-			UnityEngine.Object.Destroy(go);
+			Application.LoadLevel("main_menu");
 			Host.Frame(1);
-			GameObject alertGo = new GameObject("AlertAchievement");
-			alertGo.AddComponent<Animator>();
-			UIAlertAchievement alert = alertGo.AddComponent<UIAlertAchievement>();
-			alert.titleObj = Scenes.UiAdd<Text>(alertGo, "Title");
-			alert.descObj = Scenes.UiAdd<Text>(alertGo, "Description");
+			UIAlertAchievement alert = UnityEngine.Object.FindObjectOfType<UIAlertAchievement>();
 			Logro bank = God.logros.logros["ACHIEVEMENT_BANK_SHOT_ID"];
 			God.logros.CompletarLogro(bank.id);
 			Assert.Equal(bank.title, alert.titleObj.text);
@@ -320,6 +302,7 @@ public class JobsTests
 
 			// Back in the menu, the camera opens the events screen.
 			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
+			World.MenuIntro();
 			Host.Frame(2);
 			Assert.Equal(xp + ev.expForMatch, player.experience);
 			Assert.False(CameraMainController.vullAanarAEvento);
@@ -425,6 +408,7 @@ public class JobsTests
 			Assert.Equal(score, (int)answered["res2"]);
 
 			// The menu opens on the multiplayer screen.
+			World.MenuIntro();
 			Host.Frame(2);
 			Assert.False(CameraMainController.vullAanarAMulti);
 			Assert.Equal(1, UIHome.Instance.animBody.GetInteger("Screen"));
@@ -481,25 +465,14 @@ public class JobsTests
 	{
 		using (MatchLog log = new MatchLog())
 		{
-			World.Boot();
+			UIHome home = MainMenu();
 			World.RunUntil(() => ServerData.isCloudConnected());
 			ProfileData ana = new ProfileData { NamePlayer = "Ana", FacebookID = "fb-ana", Image = Connection.swipe2Url + "avatar/ana.png" };
 			ProfileData bob = new ProfileData { NamePlayer = "Bob", FacebookID = "fb-bob", Image = Connection.swipe2Url + "avatar/bob.png" };
 			God.userFriends = new Dictionary<string, ProfileData> { { ana.FacebookID, ana }, { bob.FacebookID, bob } };
 
-			GameObject go = new GameObject("Social");
-			go.SetActive(false);
-			UISocial social = go.AddComponent<UISocial>();
-			social.content = Scenes.UiChild(go, "Content");
-			GameObject box = Prefab("BoxSocial");
-			UIMCSocial row = box.AddComponent<UIMCSocial>();
-			row.name = Scenes.UiAdd<Text>(box, "Name");
-			row.image = Scenes.UiAdd<Image>(box, "Image");
-			row.lvl = Scenes.UiAdd<Text>(box, "Level");
-			row.score = Scenes.UiAdd<Text>(box, "Score");
-			social.boxSocial = box;
-			go.SetActive(true);
-			Host.Frame(1);
+			home.SetCurrentScreen(EHomeSrcreen.HS_SOCIAL);
+			UISocial social = home.uiSocial;
 
 			UIMCSocial[] rows = social.content.GetComponentsInChildren<UIMCSocial>();
 			Assert.Equal(new[] { "Ana", "Bob" }, rows.Select(r => r.name.text));
@@ -509,7 +482,7 @@ public class JobsTests
 			rows[0].SendLife();
 
 			// Shown again, the list is rebuilt, not doubled.
-			social.UpdateData();
+			home.SetCurrentScreen(EHomeSrcreen.HS_SOCIAL);
 			Host.Frame(1);
 			Assert.Equal(2, social.content.GetComponentsInChildren<UIMCSocial>().Length);
 
@@ -539,11 +512,10 @@ public class JobsTests
 	{
 		using (MatchLog log = new MatchLog())
 		{
-			// The menu's body animator starts in its entry state "PreIntro", in which the screens
-			// leave their tutorials alone, and leaves it when the intro has played.
-			UIHome home = MainMenu(false, built => built.animBody.Play("PreIntro"));
+			// While the menu's body is in its entry state "PreIntro", the screens leave their
+			// tutorials alone.
+			UIHome home = MainMenu(false);
 			Assert.False(God.instance.tutorial.isMultiplayer);
-			home.animBody.Play("Intro");
 			Tutorial tutorial = God.instance.tutorial;
 			Assert.Equal(Tutorial.ETutorialState.T_START_MENU, tutorial.status);
 			TutorialMainCamera camera = UnityEngine.Object.FindObjectOfType<TutorialMainCamera>();
@@ -554,7 +526,7 @@ public class JobsTests
 			MainArcadeController.goToArcade = true;
 			Host.Frame(6);
 			home.uiGlory.gameObject.SetActive(true);
-			home.animBody.gameObject.AddComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
 
 			// The coach speaks twice; then a hand points at the first level, the arrows locked.
 			Assert.Equal(1, tutorial.step);
@@ -596,9 +568,8 @@ public class JobsTests
 	{
 		using (MatchLog matchLog = new MatchLog())
 		{
-			World.Boot();
-			World.RunUntil(() => God.hasToUpdateUser);
-			UIGenericPopup popup = Scenes.BuildPopup();
+			UIHome home = MainMenu();
+			UIGenericPopup popup = UIGenericPopup.Instance;
 			new GameObject("mobileIntegration").AddComponent<mobileIntegration>();
 
 			// Six lives spent of ten: the device is told when all are back, a minute after.
@@ -609,35 +580,15 @@ public class JobsTests
 			log = Log(() => God.usuari.SpendLife(2));
 			Assert.DoesNotContain(log, l => l.StartsWith("GG: Notifications schedule"));
 
-			// The career screen shows the time left of the event and tells the device when it ends.
-			ServerDataUpdates daily = Daily();
-			God.eventsData = God.tempServerData.getEventFromID(daily.evento.evento.id);
-			God.eventsData.EndDate = daily.evento.evento.endDate;
-			GameObject go = new GameObject("Arcade");
-			go.SetActive(false);
-			UIArcade arcade = go.AddComponent<UIArcade>();
-			TutorialArcadeBody tutorial = go.AddComponent<TutorialArcadeBody>();
-			tutorial.prefabMano = Prefab("Mano");
-			Scenes.UiChild(tutorial.prefabMano, "Hand").AddComponent<Animator>();
-			tutorial.goAlert = Scenes.UiChild(go, "Alert");
-			tutorial.buttonPlay = Scenes.UiAdd<Button>(go, "Play");
-			tutorial.buttonEvents = Scenes.UiAdd<Button>(go, "Events");
-			tutorial.buttonMulti = Scenes.UiAdd<Button>(go, "Multi");
-			tutorial.buttonTeam = Scenes.UiAdd<Button>(go, "Team");
-			arcade.tutorial = tutorial;
-			arcade.imageEventsTime = Scenes.UiAdd<Image>(go, "EventsTime");
-			arcade.textEventsTime = Scenes.UiAdd<Text>(arcade.imageEventsTime.gameObject, "Text");
-			arcade.missionsIcon = Scenes.UiChild(go, "MissionsIcon");
-			arcade.imageMultiplayerTime = Scenes.UiAdd<Image>(go, "MultiplayerTime");
-			arcade.textMultiplayerTime = Scenes.UiAdd<Text>(arcade.imageMultiplayerTime.gameObject, "Text");
-			arcade.shopAlert = Scenes.UiAdd<Image>(go, "ShopAlert");
-			go.SetActive(true);
-			log = Log(() => Host.Frame(2));
+			// The career screen shows the time left of the event and tells the device when it ends,
+			// once a second.
+			World.RunUntil(() => God.eventsData != null && ServerData.isCloudConnected());
+			log = Log(() => Host.Frame(31));
 			TimeSpan left = GameStates.formatTime(God.eventsData.EndDate) - God.getNow();
-			string notice = log.Single(l => l.StartsWith("GG: Notifications schedule 2 in "));
+			string notice = log.First(l => l.StartsWith("GG: Notifications schedule 2 in "));
 			int seconds = int.Parse(notice.Split(' ')[5]);
 			Assert.InRange(seconds, (int)left.TotalSeconds - 11 * 60, (int)left.TotalSeconds);
-			Assert.Matches(@"^\d+d \d\dh \d\dm \d\ds$", arcade.textEventsTime.text);
+			Assert.Matches(@"^\d+d \d\dh \d\dm \d\ds$", home.uiArcade.textEventsTime.text);
 
 			// Rating the game opens its market page.
 			popup.ShowPopupRateApp();

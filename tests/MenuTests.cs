@@ -25,7 +25,7 @@ public class MenuTests
 		Host.Scenes["main_menu"] = () => Scenes.MainMenu();
 		Application.LoadLevel("main_menu");
 		Host.Frame(2);
-		return UIHome.Instance;
+		return World.MenuIntro();
 	}
 
 	// The character creation of a first start; its continue goes on to an empty main menu.

@@ -63,6 +63,14 @@ static class World
 		return god;
 	}
 
+	// The main menu's intro clip, as the engine would play it: the body leaves its entry state
+	// "PreIntro", and the menu camera takes the routing requests from then on.
+	public static UIHome MenuIntro()
+	{
+		UIHome.Instance.animBody.Play("Intro");
+		return UIHome.Instance;
+	}
+
 	// Runs frames until the condition holds (server replies arrive on other threads).
 	public static void RunUntil(Func<bool> condition)
 	{
