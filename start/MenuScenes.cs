@@ -20,7 +20,9 @@ public static partial class Scenes
 		create.buttonMale = UiAdd<Image>(root, "ButtonMale");
 		create.buttonFemale = UiAdd<Image>(root, "ButtonFemale");
 		create.buttonWhite = UiAdd<Button>(root, "ButtonWhite");
+		create.buttonWhite.onClick.AddListener(() => create.changeSkin(true));
 		create.buttonBlack = UiAdd<Button>(root, "ButtonBlack");
+		create.buttonBlack.onClick.AddListener(() => create.changeSkin(false));
 		create.playerName = UiAdd<InputField>(root, "PlayerName");
 		create.playerMastery = UiAdd<Text>(root, "PlayerMastery");
 		create.playerNumber = UiAdd<InputField>(root, "PlayerNumber");
@@ -28,8 +30,8 @@ public static partial class Scenes
 		create.selectedColor = Color.white;
 
 		GameObject footer = UiChild(root, "FooterCreateCharacter");
-		UiAdd<Button>(footer, "ButtonContinue");
-		UiAdd<Button>(footer, "ButtonFacebook");
+		UiAdd<Button>(footer, "ButtonContinue").onClick.AddListener(create.continueButton);
+		UiAdd<Button>(footer, "ButtonFacebook").onClick.AddListener(create.loginFacebookClick);
 
 		root.SetActive(true);
 		return create;
@@ -103,10 +105,11 @@ public static partial class Scenes
 		lifes.textTitle = UiText(lifes.gameObject, "Title");
 		lifes.textDescription = UiText(lifes.gameObject, "Description");
 		lifes.textPrice = UiText(lifes.gameObject, "Price");
-		UiAdd<Button>(lifes.gameObject, "ButtonWait");
-		UiAdd<Button>(lifes.gameObject, "ButtonBuy");
+		UiAdd<Button>(lifes.gameObject, "ButtonWait").onClick.AddListener(lifes.OnWait);
+		UiAdd<Button>(lifes.gameObject, "ButtonBuy").onClick.AddListener(lifes.OnBuy);
 		lifes.buttonVideo = UiAdd<Button>(lifes.gameObject, "ButtonVideo");
-		UiAdd<Button>(lifes.gameObject, "ButtonClose");
+		lifes.buttonVideo.onClick.AddListener(lifes.OnVideo);
+		UiAdd<Button>(lifes.gameObject, "ButtonClose").onClick.AddListener(lifes.OnClose);
 		lifes.gameObject.SetActive(false);
 		popup.popupLifes = lifes;
 
@@ -119,14 +122,14 @@ public static partial class Scenes
 		popup.rankShowTo = UiText(popup.popupRankShow.gameObject, "RankTo");
 
 		popup.popupRateApp = UiChild(root, "PopupRateApp");
-		UiAdd<Button>(popup.popupRateApp, "ButtonRate");
-		UiAdd<Button>(popup.popupRateApp, "ButtonLater");
+		UiAdd<Button>(popup.popupRateApp, "ButtonRate").onClick.AddListener(popup.OnRateAppOk);
+		UiAdd<Button>(popup.popupRateApp, "ButtonLater").onClick.AddListener(popup.OnRateAppCancel);
 		popup.popupRateApp.SetActive(false);
 
 		popup.popupFriends = UiAdd<UIFriendsPopup>(root, "PopupFriends");
 		popup.popupFriends.content = UiChild(popup.popupFriends.gameObject, "Content");
-		UiAdd<Button>(popup.popupFriends.gameObject, "ButtonAccept");
-		UiAdd<Button>(popup.popupFriends.gameObject, "ButtonCancel");
+		UiAdd<Button>(popup.popupFriends.gameObject, "ButtonAccept").onClick.AddListener(popup.popupFriends.OnButtonAccept);
+		UiAdd<Button>(popup.popupFriends.gameObject, "ButtonCancel").onClick.AddListener(popup.popupFriends.OnButtonCancel);
 		GameObject friend = UiPrefab("BoxFriend");
 		UIMCFriendsPopupEntry friendEntry = friend.AddComponent<UIMCFriendsPopupEntry>();
 		friendEntry.name = UiText(friend, "Name");
@@ -177,6 +180,7 @@ public static partial class Scenes
 		boss.bocadillo_text = UiText(boss.gameObject, "Bocadillo");
 		boss.animator_text = boss.bocadillo_text.gameObject.AddComponent<Animator>();
 		boss.skipButton = UiAdd<Button>(boss.gameObject, "ButtonSkip");
+		boss.skipButton.onClick.AddListener(boss.OnButtonSkip);
 		boss.gameObject.SetActive(false);
 		return boss;
 	}
@@ -186,8 +190,8 @@ public static partial class Scenes
 		UIGenericPopupBox box = UiAdd<UIGenericPopupBox>(parent, name);
 		box.textTitle = UiText(box.gameObject, "Title");
 		box.textDescription = UiText(box.gameObject, "Description");
-		UiAdd<Button>(box.gameObject, "ButtonOk");
-		box.buttonCancel = UiAdd<Button>(box.gameObject, "ButtonCancel").gameObject;
+		UiAdd<Button>(box.gameObject, "ButtonOk").onClick.AddListener(box.OnOk);
+		box.buttonCancel = UiButton(box.gameObject, "ButtonCancel", box.OnCancel);
 		box.gameObject.SetActive(false);
 		return box;
 	}
@@ -200,8 +204,8 @@ public static partial class Scenes
 		box.imgIcon = UiAdd<Image>(box.gameObject, "Icon");
 		box.available_coins_icon = UiAdd<Image>(box.gameObject, "AvailableIcon");
 		box.available_coins = UiText(box.gameObject, "Available");
-		UiAdd<Button>(box.gameObject, "ButtonOk");
-		UiAdd<Button>(box.gameObject, "ButtonCancel");
+		UiAdd<Button>(box.gameObject, "ButtonOk").onClick.AddListener(box.OnOk);
+		UiAdd<Button>(box.gameObject, "ButtonCancel").onClick.AddListener(box.OnCancel);
 		box.gameObject.SetActive(false);
 		return box;
 	}
@@ -234,9 +238,13 @@ public static partial class Scenes
 		tutorial.prefabMano = HandPrefab();
 		tutorial.goAlert = UiChild(go, "Alert");
 		tutorial.buttonPlay = UiAdd<Button>(go, "ButtonPlay");
+		tutorial.buttonPlay.onClick.AddListener(arcade.buttonPlay);
 		tutorial.buttonEvents = UiAdd<Button>(go, "ButtonEvents");
+		tutorial.buttonEvents.onClick.AddListener(arcade.buttonEvents);
 		tutorial.buttonMulti = UiAdd<Button>(go, "ButtonMultiplayer");
+		tutorial.buttonMulti.onClick.AddListener(arcade.buttonMultiplayer);
 		tutorial.buttonTeam = UiAdd<Button>(go, "ButtonTeam");
+		tutorial.buttonTeam.onClick.AddListener(arcade.buttonTeam);
 		arcade.tutorial = tutorial;
 		return arcade;
 	}
@@ -280,12 +288,11 @@ public static partial class Scenes
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject slot = UiChild(team.myTeam, "Slot" + (i + 1));
+			int n = i;
 			UiAdd<Button>(slot, "Block");
-			UiAdd<Button>(slot, "Delete");
-			UiAdd<Button>(slot, "ButtonPlayerEdit");
-			UiAdd<Button>(slot, "ButtonPlayerEditEmpty");
-			UiAdd<Button>(slot, "ButtonPlayerEditDos");
-			UiAdd<Button>(slot, "ButtonPlayerEditEmptyDos");
+			UiAdd<Button>(slot, "Delete").onClick.AddListener(() => team.deletePlayer(n));
+			foreach (string edit in new string[] { "ButtonPlayerEdit", "ButtonPlayerEditEmpty", "ButtonPlayerEditDos", "ButtonPlayerEditEmptyDos" })
+				UiAdd<Button>(slot, edit).onClick.AddListener(() => team.editPlayer(n));
 			team.playerUIButton[i] = slot;
 		}
 
@@ -327,8 +334,11 @@ public static partial class Scenes
 		tutorial.prefabMano = HandPrefab();
 		tutorial.rectBack = UiChild(go, "BackDraft").GetComponent<RectTransform>();
 		tutorial.buttonBuy1 = UiAdd<Button>(go, "ButtonBuyBronze");
+		tutorial.buttonBuy1.onClick.AddListener(draft.buyBronzePlayer);
 		tutorial.buttonBuy2 = UiAdd<Button>(go, "ButtonBuySilver");
+		tutorial.buttonBuy2.onClick.AddListener(draft.buySilverPlayer);
 		tutorial.buttonBuy3 = UiAdd<Button>(go, "ButtonBuyGold");
+		tutorial.buttonBuy3.onClick.AddListener(draft.buyGoldPlayer);
 		draft.tutorial = tutorial;
 		return draft;
 	}
@@ -345,7 +355,10 @@ public static partial class Scenes
 		{
 			GameObject row = UiChild(go, "Powerup" + (i + 1));
 			shop.powerups_you_have[i] = UiText(row, "YouHave");
-			shop.powerups_cost[i] = UiText(UiAdd<Button>(row, "ButtonBuy").gameObject, "Cost");
+			int n = i;
+			Button buy = UiAdd<Button>(row, "ButtonBuy");
+			buy.onClick.AddListener(() => shop.PurchasePowerupButton(n));
+			shop.powerups_cost[i] = UiText(buy.gameObject, "Cost");
 			shop.powerups_bar_old[i] = UiAdd<Image>(row, "BarOld");
 			shop.powerups_bar_new[i] = UiAdd<Image>(row, "BarNew");
 			for (int j = 2; j <= 5; j++)
@@ -357,12 +370,15 @@ public static partial class Scenes
 		{
 			GameObject row = UiChild(go, "Consumable" + (i + 1));
 			shop.consumible_you_have[i] = UiText(row, "YouHave");
+			int n = i;
 			Button buy = UiAdd<Button>(row, "ButtonBuy");
+			buy.onClick.AddListener(() => shop.PurchaseItemButton(n));
 			shop.consumible_cost[i] = UiText(buy.gameObject, "Cost");
 			if (i == 4)
 				shop.buy_maxLifes = buy;
 		}
 		shop.buttonViewVideo = UiAdd<Button>(go, "ButtonViewVideo");
+		shop.buttonViewVideo.onClick.AddListener(shop.ViewVideo);
 		return shop;
 	}
 
@@ -380,7 +396,8 @@ public static partial class Scenes
 			UiText(mission, "Time");
 			UiAdd<Image>(UiChild(mission, "Detail"), "Icon");
 			UiAdd<Button>(mission, "ButtonDisabled");
-			UiAdd<Button>(mission, "ButtonEnabled");
+			int n = i - 1;
+			UiAdd<Button>(mission, "ButtonEnabled").onClick.AddListener(() => missions.claimReward(n));
 			UiText(mission, "Conditions");
 			UiText(mission, "Progress");
 
@@ -407,15 +424,15 @@ public static partial class Scenes
 		UIAchievements achievements = UiAdd<UIAchievements>(parent, "Achievements");
 		GameObject go = achievements.gameObject;
 		achievements.content = UiChild(go, "Content");
-		achievements.buttonGoogle = UiAdd<Button>(go, "ButtonGoogle").gameObject;
-		achievements.buttonIOs = UiAdd<Button>(go, "ButtonIOs").gameObject;
+		achievements.buttonGoogle = UiButton(go, "ButtonGoogle", achievements.OnGoogleAchievements);
+		achievements.buttonIOs = UiButton(go, "ButtonIOs", achievements.OnGamecenterAchievements);
 
 		GameObject box = UiPrefab("BoxAchievement");
 		UIMCAchievementEntry entry = box.AddComponent<UIMCAchievementEntry>();
 		entry.name = UiText(box, "Name");
 		entry.text = UiText(box, "Text");
 		entry.price = UiText(box, "Price");
-		entry.button = UiAdd<Button>(box, "Button").gameObject;
+		entry.button = UiButton(box, "Button", entry.OnAccept);
 		entry.okay = UiChild(box, "Okay");
 		entry.reward = UiChild(box, "Reward");
 		achievements.boxAchievement = box;
@@ -440,10 +457,10 @@ public static partial class Scenes
 		entry.unread = UiChild(box, "Unread");
 		entry.reward = UiText(box, "Reward");
 		entry.rewardImg = UiAdd<Image>(box, "RewardImg");
-		entry.buttonPlay = UiAdd<Button>(box, "ButtonPlay").gameObject;
+		entry.buttonPlay = UiButton(box, "ButtonPlay", entry.OnAccept);
 		entry.boxLife = UiChild(box, "BoxLife");
 		entry.boxAccept = UiChild(box, "BoxAccept");
-		entry.buttonResend = UiAdd<Button>(box, "ButtonResend").gameObject;
+		entry.buttonResend = UiButton(box, "ButtonResend", entry.OnResend);
 		entry.confeti = UiChild(box, "Confeti");
 		entry.iconSoft = Resources.Load<Sprite>("Icons/softCur");
 		entry.iconHard = Resources.Load<Sprite>("Icons/hardCur");
@@ -481,6 +498,7 @@ public static partial class Scenes
 		events.rankingTitle = UiText(ranking, "RankingTitle");
 		events.scoreTitle = UiText(ranking, "ScoreTitle");
 		events.play = UiAdd<Button>(events.eventActive, "ButtonPlay");
+		events.play.onClick.AddListener(events.goToMatch);
 		return events;
 	}
 
@@ -506,9 +524,9 @@ public static partial class Scenes
 		multi.tutorial = go.AddComponent<TutorialMultiplayer>();
 		multi.boxList = UiChild(go, "BoxList");
 		multi.content = UiChild(multi.boxList, "Content");
-		multi.buttonFriends = UiAdd<Button>(go, "ButtonFriends").gameObject;
-		multi.buttonForGlory = UiAdd<Button>(go, "ButtonForGlory").gameObject;
-		multi.buttonForFun = UiAdd<Button>(go, "ButtonForFun").gameObject;
+		multi.buttonFriends = UiButton(go, "ButtonFriends", multi.OnButtonFB);
+		multi.buttonForGlory = UiButton(go, "ButtonForGlory", multi.OnButtonForGlory);
+		multi.buttonForFun = UiButton(go, "ButtonForFun", multi.OnButtonForFun);
 
 		UIPopupMatchInfo info = UiAdd<UIPopupMatchInfo>(go, "PopupMatchInfo");
 		info.youScore = UiText(info.gameObject, "YouScore");
@@ -534,10 +552,10 @@ public static partial class Scenes
 		entry.resultLose = UiChild(box, "ResultLose");
 		entry.modeGlory = UiChild(box, "ModeGlory");
 		entry.modeFun = UiChild(box, "ModeFun");
-		entry.buttonPoke = UiAdd<Button>(box, "ButtonPoke").gameObject;
-		entry.buttonPlay = UiAdd<Button>(box, "ButtonPlay").gameObject;
-		entry.buttonDelete = UiAdd<Button>(box, "ButtonDelete").gameObject;
-		entry.buttonVer = UiAdd<Button>(box, "ButtonVer").gameObject;
+		entry.buttonPoke = UiButton(box, "ButtonPoke", entry.OnButtonPoke);
+		entry.buttonPlay = UiButton(box, "ButtonPlay", entry.OnButtonPlay);
+		entry.buttonDelete = UiButton(box, "ButtonDelete", entry.OnButtonDelete);
+		entry.buttonVer = UiButton(box, "ButtonVer", entry.OnButtonVer);
 		entry.friend = UiAdd<Image>(box, "Friend");
 		multi.boxLog = box;
 		return multi;
@@ -550,15 +568,16 @@ public static partial class Scenes
 		// Start blanks the 4th, 7th and 8th Text under the screen: the labels of the buttons it
 		// hides.
 		options.fb_button = UiAdd<Button>(go, "ButtonFacebook");
+		options.fb_button.onClick.AddListener(options.fbButtonClick);
 		options.fb_button_text = UiText(options.fb_button.gameObject, "Text");
-		options.gplus_button = UiAdd<Button>(go, "ButtonGoogle").gameObject;
+		options.gplus_button = UiButton(go, "ButtonGoogle", options.gplusButtonClick);
 		options.gplus_button_text = UiText(options.gplus_button, "Text");
 		options.textQuality = UiText(go, "TextQuality");
 		UiText(UiAdd<Button>(go, "ButtonHelp").gameObject, "Text");
 		options.textHand = UiText(go, "TextHand");
 		UiText(UiAdd<Button>(go, "ButtonGoogleOn").gameObject, "Text");
 		UiText(UiAdd<Button>(go, "ButtonFacebookOn").gameObject, "Text");
-		UiText(UiAdd<Button>(go, "ButtonCredits").gameObject, "Text");
+		UiText(UiButton(go, "ButtonCredits", options.creditsButtonClick), "Text");
 
 		options.promo_code = UiAdd<InputField>(go, "PromoCode");
 		options.sound_toggle = UiAdd<Toggle>(go, "ToggleSound");
@@ -569,7 +588,7 @@ public static partial class Scenes
 		options.sound_checkmark = UiAdd<Image>(go, "SoundCheckmark");
 		options.toggle_background = new Sprite[0];
 		options.checkmark_positions = new float[0];
-		options.buttonRestore_iOS = UiAdd<Button>(go, "ButtonRestore").gameObject;
+		options.buttonRestore_iOS = UiButton(go, "ButtonRestore", options.OnRestore_iOS);
 		return options;
 	}
 
@@ -644,15 +663,19 @@ public static partial class Scenes
 		edit.textPrice = UiText(go, "Price");
 		edit.imagePrice = UiAdd<Image>(go, "PriceIcon");
 		edit.textLockedLevel = UiText(go, "LockedLevel");
-		edit.buttonBuy = UiAdd<Button>(go, "ButtonBuy").gameObject;
-		edit.buttonUnlock = UiAdd<Button>(go, "ButtonUnlock").gameObject;
-		edit.buttonEquip = UiAdd<Button>(go, "ButtonEquip").gameObject;
+		edit.buttonBuy = UiButton(go, "ButtonBuy", edit.OnButtonBuy);
+		edit.buttonUnlock = UiButton(go, "ButtonUnlock", edit.OnButtonBuy);
+		edit.buttonEquip = UiButton(go, "ButtonEquip", edit.OnButtonEquip);
 		edit.equipped = UiChild(go, "Equipped");
 
 		TutorialPlayerEdit tutorial = go.AddComponent<TutorialPlayerEdit>();
 		tutorial.buttons = new Button[8];
 		for (int i = 0; i < 8; i++)
+		{
+			int n = i;
 			tutorial.buttons[i] = UiAdd<Button>(go, "Tab" + i);
+			tutorial.buttons[i].onClick.AddListener(() => edit.OnButtonItemType(n));
+		}
 		tutorial.rectBall = tutorial.buttons[7].GetComponent<RectTransform>();
 		tutorial.prefabMano = HandPrefab();
 		tutorial.inputName = edit.inputName;
@@ -661,7 +684,9 @@ public static partial class Scenes
 		tutorial.buttonNumber = UiAdd<Button>(go, "ButtonNumber");
 		tutorial.nameEventTrigger = go.AddComponent<UnityEngine.EventSystems.EventTrigger>();
 		tutorial.buttonArrowLeft = UiAdd<Button>(go, "ArrowLeft");
+		tutorial.buttonArrowLeft.onClick.AddListener(edit.OnButtonPreviousItem);
 		tutorial.buttonArrowRight = UiAdd<Button>(go, "ArrowRight");
+		tutorial.buttonArrowRight.onClick.AddListener(edit.OnButtonNextItem);
 		tutorial.rectEquip = edit.buttonEquip.GetComponent<RectTransform>();
 		tutorial.rectBack = UiChild(go, "Back").GetComponent<RectTransform>();
 		tutorial.rectChangeInfo = UiChild(go, "ChangeInfo").GetComponent<RectTransform>();
@@ -728,8 +753,9 @@ public static partial class Scenes
 						UiText(s, "Text");
 						s.SetActive(state == "Disabled");
 					}
-					node.AddComponent<Button>();
+					Button tap = node.AddComponent<Button>();
 					road.levels[i] = node.AddComponent<LevelArcadeController>();
+					tap.onClick.AddListener(road.levels[i].OnButtonClick);
 				}
 				arcade.roads[r] = road;
 			}
@@ -753,6 +779,9 @@ public static partial class Scenes
 		arcade.cameraArcade = UiAdd<Camera>(go, "CameraArcade");
 		arcade.player = UiAdd<PlayerArcadeMenuController>(go, "PlayerMarker");
 		arcade.player.customizer = arcade.player.gameObject.AddComponent<CustomizePlayer>();
+		// The level select's arrows show the world before or after, as the swipes do.
+		home.uiGlory.tutorial.buttonArrowLeft.onClick.AddListener(arcade.RightSwipe);
+		home.uiGlory.tutorial.buttonArrowRight.onClick.AddListener(arcade.LeftSwipe);
 		go.SetActive(true);
 
 		GameObject camera = new GameObject("CameraMain");
@@ -829,6 +858,14 @@ public static partial class Scenes
 	public static T UiAdd<T>(GameObject parent, string name) where T : Component
 	{
 		return UiChild(parent, name).AddComponent<T>();
+	}
+
+	// A button wired to the handler its script offers, as the scene file wires it.
+	static GameObject UiButton(GameObject parent, string name, UnityEngine.Events.UnityAction handler)
+	{
+		Button button = UiAdd<Button>(parent, name);
+		button.onClick.AddListener(handler);
+		return button.gameObject;
 	}
 
 	static Text UiText(GameObject parent, string name)

@@ -25,11 +25,11 @@ public class CareerMatchTests
 		return UIHome.Instance;
 	}
 
-	// Play on the player select of the level clicked, then the loading screen on to the match
+	// Play on the player select of the level tapped, then the loading screen on to the match
 	// scene.
 	static Game PlayLevel(UIHome home, LevelArcadeController level, string scene)
 	{
-		level.OnButtonClick();
+		level.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		home.uiPlayerSelect.OnButtonPlay();
 		Host.Frame(1);
 		Assert.Equal("LoadingScreen", Application.loadedLevelName);

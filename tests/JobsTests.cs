@@ -561,6 +561,28 @@ public class JobsTests
 		}
 	}
 
+	[Fact]
+	public void TheCoachsSkipEndsTheTutorialOnTheCareerScreen()
+	{
+		using (MatchLog log = new MatchLog())
+		{
+			UIHome home = MainMenu(false);
+			MainArcadeController.goToArcade = true;
+			Host.Frame(6);
+			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			UIBoss boss = UIGenericPopup.Instance.boss;
+			Host.Frame(4);
+			Assert.True(boss.skipButton.gameObject.activeSelf);
+
+			boss.skipButton.onClick.Invoke();
+			Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.instance.tutorial.status);
+			Assert.Equal(1, PlayerPrefs.GetInt("first_player_created", 0));
+			Assert.Equal(EHomeSrcreen.HS_ARCADE, home.currentStateEnum);
+			Assert.False(boss.skipButton.gameObject.activeSelf);
+			log.AssertNoErrors();
+		}
+	}
+
 	// ---- 27. device integration ----
 
 	[Fact]
@@ -592,7 +614,7 @@ public class JobsTests
 
 			// Rating the game opens its market page.
 			popup.ShowPopupRateApp();
-			log = Log(() => popup.OnRateAppOk());
+			log = Log(() => MatchPlay.Press(popup.popupRateApp, "ButtonRate"));
 			Assert.Contains("OpenURL: " + mobileIntegration.MARKET_URL, log);
 			matchLog.AssertNoErrors();
 		}

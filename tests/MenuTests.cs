@@ -53,13 +53,13 @@ public class MenuTests
 
 		ui.changeSex(false);
 		Assert.Equal(ui.selectedColor, ui.buttonFemale.color);
-		ui.changeSkin(false);
+		ui.buttonBlack.onClick.Invoke();
 		Assert.Equal(ui.selectedColor, ui.buttonBlack.colors.normalColor);
 		ui.playerName.text = "Nadia";
 		ui.nameEndEdit();
 		ui.playerNumber.text = "23";
 		ui.numberEndEdit();
-		ui.continueButton();
+		MatchPlay.Press(ui.gameObject, "FooterCreateCharacter/ButtonContinue");
 		Host.Frame(2);
 
 		Assert.Equal("main_menu", Application.loadedLevelName);

@@ -167,7 +167,13 @@ namespace UnityEngine
                 }
                 return nl;
             }
-            if (v is Delegate) return v;
+            Delegate d = v as Delegate;
+            if (d != null)
+            {
+                // a listener set on a prefab's button calls the copy's own component
+                Object target = d.Target as Object, mapped;
+                return target != null && map.TryGetValue(target, out mapped) ? Delegate.CreateDelegate(d.GetType(), mapped, d.Method) : v;
+            }
             bool serializable = vt.IsDefined(typeof(SerializableAttribute), false) && vt.Namespace != "System" && !vt.Namespace.StartsWithOrdinal("System.");
             if (serializable || IsEngineType(vt))
             {
