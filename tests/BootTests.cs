@@ -7,7 +7,7 @@ public class LoadingScreenTests
 	{
 		PlayerPrefs.SetInt("first_player_created", firstPlayerCreated);
 		LoadingController.sceneToLoad = target;
-		Host.Scenes["LoadingScreen"] = () => new GameObject("loading").AddComponent<LoadingController>();
+		Host.Scenes["LoadingScreen"] = Scenes.LoadingScreen;
 		Application.LoadLevel("LoadingScreen");
 		Host.Frame(10);
 		return Application.loadedLevelName;

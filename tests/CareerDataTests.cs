@@ -75,17 +75,13 @@ public class CareerDataTests
 		Assert.Equal(MatchResult.TypeResult.Gold, God.usuari.CampaignResults[12].result);
 	}
 
-	// A match scene's Game with one player a team, as far as the objectives read it.
+	// The Game of the versus match scene, one player a team, with the objective given.
 	static Game Match(GameObjective.Objective objective)
 	{
-		GameObject go = new GameObject("Game");
-		go.SetActive(false);
-		Game game = go.AddComponent<Game>();
-		game.Team1 = new PlayerStateController[] { new GameObject("Player 1").AddComponent<PlayerStateController>() };
-		game.Team2 = new PlayerStateController[] { new GameObject("Player 2").AddComponent<PlayerStateController>() };
+		World.Boot();
+		Game game = Scenes.GameSinglePlayerVs();
 		game.gameObjectives = new GameObjective();
 		game.gameObjectives.objective = objective;
-		Game.instance = game;
 		return game;
 	}
 
@@ -111,7 +107,6 @@ public class CareerDataTests
 	[Fact]
 	public void TheMedalFollowsTheScoreAndATimedMatchEndsWhenTheClockRunsOut()
 	{
-		World.Reset();
 		GameObjective.Objective objective = Objective(GameObjective.ScoreObjective.EScoreObjective.MINIMUM,
 			GameObjective.ShotsObjective.EShotsObjective.NONE, 10, 15, 20);
 		objective.time.type = GameObjective.TimeRestriction.ETimeRestriction.TIME;
@@ -138,7 +133,6 @@ public class CareerDataTests
 	[Fact]
 	public void ObjectivesAgainstTheRivalStreaksAndShotLimits()
 	{
-		World.Reset();
 		Game game = Match(Objective(GameObjective.ScoreObjective.EScoreObjective.GEATER_THAN_OPONENT,
 			GameObjective.ShotsObjective.EShotsObjective.NONE, 0, 4, 8));
 		// The margin over the rival gives the medal; a draw or a loss gives none.

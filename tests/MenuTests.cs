@@ -526,7 +526,9 @@ public class MenuTests
 	[Fact]
 	public void ASwipeIsReadFromTheTouchAndItsLongerAxis()
 	{
-		InputManager input = new GameObject("input").AddComponent<InputManager>();
+		// The career map's.
+		OpenMainMenu();
+		InputManager input = UnityEngine.Object.FindObjectOfType<MainArcadeController>().input;
 		InputManager.INPUT Gesture(Vector3 from, Vector3 to)
 		{
 			Host.SetMouse(from, true, true, false);

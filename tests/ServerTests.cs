@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Issue 7: the game server stand-in through ServerData and Connection, profile pictures,
@@ -107,21 +106,6 @@ public class ServerTests
 		Assert.Equal("0", Call(cb => God.connection.postUrl(Connection.swipe2Url + "consume_promocode.php", new System.Collections.Generic.Dictionary<string, string> { { "code", "FREE" } }, cb)));
 	}
 
-	static UIMCAchievementEntry AchievementEntry()
-	{
-		GameObject go = new GameObject("AchievementEntry");
-		go.SetActive(false);
-		UIMCAchievementEntry entry = go.AddComponent<UIMCAchievementEntry>();
-		entry.name = new GameObject("Name").AddComponent<Text>();
-		entry.text = new GameObject("Text").AddComponent<Text>();
-		entry.price = new GameObject("Price").AddComponent<Text>();
-		entry.button = new GameObject("Button");
-		entry.okay = new GameObject("Okay");
-		entry.reward = new GameObject("Reward");
-		go.SetActive(true);
-		return entry;
-	}
-
 	[Fact]
 	public void AchievementRewardIsPaidOnce()
 	{
@@ -130,12 +114,13 @@ public class ServerTests
 		Logro logro = God.logros.logros[id];
 
 		God.logros.CompletarLogro(id);
-		UIMCAchievementEntry entry = AchievementEntry();
-		entry.Fill(logro);
+		UIHome home = Scenes.MainMenu();
+		home.SetCurrentScreen(EHomeSrcreen.HS_ACHIEVEMENTS);
+		UIMCAchievementEntry entry = Array.Find(home.uiAchievements.content.GetComponentsInChildren<UIMCAchievementEntry>(), e => e.name.text == logro.title);
 		Assert.True(entry.button.activeSelf);
 
-		entry.OnAccept();
-		entry.OnAccept();
+		MatchPlay.Press(entry.gameObject, "Button");
+		MatchPlay.Press(entry.gameObject, "Button");
 		Assert.Equal(hard + logro.reward, God.usuari.HardCurrency);
 		Assert.Equal(Logros.LOGRO_PAID, God.gameStates.loadUser().LogrosDone[id]);
 	}
@@ -171,7 +156,7 @@ public class ServerTests
 	[Fact]
 	public void CoinPackIsAwardedOnlyWhenPaid()
 	{
-		UICurrencyShop shop = new GameObject("CurrencyShop").AddComponent<UICurrencyShop>();
+		UICurrencyShop shop = Scenes.BuildPopup().shop;
 		int hard = God.usuari.HardCurrency;
 		try
 		{

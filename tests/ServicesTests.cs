@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Issue 5: saving, the item catalogue, interstitial rules, rewarded video, localised text.
@@ -147,39 +146,18 @@ public class ServicesTests
 	[Fact]
 	public void LocalisedTextFillsPlaceholdersAndFormatsNumbers()
 	{
-		World.Reset();
+		World.Boot();
+		UIGenericPopup popups = Scenes.BuildPopup();
 		// The coach's speech bubble, filled when the bubble's animation brings the boss in.
-		GameObject root = new GameObject("Boss");
-		root.SetActive(false);
-		UIBoss boss = root.AddComponent<UIBoss>();
-		boss.animBG = root.AddComponent<Animator>();
-		boss.g = new GameObject("g");
-		boss.g.AddComponent<Animator>();
-		boss.imageSubject = new GameObject("subject").AddComponent<Image>();
-		boss.bocadillo_text = new GameObject("text").AddComponent<Text>();
-		boss.skipButton = new GameObject("skip").AddComponent<Button>();
-		boss.animator_text = new GameObject("textAnim").AddComponent<Animator>();
-		GameObject popupRoot = new GameObject("Popups");
-		UIGenericPopup popups = popupRoot.AddComponent<UIGenericPopup>();
-		popups.loading = new GameObject("loading");
-		popups.boss = boss;
-		root.SetActive(true);
-
-		boss.Show(EditedMatch.PopupType.HardemWin, "1_1_inicio", "Rex");
+		UIBoss boss = popups.boss;
+		popups.ShowBoss(EditedMatch.PopupType.HardemWin, "1_1_inicio", "Rex");
 		Host.Frame(3);
 		boss.MakePlayerEntrance();
 		Assert.Equal("So you're Rex? Let's see what you've got, rookie!", boss.bocadillo_text.text);
 
 		// The balance in the purchase box.
-		God.images = new ImageCache();
-		God.usuari = new UserData();
 		God.usuari.SoftCurrency = 1234567;
-		UIGenericPurchasePopupBox box = new GameObject("box").AddComponent<UIGenericPurchasePopupBox>();
-		box.textDescription = new GameObject("d").AddComponent<Text>();
-		box.textCost = new GameObject("c").AddComponent<Text>();
-		box.imgIcon = new GameObject("i").AddComponent<Image>();
-		box.available_coins_icon = new GameObject("ai").AddComponent<Image>();
-		box.available_coins = new GameObject("a").AddComponent<Text>();
+		UIGenericPurchasePopupBox box = popups.popupConversion;
 		box.Fill("Buy", null, "300", StoreValues.CoinType.SoftCoin, null);
 		Assert.Equal("1,234,567", box.available_coins.text);
 	}
