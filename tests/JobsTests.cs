@@ -96,6 +96,8 @@ public class JobsTests
 			if (p.currentStateEnum == EPlayerState.PS_WAITING_TO_SHOOT && p.CurrentBall != null && !p.end && (!timed || game.timeLeft > 1f))
 			{
 				Ball b = MatchPlay.Shoot(p);
+				// The ball's flight.
+				Host.Frame(15);
 				if (baskets-- > 0)
 					MatchPlay.Score(game, b);
 				MatchPlay.Hit(b, "floor");
@@ -508,7 +510,7 @@ public class JobsTests
 	// ---- 25. tutorial ----
 
 	[Fact]
-	public void TheFirstTutorialStageLeadsANewPlayerFromTheMapToHisFirstMatch()
+	public void TheTutorialLeadsANewPlayerFromTheMapThroughHisFirstMissions()
 	{
 		using (MatchLog log = new MatchLog())
 		{
@@ -557,8 +559,45 @@ public class JobsTests
 			Assert.Equal(5, tutorial.step);
 			Assert.Equal(Tutorial.ETutorialState.T_START_MENU, tutorial.status);
 			Assert.Same(God.arcadeData[0].Matches[0], God.matchToPlay);
+
+			// Mission 1 won: back on the map in the next stage, saved, where the coach says its
+			// line and mission 2 opens with the tutorial still on.
+			home = WinTutorialMission("game_singleplayer");
+			Assert.Equal(Tutorial.ETutorialState.T_FASE2_ARCADE, God.gameStates.loadUser().tutorialState);
+			home.uiGlory.gameObject.SetActive(true);
+			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_3", "nombre", string.Empty), CoachSpeaks());
+			LevelArcadeController second = UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
+				.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf);
+			second.OnButtonClick();
+			Assert.Same(God.arcadeData[0].Matches[1], home.uiPlayerSelect.match);
+			Assert.Equal(Tutorial.ETutorialState.T_FASE2_ARCADE, tutorial.status);
+
+			// Missions 2 and 3 won lead on to the item stage.
+			home.uiPlayerSelect.OnButtonPlay();
+			home = WinTutorialMission("game_singleplayer");
+			Assert.Equal(Tutorial.ETutorialState.T_FASE3, tutorial.status);
+			home.uiGlory.gameObject.SetActive(true);
+			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
+				.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf).OnButtonClick();
+			home.uiPlayerSelect.OnButtonPlay();
+			WinTutorialMission("game_3p");
+			Assert.Equal(Tutorial.ETutorialState.T_FASE4_ITEM, God.gameStates.loadUser().tutorialState);
 			log.AssertNoErrors();
 		}
+	}
+
+	// The career match the player select has loaded, won with every ball in, and back to the map.
+	static UIHome WinTutorialMission(string scene)
+	{
+		MatchPlay.Until(() => Application.loadedLevelName == scene, 30);
+		Host.Frame(1);
+		PlayToTheEnd(Game.Instance, 99).OnButtonContinue();
+		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
+		UIHome home = World.MenuIntro();
+		Host.Frame(6);
+		return home;
 	}
 
 	[Fact]

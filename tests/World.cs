@@ -63,10 +63,12 @@ static class World
 		return god;
 	}
 
-	// The main menu's intro clip, as the engine would play it: the body leaves its entry state
-	// "PreIntro", and the menu camera takes the routing requests from then on.
+	// The main menu's intro clip, as the engine would play it once the scene's first frame has run:
+	// the body leaves its entry state "PreIntro", and the menu camera takes the routing requests
+	// from then on.
 	public static UIHome MenuIntro()
 	{
+		Host.Frame(1);
 		UIHome.Instance.animBody.Play("Intro");
 		return UIHome.Instance;
 	}
