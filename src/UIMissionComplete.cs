@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Panel shown at the end of a match, with its own header of currencies. On show it takes the medal
-/// the objective gives, starts the rewards of a better result and saves the result; its buttons
-/// leave the match through SceneJumper.EndGame, continuing or retrying.
+/// the objective gives, starts the rewards of a better result, saves the result and moves the
+/// tutorial on; its buttons leave the match through SceneJumper.EndGame, continuing or retrying.
 /// </summary>
 public class UIMissionComplete : MonoBehaviour
 {
