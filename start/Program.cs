@@ -12,7 +12,8 @@ static class Program
 		if (!ServerAnswers(Connection.swipe2Url))
 		{
 			Uri url = new Uri(Connection.swipe2Url);
-			Console.WriteLine("Starting the game server stand-in at " + GameServer.Server.Start(url.Port));
+			Connection.swipe2Url = GameServer.Server.Start(url.Port);
+			Console.WriteLine("Starting the game server stand-in at " + Connection.swipe2Url);
 		}
 
 		Scenes.Register();
