@@ -39,7 +39,7 @@ public class ServerTests
 		// God.Start asked for the init data: the server's missions and events, with their hashes.
 		Assert.NotEmpty(God.tempServerData.misiones);
 		Assert.NotEmpty(God.tempServerData.eventos);
-		Assert.NotEmpty(God.tempServerData.camino);
+		Assert.Null(God.tempServerData.camino);
 		Assert.False(string.IsNullOrEmpty(God.tempServerData.hm));
 		Assert.True(ServerData.isCloudConnected());
 

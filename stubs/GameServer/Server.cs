@@ -29,8 +29,8 @@ namespace GameServer
 		static readonly object gate = new object();
 
 		// The server's data, read at start.
-		static JArray eventos, camino, misiones;
-		static string inter, he, hc, hm, hi;
+		static JArray eventos, misiones;
+		static string inter, he, hm, hi;
 
 		// What it holds in memory.
 		static Dictionary<string, User> users = new Dictionary<string, User>();
@@ -109,8 +109,6 @@ namespace GameServer
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "GameServerData");
 			eventos = JArray.Parse(File.ReadAllText(Path.Combine(dir, "eventos.json")));
-			string caminoFile = Path.Combine(dir, "camino.json");
-			camino = File.Exists(caminoFile) ? JArray.Parse(File.ReadAllText(caminoFile)) : null;
 
 			// The missions in the game's CSV form: id,type,difficulty,target,retries,name,description.
 			misiones = new JArray();
@@ -131,7 +129,6 @@ namespace GameServer
 			inter = File.ReadAllText(Path.Combine(dir, "interstitials.txt"));
 
 			he = Md5(eventos.ToString(Formatting.None));
-			hc = camino == null ? string.Empty : Md5(camino.ToString(Formatting.None));
 			hm = Md5(misiones.ToString(Formatting.None));
 			hi = Md5(inter);
 		}
@@ -244,17 +241,16 @@ namespace GameServer
 			return u;
 		}
 
-		// Events, missions and interstitial rules always; the campaigns only when the hash the game
-		// holds differs from the server's.
+		// Events, missions and interstitial rules; no campaigns (the game keeps its own).
 		static string InitData(NameValueCollection form)
 		{
 			JObject o = new JObject();
 			o["eventos"] = eventos;
-			o["camino"] = (camino != null && form["hc"] != hc) ? (JToken)camino : JValue.CreateNull();
+			o["camino"] = JValue.CreateNull();
 			o["misiones"] = misiones;
 			o["inter"] = inter;
 			o["he"] = he;
-			o["hc"] = hc;
+			o["hc"] = string.Empty;
 			o["hm"] = hm;
 			o["hi"] = hi;
 			return o.ToString(Formatting.None);
