@@ -49,8 +49,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         static void Write(LogType type, string msg, string stack, string console = null)
         {
             if (type == LogType.Log) Console.WriteLine(msg);

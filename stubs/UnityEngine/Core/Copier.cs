@@ -57,7 +57,6 @@ namespace UnityEngine
             GameObject g = new GameObject(t, src.name);
             g.m_activeSelf = src.m_activeSelf;
             g.tag = src.tag;
-            g.layer = src.layer;
             map[src] = g;
             map[st] = t;
             foreach (Component c in src.components)

@@ -368,11 +368,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => ReferenceEquals(i.mb, mb) && (name == null || i.name == name));
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            return invokes.Exists(i => ReferenceEquals(i.mb, mb) && (name == null || i.name == name));
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeTimer it in invokes.ToArray())

@@ -42,8 +42,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
 
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
-        public bool CompareTag(string t) { return tag == t; }
 
         public bool activeSelf { get { return m_activeSelf; } }
         public bool activeInHierarchy
@@ -111,15 +109,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> res = new List<Component>();
-            foreach (Component c in components)
-                if (!c.destroyed && type.IsInstanceOfType(c)) res.Add(c);
-            return res.ToArray();
-        }
-
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
@@ -152,18 +141,6 @@ namespace UnityEngine
                 if (!c.destroyed && type.IsInstanceOfType(c)) res.Add(c);
             foreach (Transform child in m_transform.children.ToArray())
                 child.gameObject.CollectInChildren(type, includeInactive, res);
-        }
-
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_transform; t != null; t = t.parent)
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
         }
 
         static T[] Cast<T>(Component[] cs)

@@ -53,7 +53,6 @@ namespace UnityEngine
             return false;
         }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButton(int button) { return button == 0 && (mouseHeld || mouseDown); }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static Vector3 mousePosition { get { return m_mousePosition; } }
     }
@@ -65,7 +64,6 @@ namespace UnityEngine
 
         public static float time { get { return (float)t; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get { return (float)ut; } }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return (float)ut; } }
         public static float timeSinceLevelLoad { get { return (float)levelT; } }

@@ -55,7 +55,6 @@ namespace UnityEngine
         {
             get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; }
         }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index)
         {
             if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
@@ -77,12 +76,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-                if (ReferenceEquals(t, p)) return true;
-            return false;
-        }
         public IEnumerator GetEnumerator()
         {
             for (int i = 0; i < children.Count; i++) yield return children[i];

@@ -68,34 +68,7 @@ namespace UnityEngine
         public float normalizedTime { get { return 0f; } }
     }
 
-    public struct Keyframe
-    {
-        public float time { get; set; }
-        public float value { get; set; }
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
     public class AnimationCurve
     {
-        public Keyframe[] keys { get; set; }
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-
-        // Linear between keys, clamped at both ends.
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0) return 0f;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time <= keys[i].time)
-                {
-                    Keyframe a = keys[i - 1], b = keys[i];
-                    float span = b.time - a.time;
-                    return span <= 0f ? b.value : a.value + (b.value - a.value) * (time - a.time) / span;
-                }
-            }
-            return keys[keys.Length - 1].value;
-        }
     }
 }

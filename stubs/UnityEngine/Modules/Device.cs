@@ -38,9 +38,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level;
-        public static void SetQualityLevel(int index) { level = index; }
-        public static int GetQualityLevel() { return level; }
+        public static void SetQualityLevel(int index) { }
     }
 
     public static class GUILayout

@@ -36,8 +36,6 @@ namespace UnityEngine
         public static ILocalUser localUser { get { return user; } }
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(false); }
-        public static void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
         public static void ShowAchievementsUI() { }
-        public static void ShowLeaderboardUI() { }
     }
 }
