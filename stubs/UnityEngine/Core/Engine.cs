@@ -22,7 +22,6 @@ namespace UnityEngine
             public MonoBehaviour mb;
             public string name;
             public double time;
-            public float repeat; // < 0: once
         }
 
         // List.Remove would use Unity's equality, under which all destroyed objects are equal.
@@ -353,13 +352,12 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string name, float time)
         {
             InvokeTimer it = new InvokeTimer();
             it.mb = mb;
             it.name = name;
             it.time = Time.t + time;
-            it.repeat = repeat;
             invokes.Add(it);
         }
 
@@ -375,8 +373,7 @@ namespace UnityEngine
                 if (!invokes.Contains(it)) continue;
                 if (it.mb.destroyed) { invokes.Remove(it); continue; }
                 if (Time.t < it.time - 1e-7) continue;
-                if (it.repeat < 0f) invokes.Remove(it);
-                else it.time += it.repeat;
+                invokes.Remove(it);
                 MethodInfo m = FindMethod(it.mb.GetType(), it.name, 0);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + it.mb.GetType().Name + "." + it.name + " couldn't be called.");
                 else Invoke(m, it.mb, null);
