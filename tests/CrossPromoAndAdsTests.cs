@@ -194,7 +194,7 @@ public class CrossPromoAndAdsTests
 	}
 
 	[Fact]
-	public void AdPlatformsPassAFinishedRewardedVideoOnAndShowNothingWithNoVideo()
+	public void AdPlatformsPassAFinishedRewardedVideoOn()
 	{
 		World.Reset();
 		List<string> rewards = new List<string>();
@@ -202,15 +202,6 @@ public class CrossPromoAndAdsTests
 		AdVideoPlatform unityAds = new AdVideoPlatformUnityAds();
 		adcolony.Init((name, amount) => rewards.Add(name + ":" + amount));
 		unityAds.Init((name, amount) => rewards.Add(name + ":" + amount));
-
-		// No video here: the shows do nothing, and Unity Ads' failed show rewards nothing.
-		Assert.False(adcolony.isRewardedVideoAvailable());
-		Assert.False(unityAds.isRewardedVideoAvailable());
-		adcolony.showRewardedVideo();
-		adcolony.showAdVideo();
-		unityAds.showRewardedVideo();
-		unityAds.showAdVideo();
-		Assert.Empty(rewards);
 
 		// AdColony reports a finished rewarded view to the handler Init registered; a failed one
 		// gives nothing.

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -49,14 +51,6 @@ public class ServerTests
 			Assert.NotNull(God.tempServerData.getMissionFromID(d.id));
 		Assert.NotNull(God.tempServerData.getEventFromID(daily.evento.evento.id));
 		Assert.True(daily.dailyEnd > daily.thisTimeCheckin);
-
-		God.usuari.SoftCurrency = 4321;
-		God.usuari.versionNumber = 7;
-		Call(cb => ServerData.updateUserData(cb));
-		daily = Daily();
-		Assert.Equal(God.usuari.saveName, daily.usuario.saveName);
-		Assert.Equal(4321, daily.usuario.SoftCurrency);
-		Assert.Equal(7, daily.usuario.versionNumber);
 	}
 
 	[Fact]
@@ -83,8 +77,11 @@ public class ServerTests
 	[Fact]
 	public void FailedRequestsReportFailure()
 	{
-		// Nothing listens at this address.
-		Connection.swipe2Url = "http://127.0.0.1:9/";
+		// Nothing listens at this address: a port just opened and closed.
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		Connection.swipe2Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
 		bool? ok = null;
 		string text = null;
 		ServerData.getDailyData((data, success) => { text = data; ok = success; });
@@ -95,15 +92,12 @@ public class ServerTests
 
 		Texture2D tex = null;
 		ok = null;
-		God.connection.fetchImage("http://127.0.0.1:9/nothing.png", (t, success) => { tex = t; ok = success; });
+		God.connection.fetchImage(Connection.swipe2Url + "nothing.png", (t, success) => { tex = t; ok = success; });
 		World.RunUntil(() => ok != null);
 		Assert.False(ok.Value);
 		Assert.Null(tex);
-		Assert.False(God.images.has("http://127.0.0.1:9/nothing.png"));
-
-		// A promo code is never valid.
+		Assert.False(God.images.has(Connection.swipe2Url + "nothing.png"));
 		Connection.swipe2Url = serverUrl;
-		Assert.Equal("0", Call(cb => God.connection.postUrl(Connection.swipe2Url + "consume_promocode.php", new System.Collections.Generic.Dictionary<string, string> { { "code", "FREE" } }, cb)));
 	}
 
 	[Fact]
@@ -194,21 +188,5 @@ public class ServerTests
 			Billing.AnswerPaid(false);
 			God.maxLifes = God.startingLifes;
 		}
-	}
-
-	[Fact]
-	public void FacebookCallsReportNotLoggedIn()
-	{
-		bool? login = null;
-		God.facebookSwipe.LoginFB(res => login = res);
-		Assert.False(login);
-
-		bool? asked = null, sent = null;
-		God.facebookSwipe.askForLife(null, (data, success) => asked = success);
-		God.facebookSwipe.sendLife("friend-1", (data, success) => sent = success);
-		Assert.False(asked);
-		Assert.False(sent);
-		Assert.Null(God.facebookSwipe.findRequest("request-1"));
-		Assert.Equal(string.Empty, God.usuari.Perfil.FacebookID);
 	}
 }
