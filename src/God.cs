@@ -129,6 +129,7 @@ public class God : MonoBehaviour
     /// Lista de todo lo desbloqueado y no por parte del usuari in the game
     /// </summary>
     public static ItemCollection itemCollection;
+    public const string ITEMS_CHECKSUM = "CBDD99EA380361049E36B4B918700EA2";
 
     /// <summary>
     /// Valores de los enemigos
@@ -174,7 +175,7 @@ public class God : MonoBehaviour
 
         // This call is ItemCollection.loadFromResources; its checksum differs in format from the
         // one in loadItemCollection.
-        itemCollection = ItemCollection.loadFromResources("player_items", "CBDD99EA380361049E36B4B918700EA2");
+        itemCollection = ItemCollection.loadFromResources("player_items", ITEMS_CHECKSUM);
 
 		logros = gameObject.AddComponent<Logros>();
 

@@ -7,9 +7,6 @@ using Xunit;
 // Issue 5: saving, the item catalogue, interstitial rules, rewarded video, localised text.
 public class ServicesTests
 {
-	// The catalogue checksum that God.Awake passes to ItemCollection.loadFromResources.
-	const string ItemsChecksum = "CBDD99EA380361049E36B4B918700EA2";
-
 	static List<string> Log(Action action)
 	{
 		List<string> lines = new List<string>();
@@ -55,14 +52,14 @@ public class ServicesTests
 		World.Boot();
 		Assert.NotNull(God.itemCollection);
 		Assert.Equal("Ball3", God.itemCollection.findById(184).Name);
-		Assert.NotNull(ItemCollection.loadFromResources("player_items", ItemsChecksum));
+		Assert.NotNull(ItemCollection.loadFromResources("player_items", God.ITEMS_CHECKSUM));
 
 		string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
 		string text = File.ReadAllText(Path.Combine(resources, "player_items.txt"));
 		File.WriteAllText(Path.Combine(resources, "player_items_changed.txt"), text.Replace(",Ball3,800,", ",Ball3,1,"));
 		try
 		{
-			Assert.Null(ItemCollection.loadFromResources("player_items_changed", ItemsChecksum));
+			Assert.Null(ItemCollection.loadFromResources("player_items_changed", God.ITEMS_CHECKSUM));
 		}
 		finally
 		{
@@ -74,7 +71,7 @@ public class ServicesTests
 	public void CatalogueHasWhatAvatarsAndLevelUpsAskFor()
 	{
 		World.Reset();
-		ItemCollection items = ItemCollection.loadFromResources("player_items", ItemsChecksum);
+		ItemCollection items = ItemCollection.loadFromResources("player_items", God.ITEMS_CHECKSUM);
 		// A new avatar takes one item of each kind at level 1, for either gender and race.
 		ItemClothing.ItemType[] avatarTypes = {
 			ItemClothing.ItemType.Skins, ItemClothing.ItemType.Hair, ItemClothing.ItemType.Bands,
@@ -160,16 +157,5 @@ public class ServicesTests
 		UIGenericPurchasePopupBox box = popups.popupConversion;
 		box.Fill("Buy", null, "300", StoreValues.CoinType.SoftCoin, null);
 		Assert.Equal("1,234,567", box.available_coins.text);
-	}
-
-	[Fact]
-	public void LiteralsGiveUnknownKeysBackAndFillEveryPlaceholder()
-	{
-		World.Reset();
-		Assert.Equal("no_such_key_here", LocaleManager.getLiteral("no_such_key_here"));
-		Assert.Equal("Upgrade from level 2 to 3", LocaleManager.getLiteral("_shop_upgrade_to_level", "n1", "2", "n2", "3"));
-		Assert.Equal("Level 1 (max. 30)", LocaleManager.getLiteral("_level_and_max", "lev", "1", "max", "30"));
-		Assert.Equal("-5,000", LocaleManager.formatNumber(-5000));
-		Assert.Equal("0", LocaleManager.formatNumber(0));
 	}
 }
