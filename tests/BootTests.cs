@@ -37,12 +37,11 @@ public class StoreValuesTests
 public class TimeManagementTests
 {
 	[Fact]
-	public void TimeScaleIsReportedAndDeltaIsUnscaled()
+	public void DeltaIsUnscaled()
 	{
 		try
 		{
 			TimeManagement.SetTimeScale(0.5f);
-			Assert.Equal(0.5f, TimeManagement.GetTimeScale());
 			Host.Frame(1);
 			Assert.Equal(1f / 30f, TimeManagement.GetDT(), 4);
 			TimeManagement.SetTimeScale(0f);

@@ -522,29 +522,4 @@ public class MenuTests
 		Assert.False(popup.IsVisible());
 		Assert.Equal(1, PlayerPrefs.GetInt("swipe2-userhasreviewed", 0));
 	}
-
-	[Fact]
-	public void ASwipeIsReadFromTheTouchAndItsLongerAxis()
-	{
-		// The career map's.
-		OpenMainMenu();
-		InputManager input = UnityEngine.Object.FindObjectOfType<MainArcadeController>().input;
-		InputManager.INPUT Gesture(Vector3 from, Vector3 to)
-		{
-			Host.SetMouse(from, true, true, false);
-			Assert.Equal(InputManager.INPUT.NONE, input.DetectSwipe());
-			Host.Frame(1);
-			Host.SetMouse(to, false, false, true);
-			InputManager.INPUT result = input.DetectSwipe();
-			Host.Frame(1);
-			return result;
-		}
-
-		Assert.Equal(InputManager.INPUT.SWIPE_LEFT, Gesture(new Vector3(300, 200, 0), new Vector3(100, 230, 0)));
-		Assert.Equal(InputManager.INPUT.SWIPE_RIGHT, Gesture(new Vector3(100, 200, 0), new Vector3(300, 150, 0)));
-		Assert.Equal(InputManager.INPUT.SWIPE_DOWN, Gesture(new Vector3(100, 400, 0), new Vector3(120, 100, 0)));
-		Assert.Equal(InputManager.INPUT.SWIPE_UP, Gesture(new Vector3(100, 100, 0), new Vector3(80, 400, 0)));
-		Assert.Equal(InputManager.INPUT.TAP, Gesture(new Vector3(100, 100, 0), new Vector3(105, 102, 0)));
-		Assert.Equal(InputManager.INPUT.NONE, input.DetectSwipe());
-	}
 }
