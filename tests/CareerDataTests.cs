@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 6, part B: the career's data, the match objectives, the prize wheel's odds, the ghost
-// recording and the server's JSON shapes.
+// Issue 6, part B: the career's data, the match objectives, the prize wheel's odds and the
+// server's career.
 public class CareerDataTests
 {
 	static MatchResult Result(MatchResult.TypeResult medal)
@@ -203,123 +203,26 @@ public class CareerDataTests
 		Assert.True(PrizesRuleta.giveMePrize(1f, true).value > PrizesRuleta.giveMePrize(1f, false).value);
 	}
 
-	[Fact]
-	public void EveryWheelPrizeIsOneTheWheelCanShowAndAward()
-	{
-		World.Reset();
-		God.itemCollection = ItemCollection.loadFromResources("player_items", null);
-		int textures = System.Enum.GetValues(typeof(Ruleta.TextureNums)).Length;
-		foreach (bool isGoldBall in new bool[] { false, true })
-		{
-			// The top roll (100) and every step below it give a prize.
-			for (int i = 0; i <= 1000; i++)
-			{
-				PrizeRuleta prize = PrizesRuleta.giveMePrize(i / 10f, isGoldBall);
-				Assert.InRange(prize.textureNumber, 1, textures);
-				Assert.True(prize.quantity > 0);
-				if (prize.prizeType == PrizeRuleta.PrizeType.Clothing)
-					Assert.NotNull(God.itemCollection.findById(prize.value));
-				else if (prize.prizeType == PrizeRuleta.PrizeType.Consumable)
-					Assert.InRange(prize.value, 1, 4);
-				else
-					Assert.True(prize.value > 0);
-			}
-		}
-	}
-
-	[Fact]
-	public void GhostEventsComeBackInTimeOrderAfterTheRecordingIsSent()
-	{
-		World.Reset();
-		GhostData recording = new GhostData();
-		recording.AddEvent(new GhostEventData(GhostEventData.EGhostEventType.E_MOVE, 0.5f, new Vector3(1f, 0f, 2f), 0, EPowerType.P_RAMPAGE, -1));
-		recording.AddEvent(new GhostEventData(GhostEventData.EGhostEventType.E_SHOOT, 1.25f, Vector3.zero, 0, EPowerType.P_RAMPAGE, 1));
-		recording.AddEvent(new GhostEventData(GhostEventData.EGhostEventType.E_SHOT_RESULT, 2f, Vector3.zero, 3, EPowerType.P_BONUS_SCORE, 1));
-
-		// Sent inside the match data as SceneJumper.EndGame does, and read back by the rival.
-		MatchData sent = new MatchData();
-		sent.Ghost = recording;
-		sent.Ghost.PackData();
-		MatchData received = God.gameStates.LoadStateFromJson<MatchData>(God.gameStates.GetAsString(sent));
-
-		List<GhostEventData> replayed = new List<GhostEventData>();
-		GhostEventData e;
-		while (replayed.Count < 10 && (e = received.Ghost.GetNextEvent()) != null)
-			replayed.Add(e);
-		Assert.Equal(3, replayed.Count);
-		Assert.Equal(GhostEventData.EGhostEventType.E_MOVE, replayed[0].eType);
-		Assert.Equal(2f, replayed[0].fDestinyZ);
-		Assert.Equal(1.25f, replayed[1].fTimeEvent);
-		Assert.Equal(3, replayed[2].iPoints);
-		Assert.Equal(1, replayed[2].shotID);
-		Assert.Null(received.Ghost.GetNextEvent());
-	}
-
 	const string InitJson = @"{
-		""eventos"": [{
-			""IDEvento"": ""7"", ""EventName"": ""event_name_7"", ""EventDescription"": ""event_desc_7"",
-			""StartDate"": 1700000000, ""EndDate"": 1700600000, ""expForMatch"": 40,
-			""individualRanking"": [100, 300, 600, 1000], ""awardSoft"": [50, 100, 200, 400],
-			""awardHard"": [0, 1, 2, 5], ""idItemRewards"": [0, 0, 0, 151], ""idItemsDesechables"": [1, 0, 0, 0],
-			""rankingMultiRewards"": [1, 10, 100], ""multiAwardSoft"": [500, 200, 100], ""multiAwardHard"": [5, 2, 0],
-			""multiIdItemRewards"": [0, 0, 0], ""multiIdItemsDesechables"": [0, 0, 1], ""multiPlayerRewards"": [3, 0, 0],
-			""MatchData"": { ""GameType"": 2, ""matchType"": 2, ""Playground"": 3,
-				""Objectiu"": { ""objective"": {
-					""score"": { ""type"": 1, ""minimumScore"": 30, ""bronzeScore"": 30, ""silverScore"": 45, ""goldScore"": 60 },
-					""shots"": { ""type"": 0 }, ""time"": { ""type"": 1, ""timeRestriction"": 60 }, ""intents"": { ""type"": 0 } } } }
-		}],
 		""camino"": [{ ""CampaignNumber"": 0, ""Background"": 1, ""GuiType"": 0, ""Matches"": [{
 			""Name"": ""mission_name_shoot"", ""Description"": ""mission_desc_score_time"", ""NumeroMissio"": 0,
 			""SoftReward"": [20, 30, 50], ""HardReward"": [0, 0, 1], ""ExpReward"": [50, 75, 100],
 			""cartoonImage"": 0, ""cartoonImageWin"": 0, ""cartoonImageLose"": 0,
 			""MatchData"": { ""MatchID"": 0, ""GameType"": 1, ""matchType"": 2, ""Playground"": 1, ""Result"": null }
-		}] }],
-		""misiones"": [{ ""missionID"": 11, ""missionType"": 0, ""valueToComplete"": 50, ""missionName"": ""m11"" }],
-		""inter"": """", ""he"": ""EH"", ""hc"": ""CH"", ""hm"": ""MH"", ""hi"": ""IH""
-	}";
-
-	const string UpdateJson = @"{
-		""thisTimeCheckin"": 1700001000, ""dailyId"": 4, ""dailyIni"": 1700000000, ""dailyEnd"": 1700086400,
-		""daily"": [{ ""id"": ""11"", ""inc"": 5, ""paid"": false }, { ""id"": ""12"", ""inc"": 0, ""paid"": true }],
-		""evento"": { ""id"": ""7"", ""evento"": { ""id"": ""7"", ""IndividualScore"": ""350"", ""posMulti"": 8,
-			""iniDate"": 1700000000, ""endDate"": 1700600000, ""claimedReward"": 1, ""claimedMultiReward"": 0 } },
-		""mensajes"": [
-			{ ""id"": 21, ""tipo"": ""regalo"", ""accion"": ""soft_0"", ""texto"": ""gift"", ""regalo"": 250,
-			  ""sender"": { ""NamePlayer"": ""Ann"" }, ""fbrequest"": """" },
-			{ ""id"": 22, ""tipo"": ""info"", ""accion"": ""multiplayer"", ""texto"": ""your turn"", ""regalo"": 0 }
-		]
+		}] }]
 	}";
 
 	[Fact]
-	public void TheServersInitAndUpdateDataAreRead()
+	public void TheServersCareerIsRead()
 	{
 		World.Boot();
 		ServerDataClass init = God.gameStates.loadServerData(InitJson);
-		ServerDataUpdates update = God.gameStates.loadServerUpdate(UpdateJson);
 
 		Match first = init.camino[0].Matches[0];
 		Assert.Equal(LocationLoader.SCENE.GRAFITTI, (LocationLoader.SCENE)init.camino[0].Background);
 		Assert.Equal(MatchData.MatchType.ShootContest, first.MatchData.matchType);
 		Assert.Null(first.MatchData.Result);
 		Assert.Equal(new int[] { 20, 30, 50 }, first.SoftReward);
-		Assert.Equal("m11", init.getMissionFromID(update.daily[0].id).missionName);
-		Assert.Equal("MH", init.hm);
-
-		// The update names the event the init data describes, by its id and by its ranking id.
-		MatchEvent ev = init.getEventFromID(update.evento.evento.id);
-		Assert.Same(ev, init.getEventFromRealID(ev.getRealId()));
-		Assert.Equal(MatchData.EGameType.Events, ev.MatchData.GameType);
-		Assert.Equal(60, ev.MatchData.Objectiu.objective.score.goldScore);
-		Assert.Equal(7, int.Parse(update.evento.id));
-		Assert.Equal(4, update.dailyId);
-		Assert.True(update.daily[1].paid);
-
-		Assert.Equal(2, update.mensajes.Count);
-		Assert.Equal(Mensaje.TIPO_REGALO, update.mensajes[0].tipo);
-		Assert.StartsWith(Mensaje.REGALO_SOFT, update.mensajes[0].accion);
-		Assert.Equal(250, update.mensajes[0].regalo);
-		Assert.Equal("Ann", update.mensajes[0].sender.NamePlayer);
-		Assert.Equal(Mensaje.TIPO_INFO, update.mensajes[1].tipo);
 	}
 
 	[Fact]

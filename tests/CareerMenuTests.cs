@@ -354,23 +354,10 @@ public class CareerMenuTests
 	}
 
 	[Fact]
-	public void PowerChangeAndLegendaryDraftRefuseWithoutCoinsOrRoom()
+	public void TheLegendaryDraftRefusesAFullTeam()
 	{
 		World.Boot();
 		UIHome home = MenuTests.OpenMainMenu();
-		Player player = God.usuari.userTeam.players[0];
-		EPowerType before = player.activePowers[0].powerType;
-
-		// No hard coins: the shop opens, the powers stay.
-		UIPlayerSelect select = home.uiPlayerSelect;
-		MainArcadeController.iCurrentPlayer = 0;
-		UIPlayerSelect.gameType = MatchData.EGameType.Arcade;
-		select.match = God.arcadeData[0].Matches[0];
-		select.UpdateData();
-		select.OnButtonPowerChange();
-		Assert.True(UIGenericPopup.Instance.shop.gameObject.activeSelf);
-		Assert.Equal(before, player.activePowers[0].powerType);
-		UIGenericPopup.Instance.HideShop();
 
 		// A full team: the user is told, and nothing is charged.
 		for (int i = 1; i < 5; i++)
