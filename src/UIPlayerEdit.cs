@@ -190,33 +190,59 @@ public class UIPlayerEdit : BaseUI
 
 	void Equip(ItemClothing item)
 	{
-		Worn(currentType) = item.ItemID;
+		switch (currentType)
+		{
+		case PlayerEditableItem.Hair:
+			player.avatar.hair = item.ItemID;
+			break;
+		case PlayerEditableItem.Eyes:
+			player.avatar.eyes = item.ItemID;
+			break;
+		case PlayerEditableItem.Mouth:
+			player.avatar.mouth = item.ItemID;
+			break;
+		case PlayerEditableItem.Band:
+			player.avatar.band = item.ItemID;
+			break;
+		case PlayerEditableItem.Shirt:
+			player.avatar.shirtNumber = item.ItemID;
+			break;
+		case PlayerEditableItem.Arm:
+			player.avatar.armNumber = item.ItemID;
+			break;
+		case PlayerEditableItem.Shoes:
+			player.avatar.shoes = item.ItemID;
+			break;
+		default:
+			player.avatar.ball = item.ItemID;
+			break;
+		}
 		SavePlayer();
 		tutorial.EquippedItem();
 		ShowItem();
 	}
 
-	// The avatar's field that holds the item of a kind worn.
-	ref int Worn(PlayerEditableItem type)
+	// The item of a kind the avatar wears.
+	int Worn(PlayerEditableItem type)
 	{
 		switch (type)
 		{
 		case PlayerEditableItem.Hair:
-			return ref player.avatar.hair;
+			return player.avatar.hair;
 		case PlayerEditableItem.Eyes:
-			return ref player.avatar.eyes;
+			return player.avatar.eyes;
 		case PlayerEditableItem.Mouth:
-			return ref player.avatar.mouth;
+			return player.avatar.mouth;
 		case PlayerEditableItem.Band:
-			return ref player.avatar.band;
+			return player.avatar.band;
 		case PlayerEditableItem.Shirt:
-			return ref player.avatar.shirtNumber;
+			return player.avatar.shirtNumber;
 		case PlayerEditableItem.Arm:
-			return ref player.avatar.armNumber;
+			return player.avatar.armNumber;
 		case PlayerEditableItem.Shoes:
-			return ref player.avatar.shoes;
+			return player.avatar.shoes;
 		default:
-			return ref player.avatar.ball;
+			return player.avatar.ball;
 		}
 	}
 
