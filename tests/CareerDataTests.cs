@@ -75,14 +75,13 @@ public class CareerDataTests
 		Assert.Equal(MatchResult.TypeResult.Gold, God.usuari.CampaignResults[12].result);
 	}
 
-	// The Game of the versus match scene, one player a team, with the objective given.
+	// The versus match scene of the career, one player a team, started with the objective given.
 	static Game Match(GameObjective.Objective objective)
 	{
 		World.Boot();
-		Game game = Scenes.GameSinglePlayerVs();
-		game.gameObjectives = new GameObjective();
-		game.gameObjectives.objective = objective;
-		return game;
+		Match m = God.arcadeData[0].Matches[3];
+		m.MatchData.Objectiu.objective = objective;
+		return MatchPlay.Start(m);
 	}
 
 	static GameObjective.Objective Objective(GameObjective.ScoreObjective.EScoreObjective score,
