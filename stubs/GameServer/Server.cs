@@ -1,7 +1,8 @@
 // Stand-in of the game's server: answers the endpoints that the game's ServerData and UIOptions post
 // to (form fields in, JSON out, in the shapes the game parses) and serves profile pictures. It keeps
 // everything in memory: the users as they last sent themselves, their mailboxes, paid daily
-// missions and event scores, and the multiplayer challenges. Startable in-process (Server.Start) or as a program.
+// missions and event scores, and the multiplayer challenges. Startable in-process (Server.Start)
+// or as a program.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -195,7 +196,7 @@ namespace GameServer
 
 			switch (path)
 			{
-				case "init_data.php": return InitData(form);
+				case "init_data.php": return InitData();
 				case "daily_data.php": return DailyData(me);
 				case "update_user.php":
 					me.data = JToken.Parse(form["data"]);
@@ -242,7 +243,7 @@ namespace GameServer
 		}
 
 		// Events, missions and interstitial rules; no campaigns (the game keeps its own).
-		static string InitData(NameValueCollection form)
+		static string InitData()
 		{
 			JObject o = new JObject();
 			o["eventos"] = eventos;
