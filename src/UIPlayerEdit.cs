@@ -36,6 +36,7 @@ public class UIPlayerEdit : BaseUI
 	public TutorialPlayerEdit tutorial;
 	// The model being edited (the team screen's closet).
 	public CustomizePlayer playerCustom;
+	public UIXP xp;
 
 	[Header("Info")]
 	public InputField inputName;
@@ -67,6 +68,7 @@ public class UIPlayerEdit : BaseUI
 	public void startPlayerEdit(int playerNum)
 	{
 		player = God.usuari.userTeam.players[playerNum];
+		xp.Fill(player);
 		inputName.text = player.name;
 		inputNumber.text = player.avatar.number;
 		panelItems.SetActive(true);

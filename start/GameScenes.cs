@@ -89,6 +89,13 @@ public static partial class Scenes
 		Game game = MatchRoot();
 		game.Team1 = new PlayerStateController[] { GamePlayer("Player1", true, new Vector3(7f, 0f, -2f)) };
 		game.Team2 = new PlayerStateController[] { GamePlayer("Player2", false, new Vector3(7f, 0f, 2f)) };
+		foreach (PlayerStateController p in new PlayerStateController[] { game.Team1[0], game.Team2[0] })
+		{
+			// The defence hints over the player.
+			UIPlayer hints = UiAdd<UIPlayer>(p.gameObject, "UIPlayer");
+			hints.bubbleLeft = Bubble(hints.gameObject, "BubbleLeft");
+			hints.bubbleRight = Bubble(hints.gameObject, "BubbleRight");
+		}
 		game.ball = GsBallParts(GsObject("TeamBall"));
 
 		// The spots of the attack: three on the three-point line (left wing, top, right wing) and
@@ -120,6 +127,14 @@ public static partial class Scenes
 		game.positionsData = data;
 
 		return FinishMatch(game);
+	}
+
+	static UIPlayerBubble Bubble(GameObject parent, string name)
+	{
+		UIPlayerBubble bubble = UiAdd<UIPlayerBubble>(parent, name);
+		bubble.animator = bubble.gameObject.AddComponent<Animator>();
+		bubble.imgFill = UiAdd<Image>(bubble.gameObject, "Fill");
+		return bubble;
 	}
 
 	// The prize wheel: the user's first player shoots the ball Ruleta gives at a hoop whose board
@@ -187,6 +202,7 @@ public static partial class Scenes
 		ruleta.header = GameHeader(ui, "UIHeader");
 
 		TutorialRuleta tutorial = UiAdd<TutorialRuleta>(ui, "TutorialRuleta");
+		silver.onClick.AddListener(tutorial.OnButtonSilver);
 		tutorial.prefabMano = HandPrefab();
 		tutorial.rectSilver = (RectTransform)ruleta.silverBallButton.transform;
 		tutorial.buttonBack = back;
@@ -513,6 +529,7 @@ public static partial class Scenes
 		item.xpGain = UiAdd<Text>(item.goXP, "Gain");
 		item.xgGOSlide = UiChild(item.goXP, "Slide");
 		item.xpGORankUp = UiChild(item.goXP, "RankUp");
+		item.xpGORankUp.AddComponent<Button>().onClick.AddListener(item.OnButtonRankUp);
 		item.xpGOLevelUp = UiChild(item.goXP, "LevelUp");
 		item.rectParticles = GsRect(item.goXP, "Particles");
 		item.unlockedItemText = UiAdd<Text>(item.goXP, "UnlockedItem");

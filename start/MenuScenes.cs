@@ -18,14 +18,22 @@ public static partial class Scenes
 		UICreateCharacter create = root.AddComponent<UICreateCharacter>();
 		create.playerClosetCustom = UiAdd<CustomizePlayer>(root, "PlayerCloset");
 		create.buttonMale = UiAdd<Image>(root, "ButtonMale");
+		create.buttonMale.gameObject.AddComponent<Button>().onClick.AddListener(() => create.changeSex(true));
 		create.buttonFemale = UiAdd<Image>(root, "ButtonFemale");
+		create.buttonFemale.gameObject.AddComponent<Button>().onClick.AddListener(() => create.changeSex(false));
 		create.buttonWhite = UiAdd<Button>(root, "ButtonWhite");
 		create.buttonWhite.onClick.AddListener(() => create.changeSkin(true));
 		create.buttonBlack = UiAdd<Button>(root, "ButtonBlack");
 		create.buttonBlack.onClick.AddListener(() => create.changeSkin(false));
 		create.playerName = UiAdd<InputField>(root, "PlayerName");
+		create.playerName.onValueChanged.AddListener(text => create.nameChange());
+		create.playerName.onEndEdit.AddListener(text => create.nameEndEdit());
+		UiButton(create.playerName.gameObject, "ButtonName", create.nameClick);
 		create.playerMastery = UiAdd<Text>(root, "PlayerMastery");
 		create.playerNumber = UiAdd<InputField>(root, "PlayerNumber");
+		create.playerNumber.onValueChanged.AddListener(text => create.numberChange());
+		create.playerNumber.onEndEdit.AddListener(text => create.numberEndEdit());
+		UiButton(create.playerNumber.gameObject, "ButtonNumber", create.numberClick);
 		create.unselectedColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 		create.selectedColor = Color.white;
 
@@ -57,7 +65,7 @@ public static partial class Scenes
 		home.uiHeader = BuildHeader(home.animHeader.gameObject);
 
 		home.uiTeamManager = BuildTeamManager(home.animBody.gameObject, home.animBody);
-		BuildPlayerDraft(home.animBody.gameObject, home.uiTeamManager);
+		UIPlayerDraft draft = BuildPlayerDraft(home.animBody.gameObject, home.uiTeamManager);
 		home.uiShop = BuildShop(home.animBody.gameObject);
 		home.uiMissions = BuildMissions(home.animBody.gameObject, home.animFooter.gameObject);
 		home.uiAchievements = BuildAchievements(home.animBody.gameObject);
@@ -83,10 +91,35 @@ public static partial class Scenes
 		home.uiLegendaryDraft.textPrice = UiText(home.uiLegendaryDraft.gameObject, "Price");
 
 		UiChild(root, "MainMenu").AddComponent<MainMenuController>();
+		BuildTutorialFooter(home, draft);
 
 		root.SetActive(true);
 		BuildArcade(home);
 		return home;
+	}
+
+	// The tutorial's lock of the screens' footer buttons.
+	static void BuildTutorialFooter(UIHome home, UIPlayerDraft draft)
+	{
+		TutorialFooter footer = home.animFooter.gameObject.AddComponent<TutorialFooter>();
+		footer.butMailArcade = UiFind(home.uiArcade, "ButtonMailbox");
+		footer.butShopArcade = UiFind(home.uiArcade, "ButtonShop");
+		footer.butBackGlory = UiFind(home.uiGlory, "ButtonBack");
+		footer.butBackSelect = UiFind(home.uiPlayerSelect, "ButtonBack");
+		footer.butPWSSelect = UiFind(home.uiPlayerSelect, "ButtonPowerChange");
+		footer.butItemsSelect = UiFind(home.uiPlayerSelect, "ButtonItems");
+		footer.butPlaySelect = UiFind(home.uiPlayerSelect, "ButtonPlay");
+		footer.buttonBackTeam = UiFind(home.uiTeamManager, "ButtonBack");
+		footer.buttonLegendary = home.uiTeamManager.tutorial.buttonLegendary;
+		footer.buttonBackEdit = UiFind(home.uiPlayerEdit, "ButtonBack");
+		footer.buttonPWSEdit = UiFind(home.uiPlayerEdit, "ButtonPowers");
+		footer.buttonObjsEdit = UiFind(home.uiPlayerEdit, "ButtonItems");
+		footer.buttonBuyEdit = home.uiPlayerEdit.buttonBuy.GetComponent<Button>();
+		footer.buttonEquipEdit = home.uiPlayerEdit.buttonEquip.GetComponent<Button>();
+		footer.buttonUnlockEdit = home.uiPlayerEdit.buttonUnlock.GetComponent<Button>();
+		footer.buttonBackMission = UiFind(home.uiMissions, "ButtonBack");
+		footer.buttonRuletaMission = UiFind(home.uiMissions, "ButtonWheel");
+		footer.buttonBackDraft = UiFind(draft, "ButtonBack");
 	}
 
 	// ---- the popup hub every scene holds ----
@@ -132,6 +165,7 @@ public static partial class Scenes
 		UiAdd<Button>(popup.popupFriends.gameObject, "ButtonCancel").onClick.AddListener(popup.popupFriends.OnButtonCancel);
 		GameObject friend = UiPrefab("BoxFriend");
 		UIMCFriendsPopupEntry friendEntry = friend.AddComponent<UIMCFriendsPopupEntry>();
+		friend.AddComponent<Button>().onClick.AddListener(friendEntry.OnClick);
 		friendEntry.name = UiText(friend, "Name");
 		friendEntry.icon = UiAdd<Image>(friend, "Icon").gameObject;
 		friendEntry.checkbox = UiChild(friend, "Checkbox");
@@ -148,15 +182,19 @@ public static partial class Scenes
 		for (int i = 0; i < shop.items.Length; i++)
 		{
 			UICurrencyShopItem item = UiAdd<UICurrencyShopItem>(shop.gameObject, "Item" + (i + 1));
+			int tier = i + 1;
+			item.gameObject.AddComponent<Button>().onClick.AddListener(() => shop.OnStoreClicked(tier));
 			item.textNumCoins = UiText(item.gameObject, "NumCoins");
 			item.textPrice = UiText(item.gameObject, "Price");
 			shop.items[i] = item;
 		}
+		UiButton(shop.gameObject, "ButtonClose", popup.HideShop);
 		shop.gameObject.SetActive(false);
 		popup.shop = shop;
 
 		popup.itemRewarded = UiChild(root, "ItemRewarded");
 		popup.itemRewardedText = UiText(popup.itemRewarded, "Text");
+		UiButton(popup.itemRewarded, "ButtonClose", popup.closeItemRewarded);
 		popup.itemRewarded.SetActive(false);
 
 		popup.popupTorneo = UiChild(root, "PopupTorneo");
@@ -179,6 +217,7 @@ public static partial class Scenes
 		boss.imageSubject = boss.g.AddComponent<Image>();
 		boss.bocadillo_text = UiText(boss.gameObject, "Bocadillo");
 		boss.animator_text = boss.bocadillo_text.gameObject.AddComponent<Animator>();
+		UiButton(boss.gameObject, "ButtonContinue", boss.OnButtonContinue);
 		boss.skipButton = UiAdd<Button>(boss.gameObject, "ButtonSkip");
 		boss.skipButton.onClick.AddListener(boss.OnButtonSkip);
 		boss.gameObject.SetActive(false);
@@ -239,12 +278,11 @@ public static partial class Scenes
 		tutorial.goAlert = UiChild(go, "Alert");
 		tutorial.buttonPlay = UiAdd<Button>(go, "ButtonPlay");
 		tutorial.buttonPlay.onClick.AddListener(arcade.buttonPlay);
-		tutorial.buttonEvents = UiAdd<Button>(go, "ButtonEvents");
-		tutorial.buttonEvents.onClick.AddListener(arcade.buttonEvents);
-		tutorial.buttonMulti = UiAdd<Button>(go, "ButtonMultiplayer");
-		tutorial.buttonMulti.onClick.AddListener(arcade.buttonMultiplayer);
-		tutorial.buttonTeam = UiAdd<Button>(go, "ButtonTeam");
-		tutorial.buttonTeam.onClick.AddListener(arcade.buttonTeam);
+		tutorial.buttonEvents = UiScreenButton(go, "ButtonEvents", arcade.buttonEvents, EHomeSrcreen.HS_GLOBAL_EVENTS);
+		tutorial.buttonMulti = UiScreenButton(go, "ButtonMultiplayer", arcade.buttonMultiplayer, EHomeSrcreen.HS_MULTIPLAYER);
+		tutorial.buttonTeam = UiScreenButton(go, "ButtonTeam", arcade.buttonTeam, EHomeSrcreen.HS_TEAMMANAGER);
+		UiScreenButton(go, "ButtonMailbox", arcade.buttonMailbox, EHomeSrcreen.HS_MAILBOX);
+		UiScreenButton(go, "ButtonShop", arcade.buttonShop, EHomeSrcreen.HS_SHOP);
 		arcade.tutorial = tutorial;
 		return arcade;
 	}
@@ -257,6 +295,7 @@ public static partial class Scenes
 		UIMCSocial entry = box.AddComponent<UIMCSocial>();
 		entry.name = UiText(box, "Name");
 		entry.image = UiAdd<Image>(box, "Image");
+		UiButton(box, "ButtonLife", entry.SendLife);
 		social.boxSocial = box;
 		return social;
 	}
@@ -289,7 +328,7 @@ public static partial class Scenes
 		{
 			GameObject slot = UiChild(team.myTeam, "Slot" + (i + 1));
 			int n = i;
-			UiAdd<Button>(slot, "Block");
+			UiAdd<Button>(slot, "Block"); // opens the draft (BuildPlayerDraft)
 			UiAdd<Button>(slot, "Delete").onClick.AddListener(() => team.deletePlayer(n));
 			foreach (string edit in new string[] { "ButtonPlayerEdit", "ButtonPlayerEditEmpty", "ButtonPlayerEditDos", "ButtonPlayerEditEmptyDos" })
 				UiAdd<Button>(slot, edit).onClick.AddListener(() => team.editPlayer(n));
@@ -299,7 +338,7 @@ public static partial class Scenes
 		TutorialTeam tutorial = go.AddComponent<TutorialTeam>();
 		tutorial.prefabMano = HandPrefab();
 		tutorial.buttonLegendary = UiAdd<Button>(go, "ButtonLegendary");
-		tutorial.buttonBack = UiAdd<Button>(go, "ButtonBackTeam");
+		tutorial.buttonBack = UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		tutorial.player1 = team.playerUIButton[0];
 		tutorial.player2 = team.playerUIButton[1];
 		tutorial.player3 = team.playerUIButton[2];
@@ -332,7 +371,9 @@ public static partial class Scenes
 
 		TutorialDraft tutorial = go.AddComponent<TutorialDraft>();
 		tutorial.prefabMano = HandPrefab();
-		tutorial.rectBack = UiChild(go, "BackDraft").GetComponent<RectTransform>();
+		tutorial.rectBack = UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_TEAMMANAGER).GetComponent<RectTransform>();
+		foreach (GameObject slot in team.playerUIButton)
+			slot.transform.Find("Block").GetComponent<Button>().onClick.AddListener(draft.showPossibleBuys);
 		tutorial.buttonBuy1 = UiAdd<Button>(go, "ButtonBuyBronze");
 		tutorial.buttonBuy1.onClick.AddListener(draft.buyBronzePlayer);
 		tutorial.buttonBuy2 = UiAdd<Button>(go, "ButtonBuySilver");
@@ -408,14 +449,17 @@ public static partial class Scenes
 			complete.SetActive(false);
 		}
 
-		TutorialDailyMisisons tutorial = go.AddComponent<TutorialDailyMisisons>();
-		tutorial.prefabMano = HandPrefab();
-		tutorial.rectWheel = UiChild(go, "ButtonWheel").GetComponent<RectTransform>();
-		missions.tutorial = tutorial;
+		UiButton(missions.connectToFace, "ButtonFacebook", missions.OnButtonFB);
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 
 		UIFooMissions footer = UiAdd<UIFooMissions>(footerParent, "FooterMissions");
 		footer.alertIcon = UiChild(footer.gameObject, "Alert");
 		missions.footer = footer;
+
+		TutorialDailyMisisons tutorial = go.AddComponent<TutorialDailyMisisons>();
+		tutorial.prefabMano = HandPrefab();
+		tutorial.rectWheel = UiButton(go, "ButtonWheel", footer.goToWheel).GetComponent<RectTransform>();
+		missions.tutorial = tutorial;
 		return missions;
 	}
 
@@ -461,6 +505,7 @@ public static partial class Scenes
 		entry.boxLife = UiChild(box, "BoxLife");
 		entry.boxAccept = UiChild(box, "BoxAccept");
 		entry.buttonResend = UiButton(box, "ButtonResend", entry.OnResend);
+		UiButton(box, "ButtonCancel", entry.OnCancell);
 		entry.confeti = UiChild(box, "Confeti");
 		entry.iconSoft = Resources.Load<Sprite>("Icons/softCur");
 		entry.iconHard = Resources.Load<Sprite>("Icons/hardCur");
@@ -482,6 +527,7 @@ public static partial class Scenes
 		events.eventActive = UiChild(go, "EventActive");
 		events.boxInfo = UiChild(go, "BoxInfo");
 		events.friendsActive = UiChild(go, "FriendsActive");
+		UiButton(go, "ButtonFacebook", events.OnButtonFB);
 
 		events.progressBar = UiChild(events.eventActive, "ProgressBar");
 		for (int i = 1; i <= 4; i++)
@@ -557,6 +603,7 @@ public static partial class Scenes
 		entry.buttonDelete = UiButton(box, "ButtonDelete", entry.OnButtonDelete);
 		entry.buttonVer = UiButton(box, "ButtonVer", entry.OnButtonVer);
 		entry.friend = UiAdd<Image>(box, "Friend");
+		entry.friend.gameObject.AddComponent<Button>().onClick.AddListener(entry.OnButtonFriend);
 		multi.boxLog = box;
 		return multi;
 	}
@@ -580,11 +627,14 @@ public static partial class Scenes
 		UiText(UiButton(go, "ButtonCredits", options.creditsButtonClick), "Text");
 
 		options.promo_code = UiAdd<InputField>(go, "PromoCode");
+		UiButton(go, "ButtonPromoCode", options.promoCodeButtonClick);
 		options.sound_toggle = UiAdd<Toggle>(go, "ToggleSound");
-		options.graphics_toggle = UiAdd<Toggle>(go, "ToggleQuality");
-		options.graphics_toggleOff = UiAdd<Toggle>(go, "ToggleQualityOff");
-		options.goToggleHandOn = UiChild(go, "ToggleHandOn");
-		options.gotoggleHandOff = UiChild(go, "ToggleHandOff");
+		options.sound_toggle.onValueChanged.AddListener(options.toggleSoundChange);
+		// Of each pair, the one shown is the one on: the high quality and right hand toggles.
+		options.graphics_toggle = UiToggle(go, "ToggleQuality", true, options.toggleQualityChange);
+		options.graphics_toggleOff = UiToggle(go, "ToggleQualityOff", false, options.toggleQualityChange);
+		options.goToggleHandOn = UiToggle(go, "ToggleHandOn", true, options.ToggleHandChange).gameObject;
+		options.gotoggleHandOff = UiToggle(go, "ToggleHandOff", false, options.ToggleHandChange).gameObject;
 		options.sound_checkmark = UiAdd<Image>(go, "SoundCheckmark");
 		options.toggle_background = new Sprite[0];
 		options.checkmark_positions = new float[0];
@@ -600,11 +650,13 @@ public static partial class Scenes
 		GameObject go = glory.gameObject;
 		glory.textWorld = UiText(go, "World");
 		glory.textMedals = UiText(go, "Medals");
+		// The arrows' own listener goes first, so the level select's lock has the last word.
+		TutorialArrowSwipe arrows = go.AddComponent<TutorialArrowSwipe>();
 		TutorialGloryBody tutorial = go.AddComponent<TutorialGloryBody>();
 		tutorial.prefabMano = HandPrefab();
-		tutorial.buttonArrowLeft = UiAdd<Button>(go, "ArrowLeft");
-		tutorial.buttonArrowRight = UiAdd<Button>(go, "ArrowRight");
-		tutorial.rectBack = UiChild(go, "Back").GetComponent<RectTransform>();
+		tutorial.buttonArrowLeft = arrows.butArrowLeft = UiAdd<Button>(go, "ArrowLeft");
+		tutorial.buttonArrowRight = arrows.butArrowRight = UiAdd<Button>(go, "ArrowRight");
+		tutorial.rectBack = UiAdd<Button>(go, "ButtonBack").GetComponent<RectTransform>(); // to the menu (BuildArcade)
 		glory.tutorial = tutorial;
 		return glory;
 	}
@@ -630,11 +682,21 @@ public static partial class Scenes
 			select.textItems[i] = UiText(select.toggleItems[i].gameObject, "Quantity");
 		}
 
+		UiButton(go, "ButtonNextPlayer", select.OnButtonNextPlayer);
+		UiButton(go, "ButtonPreviousPlayer", select.OnButtonPreviousPlayer);
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_GLORY);
+		UiAdd<Button>(go, "ButtonItems");
+		GameObject boxItem = UiChild(go, "BoxItem");
+		TutorialBoxItem tutorialItem = boxItem.AddComponent<TutorialBoxItem>();
+		tutorialItem.buttonEquip = UiAdd<Button>(boxItem, "ButtonEquip");
+		tutorialItem.rectContinue = UiChild(boxItem, "Continue").GetComponent<RectTransform>();
+		tutorialItem.prefabMano = HandPrefab();
+
 		TutorialPlayerSelectBody tutorial = go.AddComponent<TutorialPlayerSelectBody>();
 		tutorial.prefabMano = HandPrefab();
-		tutorial.rectPlay = UiChild(go, "ButtonPlay").GetComponent<RectTransform>();
+		tutorial.rectPlay = UiButton(go, "ButtonPlay", select.OnButtonPlay).GetComponent<RectTransform>();
 		tutorial.rectPrecision = select.toggleItems[1].GetComponent<RectTransform>();
-		tutorial.rectPowerChange = UiChild(go, "ButtonPowerChange").GetComponent<RectTransform>();
+		tutorial.rectPowerChange = UiButton(go, "ButtonPowerChange", select.OnButtonPowerChange).GetComponent<RectTransform>();
 		tutorial.rectEnergy = UiChild(go, "Energy").GetComponent<RectTransform>();
 		tutorial.itemA1 = UiAdd<Button>(go, "ItemA1");
 		tutorial.itemA2 = UiAdd<Button>(go, "ItemA2");
@@ -656,8 +718,21 @@ public static partial class Scenes
 		edit.playerCustom = UiAdd<CustomizePlayer>(go, "PlayerCloset");
 		edit.inputName = UiAdd<InputField>(go, "InputName");
 		edit.inputNumber = UiAdd<InputField>(go, "InputNumber");
+		edit.inputName.onEndEdit.AddListener(text => edit.OnEndEditName());
+		edit.inputNumber.onEndEdit.AddListener(text => edit.OnEndEditNumber());
 		edit.panelItems = UiChild(go, "Items");
 		edit.panelPowers = UiChild(go, "Powers");
+		UiButton(go, "ButtonItems", edit.OnButtonItems);
+		UiButton(go, "ButtonPowers", edit.OnButtonPowers);
+		edit.xp = UiAdd<UIXP>(go, "XP");
+		edit.xp.animator = edit.xp.gameObject.AddComponent<Animator>();
+		edit.xp.mastery = UiText(edit.xp.gameObject, "Mastery");
+		edit.xp.levelCurrent = UiText(edit.xp.gameObject, "LevelCurrent");
+		edit.xp.levelNext = UiText(edit.xp.gameObject, "LevelNext");
+		edit.xp.levelBar = UiAdd<Image>(edit.xp.gameObject, "Bar");
+		edit.xp.iconLevel = UiAdd<Image>(edit.xp.gameObject, "Icon");
+		edit.xp.iconLevelSprites = new Sprite[] { Resources.Load<Sprite>("Icons/rankBronze"), Resources.Load<Sprite>("Icons/rankSilver"), Resources.Load<Sprite>("Icons/rankGold") };
+		UiButton(edit.xp.gameObject, "ButtonRankUp", edit.xp.OnButtonRankUp);
 		edit.textItemType = UiText(go, "ItemType");
 		edit.textItemBenefit = UiText(go, "ItemBenefit");
 		edit.textPrice = UiText(go, "Price");
@@ -688,7 +763,7 @@ public static partial class Scenes
 		tutorial.buttonArrowRight = UiAdd<Button>(go, "ArrowRight");
 		tutorial.buttonArrowRight.onClick.AddListener(edit.OnButtonNextItem);
 		tutorial.rectEquip = edit.buttonEquip.GetComponent<RectTransform>();
-		tutorial.rectBack = UiChild(go, "Back").GetComponent<RectTransform>();
+		tutorial.rectBack = UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_TEAMMANAGER).GetComponent<RectTransform>();
 		tutorial.rectChangeInfo = UiChild(go, "ChangeInfo").GetComponent<RectTransform>();
 		edit.tutorial = tutorial;
 		return edit;
@@ -795,6 +870,8 @@ public static partial class Scenes
 		main.cameraArcade = arcade.cameraArcade;
 		main.tutorialMainC = camera.AddComponent<TutorialMainCamera>();
 		main.animator = camera.AddComponent<Animator>();
+		home.uiArcade.tutorial.buttonPlay.onClick.AddListener(main.BeginCameraArcadeTransition);
+		UiFind(home.uiGlory, "ButtonBack").onClick.AddListener(main.CrossFadeMain);
 		camera.SetActive(true);
 		return arcade;
 	}
@@ -866,6 +943,31 @@ public static partial class Scenes
 		Button button = UiAdd<Button>(parent, name);
 		button.onClick.AddListener(handler);
 		return button.gameObject;
+	}
+
+	// A button that opens another screen of the menu: its script's tracker, if any, then the screen
+	// change its clip would end with, straight to the body's EventsUI.
+	static Button UiScreenButton(GameObject screen, string name, UnityEngine.Events.UnityAction tracker, EHomeSrcreen target)
+	{
+		Button button = UiAdd<Button>(screen, name);
+		if (tracker != null)
+			button.onClick.AddListener(tracker);
+		EventsUI events = screen.transform.parent.GetComponent<EventsUI>();
+		button.onClick.AddListener(() => events.UpdateDataBody(target));
+		return button;
+	}
+
+	static Toggle UiToggle(GameObject parent, string name, bool isOn, UnityEngine.Events.UnityAction<bool> handler)
+	{
+		Toggle toggle = UiAdd<Toggle>(parent, name);
+		toggle.isOn = isOn;
+		toggle.onValueChanged.AddListener(handler);
+		return toggle;
+	}
+
+	static Button UiFind(Component screen, string path)
+	{
+		return screen.transform.Find(path).GetComponent<Button>();
 	}
 
 	static Text UiText(GameObject parent, string name)

@@ -43,6 +43,8 @@ public static partial class Scenes
 		promo.promoPanel.SetActive(false);
 		promo.promoImage = new GameObject("PromoImage").AddComponent<Image>();
 		promo.promoImage.transform.SetParent(promo.promoPanel.transform);
+		UiButton(promo.promoPanel, "ButtonOk", promo.buttonOKClicked);
+		UiButton(promo.promoPanel, "ButtonCancel", promo.buttonCancelClicked);
 		go.SetActive(true);
 		return promo;
 	}

@@ -1,9 +1,11 @@
-// Stand-in of the Unity engine: UnityEngine.Events (UnityAction, UnityEvent) as the scripts use them.
+// Stand-in of the Unity engine: UnityEngine.Events (UnityAction, UnityEvent and their one-argument
+// forms) as the scripts use them.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
@@ -15,6 +17,19 @@ namespace UnityEngine.Events
         {
             foreach (UnityAction a in listeners.ToArray())
                 a();
+        }
+    }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> a in listeners.ToArray())
+                a(arg0);
         }
     }
 }

@@ -58,14 +58,36 @@ namespace UnityEngine.UI
         }
     }
 
+    // As in Unity: a new value, from a tap or a caller, invokes onValueChanged with it.
     public class Toggle : Selectable
     {
-        public bool isOn { get; set; }
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+        bool m_IsOn;
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+        }
     }
 
+    // As in Unity: a new text invokes onValueChanged; the end of an edit invokes onEndEdit.
     public class InputField : Selectable
     {
-        public string text { get; set; } = "";
+        public class OnChangeEvent : UnityEvent<string> { }
+        public class SubmitEvent : UnityEvent<string> { }
+
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+
+        string m_Text = "";
+        public string text
+        {
+            get { return m_Text; }
+            set { value = value ?? ""; if (m_Text == value) return; m_Text = value; onValueChanged.Invoke(value); }
+        }
 
         public void ActivateInputField() { }
         public void MoveTextEnd(bool shift) { }
