@@ -20,7 +20,7 @@ public class CareerMatchTests
 		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 10);
 		Host.Frame(1);
 		World.MenuIntro();
-		Object.FindObjectOfType<CameraMainController>().BeginCameraArcadeTransition();
+		MatchPlay.Press(UIHome.Instance.uiArcade.gameObject, "ButtonPlay");
 		Host.Frame(5);
 		return UIHome.Instance;
 	}
@@ -30,7 +30,7 @@ public class CareerMatchTests
 	static Game PlayLevel(UIHome home, LevelArcadeController level, string scene)
 	{
 		level.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		home.uiPlayerSelect.OnButtonPlay();
+		MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 		Host.Frame(1);
 		Assert.Equal("LoadingScreen", Application.loadedLevelName);
 		MatchPlay.Until(() => Application.loadedLevelName == scene, 10);

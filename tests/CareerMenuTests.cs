@@ -95,7 +95,7 @@ public class CareerMenuTests
 		Host.Scenes[gameScene] = () => { loaded = Application.loadedLevelName; };
 		try
 		{
-			select.OnButtonPlay();
+			MatchPlay.Press(select.gameObject, "ButtonPlay");
 			Assert.Equal(8, God.usuari.Lifes);
 			Assert.Same(second, God.matchToPlay);
 			Assert.Same(God.usuari.userTeam.players[0], second.MatchData.ControllerPlayer);
@@ -169,14 +169,14 @@ public class CareerMenuTests
 		Assert.False(select.boxEntryPrice.activeSelf);
 
 		// The next player passes over the empty slot; the choice is kept.
-		select.OnButtonNextPlayer();
+		MatchPlay.Press(select.gameObject, "ButtonNextPlayer");
 		Assert.Equal(God.usuari.userTeam.players[2].name, select.textPlayerName.text);
 		Assert.Equal(2, MainArcadeController.iCurrentPlayer);
 		Assert.Equal(2, PlayerPrefs.GetInt("LAST_PLAYER", -1));
 
 		// Too few lives: the lives popup opens and nothing is spent or loaded.
 		God.usuari.Lifes = 1;
-		select.OnButtonPlay();
+		MatchPlay.Press(select.gameObject, "ButtonPlay");
 		Assert.True(UIGenericPopup.Instance.popupLifes.gameObject.activeSelf);
 		Assert.Equal(1, God.usuari.Lifes);
 		Assert.Null(God.matchToPlay);
@@ -189,7 +189,7 @@ public class CareerMenuTests
 		select.UpdateData();
 		Assert.False(select.toggleItems[(int)ItemConsumable.EItemConsumable.IC_2X].interactable);
 		select.toggleItems[(int)ItemConsumable.EItemConsumable.IC_PRECISION].isOn = true;
-		select.OnButtonPlay();
+		MatchPlay.Press(select.gameObject, "ButtonPlay");
 		Assert.Equal(8, God.usuari.Lifes);
 		Assert.Equal(1, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity);
 		Assert.Equal(new[] { ItemConsumable.EItemConsumable.IC_PRECISION }, God.matchToPlay.MatchData.Items);
@@ -205,7 +205,7 @@ public class CareerMenuTests
 		select.UpdateData();
 		Assert.True(select.boxEntryPrice.activeSelf);
 		Assert.Equal("250", select.textEntryPrice.text);
-		select.OnButtonPlay();
+		MatchPlay.Press(select.gameObject, "ButtonPlay");
 		Assert.Equal(50, God.usuari.SoftCurrency);
 		Assert.Equal(7, God.usuari.Lifes);
 		MatchMulti multi = Assert.IsType<MatchMulti>(God.matchToPlay);
@@ -216,7 +216,7 @@ public class CareerMenuTests
 		// Short of the entry price: the conversion popup, and no match.
 		God.matchToPlay = null;
 		select.UpdateData();
-		select.OnButtonPlay();
+		MatchPlay.Press(select.gameObject, "ButtonPlay");
 		Assert.True(UIGenericPopup.Instance.popupConversion.gameObject.activeSelf);
 		Assert.Null(God.matchToPlay);
 		Assert.Equal(7, God.usuari.Lifes);
@@ -234,15 +234,20 @@ public class CareerMenuTests
 		player.level = 5;
 		God.store.awardCurrency(false, 500);
 
-		edit.startPlayerEdit(0);
-		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Shoes);
+		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/ButtonPlayerEdit");
+		// The edit shows the player's experience bar, with its paid rank-up.
+		Assert.Equal("5", edit.xp.levelCurrent.text);
+		MatchPlay.Press(edit.xp.gameObject, "ButtonRankUp");
+		Assert.True(UIGenericPopup.Instance.popupRankShow.gameObject.activeSelf);
+		UIGenericPopup.Instance.Hide();
+		MatchPlay.Press(edit.gameObject, "Tab" + (int)UIPlayerEdit.PlayerEditableItem.Shoes);
 		Assert.True(edit.equipped.activeSelf);
 		// The next shoes need level 3 and cost 300 soft coins.
-		edit.OnButtonNextItem();
+		MatchPlay.Press(edit.gameObject, "ArrowRight");
 		Assert.True(edit.buttonBuy.activeSelf);
 		Assert.Equal("300", edit.textPrice.text);
 
-		edit.OnButtonBuy();
+		MatchPlay.Press(edit.gameObject, "ButtonBuy");
 		Assert.Equal(200, God.usuari.SoftCurrency);
 		Assert.Equal(161, player.avatar.shoes);
 		Assert.True(edit.equipped.activeSelf);
@@ -263,28 +268,28 @@ public class CareerMenuTests
 		int shoes = player.avatar.shoes;
 		God.store.awardCurrency(false, 100);
 
-		edit.startPlayerEdit(0);
-		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Shoes);
-		edit.OnButtonNextItem();
+		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/ButtonPlayerEdit");
+		MatchPlay.Press(edit.gameObject, "Tab" + (int)UIPlayerEdit.PlayerEditableItem.Shoes);
+		MatchPlay.Press(edit.gameObject, "ArrowRight");
 		// Short of soft coins: the conversion popup.
-		edit.OnButtonBuy();
+		MatchPlay.Press(edit.gameObject, "ButtonBuy");
 		Assert.True(UIGenericPopup.Instance.popupConversion.gameObject.activeSelf);
 		Assert.Equal(shoes, player.avatar.shoes);
 		UIGenericPopup.Instance.Hide();
 
 		// Below the level it needs (6), an item is unlocked for its hard price; short of it, the shop.
-		edit.OnButtonNextItem();
+		MatchPlay.Press(edit.gameObject, "ArrowRight");
 		Assert.True(edit.buttonUnlock.activeSelf);
 		Assert.False(edit.buttonBuy.activeSelf);
 		Assert.Equal("2", edit.textPrice.text);
-		edit.OnButtonBuy();
+		MatchPlay.Press(edit.gameObject, "ButtonUnlock");
 		Assert.True(UIGenericPopup.Instance.shop.gameObject.activeSelf);
 		Assert.Equal(shoes, player.avatar.shoes);
 		Assert.Equal(100, God.usuari.SoftCurrency);
 
 		// A face change costs the price of the player's rank.
-		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Hair);
-		edit.OnButtonNextItem();
+		MatchPlay.Press(edit.gameObject, "Tab" + (int)UIPlayerEdit.PlayerEditableItem.Hair);
+		MatchPlay.Press(edit.gameObject, "ArrowRight");
 		Assert.True(edit.buttonBuy.activeSelf);
 		Assert.Equal("" + StoreValues.CUSTOMIZE_HAIR[0].val, edit.textPrice.text);
 	}
@@ -299,7 +304,7 @@ public class CareerMenuTests
 		tutorial.status = Tutorial.ETutorialState.T_FASE4_ITEM;
 		tutorial.step = 4;
 
-		edit.startPlayerEdit(0);
+		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/ButtonPlayerEdit");
 		edit.gameObject.SetActive(true);
 		home.SetCurrentScreen(EHomeSrcreen.HS_PLAYER_EDIT);
 		// The ball to equip is given, and the coach speaks.
@@ -308,14 +313,14 @@ public class CareerMenuTests
 		CloseBoss();
 		Assert.Equal(6, tutorial.step);
 
-		edit.OnButtonItemType((int)UIPlayerEdit.PlayerEditableItem.Ball);
+		MatchPlay.Press(edit.gameObject, "Tab" + (int)UIPlayerEdit.PlayerEditableItem.Ball);
 		Assert.Equal(7, tutorial.step);
 		for (int i = 0; i < 10 && tutorial.step == 7; i++)
-			edit.OnButtonNextItem();
+			MatchPlay.Press(edit.gameObject, "ArrowRight");
 		Assert.Equal(8, tutorial.step);
 		Assert.True(edit.buttonEquip.activeSelf);
 
-		edit.OnButtonEquip();
+		MatchPlay.Press(edit.gameObject, "ButtonEquip");
 		Assert.Equal(9, tutorial.step);
 		Assert.Equal(184, God.usuari.userTeam.players[0].avatar.ball);
 		Assert.False(God.usuari.hasRewardedItem(184));
@@ -338,7 +343,7 @@ public class CareerMenuTests
 		UIPlayerSelect.gameType = MatchData.EGameType.Arcade;
 		select.match = God.arcadeData[0].Matches[0];
 		select.UpdateData();
-		select.OnButtonPowerChange();
+		MatchPlay.Press(select.gameObject, "ButtonPowerChange");
 		Assert.Equal(StoreValues.PURCHASE_LEGENDARY.val, God.usuari.HardCurrency);
 		PowerUp power = player.activePowers[0];
 		Assert.NotEqual(before, power.powerType);
@@ -428,17 +433,17 @@ public class CareerMenuTests
 		UIHome home = MenuTests.OpenMainMenu();
 		UIMultiplayer multi = home.uiMultiplayer;
 
-		multi.OnButtonForFun();
+		multi.buttonForFun.GetComponent<Button>().onClick.Invoke();
 		UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;
 		Assert.True(picker.gameObject.activeSelf);
 		UIMCFriendsPopupEntry[] rows = picker.content.GetComponentsInChildren<UIMCFriendsPopupEntry>();
 		Assert.Equal(new[] { "Ana", "Bob" }, rows.Select(r => r.name.text));
 
 		// One friend only: picking Bob clears Ana.
-		rows[0].OnClick();
-		rows[1].OnClick();
+		rows[0].GetComponent<Button>().onClick.Invoke();
+		rows[1].GetComponent<Button>().onClick.Invoke();
 		Assert.False(rows[0].isOn());
-		picker.OnButtonAccept();
+		MatchPlay.Press(picker.gameObject, "ButtonAccept");
 
 		Assert.False(picker.gameObject.activeSelf);
 		Assert.Same(bob, UIPlayerSelect.multiplayerFunFriend);
