@@ -16,7 +16,7 @@ public class FacebookSwipe : MonoBehaviour
 
 	/// <summary>
 	/// The callback gets whether the user is logged in afterwards; on login the user's profile
-	/// takes the Facebook id and the received requests are read.
+	/// takes the Facebook id, and the received requests and the friends who play are read.
 	/// </summary>
 	public void LoginFB(System.Action<bool> callback)
 	{
@@ -27,6 +27,7 @@ public class FacebookSwipe : MonoBehaviour
 				God.usuari.Perfil.FacebookID = FB.UserId;
 				God.gameStates.saveUser();
 				loadRequests();
+				loadFriends();
 			}
 			if (callback != null)
 				callback(logged);
@@ -93,6 +94,26 @@ public class FacebookSwipe : MonoBehaviour
 				request.id = (string)item["id"];
 				requests.Add(request);
 			}
+		});
+	}
+
+	/// <summary>
+	/// The user's Facebook friends who play, as the game server knows them, kept as God.userFriends.
+	/// </summary>
+	private void loadFriends()
+	{
+		FB.API("/me/friends", HttpMethod.GET, (FBResult result) => {
+			if (!string.IsNullOrEmpty(result.Error))
+				return;
+			List<string> ids = new List<string>();
+			foreach (JToken item in JObject.Parse(result.Text)["data"])
+				ids.Add((string)item["id"]);
+			ServerData.getFriends(string.Join(",", ids), (data, success) => {
+				if (!success)
+					return;
+				God.userFriends = God.gameStates.LoadStateFromJson<DataFriends>(data).amigos;
+				God.gameStates.setUserFriends();
+			});
 		});
 	}
 }

@@ -72,6 +72,16 @@ public static class ServerData
 		post("update_user.php", form, callback);
 	}
 
+	/// <summary>
+	/// Those of the Facebook friends (ids joined by commas) who play, as DataFriends.
+	/// </summary>
+	public static void getFriends(string facebookIds, Connection.GeneralCallback callback)
+	{
+		Dictionary<string, string> form = newForm();
+		form.Add("friends", facebookIds);
+		post("friends.php", form, callback);
+	}
+
 	public static void achieveDailyMission(string missionId, Connection.GeneralCallback callback)
 	{
 		Dictionary<string, string> form = newForm();

@@ -201,6 +201,7 @@ namespace GameServer
 				case "update_user.php":
 					me.data = JToken.Parse(form["data"]);
 					return Ok(true);
+				case "friends.php": return Friends(form["friends"]);
 				case "achieve_daily_mission.php": return AchieveDailyMission(me, form["mission"]);
 				case "event_score.php":
 					me.eventScores[form["event"]] = EventScore(me, form["event"]) + Int(form["score"]);
@@ -364,6 +365,19 @@ namespace GameServer
 			if (p["Image"] == null || string.IsNullOrEmpty((string)p["Image"]))
 				p["Image"] = baseUrl + "avatar/" + Md5(u != null ? u.saveName : fbid ?? string.Empty) + ".png";
 			return p;
+		}
+
+		// The users known here by the posted Facebook ids (joined by commas): their profiles by id.
+		static string Friends(string ids)
+		{
+			JObject amigos = new JObject();
+			foreach (string id in (ids ?? string.Empty).Split(','))
+			{
+				User u = FindByFacebookId(id);
+				if (u != null)
+					amigos[id] = Profile(u, id);
+			}
+			return new JObject(new JProperty("amigos", amigos)).ToString(Formatting.None);
 		}
 
 		static JObject NewMessage(string tipo, string accion, string texto, int regalo, JObject sender)
