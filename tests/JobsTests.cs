@@ -467,21 +467,46 @@ public class JobsTests
 	{
 		using (MatchLog log = new MatchLog())
 		{
-			UIHome home = MainMenu();
+			MainMenu();
 			World.RunUntil(() => ServerData.isCloudConnected());
-			ProfileData ana = new ProfileData { NamePlayer = "Ana", FacebookID = "fb-ana", Image = Connection.swipe2Url + "avatar/ana.png" };
-			ProfileData bob = new ProfileData { NamePlayer = "Bob", FacebookID = "fb-bob", Image = Connection.swipe2Url + "avatar/bob.png" };
-			God.userFriends = new Dictionary<string, ProfileData> { { ana.FacebookID, ana }, { bob.FacebookID, bob } };
+
+			// Ana and Bob have played; Zoe, the user's third Facebook friend, has not. The user logs
+			// in from the options.
+			AsPlayer("save-ana", "fb-ana", ServerData.getDailyData);
+			AsPlayer("save-bob", "fb-bob", ServerData.getDailyData);
+			FB.AnswerLoggedIn("fb-me", "fb-ana", "fb-bob", "fb-zoe");
+			UnityEngine.Object.FindObjectOfType<UIOptions>().fb_button.onClick.Invoke();
+			World.RunUntil(() => God.userFriends != null);
+			string[] friends = { "fb-ana", "fb-bob" };
+			Assert.Equal(friends, God.userFriends.Keys);
+			Assert.Equal(friends, God.gameStates.loadUserFriends().Keys);
+
+			// A new start reads them back.
+			World.Restart();
+			Scenes.BuildGod();
+			World.RunUntil(() => God.hasToUpdateUser);
+			Assert.Equal(friends, God.userFriends.Keys);
+			Application.LoadLevel("main_menu");
+			Host.Frame(2);
+			UIHome home = World.MenuIntro();
+			World.RunUntil(() => ServerData.isCloudConnected());
 
 			home.SetCurrentScreen(EHomeSrcreen.HS_SOCIAL);
 			UISocial social = home.uiSocial;
+			Host.Frame(1);
 
 			UIMCSocial[] rows = social.content.GetComponentsInChildren<UIMCSocial>();
-			Assert.Equal(new[] { "Ana", "Bob" }, rows.Select(r => r.name.text));
+			Assert.Equal(friends, rows.Select(r => r.name.text));
 			World.RunUntil(() => rows.All(r => r.image.sprite != null));
 			Assert.Equal(64, rows[0].image.sprite.texture.width);
 			// Asking a friend for a life goes through Facebook, which is not logged in here.
 			rows[0].SendLife();
+
+			// The friends popup, to pick a friend for a match for fun, offers both.
+			home.uiMultiplayer.UpdateData();
+			home.uiMultiplayer.buttonForFun.GetComponent<Button>().onClick.Invoke();
+			UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;
+			Assert.Equal(friends, picker.content.GetComponentsInChildren<UIMCFriendsPopupEntry>().Select(r => r.name.text));
 
 			// Shown again, the list is rebuilt, not doubled.
 			home.SetCurrentScreen(EHomeSrcreen.HS_SOCIAL);
@@ -496,7 +521,7 @@ public class JobsTests
 			friend.imgRank = Scenes.UiAdd<Image>(friendGo, "Rank");
 			friend.imgFriend = Scenes.UiAdd<Image>(friendGo, "Picture");
 			friend.spriteSilver = Resources.Load<Sprite>("Icons/rankSilver");
-			UserRanking ranked = new UserRanking { NamePlayer = "Ana", Result = 1234.7f, Image = ana.Image };
+			UserRanking ranked = new UserRanking { NamePlayer = "Ana", Result = 1234.7f, Image = Connection.swipe2Url + "avatar/ana.png" };
 			friend.Fill(ranked, MatchResult.TypeResult.Silver);
 			Assert.Equal("Ana", friend.textName.text);
 			Assert.Equal(LocaleManager.formatNumber(1234), friend.textScoreNumber.text);

@@ -29,6 +29,7 @@ static class World
 		God.arcadeData = null;
 		God.matchToPlay = null;
 		TimeManagement.SetTimeScale(1f);
+		FB.AnswerLoggedIn(null);
 		Connection.swipe2Url = GameServer.Server.Start(0);
 		ClearMenuRoutes();
 	}
