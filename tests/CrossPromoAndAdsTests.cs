@@ -148,7 +148,7 @@ public class CrossPromoAndAdsTests
 			List<string> log = new List<string>();
 			Application.LogCallback cb = (c, s, t) => log.Add(c);
 			Application.logMessageReceived += cb;
-			try { promo.buttonOKClicked(); }
+			try { MatchPlay.Press(promo.promoPanel, "ButtonOk"); }
 			finally { Application.logMessageReceived -= cb; }
 
 			Assert.Contains("OpenURL: http://www.melrotia.example/banner_server.php?id_producto=42&accion=click&id_banner=7&platform=android", log);

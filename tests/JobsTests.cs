@@ -42,7 +42,7 @@ public class JobsTests
 		BossBGAnimEvents events = boss.animBG.GetComponent<BossBGAnimEvents>();
 		events.BeginEntrancePlayer();
 		string said = boss.bocadillo_text.text;
-		boss.OnButtonContinue();
+		MatchPlay.Press(boss.gameObject, "ButtonContinue");
 		events.OnBGHid();
 		return said;
 	}
@@ -272,10 +272,10 @@ public class JobsTests
 			Player player = God.usuari.userTeam.players[0];
 			int xp = player.experience;
 
-			home.uiEvents.goToMatch();
+			home.uiEvents.play.onClick.Invoke();
 			UIPlayerSelect select = home.uiPlayerSelect;
 			Assert.Equal(LocaleManager.getLiteral(ev.EventName), select.textMissionName.text);
-			select.OnButtonPlay();
+			MatchPlay.Press(select.gameObject, "ButtonPlay");
 			Assert.Same(ev, God.matchToPlay);
 			Assert.Equal(lifes - 1, God.usuari.Lifes);
 			MatchPlay.Until(() => Application.loadedLevelName == "game_singleplayer", 30);
@@ -296,7 +296,7 @@ public class JobsTests
 			// The experience has begun to count up; leaving pays the rest of it, once.
 			Array.Find(panel.reward.items, it => it.gameObject.activeSelf && it.typ == 'x').PlayXPGain();
 			Host.Frame(1);
-			panel.OnButtonContinue();
+			MatchPlay.Press(panel.gameObject, "ButtonContinue");
 			Assert.Equal(soft + ev.awardSoft[stars], God.usuari.SoftCurrency);
 			Assert.Equal(hard + ev.awardHard[stars], God.usuari.HardCurrency);
 			Assert.Equal(xp + ev.expForMatch, player.experience);
@@ -312,8 +312,8 @@ public class JobsTests
 
 			// A second match of 9 baskets; after a new start the events screen shows the event's
 			// total score on the server, its first tier reached, and the rank.
-			UIHome.Instance.uiEvents.goToMatch();
-			UIHome.Instance.uiPlayerSelect.OnButtonPlay();
+			UIHome.Instance.uiEvents.play.onClick.Invoke();
+			MatchPlay.Press(UIHome.Instance.uiPlayerSelect.gameObject, "ButtonPlay");
 			MatchPlay.Until(() => Application.loadedLevelName == "game_singleplayer", 30);
 			Host.Frame(1);
 			PlayToTheEnd(Game.Instance, 9).OnButtonContinue();
@@ -368,7 +368,7 @@ public class JobsTests
 			Assert.Equal("200", glory.reward.text);
 
 			// The result, from the user's side.
-			glory.OnButtonVer();
+			glory.buttonVer.GetComponent<Button>().onClick.Invoke();
 			UIPopupMatchInfo info = multi.popup.GetComponent<UIPopupMatchInfo>();
 			Assert.True(Playing(multi.popup.GetComponent<Animator>(), "PopupShow"));
 			Assert.Equal("30", info.youScore.text);
@@ -379,23 +379,23 @@ public class JobsTests
 
 			// A poke once a day; a deleted challenge goes from the list and from the server.
 			Button poke = toBob.buttonPoke.GetComponent<Button>();
-			toBob.OnButtonPoke();
+			poke.onClick.Invoke();
 			Assert.False(poke.interactable);
 			Host.Frame(1);
 			Assert.False(poke.interactable);
-			toBob.OnButtonDelete();
+			toBob.buttonDelete.GetComponent<Button>().onClick.Invoke();
 			Host.Frame(1);
 			Assert.Equal(2, multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length);
 			World.RunUntil(() => ServerChallenges().All(c => (string)c["idPlayer2"] != "fb-bob"));
 
 			// Ana's challenge, played: a life paid, her match loaded.
 			God.store.awardCurrency(false, 1000);
-			fromAna.OnButtonPlay();
+			fromAna.buttonPlay.GetComponent<Button>().onClick.Invoke();
 			UIPlayerSelect select = home.uiPlayerSelect;
 			MatchMulti played = Assert.IsType<MatchMulti>(select.match);
 			Assert.Equal(MultiplayerEntry.friendly_pending, played.Entry.tipo);
 			int lifes = God.usuari.Lifes;
-			select.OnButtonPlay();
+			MatchPlay.Press(select.gameObject, "ButtonPlay");
 			Assert.Equal(lifes - 1, God.usuari.Lifes);
 			MatchPlay.Until(() => Application.loadedLevelName == "game_singleplayer", 30);
 			Host.Frame(1);
@@ -403,7 +403,7 @@ public class JobsTests
 			UIMissionComplete panel = PlayToTheEnd(Game.Instance, 3);
 			Assert.False(panel.buttonRetry.activeSelf);
 			int score = Game.Instance.Team1[0].score;
-			panel.OnButtonContinue();
+			MatchPlay.Press(panel.gameObject, "ButtonContinue");
 			World.RunUntil(() => Application.loadedLevelName == "main_menu");
 			JObject answered = ServerChallenges().Single(c => (string)c["idPlayer1"] == "fb-ana");
 			Assert.Equal("played", (string)answered["state"]);
@@ -445,10 +445,10 @@ public class JobsTests
 
 			// Answering the ask sends a life through Facebook and takes one too; so does sending one
 			// back for a life received.
-			ask.OnAccept();
+			ask.buttonPlay.GetComponent<Button>().onClick.Invoke();
 			Assert.Equal(4, God.usuari.Lifes);
 			Assert.Equal("4", home.uiHeader.textLifes.text);
-			life.OnResend();
+			life.buttonResend.GetComponent<Button>().onClick.Invoke();
 			Assert.Equal(5, God.usuari.Lifes);
 			Assert.Equal(5, God.gameStates.loadUser().Lifes);
 			Host.Frame(1);

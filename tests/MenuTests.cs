@@ -51,14 +51,16 @@ public class MenuTests
 		UICreateCharacter ui = OpenCreateCharacter();
 		Assert.True(UIGenericPopup.Instance.boss.gameObject.activeSelf);
 
-		ui.changeSex(false);
+		MatchPlay.Press(ui.gameObject, "ButtonFemale");
 		Assert.Equal(ui.selectedColor, ui.buttonFemale.color);
 		ui.buttonBlack.onClick.Invoke();
 		Assert.Equal(ui.selectedColor, ui.buttonBlack.colors.normalColor);
+		MatchPlay.Press(ui.playerName.gameObject, "ButtonName");
 		ui.playerName.text = "Nadia";
-		ui.nameEndEdit();
+		ui.playerName.onEndEdit.Invoke(ui.playerName.text);
+		MatchPlay.Press(ui.playerNumber.gameObject, "ButtonNumber");
 		ui.playerNumber.text = "23";
-		ui.numberEndEdit();
+		ui.playerNumber.onEndEdit.Invoke(ui.playerNumber.text);
 		MatchPlay.Press(ui.gameObject, "FooterCreateCharacter/ButtonContinue");
 		Host.Frame(2);
 
@@ -77,8 +79,8 @@ public class MenuTests
 	{
 		UICreateCharacter ui = OpenCreateCharacter();
 		ui.playerName.text = string.Empty;
-		ui.nameEndEdit();
-		ui.continueButton();
+		ui.playerName.onEndEdit.Invoke(ui.playerName.text);
+		MatchPlay.Press(ui.gameObject, "FooterCreateCharacter/ButtonContinue");
 		Host.Frame(2);
 		Assert.Equal("main_menu", Application.loadedLevelName);
 		Assert.Equal(string.Empty, God.gameStates.loadUser().userTeam.players[0].name);
@@ -179,7 +181,8 @@ public class MenuTests
 		Assert.True(popup.shop.gameObject.activeSelf);
 		Assert.Equal(LocaleManager.formatNumber(115), popup.shop.items[1].textNumCoins.text);
 		Assert.Equal(100, God.usuari.HardCurrency);
-		popup.HideShop();
+		MatchPlay.Press(popup.shop.gameObject, "ButtonClose");
+		Assert.False(popup.shop.gameObject.activeSelf);
 
 		// Not enough soft coins: the shortfall of 560 is offered for 17 hard coins.
 		God.store.spendCurrency(new StoreValues.Price(StoreValues.CoinType.SoftCoin, 600), ok => answers.Add(ok));
@@ -222,7 +225,9 @@ public class MenuTests
 	{
 		UIHome home = OpenMainMenu();
 		UIPlayerDraft draft = UnityEngine.Object.FindObjectOfType<UIPlayerDraft>();
-		draft.showPossibleBuys();
+		// The empty slot opens the draft.
+		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot2/Block");
+		Assert.True(draft.possibleBuys.activeSelf);
 		Host.Frame(5);
 		Assert.Equal("600", draft.costBronzePlayer.text);
 		Assert.Equal("5000", draft.costSilverPlayer.text);
@@ -230,7 +235,7 @@ public class MenuTests
 		Assert.NotEqual(string.Empty, draft.goldLevel.text);
 
 		God.store.awardCurrency(false, 1000);
-		draft.buyBronzePlayer();
+		MatchPlay.Press(draft.gameObject, "ButtonBuyBronze");
 		Player bought = God.usuari.userTeam.players[1];
 		Assert.NotNull(bought);
 		Assert.Equal(Player.playerRank.Bronze, bought.rank);
@@ -240,17 +245,17 @@ public class MenuTests
 		Host.Frame(5);
 
 		// Deleting asks first; the confirmed slot is freed and saved.
-		home.uiTeamManager.deletePlayer(1);
+		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot2/Delete");
 		UIGenericPopup popup = UIGenericPopup.Instance;
 		Assert.True(popup.popupDeletePlayer.gameObject.activeSelf);
-		popup.popupDeletePlayer.OnOk();
+		MatchPlay.Press(popup.popupDeletePlayer.gameObject, "ButtonOk");
 		Assert.Null(God.usuari.userTeam.players[1]);
 		Assert.Null(God.gameStates.loadUser().userTeam.players[1]);
 		Assert.False(popup.IsVisible());
 
 		// The first player stays, even confirmed.
-		home.uiTeamManager.deletePlayer(0);
-		popup.popupDeletePlayer.OnOk();
+		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/Delete");
+		MatchPlay.Press(popup.popupDeletePlayer.gameObject, "ButtonOk");
 		Assert.NotNull(God.usuari.userTeam.players[0]);
 	}
 
@@ -380,9 +385,10 @@ public class MenuTests
 	{
 		OpenMainMenu();
 		UIOptions options = UnityEngine.Object.FindObjectOfType<UIOptions>();
-		options.toggleSoundChange(false);
-		options.toggleQualityChange(false);
-		options.ToggleHandChange(false);
+		// A tap turns each toggle off.
+		options.sound_toggle.isOn = false;
+		options.graphics_toggle.isOn = false;
+		options.goToggleHandOn.GetComponent<Toggle>().isOn = false;
 		options.UpdateData();
 		Assert.False(options.sound_toggle.isOn);
 		Assert.True(AudioListener.pause);
@@ -390,18 +396,18 @@ public class MenuTests
 		Assert.Equal(LocaleManager.getLiteral("_low_quality"), options.textQuality.text);
 		Assert.True(options.gotoggleHandOff.activeSelf);
 		Assert.Equal(LocaleManager.getLiteral("left_handed"), options.textHand.text);
-		options.toggleSoundChange(true);
+		options.sound_toggle.isOn = true;
 		Assert.False(AudioListener.pause);
 
-		options.fbButtonClick();
+		options.fb_button.onClick.Invoke();
 		Assert.Equal(LocaleManager.getLiteral("_fb_login"), options.fb_button_text.text);
 		Assert.True(options.fb_button.interactable);
-		options.gplusButtonClick();
+		options.gplus_button.GetComponent<Button>().onClick.Invoke();
 		Host.Frame(1);
 		Assert.Equal(LocaleManager.getLiteral("_gplus_login"), options.gplus_button_text.text);
 
 		options.promo_code.text = "NOT-A-CODE";
-		options.promoCodeButtonClick();
+		MatchPlay.Press(options.gameObject, "ButtonPromoCode");
 		UIGenericPopup popup = UIGenericPopup.Instance;
 		World.RunUntil(() => popup.popupGeneric.gameObject.activeSelf);
 		Assert.Equal(LocaleManager.getLiteral("_promocode_error_title"), popup.popupGeneric.textTitle.text);

@@ -154,11 +154,11 @@ public class ServerTests
 		int hard = God.usuari.HardCurrency;
 		try
 		{
-			shop.OnStoreClicked(2);
+			shop.items[1].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 			Assert.Equal(hard, God.usuari.HardCurrency);
 
 			Billing.AnswerPaid(true);
-			shop.OnStoreClicked(2);
+			shop.items[1].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 			Assert.Equal(hard + 115, God.usuari.HardCurrency);
 			Assert.Equal(hard + 115, God.gameStates.loadUser().HardCurrency);
 		}
