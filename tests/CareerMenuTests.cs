@@ -312,13 +312,16 @@ public class CareerMenuTests
 		Assert.True(God.usuari.hasRewardedItem(184));
 		CloseBoss();
 		Assert.Equal(6, tutorial.step);
+		// The footer's lock: no equipping until the ball is found.
+		Button equip = edit.buttonEquip.GetComponent<Button>();
+		Assert.False(equip.interactable);
 
 		MatchPlay.Press(edit.gameObject, "Tab" + (int)UIPlayerEdit.PlayerEditableItem.Ball);
 		Assert.Equal(7, tutorial.step);
 		for (int i = 0; i < 10 && tutorial.step == 7; i++)
 			MatchPlay.Press(edit.gameObject, "ArrowRight");
 		Assert.Equal(8, tutorial.step);
-		Assert.True(edit.buttonEquip.activeSelf);
+		Assert.True(edit.buttonEquip.activeSelf && equip.interactable);
 
 		MatchPlay.Press(edit.gameObject, "ButtonEquip");
 		Assert.Equal(9, tutorial.step);
@@ -395,23 +398,45 @@ public class CareerMenuTests
 		Assert.Equal("1", home.uiLeaderboard.textSilver.text);
 		Assert.Equal("0", home.uiLeaderboard.textGold.text);
 
-		// The back key closes an open popup and does nothing else; a second later it presses Back.
-		// Only the leaderboard is on screen: every screen shown answers the key.
-		foreach (BaseUI screen in Object.FindObjectsOfType<BaseUI>())
-			screen.gameObject.SetActive(false);
-		home.uiLeaderboard.gameObject.SetActive(true);
-		bool backPressed = false;
-		Button back = new GameObject("ButtonBack").AddComponent<Button>();
-		back.onClick.AddListener(() => backPressed = true);
+		// The back key closes an open popup and does nothing else; a second later it presses the
+		// Back of the screen on view: the team goes back to the career screen.
+		OnScreen(home.uiTeamManager);
 		UIGenericPopup.Instance.ShowGeneric("title", "text", true, null);
 		Host.SetKeyDown(KeyCode.Escape);
 		Host.Frame(1);
 		Assert.False(UIGenericPopup.Instance.IsVisible());
-		Assert.False(backPressed);
+		Assert.Equal(EHomeSrcreen.HS_LEADERBOARD, home.currentStateEnum);
+		PressBack();
+		Assert.Equal(EHomeSrcreen.HS_ARCADE, home.currentStateEnum);
+
+		// The player edit goes back to the team, the player select to the map, and the map to the
+		// menu, whose camera crosses back.
+		OnScreen(home.uiPlayerEdit);
+		PressBack();
+		Assert.Equal(EHomeSrcreen.HS_TEAMMANAGER, home.currentStateEnum);
+		OnScreen(home.uiPlayerSelect);
+		PressBack();
+		Assert.Equal(EHomeSrcreen.HS_GLORY, home.currentStateEnum);
+		OnScreen(home.uiGlory);
+		PressBack();
+		Host.Frame(1);
+		Assert.True(Object.FindObjectOfType<CameraMainController>().animator.GetCurrentAnimatorStateInfo(0).IsName("cam_main_arcade_transition_reverse"));
+	}
+
+	// The body's clips show one screen at a time: only this one answers the back key.
+	static void OnScreen(BaseUI shown)
+	{
+		foreach (BaseUI screen in Object.FindObjectsOfType<BaseUI>())
+			screen.gameObject.SetActive(false);
+		shown.gameObject.SetActive(true);
+	}
+
+	// The back key, a second after the last press.
+	static void PressBack()
+	{
 		Host.Frame(31);
 		Host.SetKeyDown(KeyCode.Escape);
 		Host.Frame(1);
-		Assert.True(backPressed);
 	}
 
 	// ---- friend picker ----

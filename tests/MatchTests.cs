@@ -276,7 +276,13 @@ public class MatchTests
 			World.Boot();
 			God.usuari.GoodRouletteBalls = 0;
 			God.store.awardCurrency(true, StoreValues.PURCHASE_GOLD_ROULETTE.val - God.usuari.HardCurrency);
-			Game game = Scenes.SceneLoteria();
+			// The daily missions' wheel button opens the wheel.
+			Scenes.Register();
+			UIHome home = MenuTests.OpenMainMenu();
+			MatchPlay.Press(home.uiMissions.gameObject, "ButtonWheel");
+			Host.Frame(1);
+			Assert.Equal("scene_loteria", Application.loadedLevelName);
+			Game game = Game.Instance;
 			Host.Frame(1);
 			Ruleta ruleta = UnityEngine.Object.FindObjectOfType<Ruleta>();
 			PlayerStateController p = game.Team1[0];
