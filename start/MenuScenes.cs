@@ -300,11 +300,11 @@ public static partial class Scenes
 		tutorial.prefabMano = HandPrefab();
 		tutorial.buttonLegendary = UiAdd<Button>(go, "ButtonLegendary");
 		tutorial.buttonBack = UiAdd<Button>(go, "ButtonBackTeam");
-		tutorial.player1 = team.playerUIButton[0];
-		tutorial.player2 = team.playerUIButton[1];
-		tutorial.player3 = team.playerUIButton[2];
-		tutorial.player4 = team.playerUIButton[3];
-		tutorial.player5 = team.playerUIButton[4];
+		tutorial.player1 = team.playerUIButton[2];
+		tutorial.player2 = team.playerUIButton[3];
+		tutorial.player3 = team.playerUIButton[1];
+		tutorial.player4 = team.playerUIButton[4];
+		tutorial.player5 = team.playerUIButton[0];
 		team.tutorial = tutorial;
 		return team;
 	}
