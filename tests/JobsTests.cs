@@ -582,8 +582,58 @@ public class JobsTests
 			UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
 				.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf).OnButtonClick();
 			home.uiPlayerSelect.OnButtonPlay();
-			WinTutorialMission("game_3p");
+			home = WinTutorialMission("game_3p");
 			Assert.Equal(Tutorial.ETutorialState.T_FASE4_ITEM, God.gameStates.loadUser().tutorialState);
+
+			// The item: from the map back to the career screen, to the team, where only the user's
+			// own player shows, with the hand; his edit opens on the ball given, put on.
+			EventsUI clips = home.animBody.GetComponent<EventsUI>();
+			home.uiGlory.gameObject.SetActive(true);
+			clips.UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_6", "nombre", string.Empty), CoachSpeaks());
+			UnityEngine.Object.FindObjectOfType<CameraMainController>().CrossFadeMain();
+			Host.Frame(2);
+			clips.UpdateDataBody(EHomeSrcreen.HS_ARCADE);
+			home.uiArcade.tutorial.buttonTeam.onClick.Invoke();
+			clips.UpdateDataBody(EHomeSrcreen.HS_TEAMMANAGER);
+			GameObject[] slots = home.uiTeamManager.playerUIButton;
+			Assert.Equal(new[] { true, false, false, false, false }, slots.Select(s => s.activeSelf));
+			Assert.NotNull(slots[0].transform.Find("Mano(Clone)"));
+			MatchPlay.Press(slots[0], "ButtonPlayerEdit");
+			home.uiPlayerEdit.gameObject.SetActive(true);
+			clips.UpdateDataBody(EHomeSrcreen.HS_PLAYER_EDIT);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_7", "nombre", string.Empty), CoachSpeaks());
+			TutorialPlayerEdit editTutorial = home.uiPlayerEdit.tutorial;
+			editTutorial.buttons[(int)UIPlayerEdit.PlayerEditableItem.Ball].onClick.Invoke();
+			for (int i = 0; i < 10 && tutorial.step == 7; i++)
+				editTutorial.buttonArrowRight.onClick.Invoke();
+			MatchPlay.Press(home.uiPlayerEdit.gameObject, "ButtonEquip");
+			Assert.Equal(184, God.usuari.userTeam.players[0].avatar.ball);
+			clips.UpdateDataBody(EHomeSrcreen.HS_TEAMMANAGER);
+			home.uiTeamManager.tutorial.buttonBack.onClick.Invoke();
+			clips.UpdateDataBody(EHomeSrcreen.HS_ARCADE);
+			Assert.Equal(Tutorial.ETutorialState.T_FASE5, God.gameStates.loadUser().tutorialState);
+
+			// Mission 4 won leads on to the boss, who speaks on the player select.
+			home = PlayTutorialMission(home, "tutorial_8");
+			home.uiPlayerSelect.OnButtonPlay();
+			home = WinTutorialMission("game_singleplayer_vs");
+			Assert.Equal(Tutorial.ETutorialState.T_FASE6_BOSS, tutorial.status);
+			home = PlayTutorialMission(home, "tutorial_9");
+			Assert.Equal(LocaleManager.getLiteral("1_5_inicio", "nombre", string.Empty), CoachSpeaks());
+			home.uiPlayerSelect.OnButtonPlay();
+
+			// The boss match waits, frozen, for the coach's line; then both players play, and the
+			// win leads on to the new member, saved.
+			MatchPlay.Until(() => Application.loadedLevelName == "game_oneonone", 30);
+			MatchPlay.Until(() => tutorial.step == 6, 300);
+			Assert.True(tutorial.freeze);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_boss_match", "nombre", string.Empty), CoachSpeaks());
+			Assert.Equal(48, tutorial.step);
+			Assert.False(tutorial.freeze);
+			WinBossMatch(Game.Instance).OnButtonContinue();
+			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
+			Assert.Equal(Tutorial.ETutorialState.T_FASE7_NEW_MEMBER, God.gameStates.loadUser().tutorialState);
 			log.AssertNoErrors();
 		}
 	}
@@ -598,6 +648,53 @@ public class JobsTests
 		UIHome home = World.MenuIntro();
 		Host.Frame(6);
 		return home;
+	}
+
+	// To the map, where the coach speaks, and on the level the hand points at to its player
+	// select.
+	static UIHome PlayTutorialMission(UIHome home, string coach)
+	{
+		MainArcadeController.goToArcade = true;
+		Host.Frame(6);
+		home.uiGlory.gameObject.SetActive(true);
+		home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+		Assert.Equal(LocaleManager.getLiteral(coach, "nombre", string.Empty), CoachSpeaks());
+		UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
+			.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf).OnButtonClick();
+		home.uiPlayerSelect.gameObject.SetActive(true);
+		return home;
+	}
+
+	// The 1v1 played to its end panel: every shot of the user's goes in, every one of the
+	// computer's misses. The replay of each basket stops the clock for a while.
+	static UIMissionComplete WinBossMatch(Game game)
+	{
+		PlayerStateController user = game.Team1[0];
+		PlayerStateController boss = game.Team2[0];
+		GameObject panel = game.uiGame.missionComplete.gameObject;
+		for (int frame = 0; frame < 300 * 30 && !panel.activeSelf; frame++)
+		{
+			if (user.currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING && user.CurrentBall != null && game.timeLeft > 2f)
+			{
+				// The controls answer a moment after the dribble starts.
+				Host.Frame(20);
+				Ball b = MatchPlay.Shoot(user, waiting: EPlayerState.PS_TEAM_IDLE_BOUNCING);
+				Host.Frame(15);
+				MatchPlay.Score(game, b);
+				MatchPlay.Hit(b, "floor");
+			}
+			else if (boss.currentStateEnum == EPlayerState.PS_SHOOTING && boss.CurrentBall != null)
+			{
+				Ball b = boss.CurrentBall;
+				boss.OnAnimationEventRelaseBall();
+				Host.Frame(15);
+				MatchPlay.Hit(b, "floor");
+			}
+			else
+				Host.Frame(1);
+		}
+		Assert.True(panel.activeSelf);
+		return game.uiGame.missionComplete;
 	}
 
 	[Fact]
