@@ -549,8 +549,8 @@ public class JobsTests
 			Assert.True(camera.canShoot);
 			Assert.False(camera.canSwipe || camera.canSwipeLeft || camera.canSwipeRight);
 
-			// To the map: the glory screen comes in, and its animation event refreshes it.
-			MainArcadeController.goToArcade = true;
+			// Play, to the map: the glory screen comes in, and its animation event refreshes it.
+			home.uiArcade.tutorial.buttonPlay.onClick.Invoke();
 			Host.Frame(6);
 			home.uiGlory.gameObject.SetActive(true);
 			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
@@ -564,13 +564,10 @@ public class JobsTests
 			Assert.Equal(2, tutorial.step);
 			Assert.NotNull(home.uiGlory.transform.Find("Mano(Clone)"));
 			Assert.False(home.uiGlory.tutorial.buttonArrowLeft.interactable || home.uiGlory.tutorial.buttonArrowRight.interactable);
-			Assert.False(MainArcadeController.goToArcade);
 
 			// The level: the player select, where the coach speaks, the gear is locked and a hand
 			// points at Play.
-			LevelArcadeController level = UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
-				.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf);
-			level.OnButtonClick();
+			TapTheOpenLevel();
 			Assert.Same(God.arcadeData[0].Matches[0], home.uiPlayerSelect.match);
 			Assert.Equal(3, tutorial.step);
 			home.uiPlayerSelect.gameObject.SetActive(true);
@@ -580,7 +577,7 @@ public class JobsTests
 			Assert.False(selectTutorial.itemA1.interactable || selectTutorial.itemB1.interactable || selectTutorial.itemC3.interactable);
 			Assert.NotNull(selectTutorial.rectPlay.Find("Mano(Clone)"));
 
-			home.uiPlayerSelect.OnButtonPlay();
+			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 			Assert.Equal(5, tutorial.step);
 			Assert.Equal(Tutorial.ETutorialState.T_START_MENU, tutorial.status);
 			Assert.Same(God.arcadeData[0].Matches[0], God.matchToPlay);
@@ -592,23 +589,69 @@ public class JobsTests
 			home.uiGlory.gameObject.SetActive(true);
 			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_3", "nombre", string.Empty), CoachSpeaks());
-			LevelArcadeController second = UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
-				.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf);
-			second.OnButtonClick();
+			TapTheOpenLevel();
 			Assert.Same(God.arcadeData[0].Matches[1], home.uiPlayerSelect.match);
 			Assert.Equal(Tutorial.ETutorialState.T_FASE2_ARCADE, tutorial.status);
 
 			// Missions 2 and 3 won lead on to the item stage.
-			home.uiPlayerSelect.OnButtonPlay();
+			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 			home = WinTutorialMission("game_singleplayer");
 			Assert.Equal(Tutorial.ETutorialState.T_FASE3, tutorial.status);
 			home.uiGlory.gameObject.SetActive(true);
 			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
-			UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
-				.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf).OnButtonClick();
-			home.uiPlayerSelect.OnButtonPlay();
-			WinTutorialMission("game_3p");
+			TapTheOpenLevel();
+			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
+			home = WinTutorialMission("game_3p");
 			Assert.Equal(Tutorial.ETutorialState.T_FASE4_ITEM, God.gameStates.loadUser().tutorialState);
+
+			// The item: from the map back to the career screen, to the team, where only the user's
+			// own player shows, with the hand; his edit opens on the ball given, put on.
+			EventsUI clips = home.animBody.GetComponent<EventsUI>();
+			home.uiGlory.gameObject.SetActive(true);
+			clips.UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_6", "nombre", string.Empty), CoachSpeaks());
+			MatchPlay.Press(home.uiGlory.gameObject, "ButtonBack");
+			Host.Frame(2);
+			clips.UpdateDataBody(EHomeSrcreen.HS_ARCADE);
+			home.uiArcade.tutorial.buttonTeam.onClick.Invoke();
+			GameObject[] slots = home.uiTeamManager.playerUIButton;
+			Assert.Equal(new[] { true, false, false, false, false }, slots.Select(s => s.activeSelf));
+			Assert.NotNull(slots[0].transform.Find("Mano(Clone)"));
+			MatchPlay.Press(slots[0], "ButtonPlayerEdit");
+			home.uiPlayerEdit.gameObject.SetActive(true);
+			clips.UpdateDataBody(EHomeSrcreen.HS_PLAYER_EDIT);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_7", "nombre", string.Empty), CoachSpeaks());
+			TutorialPlayerEdit editTutorial = home.uiPlayerEdit.tutorial;
+			editTutorial.buttons[(int)UIPlayerEdit.PlayerEditableItem.Ball].onClick.Invoke();
+			for (int i = 0; i < 10 && tutorial.step == 7; i++)
+				editTutorial.buttonArrowRight.onClick.Invoke();
+			MatchPlay.Press(home.uiPlayerEdit.gameObject, "ButtonEquip");
+			Assert.Equal(184, God.usuari.userTeam.players[0].avatar.ball);
+			MatchPlay.Press(home.uiPlayerEdit.gameObject, "ButtonBack");
+			home.uiTeamManager.tutorial.buttonBack.onClick.Invoke();
+			Assert.Equal(Tutorial.ETutorialState.T_FASE5, God.gameStates.loadUser().tutorialState);
+
+			// Mission 4 won leads on to the boss, who speaks on the player select.
+			home.uiArcade.tutorial.buttonPlay.onClick.Invoke();
+			home = PlayTutorialMission(home, "tutorial_8");
+			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
+			home = WinTutorialMission("game_singleplayer_vs");
+			Assert.Equal(Tutorial.ETutorialState.T_FASE6_BOSS, tutorial.status);
+			home = PlayTutorialMission(home, "tutorial_9");
+			Assert.Equal(LocaleManager.getLiteral("1_5_inicio", "nombre", string.Empty), CoachSpeaks());
+			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
+
+			// The boss match waits, frozen, for the coach's line; then both players play, and the
+			// win leads on to the new member, saved.
+			MatchPlay.Until(() => Application.loadedLevelName == "game_oneonone", 30);
+			MatchPlay.Until(() => tutorial.step == 6, 300);
+			Assert.True(tutorial.freeze);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_boss_match", "nombre", string.Empty), CoachSpeaks());
+			Assert.Equal(48, tutorial.step);
+			Assert.False(tutorial.freeze);
+			MatchPlay.Press(WinBossMatch(Game.Instance).gameObject, "ButtonContinue");
+			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
+			Assert.Equal(Tutorial.ETutorialState.T_FASE7_NEW_MEMBER, God.gameStates.loadUser().tutorialState);
 			log.AssertNoErrors();
 		}
 	}
@@ -618,11 +661,64 @@ public class JobsTests
 	{
 		MatchPlay.Until(() => Application.loadedLevelName == scene, 30);
 		Host.Frame(1);
-		PlayToTheEnd(Game.Instance, 99).OnButtonContinue();
+		MatchPlay.Press(PlayToTheEnd(Game.Instance, 99).gameObject, "ButtonContinue");
 		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
 		UIHome home = World.MenuIntro();
 		Host.Frame(6);
 		return home;
+	}
+
+	// The map coming in (from the career screen's Play, or back from a match), where the coach
+	// speaks, and on the level the hand points at to its player select.
+	static UIHome PlayTutorialMission(UIHome home, string coach)
+	{
+		Host.Frame(6);
+		home.uiGlory.gameObject.SetActive(true);
+		home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+		Assert.Equal(LocaleManager.getLiteral(coach, "nombre", string.Empty), CoachSpeaks());
+		TapTheOpenLevel();
+		home.uiPlayerSelect.gameObject.SetActive(true);
+		return home;
+	}
+
+	// The level the map's hand points at, tapped.
+	static void TapTheOpenLevel()
+	{
+		UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
+			.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf)
+			.GetComponent<Button>().onClick.Invoke();
+	}
+
+	// The 1v1 played to its end panel: every shot of the user's goes in, every one of the
+	// computer's misses. The replay of each basket stops the clock for a while.
+	static UIMissionComplete WinBossMatch(Game game)
+	{
+		PlayerStateController user = game.Team1[0];
+		PlayerStateController boss = game.Team2[0];
+		GameObject panel = game.uiGame.missionComplete.gameObject;
+		for (int frame = 0; frame < 300 * 30 && !panel.activeSelf; frame++)
+		{
+			if (user.currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING && user.CurrentBall != null && game.timeLeft > 2f)
+			{
+				// The controls answer a moment after the dribble starts.
+				Host.Frame(20);
+				Ball b = MatchPlay.Shoot(user, waiting: EPlayerState.PS_TEAM_IDLE_BOUNCING);
+				Host.Frame(15);
+				MatchPlay.Score(game, b);
+				MatchPlay.Hit(b, "floor");
+			}
+			else if (boss.currentStateEnum == EPlayerState.PS_SHOOTING && boss.CurrentBall != null)
+			{
+				Ball b = boss.CurrentBall;
+				boss.OnAnimationEventRelaseBall();
+				Host.Frame(15);
+				MatchPlay.Hit(b, "floor");
+			}
+			else
+				Host.Frame(1);
+		}
+		Assert.True(panel.activeSelf);
+		return game.uiGame.missionComplete;
 	}
 
 	[Fact]
@@ -631,7 +727,7 @@ public class JobsTests
 		using (MatchLog log = new MatchLog())
 		{
 			UIHome home = MainMenu(false);
-			MainArcadeController.goToArcade = true;
+			home.uiArcade.tutorial.buttonPlay.onClick.Invoke();
 			Host.Frame(6);
 			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
 			UIBoss boss = UIGenericPopup.Instance.boss;
