@@ -279,6 +279,7 @@ public class MatchTests
 			// The daily missions' wheel button opens the wheel.
 			Scenes.Register();
 			UIHome home = MenuTests.OpenMainMenu();
+			World.RunUntil(() => PlayerPrefs.HasKey("missionsID")); // the menu's daily data is in
 			MatchPlay.Press(home.uiMissions.gameObject, "ButtonWheel");
 			Host.Frame(1);
 			Assert.Equal("scene_loteria", Application.loadedLevelName);

@@ -17,7 +17,8 @@ static class World
 	{
 		Host.Scenes["Empty"] = () => { };
 		Application.LoadLevel("Empty");
-		Host.Frame(1);
+		// A scene the last test's loading screen had let go of still comes in within these frames.
+		Host.Frame(3);
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			if (t != null && t.parent == null)
 				UnityEngine.Object.Destroy(t.gameObject);
