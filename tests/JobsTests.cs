@@ -684,9 +684,7 @@ public class JobsTests
 	// The level the map's hand points at, tapped.
 	static void TapTheOpenLevel()
 	{
-		UnityEngine.Object.FindObjectsOfType<LevelArcadeController>()
-			.Single(n => n.gameObject.activeInHierarchy && n.transform.Find("Enabled").gameObject.activeSelf)
-			.GetComponent<Button>().onClick.Invoke();
+		Assert.Single(CareerMenuTests.Nodes("Enabled")).GetComponent<Button>().onClick.Invoke();
 	}
 
 	// The 1v1 played to its end panel: every shot of the user's goes in, every one of the
