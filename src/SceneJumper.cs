@@ -200,6 +200,14 @@ public class SceneJumper {
 			m_after = 1;
 			God.instance.GetPlayerCurrentWorldAndMission(ref w_actual, ref m_after);
 
+			// A first win over the boss of world w_previous + 1 opens the team slot after it.
+			if (m_previous == 5 && w_previous < 4 && (w_actual != w_previous || m_after != m_previous)
+			    && God.usuari.userTeam.teamLevel < w_previous + 2){
+				God.usuari.userTeam.teamLevel = w_previous + 2;
+				showPopupNewPlayer = true;
+				God.gameStates.saveUser();
+			}
+
 			God.gameStates.saveArcade();
 		}
 	}

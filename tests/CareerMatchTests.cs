@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -106,5 +107,25 @@ public class CareerMatchTests
 		Assert.Same(fifth, game.match);
 		Assert.Equal(AvatarEdit.MODEL.BOSS2, fifth.MatchData.EnemyPlayer.avatar.model);
 		Assert.Equal("BOSS2", game.Team2[0].customizer.Model.name);
+
+		// The first win over the second boss opens the third team slot; Continue tells of the new
+		// player, and his yes opens the team with three slots bought.
+		MatchPlay.Press(JobsTests.WinBossMatch(game).gameObject, "ButtonContinue");
+		Assert.Equal(3, God.gameStates.loadUser().userTeam.teamLevel);
+		UIGenericPopupBox popup = UIGenericPopup.Instance.popupGeneric;
+		Assert.Equal(LocaleManager.getLiteral("new_player_available"), popup.textTitle.text);
+		MatchPlay.Press(popup.gameObject, "ButtonOk");
+		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 15);
+		home = World.MenuIntro();
+		Host.Frame(10);
+		Assert.Equal(3, home.animBody.GetInteger("Screen"));
+		GameObject[] slots = home.uiTeamManager.playerUIButton;
+		Assert.Equal(new[] { true, true, false, false }, slots.Skip(1).Select(s => s.transform.Find("Block").gameObject.activeSelf));
+
+		// A replay of a beaten boss opens nothing.
+		game = MatchPlay.Start(fifth);
+		MatchPlay.Press(JobsTests.WinBossMatch(game).gameObject, "ButtonContinue");
+		Assert.Equal(3, God.gameStates.loadUser().userTeam.teamLevel);
+		Assert.False(popup.gameObject.activeSelf);
 	}
 }

@@ -652,6 +652,7 @@ public class JobsTests
 			MatchPlay.Press(WinBossMatch(Game.Instance).gameObject, "ButtonContinue");
 			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
 			Assert.Equal(Tutorial.ETutorialState.T_FASE7_NEW_MEMBER, God.gameStates.loadUser().tutorialState);
+			Assert.Equal(2, God.gameStates.loadUser().userTeam.teamLevel);
 			log.AssertNoErrors();
 		}
 	}
@@ -689,7 +690,7 @@ public class JobsTests
 
 	// The 1v1 played to its end panel: every shot of the user's goes in, every one of the
 	// computer's misses. The replay of each basket stops the clock for a while.
-	static UIMissionComplete WinBossMatch(Game game)
+	internal static UIMissionComplete WinBossMatch(Game game)
 	{
 		PlayerStateController user = game.Team1[0];
 		PlayerStateController boss = game.Team2[0];
