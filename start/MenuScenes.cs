@@ -77,7 +77,8 @@ public static partial class Scenes
 		home.uiSocial = BuildSocial(home.animBody.gameObject);
 		BuildAlertAchievement(root);
 
-		// The career screens, each hidden until shown.
+		// The career screens, each hidden until shown, as the screens above are: the career screen
+		// is the one shown.
 		GameObject body = home.animBody.gameObject;
 		home.uiGlory = BuildGlory(body);
 		home.uiPlayerSelect = BuildPlayerSelect(body);
@@ -283,13 +284,16 @@ public static partial class Scenes
 		tutorial.buttonTeam = UiScreenButton(go, "ButtonTeam", arcade.buttonTeam, EHomeSrcreen.HS_TEAMMANAGER);
 		UiScreenButton(go, "ButtonMailbox", arcade.buttonMailbox, EHomeSrcreen.HS_MAILBOX);
 		UiScreenButton(go, "ButtonShop", arcade.buttonShop, EHomeSrcreen.HS_SHOP);
+		UiScreenButton(go, "ButtonMissions", arcade.buttonMissions, EHomeSrcreen.HS_DAILYMISSIONS);
+		UiScreenButton(go, "ButtonAchievements", arcade.buttonAchievements, EHomeSrcreen.HS_ACHIEVEMENTS);
+		UiScreenButton(go, "ButtonOptions", arcade.buttonOptions, EHomeSrcreen.HS_OPTIONS);
 		arcade.tutorial = tutorial;
 		return arcade;
 	}
 
 	static UISocial BuildSocial(GameObject parent)
 	{
-		UISocial social = UiAdd<UISocial>(parent, "Social");
+		UISocial social = UiScreen<UISocial>(parent, "Social");
 		social.content = UiChild(social.gameObject, "Content");
 		GameObject box = UiPrefab("BoxSocial");
 		UIMCSocial entry = box.AddComponent<UIMCSocial>();
@@ -297,6 +301,7 @@ public static partial class Scenes
 		entry.image = UiAdd<Image>(box, "Image");
 		UiButton(box, "ButtonLife", entry.SendLife);
 		social.boxSocial = box;
+		UiScreenButton(social.gameObject, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		return social;
 	}
 
@@ -311,7 +316,7 @@ public static partial class Scenes
 
 	static UITeamManager BuildTeamManager(GameObject parent, Animator animBody)
 	{
-		UITeamManager team = UiAdd<UITeamManager>(parent, "TeamManager");
+		UITeamManager team = UiScreen<UITeamManager>(parent, "TeamManager");
 		GameObject go = team.gameObject;
 		team.animBody = animBody;
 		team.myTeam = UiChild(go, "MyTeam");
@@ -331,7 +336,19 @@ public static partial class Scenes
 			UiAdd<Button>(slot, "Block"); // opens the draft (BuildPlayerDraft)
 			UiAdd<Button>(slot, "Delete").onClick.AddListener(() => team.deletePlayer(n));
 			foreach (string edit in new string[] { "ButtonPlayerEdit", "ButtonPlayerEditEmpty", "ButtonPlayerEditDos", "ButtonPlayerEditEmptyDos" })
-				UiAdd<Button>(slot, edit).onClick.AddListener(() => team.editPlayer(n));
+			{
+				Button button = UiAdd<Button>(slot, edit);
+				button.onClick.AddListener(() => team.editPlayer(n));
+				// A member's edit opens the player edit; an empty or locked slot's stays on the team.
+				if (!edit.Contains("Empty"))
+					button.onClick.AddListener(() => ShowScreen(UIHome.Instance, EHomeSrcreen.HS_PLAYER_EDIT));
+				// Load leaves slot 0, the user's own player, as built: only its member's edit.
+				if (i == 0 && edit.Contains("Empty"))
+					button.gameObject.SetActive(false);
+			}
+			if (i == 0)
+				foreach (string hidden in new string[] { "Block", "Delete" })
+					slot.transform.Find(hidden).gameObject.SetActive(false);
 			team.playerUIButton[i] = slot;
 		}
 
@@ -350,7 +367,7 @@ public static partial class Scenes
 
 	static UIPlayerDraft BuildPlayerDraft(GameObject parent, UITeamManager team)
 	{
-		UIPlayerDraft draft = UiAdd<UIPlayerDraft>(parent, "PlayerDraft");
+		UIPlayerDraft draft = UiScreen<UIPlayerDraft>(parent, "PlayerDraft");
 		GameObject go = draft.gameObject;
 		draft.teamManager = team.gameObject;
 		draft.myTeam = team.myTeam;
@@ -372,8 +389,13 @@ public static partial class Scenes
 		TutorialDraft tutorial = go.AddComponent<TutorialDraft>();
 		tutorial.prefabMano = HandPrefab();
 		tutorial.rectBack = UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_TEAMMANAGER).GetComponent<RectTransform>();
+		// Block opens the draft in the team's place.
 		foreach (GameObject slot in team.playerUIButton)
-			slot.transform.Find("Block").GetComponent<Button>().onClick.AddListener(draft.showPossibleBuys);
+		{
+			Button block = slot.transform.Find("Block").GetComponent<Button>();
+			block.onClick.AddListener(() => { team.gameObject.SetActive(false); go.SetActive(true); });
+			block.onClick.AddListener(draft.showPossibleBuys);
+		}
 		tutorial.buttonBuy1 = UiAdd<Button>(go, "ButtonBuyBronze");
 		tutorial.buttonBuy1.onClick.AddListener(draft.buyBronzePlayer);
 		tutorial.buttonBuy2 = UiAdd<Button>(go, "ButtonBuySilver");
@@ -386,7 +408,7 @@ public static partial class Scenes
 
 	static UIShop BuildShop(GameObject parent)
 	{
-		UIShop shop = UiAdd<UIShop>(parent, "Shop");
+		UIShop shop = UiScreen<UIShop>(parent, "Shop");
 		GameObject go = shop.gameObject;
 		shop.powerups_you_have = new Text[6];
 		shop.powerups_cost = new Text[6];
@@ -420,12 +442,13 @@ public static partial class Scenes
 		}
 		shop.buttonViewVideo = UiAdd<Button>(go, "ButtonViewVideo");
 		shop.buttonViewVideo.onClick.AddListener(shop.ViewVideo);
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		return shop;
 	}
 
 	static UiMissions BuildMissions(GameObject parent, GameObject footerParent)
 	{
-		UiMissions missions = UiAdd<UiMissions>(parent, "DailyMissions");
+		UiMissions missions = UiScreen<UiMissions>(parent, "DailyMissions");
 		GameObject go = missions.gameObject;
 		missions.pantallaActiva = UiChild(go, "PantallaActiva");
 		missions.connectToFace = UiChild(go, "ConnectToFace");
@@ -452,7 +475,7 @@ public static partial class Scenes
 		UiButton(missions.connectToFace, "ButtonFacebook", missions.OnButtonFB);
 		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 
-		UIFooMissions footer = UiAdd<UIFooMissions>(footerParent, "FooterMissions");
+		UIFooMissions footer = UiScreen<UIFooMissions>(footerParent, "FooterMissions");
 		footer.alertIcon = UiChild(footer.gameObject, "Alert");
 		missions.footer = footer;
 
@@ -465,7 +488,7 @@ public static partial class Scenes
 
 	static UIAchievements BuildAchievements(GameObject parent)
 	{
-		UIAchievements achievements = UiAdd<UIAchievements>(parent, "Achievements");
+		UIAchievements achievements = UiScreen<UIAchievements>(parent, "Achievements");
 		GameObject go = achievements.gameObject;
 		achievements.content = UiChild(go, "Content");
 		achievements.buttonGoogle = UiButton(go, "ButtonGoogle", achievements.OnGoogleAchievements);
@@ -480,12 +503,13 @@ public static partial class Scenes
 		entry.okay = UiChild(box, "Okay");
 		entry.reward = UiChild(box, "Reward");
 		achievements.boxAchievement = box;
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		return achievements;
 	}
 
 	static UIMailbox BuildMailbox(GameObject parent, GameObject footerParent)
 	{
-		UIMailbox mail = UiAdd<UIMailbox>(parent, "Mailbox");
+		UIMailbox mail = UiScreen<UIMailbox>(parent, "Mailbox");
 		GameObject go = mail.gameObject;
 		mail.content = UiChild(go, "Content");
 		GameObject counter = UiChild(footerParent, "MailCounter");
@@ -503,6 +527,7 @@ public static partial class Scenes
 		entry.rewardImg = UiAdd<Image>(box, "RewardImg");
 		entry.buttonPlay = UiButton(box, "ButtonPlay", entry.OnAccept);
 		entry.boxLife = UiChild(box, "BoxLife");
+		UiButton(entry.boxLife, "ButtonAccept", entry.OnAccept);
 		entry.boxAccept = UiChild(box, "BoxAccept");
 		entry.buttonResend = UiButton(box, "ButtonResend", entry.OnResend);
 		UiButton(box, "ButtonCancel", entry.OnCancell);
@@ -514,12 +539,13 @@ public static partial class Scenes
 		entry.iconPlayer = Resources.Load<Sprite>("Icons/playerBronze");
 		entry.iconLife = Resources.Load<Sprite>("Icons/life");
 		mail.boxMail = box;
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		return mail;
 	}
 
 	static UIEvents BuildEvents(GameObject parent)
 	{
-		UIEvents events = UiAdd<UIEvents>(parent, "Events");
+		UIEvents events = UiScreen<UIEvents>(parent, "Events");
 		GameObject go = events.gameObject;
 		events.eventTitle = UiText(go, "EventTitle");
 		events.remainingTime = UiText(go, "RemainingTime");
@@ -545,6 +571,7 @@ public static partial class Scenes
 		events.scoreTitle = UiText(ranking, "ScoreTitle");
 		events.play = UiAdd<Button>(events.eventActive, "ButtonPlay");
 		events.play.onClick.AddListener(events.goToMatch);
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		return events;
 	}
 
@@ -565,7 +592,7 @@ public static partial class Scenes
 
 	static UIMultiplayer BuildMultiplayer(GameObject parent)
 	{
-		UIMultiplayer multi = UiAdd<UIMultiplayer>(parent, "Multiplayer");
+		UIMultiplayer multi = UiScreen<UIMultiplayer>(parent, "Multiplayer");
 		GameObject go = multi.gameObject;
 		multi.tutorial = go.AddComponent<TutorialMultiplayer>();
 		multi.boxList = UiChild(go, "BoxList");
@@ -605,12 +632,13 @@ public static partial class Scenes
 		entry.friend = UiAdd<Image>(box, "Friend");
 		entry.friend.gameObject.AddComponent<Button>().onClick.AddListener(entry.OnButtonFriend);
 		multi.boxLog = box;
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		return multi;
 	}
 
 	static UIOptions BuildOptions(GameObject parent)
 	{
-		UIOptions options = UiAdd<UIOptions>(parent, "Options");
+		UIOptions options = UiScreen<UIOptions>(parent, "Options");
 		GameObject go = options.gameObject;
 		// Start blanks the 4th, 7th and 8th Text under the screen: the labels of the buttons it
 		// hides.
@@ -630,15 +658,17 @@ public static partial class Scenes
 		UiButton(go, "ButtonPromoCode", options.promoCodeButtonClick);
 		options.sound_toggle = UiAdd<Toggle>(go, "ToggleSound");
 		options.sound_toggle.onValueChanged.AddListener(options.toggleSoundChange);
-		// Of each pair, the one shown is the one on: the high quality and right hand toggles.
-		options.graphics_toggle = UiToggle(go, "ToggleQuality", true, options.toggleQualityChange);
-		options.graphics_toggleOff = UiToggle(go, "ToggleQualityOff", false, options.toggleQualityChange);
-		options.goToggleHandOn = UiToggle(go, "ToggleHandOn", true, options.ToggleHandChange).gameObject;
-		options.gotoggleHandOff = UiToggle(go, "ToggleHandOff", false, options.ToggleHandChange).gameObject;
+		Toggle[] quality = UiTogglePair(go, "ToggleQuality", "ToggleQualityOff", God.GetQualitySettings() == 1, options.toggleQualityChange);
+		options.graphics_toggle = quality[0];
+		options.graphics_toggleOff = quality[1];
+		Toggle[] hand = UiTogglePair(go, "ToggleHandOn", "ToggleHandOff", PlayerPrefs.GetInt("hand_isleft", 1) == 1, options.ToggleHandChange);
+		options.goToggleHandOn = hand[0].gameObject;
+		options.gotoggleHandOff = hand[1].gameObject;
 		options.sound_checkmark = UiAdd<Image>(go, "SoundCheckmark");
 		options.toggle_background = new Sprite[0];
 		options.checkmark_positions = new float[0];
 		options.buttonRestore_iOS = UiButton(go, "ButtonRestore", options.OnRestore_iOS);
+		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE);
 		return options;
 	}
 
@@ -945,16 +975,44 @@ public static partial class Scenes
 		return button.gameObject;
 	}
 
-	// A button that opens another screen of the menu: its script's tracker, if any, then the screen
-	// change its clip would end with, straight to the body's EventsUI.
+	// A button that opens another screen of the menu: its script's tracker, if any, then what its
+	// clip would do (ShowScreen).
 	static Button UiScreenButton(GameObject screen, string name, UnityEngine.Events.UnityAction tracker, EHomeSrcreen target)
 	{
 		Button button = UiAdd<Button>(screen, name);
 		if (tracker != null)
 			button.onClick.AddListener(tracker);
-		EventsUI events = screen.transform.parent.GetComponent<EventsUI>();
-		button.onClick.AddListener(() => events.UpdateDataBody(target));
+		button.onClick.AddListener(() => ShowScreen(UIHome.Instance, target));
 		return button;
+	}
+
+	// The body's screen each screen change shows.
+	static readonly System.Collections.Generic.Dictionary<EHomeSrcreen, string> screenNames = new System.Collections.Generic.Dictionary<EHomeSrcreen, string>
+	{
+		{ EHomeSrcreen.HS_ARCADE, "Arcade" }, { EHomeSrcreen.HS_GLORY, "Glory" }, { EHomeSrcreen.HS_TEAMMANAGER, "TeamManager" },
+		{ EHomeSrcreen.HS_PLAYER_EDIT, "PlayerEdit" }, { EHomeSrcreen.HS_SHOP, "Shop" }, { EHomeSrcreen.HS_DAILYMISSIONS, "DailyMissions" },
+		{ EHomeSrcreen.HS_ACHIEVEMENTS, "Achievements" }, { EHomeSrcreen.HS_MAILBOX, "Mailbox" }, { EHomeSrcreen.HS_GLOBAL_EVENTS, "Events" },
+		{ EHomeSrcreen.HS_MULTIPLAYER, "Multiplayer" }, { EHomeSrcreen.HS_OPTIONS, "Options" },
+	};
+
+	// What a screen change's clip does: the body shows only the screen it opens, the daily missions
+	// with their footer; the team comes in as CameraMainController's route brings it (Screen 3, then
+	// showMyTeam) and the career screen is the root (Screen 0); the clip's last event tells the body's
+	// EventsUI.
+	static void ShowScreen(UIHome home, EHomeSrcreen target)
+	{
+		foreach (Transform screen in home.animBody.transform)
+			screen.gameObject.SetActive(screen.name == screenNames[target]);
+		home.uiMissions.footer.gameObject.SetActive(target == EHomeSrcreen.HS_DAILYMISSIONS);
+		if (target == EHomeSrcreen.HS_TEAMMANAGER || target == EHomeSrcreen.HS_ARCADE)
+		{
+			int screen = target == EHomeSrcreen.HS_TEAMMANAGER ? 3 : 0;
+			home.animBody.SetInteger("Screen", screen);
+			home.animFooter.SetInteger("Screen", screen);
+		}
+		if (target == EHomeSrcreen.HS_TEAMMANAGER)
+			home.uiTeamManager.showMyTeam();
+		home.animBody.GetComponent<EventsUI>().UpdateDataBody(target);
 	}
 
 	static Toggle UiToggle(GameObject parent, string name, bool isOn, UnityEngine.Events.UnityAction<bool> handler)
@@ -963,6 +1021,26 @@ public static partial class Scenes
 		toggle.isOn = isOn;
 		toggle.onValueChanged.AddListener(handler);
 		return toggle;
+	}
+
+	// A pair of toggles UpdateData shows one of, by the saved value: both carry that value, so a tap
+	// on the one shown always sends the other, and the hidden one follows.
+	static Toggle[] UiTogglePair(GameObject parent, string on, string off, bool value, UnityEngine.Events.UnityAction<bool> handler)
+	{
+		Toggle[] pair = { UiAdd<Toggle>(parent, on), UiAdd<Toggle>(parent, off) };
+		for (int i = 0; i < 2; i++)
+		{
+			Toggle toggle = pair[i], other = pair[1 - i];
+			toggle.isOn = value;
+			toggle.onValueChanged.AddListener(isOn =>
+			{
+				if (!toggle.gameObject.activeSelf)
+					return;
+				other.isOn = isOn;
+				handler(isOn);
+			});
+		}
+		return pair;
 	}
 
 	static Button UiFind(Component screen, string path)

@@ -119,8 +119,10 @@ public class CareerMatchTests
 		home = World.MenuIntro();
 		Host.Frame(10);
 		Assert.Equal(3, home.animBody.GetInteger("Screen"));
+		World.ShowScreen(home, home.uiTeamManager, EHomeSrcreen.HS_TEAMMANAGER);
+		Host.Frame(10);
 		GameObject[] slots = home.uiTeamManager.playerUIButton;
-		Assert.Equal(new[] { true, true, false, false }, slots.Skip(1).Select(s => s.transform.Find("Block").gameObject.activeSelf));
+		Assert.Equal(new[] { false, true, true, false, false }, slots.Select(s => s.transform.Find("Block").gameObject.activeSelf));
 
 		// A replay of a beaten boss opens nothing.
 		game = MatchPlay.Start(fifth);

@@ -224,6 +224,15 @@ public class CareerMenuTests
 
 	// ---- player edit ----
 
+	// The career screen's Team, then the edit of the user's own player.
+	static void OpenTheEditOfTheUsersPlayer(UIHome home)
+	{
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
+		Host.Frame(8);
+		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/ButtonPlayerEdit");
+		Assert.Equal(new[] { "PlayerEdit" }, World.Shown(home));
+	}
+
 	[Fact]
 	public void PlayerEditBuysAndEquipsAnItem()
 	{
@@ -234,7 +243,7 @@ public class CareerMenuTests
 		player.level = 5;
 		God.store.awardCurrency(false, 500);
 
-		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/ButtonPlayerEdit");
+		OpenTheEditOfTheUsersPlayer(home);
 		// The edit shows the player's experience bar, with its paid rank-up.
 		Assert.Equal("5", edit.xp.levelCurrent.text);
 		MatchPlay.Press(edit.xp.gameObject, "ButtonRankUp");
@@ -268,7 +277,7 @@ public class CareerMenuTests
 		int shoes = player.avatar.shoes;
 		God.store.awardCurrency(false, 100);
 
-		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/ButtonPlayerEdit");
+		OpenTheEditOfTheUsersPlayer(home);
 		MatchPlay.Press(edit.gameObject, "Tab" + (int)UIPlayerEdit.PlayerEditableItem.Shoes);
 		MatchPlay.Press(edit.gameObject, "ArrowRight");
 		// Short of soft coins: the conversion popup.
@@ -304,9 +313,7 @@ public class CareerMenuTests
 		tutorial.status = Tutorial.ETutorialState.T_FASE4_ITEM;
 		tutorial.step = 4;
 
-		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/ButtonPlayerEdit");
-		edit.gameObject.SetActive(true);
-		home.SetCurrentScreen(EHomeSrcreen.HS_PLAYER_EDIT);
+		OpenTheEditOfTheUsersPlayer(home);
 		// The ball to equip is given, and the coach speaks.
 		Assert.Equal(5, tutorial.step);
 		Assert.True(God.usuari.hasRewardedItem(184));
@@ -400,35 +407,80 @@ public class CareerMenuTests
 
 		// The back key closes an open popup and does nothing else; a second later it presses the
 		// Back of the screen on view: the team goes back to the career screen.
-		OnScreen(home.uiTeamManager);
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
 		UIGenericPopup.Instance.ShowGeneric("title", "text", true, null);
 		Host.SetKeyDown(KeyCode.Escape);
 		Host.Frame(1);
 		Assert.False(UIGenericPopup.Instance.IsVisible());
-		Assert.Equal(EHomeSrcreen.HS_LEADERBOARD, home.currentStateEnum);
+		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
 		PressBack();
 		Assert.Equal(EHomeSrcreen.HS_ARCADE, home.currentStateEnum);
+		Assert.Equal(new[] { "Arcade" }, World.Shown(home));
 
-		// The player edit goes back to the team, the player select to the map, and the map to the
-		// menu, whose camera crosses back.
-		OnScreen(home.uiPlayerEdit);
+		// The player edit goes back to the team, shown again with its slots set.
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
+		Host.Frame(8);
+		GameObject[] slots = home.uiTeamManager.playerUIButton;
+		MatchPlay.Press(slots[0], "ButtonPlayerEdit");
+		Assert.Equal(new[] { "PlayerEdit" }, World.Shown(home));
 		PressBack();
 		Assert.Equal(EHomeSrcreen.HS_TEAMMANAGER, home.currentStateEnum);
-		OnScreen(home.uiPlayerSelect);
+		Host.Frame(8);
+		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
+		Assert.True(home.uiTeamManager.myTeam.activeSelf);
+		Assert.True(slots[1].transform.Find("ButtonPlayerEditEmpty").gameObject.activeSelf);
+		Assert.False(slots[1].transform.Find("Block").gameObject.activeSelf);
+
+		// The player select goes back to the map, and the map to the menu, whose camera crosses back.
+		PressBack();
+		God.instance.tutorial.SkipAll();
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonPlay");
+		Host.Frame(5);
+		World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
+		Assert.Single(Nodes("Enabled")).GetComponent<Button>().onClick.Invoke();
+		World.ShowScreen(home, home.uiPlayerSelect, EHomeSrcreen.HS_PLAYER_SELECT);
 		PressBack();
 		Assert.Equal(EHomeSrcreen.HS_GLORY, home.currentStateEnum);
-		OnScreen(home.uiGlory);
+		Assert.Equal(new[] { "Glory" }, World.Shown(home));
 		PressBack();
 		Host.Frame(1);
 		Assert.True(Object.FindObjectOfType<CameraMainController>().animator.GetCurrentAnimatorStateInfo(0).IsName("cam_main_arcade_transition_reverse"));
 	}
 
-	// The body's clips show one screen at a time: only this one answers the back key.
-	static void OnScreen(BaseUI shown)
+	[Fact]
+	public void EachScreenOfTheCareerScreenIsShownAloneAndGoesBackByItsBackOrTheBackKey()
 	{
-		foreach (BaseUI screen in Object.FindObjectsOfType<BaseUI>())
-			screen.gameObject.SetActive(false);
-		shown.gameObject.SetActive(true);
+		World.Boot();
+		God.instance.tutorial.SkipAll();
+		UIHome home = MenuTests.OpenMainMenu();
+		GameObject footer = home.uiMissions.footer.gameObject;
+		Assert.Equal(new[] { "Arcade" }, World.Shown(home));
+		Assert.False(footer.activeSelf);
+		// The career screen's buttons; the events, multiplayer and friends screens have none shown.
+		var screens = new (string button, string screen, EHomeSrcreen name)[] {
+			("ButtonMissions", "DailyMissions", EHomeSrcreen.HS_DAILYMISSIONS), ("ButtonAchievements", "Achievements", EHomeSrcreen.HS_ACHIEVEMENTS),
+			("ButtonOptions", "Options", EHomeSrcreen.HS_OPTIONS), ("ButtonShop", "Shop", EHomeSrcreen.HS_SHOP),
+			("ButtonMailbox", "Mailbox", EHomeSrcreen.HS_MAILBOX), (null, "Events", EHomeSrcreen.HS_GLOBAL_EVENTS),
+			(null, "Multiplayer", EHomeSrcreen.HS_MULTIPLAYER), (null, "Social", EHomeSrcreen.HS_SOCIAL) };
+		foreach (var s in screens)
+			foreach (bool key in new[] { false, true })
+			{
+				BaseUI screen = home.animBody.transform.Find(s.screen).GetComponent<BaseUI>();
+				if (s.button != null)
+					MatchPlay.Press(home.uiArcade.gameObject, s.button);
+				else
+					World.ShowScreen(home, screen, s.name);
+				Assert.Equal(s.name, home.currentStateEnum);
+				Assert.Equal(new[] { s.screen }, World.Shown(home));
+				Assert.Equal(s.name == EHomeSrcreen.HS_DAILYMISSIONS, footer.activeSelf);
+				if (key)
+					PressBack();
+				else
+					MatchPlay.Press(screen.gameObject, "ButtonBack");
+				Assert.Equal(EHomeSrcreen.HS_ARCADE, home.currentStateEnum);
+				Assert.Equal(new[] { "Arcade" }, World.Shown(home));
+				Assert.False(footer.activeSelf);
+			}
 	}
 
 	// The back key, a second after the last press.
@@ -457,8 +509,8 @@ public class CareerMenuTests
 
 		UIHome home = MenuTests.OpenMainMenu();
 		UIMultiplayer multi = home.uiMultiplayer;
-
-		multi.buttonForFun.GetComponent<Button>().onClick.Invoke();
+		World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
+		MatchPlay.Press(multi.gameObject, "ButtonForFun");
 		UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;
 		Assert.True(picker.gameObject.activeSelf);
 		UIMCFriendsPopupEntry[] rows = picker.content.GetComponentsInChildren<UIMCFriendsPopupEntry>();

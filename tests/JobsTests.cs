@@ -309,6 +309,7 @@ public class JobsTests
 			Assert.Equal(xp + ev.expForMatch, player.experience);
 			Assert.False(CameraMainController.vullAanarAEvento);
 			Assert.True(Playing(UIHome.Instance.animBody, "EventsRightIn"));
+			World.ShowScreen(UIHome.Instance, UIHome.Instance.uiEvents, EHomeSrcreen.HS_GLOBAL_EVENTS);
 
 			// A second match of 9 baskets; after a new start the events screen shows the event's
 			// total score on the server, its first tier reached, and the rank.
@@ -324,13 +325,14 @@ public class JobsTests
 			Application.LoadLevel("main_menu");
 			World.RunUntil(() => God.eventsData != null);
 			UIEvents events = UIHome.Instance.uiEvents;
-			events.UpdateData();
+			World.ShowScreen(UIHome.Instance, events, EHomeSrcreen.HS_GLOBAL_EVENTS);
 			World.RunUntil(() => events.rankNumber.text == "1");
 			Assert.Equal("21", events.scoreTitle.text);
 			Assert.True(events.reward1.transform.Find("Tick/Icon").gameObject.activeSelf);
 			Assert.False(events.reward2.transform.Find("Tick/Icon").gameObject.activeSelf);
 			AsPlayer("rival", "fb-rival", cb => ServerData.sendEventScore(God.eventsData.getRealId(), "30", cb));
-			events.UpdateData();
+			MatchPlay.Press(events.gameObject, "ButtonBack");
+			World.ShowScreen(UIHome.Instance, events, EHomeSrcreen.HS_GLOBAL_EVENTS);
 			World.RunUntil(() => events.rankNumber.text == "2");
 			GameServer.Server.RunEvent(null);
 			log.AssertNoErrors();
@@ -356,7 +358,7 @@ public class JobsTests
 			MatchPlay.Server(cb => ServerData.sendMultiChallenge("3", "0", "7", "30", "10", cb));
 
 			UIMultiplayer multi = home.uiMultiplayer;
-			multi.UpdateData();
+			World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
 			UIMCMultiplayerEntry[] rows = null;
 			World.RunUntil(() => (rows = multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true)).Length == 3);
 			UIMCMultiplayerEntry fromAna = rows.Single(r => r.name.text == "fb-ana");
@@ -435,7 +437,7 @@ public class JobsTests
 			God.mensajes[1].sender = new ProfileData { NamePlayer = "Bob", FacebookID = "fb-bob" };
 			God.usuari.Lifes = 3;
 
-			home.uiMail.UpdateData();
+			MatchPlay.Press(home.uiArcade.gameObject, "ButtonMailbox");
 			Host.Frame(1);
 			UIMCMailEntry[] entries = home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true);
 			UIMCMailEntry ask = entries.Single(e => e.name.text == "Ana");
@@ -445,7 +447,7 @@ public class JobsTests
 
 			// Answering the ask sends a life through Facebook and takes one too; so does sending one
 			// back for a life received.
-			ask.buttonPlay.GetComponent<Button>().onClick.Invoke();
+			MatchPlay.Press(ask.boxLife, "ButtonAccept");
 			Assert.Equal(4, God.usuari.Lifes);
 			Assert.Equal("4", home.uiHeader.textLifes.text);
 			life.buttonResend.GetComponent<Button>().onClick.Invoke();
@@ -475,7 +477,8 @@ public class JobsTests
 			AsPlayer("save-ana", "fb-ana", ServerData.getDailyData);
 			AsPlayer("save-bob", "fb-bob", ServerData.getDailyData);
 			FB.AnswerLoggedIn("fb-me", "fb-ana", "fb-bob", "fb-zoe");
-			UnityEngine.Object.FindObjectOfType<UIOptions>().fb_button.onClick.Invoke();
+			MatchPlay.Press(UIHome.Instance.uiArcade.gameObject, "ButtonOptions");
+			MatchPlay.Press(UIHome.Instance.animBody.gameObject, "Options/ButtonFacebook");
 			World.RunUntil(() => God.userFriends != null);
 			string[] friends = { "fb-ana", "fb-bob" };
 			Assert.Equal(friends, God.userFriends.Keys);
@@ -491,8 +494,8 @@ public class JobsTests
 			UIHome home = World.MenuIntro();
 			World.RunUntil(() => ServerData.isCloudConnected());
 
-			home.SetCurrentScreen(EHomeSrcreen.HS_SOCIAL);
 			UISocial social = home.uiSocial;
+			World.ShowScreen(home, social, EHomeSrcreen.HS_SOCIAL);
 			Host.Frame(1);
 
 			UIMCSocial[] rows = social.content.GetComponentsInChildren<UIMCSocial>();
@@ -503,13 +506,13 @@ public class JobsTests
 			rows[0].SendLife();
 
 			// The friends popup, to pick a friend for a match for fun, offers both.
-			home.uiMultiplayer.UpdateData();
+			World.ShowScreen(home, home.uiMultiplayer, EHomeSrcreen.HS_MULTIPLAYER);
 			home.uiMultiplayer.buttonForFun.GetComponent<Button>().onClick.Invoke();
 			UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;
 			Assert.Equal(friends, picker.content.GetComponentsInChildren<UIMCFriendsPopupEntry>().Select(r => r.name.text));
 
 			// Shown again, the list is rebuilt, not doubled.
-			home.SetCurrentScreen(EHomeSrcreen.HS_SOCIAL);
+			World.ShowScreen(home, social, EHomeSrcreen.HS_SOCIAL);
 			Host.Frame(1);
 			Assert.Equal(2, social.content.GetComponentsInChildren<UIMCSocial>().Length);
 
@@ -552,8 +555,7 @@ public class JobsTests
 			// Play, to the map: the glory screen comes in, and its animation event refreshes it.
 			home.uiArcade.tutorial.buttonPlay.onClick.Invoke();
 			Host.Frame(6);
-			home.uiGlory.gameObject.SetActive(true);
-			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 
 			// The coach speaks twice; then a hand points at the first level, the arrows locked.
 			Assert.Equal(1, tutorial.step);
@@ -570,7 +572,7 @@ public class JobsTests
 			TapTheOpenLevel();
 			Assert.Same(God.arcadeData[0].Matches[0], home.uiPlayerSelect.match);
 			Assert.Equal(3, tutorial.step);
-			home.uiPlayerSelect.gameObject.SetActive(true);
+			World.ShowScreen(home, home.uiPlayerSelect, null);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_2", "nombre", string.Empty), CoachSpeaks());
 			Assert.Equal(4, tutorial.step);
 			TutorialPlayerSelectBody selectTutorial = home.uiPlayerSelect.tutorialPlayerSelect;
@@ -586,8 +588,7 @@ public class JobsTests
 			// line and mission 2 opens with the tutorial still on.
 			home = WinTutorialMission("game_singleplayer");
 			Assert.Equal(Tutorial.ETutorialState.T_FASE2_ARCADE, God.gameStates.loadUser().tutorialState);
-			home.uiGlory.gameObject.SetActive(true);
-			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_3", "nombre", string.Empty), CoachSpeaks());
 			TapTheOpenLevel();
 			Assert.Same(God.arcadeData[0].Matches[1], home.uiPlayerSelect.match);
@@ -597,8 +598,7 @@ public class JobsTests
 			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 			home = WinTutorialMission("game_singleplayer");
 			Assert.Equal(Tutorial.ETutorialState.T_FASE3, tutorial.status);
-			home.uiGlory.gameObject.SetActive(true);
-			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			TapTheOpenLevel();
 			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 			home = WinTutorialMission("game_3p");
@@ -606,20 +606,16 @@ public class JobsTests
 
 			// The item: from the map back to the career screen, to the team, where only the user's
 			// own player shows, with the hand; his edit opens on the ball given, put on.
-			EventsUI clips = home.animBody.GetComponent<EventsUI>();
-			home.uiGlory.gameObject.SetActive(true);
-			clips.UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_6", "nombre", string.Empty), CoachSpeaks());
 			MatchPlay.Press(home.uiGlory.gameObject, "ButtonBack");
 			Host.Frame(2);
-			clips.UpdateDataBody(EHomeSrcreen.HS_ARCADE);
+			World.ShowScreen(home, home.uiArcade, EHomeSrcreen.HS_ARCADE);
 			home.uiArcade.tutorial.buttonTeam.onClick.Invoke();
 			GameObject[] slots = home.uiTeamManager.playerUIButton;
 			Assert.Equal(new[] { true, false, false, false, false }, slots.Select(s => s.activeSelf));
 			Assert.NotNull(slots[0].transform.Find("Mano(Clone)"));
 			MatchPlay.Press(slots[0], "ButtonPlayerEdit");
-			home.uiPlayerEdit.gameObject.SetActive(true);
-			clips.UpdateDataBody(EHomeSrcreen.HS_PLAYER_EDIT);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_7", "nombre", string.Empty), CoachSpeaks());
 			TutorialPlayerEdit editTutorial = home.uiPlayerEdit.tutorial;
 			editTutorial.buttons[(int)UIPlayerEdit.PlayerEditableItem.Ball].onClick.Invoke();
@@ -653,6 +649,43 @@ public class JobsTests
 			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 60);
 			Assert.Equal(Tutorial.ETutorialState.T_FASE7_NEW_MEMBER, God.gameStates.loadUser().tutorialState);
 			Assert.Equal(2, God.gameStates.loadUser().userTeam.teamLevel);
+
+			// The new member: on the map the coach speaks, a second apart, then a hand points at
+			// Back; on the team only the slot the boss opened shows, with the hand under its Block.
+			home = World.MenuIntro();
+			Host.Frame(6);
+			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
+			Host.Frame(35);
+			Assert.Equal(LocaleManager.getLiteral("1_5_final_win", "nombre", string.Empty), CoachSpeaks());
+			Host.Frame(35);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_11", "nombre", string.Empty), CoachSpeaks());
+			MatchPlay.Press(home.uiGlory.gameObject, "ButtonBack");
+			Host.Frame(2);
+			World.ShowScreen(home, home.uiArcade, EHomeSrcreen.HS_ARCADE);
+			MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
+			Host.Frame(8);
+			slots = home.uiTeamManager.playerUIButton;
+			Assert.Equal(new[] { false, true, false, false, false }, slots.Select(s => s.activeSelf));
+			Assert.NotNull(slots[1].transform.Find("Block/Mano(Clone)"));
+
+			// The draft in the team's place; the bronze player bought (what the missions paid varies
+			// from run to run, so his price is given), and the draft's Back: the coach's last line
+			// ends the tutorial, and the new member's slot is his, with his edit and delete.
+			God.store.awardCurrency(false, StoreValues.PURCHASE_PLAYER[0].val);
+			MatchPlay.Press(slots[1], "Block");
+			UIPlayerDraft draft = home.animBody.GetComponentInChildren<UIPlayerDraft>();
+			Host.Frame(8);
+			MatchPlay.Press(draft.gameObject, "ButtonBuyBronze");
+			Assert.Equal(7, tutorial.step);
+			MatchPlay.Press(draft.gameObject, "ButtonBack");
+			Host.Frame(8);
+			Assert.Equal(LocaleManager.getLiteral("tutorial_13", "nombre", string.Empty), CoachSpeaks());
+			Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.gameStates.loadUser().tutorialState);
+			string[] buttons = { "Block", "Delete", "ButtonPlayerEdit", "ButtonPlayerEditEmpty" };
+			Assert.Equal(new[] { false, true, true, false }, buttons.Select(b => slots[1].transform.Find(b).gameObject.activeSelf));
+			MatchPlay.Press(slots[1], "ButtonPlayerEdit");
+			Assert.Equal(new[] { "PlayerEdit" }, World.Shown(home));
+			Assert.Equal(God.usuari.userTeam.players[1].name, home.uiPlayerEdit.inputName.text);
 			log.AssertNoErrors();
 		}
 	}
@@ -674,11 +707,10 @@ public class JobsTests
 	static UIHome PlayTutorialMission(UIHome home, string coach)
 	{
 		Host.Frame(6);
-		home.uiGlory.gameObject.SetActive(true);
-		home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+		World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 		Assert.Equal(LocaleManager.getLiteral(coach, "nombre", string.Empty), CoachSpeaks());
 		TapTheOpenLevel();
-		home.uiPlayerSelect.gameObject.SetActive(true);
+		World.ShowScreen(home, home.uiPlayerSelect, null);
 		return home;
 	}
 
@@ -728,7 +760,7 @@ public class JobsTests
 			UIHome home = MainMenu(false);
 			home.uiArcade.tutorial.buttonPlay.onClick.Invoke();
 			Host.Frame(6);
-			home.animBody.GetComponent<EventsUI>().UpdateDataBody(EHomeSrcreen.HS_GLORY);
+			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			UIBoss boss = UIGenericPopup.Instance.boss;
 			Host.Frame(4);
 			Assert.True(boss.skipButton.gameObject.activeSelf);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -224,9 +225,28 @@ public class MenuTests
 	public void TheDraftSellsAPlayerIntoTheTeamAndTheTeamManagerDeletesOne()
 	{
 		UIHome home = OpenMainMenu();
-		UIPlayerDraft draft = UnityEngine.Object.FindObjectOfType<UIPlayerDraft>();
-		// The empty slot opens the draft.
-		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot2/Block");
+		UITeamManager team = home.uiTeamManager;
+		GameObject[] slots = team.playerUIButton;
+		// A new team: the user's own player, with his edit only, and four slots locked.
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
+		Host.Frame(8);
+		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
+		string[] buttons = { "Block", "Delete", "ButtonPlayerEdit", "ButtonPlayerEditEmpty" };
+		Assert.Equal(new[] { false, false, true, false }, buttons.Select(b => slots[0].transform.Find(b).gameObject.activeSelf));
+		for (int i = 1; i < 5; i++)
+			Assert.Equal(new[] { false, false, false, true }, buttons.Select(b => slots[i].transform.Find(b).gameObject.activeSelf));
+		MatchPlay.Press(slots[1], "ButtonPlayerEditEmpty");
+		Assert.Equal(LocaleManager.getLiteral("_player_slot_locked"), UIGenericPopup.Instance.popupGeneric.textTitle.text);
+		MatchPlay.Press(UIGenericPopup.Instance.popupGeneric.gameObject, "ButtonCancel");
+
+		// A second slot bought (as a boss win opens it): its Block opens the draft in the team's place.
+		God.usuari.userTeam.teamLevel = 2;
+		MatchPlay.Press(team.gameObject, "ButtonBack");
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
+		Host.Frame(8);
+		UIPlayerDraft draft = home.animBody.GetComponentInChildren<UIPlayerDraft>(true);
+		MatchPlay.Press(slots[1], "Block");
+		Assert.Equal(new[] { "PlayerDraft" }, World.Shown(home));
 		Assert.True(draft.possibleBuys.activeSelf);
 		Host.Frame(5);
 		Assert.Equal("600", draft.costBronzePlayer.text);
@@ -244,18 +264,21 @@ public class MenuTests
 		Assert.NotNull(God.gameStates.loadUser().userTeam.players[1]);
 		Host.Frame(5);
 
-		// Deleting asks first; the confirmed slot is freed and saved.
-		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot2/Delete");
+		// Back on the team, the new member has his edit and delete; deleting asks first, and the
+		// confirmed slot is freed and saved.
+		MatchPlay.Press(draft.gameObject, "ButtonBack");
+		Host.Frame(8);
+		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
+		Assert.Equal(new[] { false, true, true, false }, buttons.Select(b => slots[1].transform.Find(b).gameObject.activeSelf));
+		MatchPlay.Press(slots[1], "Delete");
 		UIGenericPopup popup = UIGenericPopup.Instance;
 		Assert.True(popup.popupDeletePlayer.gameObject.activeSelf);
 		MatchPlay.Press(popup.popupDeletePlayer.gameObject, "ButtonOk");
 		Assert.Null(God.usuari.userTeam.players[1]);
 		Assert.Null(God.gameStates.loadUser().userTeam.players[1]);
 		Assert.False(popup.IsVisible());
-
-		// The first player stays, even confirmed.
-		MatchPlay.Press(home.uiTeamManager.myTeam, "Slot1/Delete");
-		MatchPlay.Press(popup.popupDeletePlayer.gameObject, "ButtonOk");
+		// The first player, whose slot has no delete, stays even if the team is asked.
+		God.usuari.userTeam.deletePlayerByArrayPos(0);
 		Assert.NotNull(God.usuari.userTeam.players[0]);
 	}
 
@@ -267,10 +290,10 @@ public class MenuTests
 		God.usuari.userTeam.players[1] = new Player().createGoldPlayer();
 		God.store.awardCurrency(false, 1000);
 		God.store.awardCurrency(true, 10);
-		shop.UpdateData();
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonShop");
 		Assert.Equal(LocaleManager.formatNumber(500), shop.powerups_cost[0].text);
 
-		shop.PurchasePowerupButton(0);
+		MatchPlay.Press(shop.gameObject, "Powerup1/ButtonBuy");
 		Assert.Equal(2, God.usuari.powerupLevels[(int)EPowerType.P_PRECISION]);
 		Assert.Equal(500, God.usuari.SoftCurrency);
 		foreach (Player p in new[] { God.usuari.userTeam.players[0], God.usuari.userTeam.players[1] })
@@ -280,21 +303,22 @@ public class MenuTests
 		Assert.Equal(LocaleManager.formatNumber(2000), shop.powerups_cost[0].text);
 
 		int precision = God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity;
-		shop.PurchaseItemButton(1);
+		MatchPlay.Press(shop.gameObject, "Consumable2/ButtonBuy");
 		Assert.Equal(precision + 1, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_PRECISION].Quantity);
 		Assert.Equal(6, God.usuari.HardCurrency);
 
 		// No video is ready from the ad platforms here: the button is off, and nothing is paid.
 		Scenes.AdVideos();
 		Host.Frame(1);
-		shop.UpdateData();
+		MatchPlay.Press(shop.gameObject, "ButtonBack");
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonShop");
 		Assert.False(shop.buttonViewVideo.interactable);
-		shop.ViewVideo();
+		MatchPlay.Press(shop.gameObject, "ButtonViewVideo");
 		Assert.Equal(6, God.usuari.HardCurrency);
 
 		// An extra life slot is sold through billing, which answers unpaid here.
 		int slots = God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity;
-		shop.PurchaseItemButton(4);
+		MatchPlay.Press(shop.gameObject, "Consumable5/ButtonBuy");
 		Host.Frame(2);
 		Assert.Equal(slots, God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity);
 		Assert.Equal(6, God.usuari.HardCurrency);
@@ -310,8 +334,9 @@ public class MenuTests
 		mission.currentValue = mission.valueToComplete;
 		int balls = God.usuari.GoodRouletteBalls + God.usuari.BadRouletteBalls;
 
-		home.uiMissions.claimReward(i);
-		home.uiMissions.claimReward(i);
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonMissions");
+		MatchPlay.Press(home.uiMissions.gameObject, "BoxList/Mission" + (i + 1) + "/ButtonEnabled");
+		MatchPlay.Press(home.uiMissions.gameObject, "BoxList/Mission" + (i + 1) + "/ButtonEnabled");
 
 		Assert.Equal(balls + 1, God.usuari.GoodRouletteBalls + God.usuari.BadRouletteBalls);
 		Assert.True(mission.claimedReward);
@@ -330,7 +355,7 @@ public class MenuTests
 		God.logros.CobrarLogro(ids[1]);
 		int hard = God.usuari.HardCurrency;
 
-		home.uiAchievements.UpdateData();
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonAchievements");
 		Host.Frame(1);
 		UIMCAchievementEntry[] entries = home.uiAchievements.content.GetComponentsInChildren<UIMCAchievementEntry>(true);
 		Assert.Equal(God.logros.logros.Count, entries.Length);
@@ -341,8 +366,8 @@ public class MenuTests
 		Assert.True(paid.okay.activeSelf && !paid.button.activeSelf);
 		Assert.True(open.reward.activeSelf && !open.button.activeSelf && !open.okay.activeSelf);
 
-		done.OnAccept();
-		done.OnAccept();
+		MatchPlay.Press(done.gameObject, "Button");
+		MatchPlay.Press(done.gameObject, "Button");
 		Assert.Equal(hard + God.logros.logros[ids[0]].reward, God.usuari.HardCurrency);
 		Assert.True(done.okay.activeSelf && !done.button.activeSelf);
 		Assert.True(God.gameStates.loadUser().LogrosDone[ids[0]] == Logros.LOGRO_PAID);
@@ -357,23 +382,28 @@ public class MenuTests
 		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_SOFT + "0", "coins", 250);
 		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_ITEM + item.ItemID, "item", 1);
 		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_VIDA + "0", "life", 1);
+		GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_REGALO, Mensaje.REGALO_PLAYER + "1", "player", 1);
 		God.mensajes = Daily().mensajes;
 		God.usuari.Lifes = 3;
 		int soft = God.usuari.SoftCurrency;
 
-		home.uiMail.UpdateData();
+		// Each gift row's accept claims it.
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonMailbox");
 		Host.Frame(1);
-		UIMCMailEntry[] entries = home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true);
-		Assert.Equal(3, entries.Length);
-		Assert.Equal("3", home.uiMail.mailButtonCounters[0].transform.FindChild("Text").GetComponent<Text>().text);
+		UIMCMailEntry[] entries = home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>();
+		Assert.Equal(4, entries.Length);
+		Assert.Equal("4", home.uiMail.mailButtonCounters[0].transform.FindChild("Text").GetComponent<Text>().text);
 		foreach (UIMCMailEntry entry in entries)
-			entry.OnAccept();
+			MatchPlay.Press(entry.boxLife, "ButtonAccept");
 		Host.Frame(1);
 
 		Assert.Equal(soft + 250, God.usuari.SoftCurrency);
 		Assert.Equal(1, God.usuari.RewardedItems[item.ItemID]);
 		Assert.True(UIGenericPopup.Instance.itemRewarded.activeSelf);
 		Assert.Equal(4, God.usuari.Lifes);
+		// The player joins the second slot, which opens for him.
+		Assert.Equal(Player.playerRank.Bronze, God.usuari.userTeam.players[1].rank);
+		Assert.Equal(2, God.usuari.userTeam.teamLevel);
 		Assert.Empty(home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true));
 		World.RunUntil(() => God.mensajes.Count == 0);
 		Assert.Empty(Daily().mensajes);
@@ -383,21 +413,33 @@ public class MenuTests
 	[Fact]
 	public void OptionsSaveTheTogglesAndReportLoginsAndARefusedPromoCode()
 	{
-		OpenMainMenu();
-		UIOptions options = UnityEngine.Object.FindObjectOfType<UIOptions>();
-		// A tap turns each toggle off.
+		UIHome home = OpenMainMenu();
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonOptions");
+		UIOptions options = home.animBody.GetComponentInChildren<UIOptions>();
 		options.sound_toggle.isOn = false;
-		options.graphics_toggle.isOn = false;
-		options.goToggleHandOn.GetComponent<Toggle>().isOn = false;
-		options.UpdateData();
-		Assert.False(options.sound_toggle.isOn);
 		Assert.True(AudioListener.pause);
-		Assert.True(options.graphics_toggleOff.gameObject.activeSelf);
-		Assert.Equal(LocaleManager.getLiteral("_low_quality"), options.textQuality.text);
-		Assert.True(options.gotoggleHandOff.activeSelf);
-		Assert.Equal(LocaleManager.getLiteral("left_handed"), options.textHand.text);
 		options.sound_toggle.isOn = true;
 		Assert.False(AudioListener.pause);
+
+		// Quality starts low and the hand right; a tap on the toggle shown switches each, every
+		// time, the screen reopened between taps.
+		Toggle[] quality = { options.graphics_toggle, options.graphics_toggleOff };
+		Toggle[] hand = { options.goToggleHandOn.GetComponent<Toggle>(), options.gotoggleHandOff.GetComponent<Toggle>() };
+		for (int tap = 1; tap <= 4; tap++)
+		{
+			foreach (Toggle[] pair in new[] { quality, hand })
+			{
+				Toggle shown = Assert.Single(pair, t => t.gameObject.activeSelf);
+				shown.isOn = !shown.isOn;
+			}
+			bool odd = tap % 2 == 1;
+			Assert.Equal(odd ? 1 : 0, God.GetQualitySettings());
+			Assert.Equal(odd ? 0 : 1, PlayerPrefs.GetInt("hand_isleft", 1));
+			MatchPlay.Press(options.gameObject, "ButtonBack");
+			MatchPlay.Press(home.uiArcade.gameObject, "ButtonOptions");
+			Assert.Equal(LocaleManager.getLiteral(odd ? "_high_quality" : "_low_quality"), options.textQuality.text);
+			Assert.Equal(LocaleManager.getLiteral(odd ? "left_handed" : "right_handed"), options.textHand.text);
+		}
 
 		options.fb_button.onClick.Invoke();
 		Assert.Equal(LocaleManager.getLiteral("_fb_login"), options.fb_button_text.text);
@@ -422,7 +464,7 @@ public class MenuTests
 		World.RunUntil(() => God.eventsData != null);
 		UIEvents events = home.uiEvents;
 		events.rankNumber.text = string.Empty;
-		events.UpdateData();
+		World.ShowScreen(home, events, EHomeSrcreen.HS_GLOBAL_EVENTS);
 		Assert.True(events.eventActive.activeSelf);
 		Assert.Equal(LocaleManager.getLiteral(God.eventsData.EventName), events.eventTitle.text);
 		Assert.Equal(LocaleManager.formatNumber(God.eventsData.individualRanking[0]), events.progressBar.transform.FindChild("TextLvl1").GetComponent<Text>().text);
@@ -434,7 +476,7 @@ public class MenuTests
 		ServerData.newMatchFriend("friend-7", "3", "25", God.gameStates.GetAsString(new MatchData()), (data, success) => reply = data);
 		World.RunUntil(() => reply != null);
 		UIMultiplayer multi = home.uiMultiplayer;
-		multi.UpdateData();
+		World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
 		World.RunUntil(() => multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length == 1);
 		Assert.True(multi.boxList.activeSelf);
 		Assert.Equal("3", multi.content.GetComponentInChildren<UIMCMultiplayerEntry>().level.text);
@@ -476,13 +518,19 @@ public class MenuTests
 	[Fact]
 	public void ATutorialStageIsSavedAndEveryListenerFollowsIt()
 	{
-		OpenMainMenu();
+		UIHome home = OpenMainMenu();
 		Tutorial tutorial = God.instance.tutorial;
-		TutorialDraft draft = UnityEngine.Object.FindObjectOfType<TutorialDraft>();
-		Assert.Contains(draft, tutorial.lTutorials);
+		TutorialArcadeBody career = home.uiArcade.tutorial;
+		TutorialDraft draft = home.animBody.transform.Find("PlayerDraft").GetComponent<TutorialDraft>();
+		Assert.Contains(career, tutorial.lTutorials);
+		// A hidden screen's listener joins when it is first shown.
+		Assert.DoesNotContain(draft, tutorial.lTutorials);
 
 		tutorial.SetState(Tutorial.ETutorialState.T_FINISHED);
 		Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.gameStates.loadUser().tutorialState);
+		Assert.True(career.goAlert.activeSelf);
+		World.ShowScreen(home, draft.GetComponent<UIPlayerDraft>(), EHomeSrcreen.HS_UNKNOWN);
+		Assert.Contains(draft, tutorial.lTutorials);
 		Assert.True(draft.buttonBuy1.interactable && draft.buttonBuy3.interactable);
 
 		tutorial.step = 4;
@@ -490,6 +538,7 @@ public class MenuTests
 		Assert.Equal(0, tutorial.step);
 		Assert.Equal(Tutorial.ETutorialState.T_FASE3, God.usuari.tutorialState);
 		Assert.Equal(Tutorial.ETutorialState.T_FASE3, God.gameStates.loadUser().tutorialState);
+		Assert.False(career.goAlert.activeSelf);
 		Assert.False(draft.buttonBuy1.interactable || draft.buttonBuy3.interactable);
 	}
 

@@ -109,7 +109,7 @@ public class ServerTests
 
 		God.logros.CompletarLogro(id);
 		UIHome home = Scenes.MainMenu();
-		home.SetCurrentScreen(EHomeSrcreen.HS_ACHIEVEMENTS);
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonAchievements");
 		UIMCAchievementEntry entry = Array.Find(home.uiAchievements.content.GetComponentsInChildren<UIMCAchievementEntry>(), e => e.name.text == logro.title);
 		Assert.True(entry.button.activeSelf);
 

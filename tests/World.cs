@@ -75,6 +75,27 @@ static class World
 		return UIHome.Instance;
 	}
 
+	// The part of a clip src plays on the menu's body (or a way in the menu has no control for): the
+	// body shows only this screen, and the clip's last event, if it has one, names it.
+	public static void ShowScreen(UIHome home, BaseUI screen, EHomeSrcreen? name)
+	{
+		foreach (Transform s in home.animBody.transform)
+			s.gameObject.SetActive(s == screen.transform);
+		if (name != null)
+			home.animBody.GetComponent<EventsUI>().UpdateDataBody(name.Value);
+		Host.Frame(1);
+	}
+
+	// The body's screens now shown.
+	public static string[] Shown(UIHome home)
+	{
+		System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+		foreach (Transform s in home.animBody.transform)
+			if (s.gameObject.activeSelf)
+				shown.Add(s.name);
+		return shown.ToArray();
+	}
+
 	// Runs frames until the condition holds (server replies arrive on other threads).
 	public static void RunUntil(Func<bool> condition)
 	{
