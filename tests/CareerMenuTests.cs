@@ -454,6 +454,10 @@ public class CareerMenuTests
 		God.instance.tutorial.SkipAll();
 		UIHome home = MenuTests.OpenMainMenu();
 		GameObject footer = home.uiMissions.footer.gameObject;
+		// The key that goes back to the career screen does not also leave the game from there.
+		List<string> said = new List<string>();
+		Application.LogCallback listen = (text, stack, type) => said.Add(text);
+		Application.logMessageReceived += listen;
 		Assert.Equal(new[] { "Arcade" }, World.Shown(home));
 		Assert.False(footer.activeSelf);
 		// The career screen's buttons; the events, multiplayer and friends screens have none shown.
@@ -481,6 +485,8 @@ public class CareerMenuTests
 				Assert.Equal(new[] { "Arcade" }, World.Shown(home));
 				Assert.False(footer.activeSelf);
 			}
+		Application.logMessageReceived -= listen;
+		Assert.DoesNotContain("GG: exit", said);
 	}
 
 	// The back key, a second after the last press.

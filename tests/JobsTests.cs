@@ -351,13 +351,16 @@ public class JobsTests
 			God.usuari.Perfil.FacebookID = "fb-me";
 			MatchData career = God.arcadeData[0].Matches[0].MatchData;
 			string match = God.gameStates.GetAsString(career);
+			// Shown a first time, the screen fills twice (its Start and its clip's event).
+			UIMultiplayer multi = home.uiMultiplayer;
+			World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
+			MatchPlay.Press(multi.gameObject, "ButtonBack");
 
 			// Ana challenged the user; the user challenged Bob, and won a match for glory.
 			AsPlayer("save-ana", "fb-ana", cb => ServerData.newMatchFriend("fb-me", "4", "12", match, cb));
 			MatchPlay.Server(cb => ServerData.newMatchFriend("fb-bob", "3", "25", match, cb));
 			MatchPlay.Server(cb => ServerData.sendMultiChallenge("3", "0", "7", "30", "10", cb));
 
-			UIMultiplayer multi = home.uiMultiplayer;
 			World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
 			UIMCMultiplayerEntry[] rows = null;
 			World.RunUntil(() => (rows = multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true)).Length == 3);

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine: the player loop (messages, coroutines, Invoke timers, deferred destroys, scene loads).
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -478,11 +479,12 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, a behaviour enabled while the message goes round gets it from the next frame.
         static void RunMessage(string name)
         {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
+            foreach (MonoBehaviour mb in behaviours.Where(b => b.live && b.started).ToArray())
             {
-                if (mb.destroyed || !mb.live || !mb.started) continue;
+                if (mb.destroyed || !mb.live) continue;
                 MethodInfo m = FindMethod(mb.GetType(), name, 0);
                 if (m != null) Invoke(m, mb, null);
             }
