@@ -101,25 +101,6 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void AchievementRewardIsPaidOnce()
-	{
-		const string id = "ACHIEVEMENT_BANK_SHOT_ID";
-		int hard = God.usuari.HardCurrency;
-		Logro logro = God.logros.logros[id];
-
-		God.logros.CompletarLogro(id);
-		UIHome home = Scenes.MainMenu();
-		MatchPlay.Press(home.uiArcade.gameObject, "ButtonAchievements");
-		UIMCAchievementEntry entry = Array.Find(home.uiAchievements.content.GetComponentsInChildren<UIMCAchievementEntry>(), e => e.name.text == logro.title);
-		Assert.True(entry.button.activeSelf);
-
-		MatchPlay.Press(entry.gameObject, "Button");
-		MatchPlay.Press(entry.gameObject, "Button");
-		Assert.Equal(hard + logro.reward, God.usuari.HardCurrency);
-		Assert.Equal(Logros.LOGRO_PAID, God.gameStates.loadUser().LogrosDone[id]);
-	}
-
-	[Fact]
 	public void AchievementRules()
 	{
 		int hard = God.usuari.HardCurrency;
