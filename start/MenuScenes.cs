@@ -342,12 +342,10 @@ public static partial class Scenes
 				// A member's edit opens the player edit; an empty or locked slot's stays on the team.
 				if (!edit.Contains("Empty"))
 					button.onClick.AddListener(() => ShowScreen(UIHome.Instance, EHomeSrcreen.HS_PLAYER_EDIT));
-				// Load leaves slot 0, the user's own player, as built: only its member's edit.
-				if (i == 0 && edit.Contains("Empty"))
-					button.gameObject.SetActive(false);
 			}
+			// Load leaves slot 0, the user's own player, as built: only its member's edit.
 			if (i == 0)
-				foreach (string hidden in new string[] { "Block", "Delete" })
+				foreach (string hidden in new string[] { "Block", "Delete", "ButtonPlayerEditEmpty", "ButtonPlayerEditEmptyDos" })
 					slot.transform.Find(hidden).gameObject.SetActive(false);
 			team.playerUIButton[i] = slot;
 		}
@@ -1013,14 +1011,6 @@ public static partial class Scenes
 		if (target == EHomeSrcreen.HS_TEAMMANAGER)
 			home.uiTeamManager.showMyTeam();
 		home.animBody.GetComponent<EventsUI>().UpdateDataBody(target);
-	}
-
-	static Toggle UiToggle(GameObject parent, string name, bool isOn, UnityEngine.Events.UnityAction<bool> handler)
-	{
-		Toggle toggle = UiAdd<Toggle>(parent, name);
-		toggle.isOn = isOn;
-		toggle.onValueChanged.AddListener(handler);
-		return toggle;
 	}
 
 	// A pair of toggles UpdateData shows one of, by the saved value: both carry that value, so a tap
