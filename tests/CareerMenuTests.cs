@@ -428,8 +428,7 @@ public class CareerMenuTests
 		Host.Frame(8);
 		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
 		Assert.True(home.uiTeamManager.myTeam.activeSelf);
-		Assert.True(slots[1].transform.Find("ButtonPlayerEditEmpty").gameObject.activeSelf);
-		Assert.False(slots[1].transform.Find("Block").gameObject.activeSelf);
+		Assert.Equal(new[] { false, false, false, true }, World.SlotShows(slots[1]));
 
 		// The player select goes back to the map, and the map to the menu, whose camera crosses back.
 		PressBack();

@@ -684,8 +684,7 @@ public class JobsTests
 			Host.Frame(8);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_13", "nombre", string.Empty), CoachSpeaks());
 			Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.gameStates.loadUser().tutorialState);
-			string[] buttons = { "Block", "Delete", "ButtonPlayerEdit", "ButtonPlayerEditEmpty" };
-			Assert.Equal(new[] { false, true, true, false }, buttons.Select(b => slots[1].transform.Find(b).gameObject.activeSelf));
+			Assert.Equal(new[] { false, true, true, false }, World.SlotShows(slots[1]));
 			MatchPlay.Press(slots[1], "ButtonPlayerEdit");
 			Assert.Equal(new[] { "PlayerEdit" }, World.Shown(home));
 			Assert.Equal(God.usuari.userTeam.players[1].name, home.uiPlayerEdit.inputName.text);

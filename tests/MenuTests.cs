@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -231,10 +230,9 @@ public class MenuTests
 		MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
 		Host.Frame(8);
 		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
-		string[] buttons = { "Block", "Delete", "ButtonPlayerEdit", "ButtonPlayerEditEmpty" };
-		Assert.Equal(new[] { false, false, true, false }, buttons.Select(b => slots[0].transform.Find(b).gameObject.activeSelf));
+		Assert.Equal(new[] { false, false, true, false }, World.SlotShows(slots[0]));
 		for (int i = 1; i < 5; i++)
-			Assert.Equal(new[] { false, false, false, true }, buttons.Select(b => slots[i].transform.Find(b).gameObject.activeSelf));
+			Assert.Equal(new[] { false, false, false, true }, World.SlotShows(slots[i]));
 		MatchPlay.Press(slots[1], "ButtonPlayerEditEmpty");
 		Assert.Equal(LocaleManager.getLiteral("_player_slot_locked"), UIGenericPopup.Instance.popupGeneric.textTitle.text);
 		MatchPlay.Press(UIGenericPopup.Instance.popupGeneric.gameObject, "ButtonCancel");
@@ -269,7 +267,7 @@ public class MenuTests
 		MatchPlay.Press(draft.gameObject, "ButtonBack");
 		Host.Frame(8);
 		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
-		Assert.Equal(new[] { false, true, true, false }, buttons.Select(b => slots[1].transform.Find(b).gameObject.activeSelf));
+		Assert.Equal(new[] { false, true, true, false }, World.SlotShows(slots[1]));
 		MatchPlay.Press(slots[1], "Delete");
 		UIGenericPopup popup = UIGenericPopup.Instance;
 		Assert.True(popup.popupDeletePlayer.gameObject.activeSelf);
@@ -529,7 +527,7 @@ public class MenuTests
 		tutorial.SetState(Tutorial.ETutorialState.T_FINISHED);
 		Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.gameStates.loadUser().tutorialState);
 		Assert.True(career.goAlert.activeSelf);
-		World.ShowScreen(home, draft.GetComponent<UIPlayerDraft>(), EHomeSrcreen.HS_UNKNOWN);
+		World.ShowScreen(home, draft.GetComponent<UIPlayerDraft>(), null);
 		Assert.Contains(draft, tutorial.lTutorials);
 		Assert.True(draft.buttonBuy1.interactable && draft.buttonBuy3.interactable);
 

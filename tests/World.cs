@@ -86,6 +86,12 @@ static class World
 		Host.Frame(1);
 	}
 
+	// Which of a team slot's Block, Delete, Edit and empty Edit are shown.
+	public static bool[] SlotShows(GameObject slot)
+	{
+		return Array.ConvertAll(new[] { "Block", "Delete", "ButtonPlayerEdit", "ButtonPlayerEditEmpty" }, b => slot.transform.Find(b).gameObject.activeSelf);
+	}
+
 	// The body's screens now shown.
 	public static string[] Shown(UIHome home)
 	{
