@@ -56,8 +56,9 @@ public static partial class Scenes
 		root.SetActive(false);
 		UIHome home = root.AddComponent<UIHome>();
 		home.animBody = UiAdd<Animator>(root, "Body");
-		// The body's controller enters in "PreIntro" (its clips go on from there); the clips'
+		// The body's controller enters in "PreIntro" (BodyController goes on from there); the clips'
 		// events call the EventsUI beside it.
+		home.animBody.runtimeAnimatorController = BodyController(home);
 		home.animBody.Play("PreIntro");
 		home.animBody.gameObject.AddComponent<EventsUI>();
 		home.animFooter = UiAdd<Animator>(root, "Footer");
@@ -607,7 +608,12 @@ public static partial class Scenes
 		info.textGained = UiText(info.gameObject, "TextGained");
 		info.reward = UiChild(info.gameObject, "Reward");
 		info.rivalImage = UiAdd<Image>(info.gameObject, "RivalImage");
-		info.gameObject.AddComponent<Animator>();
+		// Its controller shows it on "PopupShow"; a tap hides it.
+		info.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
+		{
+			onSet = (popup, name) => { if (name == "PopupShow") popup.gameObject.SetActive(true); }
+		};
+		info.gameObject.AddComponent<Button>().onClick.AddListener(() => info.gameObject.SetActive(false));
 		info.gameObject.SetActive(false);
 		multi.popup = info.gameObject;
 
@@ -684,7 +690,7 @@ public static partial class Scenes
 		tutorial.prefabMano = HandPrefab();
 		tutorial.buttonArrowLeft = arrows.butArrowLeft = UiAdd<Button>(go, "ArrowLeft");
 		tutorial.buttonArrowRight = arrows.butArrowRight = UiAdd<Button>(go, "ArrowRight");
-		tutorial.rectBack = UiAdd<Button>(go, "ButtonBack").GetComponent<RectTransform>(); // to the menu (BuildArcade)
+		tutorial.rectBack = UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_ARCADE).GetComponent<RectTransform>(); // and the camera's way back (BuildArcade)
 		glory.tutorial = tutorial;
 		return glory;
 	}
@@ -712,7 +718,13 @@ public static partial class Scenes
 
 		UiButton(go, "ButtonNextPlayer", select.OnButtonNextPlayer);
 		UiButton(go, "ButtonPreviousPlayer", select.OnButtonPreviousPlayer);
-		UiScreenButton(go, "ButtonBack", null, EHomeSrcreen.HS_GLORY);
+		// Back goes where the player select was opened from, as the body's "Screen" tells: the
+		// multiplayer or events screen, else the map.
+		UiButton(go, "ButtonBack", () =>
+		{
+			int from = UIHome.Instance.animBody.GetInteger("Screen");
+			ShowScreen(UIHome.Instance, from == 1 || from == 2 ? screenNumbers[from] : EHomeSrcreen.HS_GLORY);
+		});
 		UiAdd<Button>(go, "ButtonItems");
 		GameObject boxItem = UiChild(go, "BoxItem");
 		TutorialBoxItem tutorialItem = boxItem.AddComponent<TutorialBoxItem>();
@@ -850,15 +862,16 @@ public static partial class Scenes
 				{
 					GameObject node = UiChild(road.gameObject, "Level" + (i + 1));
 					node.transform.localPosition = new Vector3(i * 4, 0, 0);
+					road.levels[i] = node.AddComponent<LevelArcadeController>();
+					// A node is tapped on its open states only.
 					foreach (string state in new string[] { "Disabled", "Enabled", "Bronze", "Silver", "Gold" })
 					{
 						GameObject s = UiChild(node, state);
 						UiText(s, "Text");
 						s.SetActive(state == "Disabled");
+						if (state != "Disabled")
+							s.AddComponent<Button>().onClick.AddListener(road.levels[i].OnButtonClick);
 					}
-					Button tap = node.AddComponent<Button>();
-					road.levels[i] = node.AddComponent<LevelArcadeController>();
-					tap.onClick.AddListener(road.levels[i].OnButtonClick);
 				}
 				arcade.roads[r] = road;
 			}
@@ -990,27 +1003,59 @@ public static partial class Scenes
 		{ EHomeSrcreen.HS_ARCADE, "Arcade" }, { EHomeSrcreen.HS_GLORY, "Glory" }, { EHomeSrcreen.HS_TEAMMANAGER, "TeamManager" },
 		{ EHomeSrcreen.HS_PLAYER_EDIT, "PlayerEdit" }, { EHomeSrcreen.HS_SHOP, "Shop" }, { EHomeSrcreen.HS_DAILYMISSIONS, "DailyMissions" },
 		{ EHomeSrcreen.HS_ACHIEVEMENTS, "Achievements" }, { EHomeSrcreen.HS_MAILBOX, "Mailbox" }, { EHomeSrcreen.HS_GLOBAL_EVENTS, "Events" },
-		{ EHomeSrcreen.HS_MULTIPLAYER, "Multiplayer" }, { EHomeSrcreen.HS_OPTIONS, "Options" },
+		{ EHomeSrcreen.HS_MULTIPLAYER, "Multiplayer" }, { EHomeSrcreen.HS_OPTIONS, "Options" }, { EHomeSrcreen.HS_PLAYER_SELECT, "PlayerSelect" },
 	};
 
+	// The body's "Screen" of the screens that CameraMainController's routes set it for.
+	static readonly System.Collections.Generic.Dictionary<int, EHomeSrcreen> screenNumbers = new System.Collections.Generic.Dictionary<int, EHomeSrcreen>
+	{
+		{ 0, EHomeSrcreen.HS_ARCADE }, { 1, EHomeSrcreen.HS_MULTIPLAYER }, { 2, EHomeSrcreen.HS_GLOBAL_EVENTS }, { 3, EHomeSrcreen.HS_TEAMMANAGER }, { 5, EHomeSrcreen.HS_GLORY },
+	};
+
+	// The screen each clip or trigger the scripts set on the body brings in.
+	static readonly System.Collections.Generic.Dictionary<string, EHomeSrcreen> bodyClips = new System.Collections.Generic.Dictionary<string, EHomeSrcreen>
+	{
+		{ "GloryIn", EHomeSrcreen.HS_GLORY }, { "PlayerSelectIn", EHomeSrcreen.HS_PLAYER_SELECT }, { "PlayerEditIn", EHomeSrcreen.HS_PLAYER_EDIT },
+		{ "TeamLeftIn", EHomeSrcreen.HS_TEAMMANAGER }, { "ArcadeToTeam", EHomeSrcreen.HS_TEAMMANAGER }, { "FromPlayerDraft", EHomeSrcreen.HS_TEAMMANAGER },
+		{ "ArcadeToMultiplayer", EHomeSrcreen.HS_MULTIPLAYER }, { "MultiplayerLeftIn", EHomeSrcreen.HS_MULTIPLAYER },
+		{ "EventsRightIn", EHomeSrcreen.HS_GLOBAL_EVENTS }, { "DailyMissionsIn", EHomeSrcreen.HS_DAILYMISSIONS },
+	};
+
+	// The body's controller: from its entry state "PreIntro" it goes on to "Intro" once a frame has
+	// run; each clip, trigger or "Screen" the scripts set brings in its screen, unless it is shown.
+	static RuntimeAnimatorController BodyController(UIHome home)
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.exits["PreIntro"] = "Intro";
+		controller.onSet = (body, name) =>
+		{
+			EHomeSrcreen target;
+			if (name == "Screen" ? screenNumbers.TryGetValue(body.GetInteger(name), out target) : bodyClips.TryGetValue(name, out target))
+				if (!body.transform.Find(screenNames[target]).gameObject.activeSelf)
+					ShowScreen(home, target);
+		};
+		return controller;
+	}
+
 	// What a screen change's clip does: the body shows only the screen it opens, the daily missions
-	// with their footer; the team comes in as CameraMainController's route brings it (Screen 3, then
-	// showMyTeam) and the career screen is the root (Screen 0); the clip's last event tells the body's
-	// EventsUI.
+	// with their footer; a screen with a number sets it as "Screen" (then the team comes in as
+	// CameraMainController's route brings it, by showMyTeam); the clip's last event tells the body's
+	// EventsUI, but for the player select's: who opens it fills it.
 	static void ShowScreen(UIHome home, EHomeSrcreen target)
 	{
 		foreach (Transform screen in home.animBody.transform)
 			screen.gameObject.SetActive(screen.name == screenNames[target]);
 		home.uiMissions.footer.gameObject.SetActive(target == EHomeSrcreen.HS_DAILYMISSIONS);
-		if (target == EHomeSrcreen.HS_TEAMMANAGER || target == EHomeSrcreen.HS_ARCADE)
-		{
-			int screen = target == EHomeSrcreen.HS_TEAMMANAGER ? 3 : 0;
-			home.animBody.SetInteger("Screen", screen);
-			home.animFooter.SetInteger("Screen", screen);
-		}
+		foreach (System.Collections.Generic.KeyValuePair<int, EHomeSrcreen> number in screenNumbers)
+			if (number.Value == target)
+			{
+				home.animBody.SetInteger("Screen", number.Key);
+				home.animFooter.SetInteger("Screen", number.Key);
+			}
 		if (target == EHomeSrcreen.HS_TEAMMANAGER)
 			home.uiTeamManager.showMyTeam();
-		home.animBody.GetComponent<EventsUI>().UpdateDataBody(target);
+		if (target != EHomeSrcreen.HS_PLAYER_SELECT)
+			home.animBody.GetComponent<EventsUI>().UpdateDataBody(target);
 	}
 
 	// A pair of toggles UpdateData shows one of, by the saved value: both carry that value, so a tap

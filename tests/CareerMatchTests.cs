@@ -30,7 +30,8 @@ public class CareerMatchTests
 	// scene.
 	static Game PlayLevel(UIHome home, LevelArcadeController level, string scene)
 	{
-		level.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		MatchPlay.Press(level.gameObject, "Enabled");
+		Assert.Equal(new[] { "PlayerSelect" }, World.Shown(home));
 		MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 		Host.Frame(1);
 		Assert.Equal("LoadingScreen", Application.loadedLevelName);
@@ -72,6 +73,7 @@ public class CareerMatchTests
 			MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 15);
 			home = World.MenuIntro();
 			Host.Frame(6);
+			Assert.Equal(new[] { "Glory" }, World.Shown(home));
 
 			// The medal is saved with the user and the career.
 			MatchResult.TypeResult won = (MatchResult.TypeResult)medal;
@@ -84,7 +86,7 @@ public class CareerMatchTests
 			LevelArcadeController open = Assert.Single(CareerMenuTests.Nodes("Enabled"));
 			MainArcadeController arcade = Object.FindObjectOfType<MainArcadeController>();
 			Assert.Equal(open.transform.position, arcade.player.transform.position);
-			open.OnButtonClick();
+			MatchPlay.Press(open.gameObject, "Enabled");
 			Assert.Same(second, home.uiPlayerSelect.match);
 			log.AssertNoErrors();
 		}
@@ -119,15 +121,23 @@ public class CareerMatchTests
 		home = World.MenuIntro();
 		Host.Frame(10);
 		Assert.Equal(3, home.animBody.GetInteger("Screen"));
-		World.ShowScreen(home, home.uiTeamManager, EHomeSrcreen.HS_TEAMMANAGER);
-		Host.Frame(10);
+		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
 		GameObject[] slots = home.uiTeamManager.playerUIButton;
 		Assert.Equal(new[] { false, true, true, false, false }, slots.Select(s => s.transform.Find("Block").gameObject.activeSelf));
 
-		// A replay of a beaten boss opens nothing.
-		game = MatchPlay.Start(fifth);
-		MatchPlay.Press(JobsTests.WinBossMatch(game).gameObject, "ButtonContinue");
+		// A replay of a beaten boss opens nothing: back on the map, the boss has his say, once.
+		SceneJumper.PrepareAndLoadMatch(fifth, God.usuari.userTeam.players[0]);
+		MatchPlay.Until(() => Application.loadedLevelName == "game_oneonone", 15);
+		Host.Frame(1);
+		MatchPlay.Press(JobsTests.WinBossMatch(Game.Instance).gameObject, "ButtonContinue");
 		Assert.Equal(3, God.gameStates.loadUser().userTeam.teamLevel);
 		Assert.False(popup.gameObject.activeSelf);
+		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 15);
+		home = World.MenuIntro();
+		Host.Frame(6);
+		Assert.Equal(new[] { "Glory" }, World.Shown(home));
+		Assert.Equal(LocaleManager.getLiteral(fifth.cartoonLiteralWin, "nombre", God.usuari.userTeam.players[0].avatar.name), JobsTests.CoachSpeaks());
+		Host.Frame(6);
+		Assert.False(UIGenericPopup.Instance.boss.gameObject.activeSelf);
 	}
 }

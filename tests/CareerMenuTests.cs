@@ -76,7 +76,8 @@ public class CareerMenuTests
 		Assert.False(MainArcadeController.completedMission);
 
 		// Clicking the open level opens the player select for its match.
-		open.OnButtonClick();
+		Assert.Equal(new[] { "Glory" }, World.Shown(home));
+		MatchPlay.Press(open.gameObject, "Enabled");
 		UIPlayerSelect select = home.uiPlayerSelect;
 		Assert.Same(second, select.match);
 		Assert.Equal(LocaleManager.getLiteral(second.Name), select.textMissionName.text);
@@ -430,18 +431,26 @@ public class CareerMenuTests
 		Assert.True(home.uiTeamManager.myTeam.activeSelf);
 		Assert.Equal(new[] { false, false, false, true }, World.SlotShows(slots[1]));
 
-		// The player select goes back to the map, and the map to the menu, whose camera crosses back.
+		// Play shows the map, where a locked level has nothing to tap and the open one shows the
+		// player select. Its Back goes back to the map, and the map's to the career screen, while
+		// the menu's camera crosses back.
 		PressBack();
 		God.instance.tutorial.SkipAll();
 		MatchPlay.Press(home.uiArcade.gameObject, "ButtonPlay");
 		Host.Frame(5);
-		World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
-		Assert.Single(Nodes("Enabled")).GetComponent<Button>().onClick.Invoke();
-		World.ShowScreen(home, home.uiPlayerSelect, EHomeSrcreen.HS_PLAYER_SELECT);
+		Assert.Equal(new[] { "Glory" }, World.Shown(home));
+		Assert.Equal(EHomeSrcreen.HS_GLORY, home.currentStateEnum);
+		List<LevelArcadeController> locked = Nodes("Disabled");
+		Assert.NotEmpty(locked);
+		Assert.All(locked, n => Assert.Null(n.GetComponentInChildren<Button>()));
+		MatchPlay.Press(Assert.Single(Nodes("Enabled")).gameObject, "Enabled");
+		Assert.Equal(new[] { "PlayerSelect" }, World.Shown(home));
 		PressBack();
 		Assert.Equal(EHomeSrcreen.HS_GLORY, home.currentStateEnum);
 		Assert.Equal(new[] { "Glory" }, World.Shown(home));
 		PressBack();
+		Assert.Equal(EHomeSrcreen.HS_ARCADE, home.currentStateEnum);
+		Assert.Equal(new[] { "Arcade" }, World.Shown(home));
 		Host.Frame(1);
 		Assert.True(Object.FindObjectOfType<CameraMainController>().animator.GetCurrentAnimatorStateInfo(0).IsName("cam_main_arcade_transition_reverse"));
 	}
@@ -472,7 +481,7 @@ public class CareerMenuTests
 				if (s.button != null)
 					MatchPlay.Press(home.uiArcade.gameObject, s.button);
 				else
-					World.ShowScreen(home, screen, s.name);
+					World.ShowScreen(home, screen);
 				Assert.Equal(s.name, home.currentStateEnum);
 				Assert.Equal(new[] { s.screen }, World.Shown(home));
 				Assert.Equal(s.name == EHomeSrcreen.HS_DAILYMISSIONS, footer.activeSelf);
@@ -514,7 +523,7 @@ public class CareerMenuTests
 
 		UIHome home = MenuTests.OpenMainMenu();
 		UIMultiplayer multi = home.uiMultiplayer;
-		World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
+		World.ShowScreen(home, multi);
 		MatchPlay.Press(multi.gameObject, "ButtonForFun");
 		UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;
 		Assert.True(picker.gameObject.activeSelf);

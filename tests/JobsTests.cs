@@ -34,7 +34,7 @@ public class JobsTests
 
 	// The coach's popup as its animation runs it: the portrait loads, the entrance event shows the
 	// text, a tap continues and the end event closes it. Returns what the coach said.
-	static string CoachSpeaks()
+	internal static string CoachSpeaks()
 	{
 		UIBoss boss = UIGenericPopup.Instance.boss;
 		Assert.True(boss.gameObject.activeSelf);
@@ -154,6 +154,7 @@ public class JobsTests
 			Assert.False(CameraMainController.vullAnarATemEdit);
 			Assert.True(CameraMainController.vullAanarAEvento);
 			Assert.True(Playing(home.animBody, "PlayerEditIn"));
+			Assert.Equal(new[] { "PlayerEdit" }, World.Shown(home));
 			Assert.Equal(3, home.animBody.GetInteger("Screen"));
 			Assert.True(home.uiTeamManager.playerCloset.activeSelf);
 			Assert.Equal(God.usuari.userTeam.players[0].name, home.uiPlayerEdit.inputName.text);
@@ -162,6 +163,7 @@ public class JobsTests
 			Assert.False(CameraMainController.vullAanarAEvento);
 			Assert.True(Playing(home.animBody, "EventsRightIn"));
 			Assert.True(Playing(home.animFooter, "FooterEventsIn"));
+			Assert.Equal(new[] { "Events" }, World.Shown(home));
 			Assert.Equal(2, home.animBody.GetInteger("Screen"));
 
 			// The team manager: its screen, with the team shown again.
@@ -169,6 +171,7 @@ public class JobsTests
 			Host.Frame(3);
 			Assert.False(UITeamManager.goToTeamManager);
 			Assert.True(Playing(home.animBody, "TeamLeftIn"));
+			Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
 			Assert.Equal(3, home.animBody.GetInteger("Screen"));
 			Assert.True(home.uiTeamManager.myTeam.activeSelf);
 			Assert.False(home.uiTeamManager.playerCloset.activeSelf);
@@ -178,6 +181,7 @@ public class JobsTests
 			Host.Frame(1);
 			Assert.False(UIMultiplayer.goToMultiplayer);
 			Assert.Equal(1, home.animBody.GetInteger("Screen"));
+			Assert.Equal(new[] { "Multiplayer" }, World.Shown(home));
 
 			// The animation events of the menu's screens.
 			EventsUI relay = home.animBody.GetComponent<EventsUI>();
@@ -272,8 +276,10 @@ public class JobsTests
 			Player player = God.usuari.userTeam.players[0];
 			int xp = player.experience;
 
+			World.ShowScreen(home, home.uiEvents);
 			home.uiEvents.play.onClick.Invoke();
 			UIPlayerSelect select = home.uiPlayerSelect;
+			Assert.Equal(new[] { "PlayerSelect" }, World.Shown(home));
 			Assert.Equal(LocaleManager.getLiteral(ev.EventName), select.textMissionName.text);
 			MatchPlay.Press(select.gameObject, "ButtonPlay");
 			Assert.Same(ev, God.matchToPlay);
@@ -309,7 +315,7 @@ public class JobsTests
 			Assert.Equal(xp + ev.expForMatch, player.experience);
 			Assert.False(CameraMainController.vullAanarAEvento);
 			Assert.True(Playing(UIHome.Instance.animBody, "EventsRightIn"));
-			World.ShowScreen(UIHome.Instance, UIHome.Instance.uiEvents, EHomeSrcreen.HS_GLOBAL_EVENTS);
+			Assert.Equal(new[] { "Events" }, World.Shown(UIHome.Instance));
 
 			// A second match of 9 baskets; after a new start the events screen shows the event's
 			// total score on the server, its first tier reached, and the rank.
@@ -325,14 +331,14 @@ public class JobsTests
 			Application.LoadLevel("main_menu");
 			World.RunUntil(() => God.eventsData != null);
 			UIEvents events = UIHome.Instance.uiEvents;
-			World.ShowScreen(UIHome.Instance, events, EHomeSrcreen.HS_GLOBAL_EVENTS);
+			World.ShowScreen(UIHome.Instance, events);
 			World.RunUntil(() => events.rankNumber.text == "1");
 			Assert.Equal("21", events.scoreTitle.text);
 			Assert.True(events.reward1.transform.Find("Tick/Icon").gameObject.activeSelf);
 			Assert.False(events.reward2.transform.Find("Tick/Icon").gameObject.activeSelf);
 			AsPlayer("rival", "fb-rival", cb => ServerData.sendEventScore(God.eventsData.getRealId(), "30", cb));
 			MatchPlay.Press(events.gameObject, "ButtonBack");
-			World.ShowScreen(UIHome.Instance, events, EHomeSrcreen.HS_GLOBAL_EVENTS);
+			World.ShowScreen(UIHome.Instance, events);
 			World.RunUntil(() => events.rankNumber.text == "2");
 			GameServer.Server.RunEvent(null);
 			log.AssertNoErrors();
@@ -351,17 +357,27 @@ public class JobsTests
 			God.usuari.Perfil.FacebookID = "fb-me";
 			MatchData career = God.arcadeData[0].Matches[0].MatchData;
 			string match = God.gameStates.GetAsString(career);
-			// Shown a first time, the screen fills twice (its Start and its clip's event).
+			// A mail calls the user to the multiplayer screen, and its Play opens it. Shown a first
+			// time, the screen fills twice (its Start and its clip's event).
+			GameServer.Server.SendMessage(God.usuari.saveName, Mensaje.TIPO_INFO, "multiplayer", "Your rivals wait", 0);
+			God.mensajes = Daily().mensajes;
+			MatchPlay.Press(home.uiArcade.gameObject, "ButtonMailbox");
+			Host.Frame(1);
+			MatchPlay.Press(home.uiMail.content.GetComponentInChildren<UIMCMailEntry>().gameObject, "ButtonPlay");
 			UIMultiplayer multi = home.uiMultiplayer;
-			World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
-			MatchPlay.Press(multi.gameObject, "ButtonBack");
+			Assert.Equal(new[] { "Multiplayer" }, World.Shown(home));
+			Host.Frame(1);
 
 			// Ana challenged the user; the user challenged Bob, and won a match for glory.
 			AsPlayer("save-ana", "fb-ana", cb => ServerData.newMatchFriend("fb-me", "4", "12", match, cb));
 			MatchPlay.Server(cb => ServerData.newMatchFriend("fb-bob", "3", "25", match, cb));
 			MatchPlay.Server(cb => ServerData.sendMultiChallenge("3", "0", "7", "30", "10", cb));
 
-			World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
+			// For glory opens the player select, whose Back goes back to the multiplayer screen.
+			MatchPlay.Press(multi.gameObject, "ButtonForGlory");
+			Assert.Equal(new[] { "PlayerSelect" }, World.Shown(home));
+			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonBack");
+			Assert.Equal(new[] { "Multiplayer" }, World.Shown(home));
 			UIMCMultiplayerEntry[] rows = null;
 			World.RunUntil(() => (rows = multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true)).Length == 3);
 			UIMCMultiplayerEntry fromAna = rows.Single(r => r.name.text == "fb-ana");
@@ -372,15 +388,17 @@ public class JobsTests
 			Assert.True(glory.buttonVer.activeSelf && glory.resultWin.activeSelf && glory.modeGlory.activeSelf && glory.icon.activeSelf);
 			Assert.Equal("200", glory.reward.text);
 
-			// The result, from the user's side.
+			// The result, from the user's side, in a popup that a tap closes.
 			glory.buttonVer.GetComponent<Button>().onClick.Invoke();
 			UIPopupMatchInfo info = multi.popup.GetComponent<UIPopupMatchInfo>();
-			Assert.True(Playing(multi.popup.GetComponent<Animator>(), "PopupShow"));
+			Assert.True(multi.popup.activeSelf);
 			Assert.Equal("30", info.youScore.text);
 			Assert.Equal("10", info.rivalScore.text);
 			Assert.Equal("200", info.textGained.text);
 			Assert.Equal("Street rival", info.textRivalName.text);
 			World.RunUntil(() => info.rivalImage.sprite != null);
+			multi.popup.GetComponent<Button>().onClick.Invoke();
+			Assert.False(multi.popup.activeSelf);
 
 			// A poke once a day; a deleted challenge goes from the list and from the server.
 			Button poke = toBob.buttonPoke.GetComponent<Button>();
@@ -397,6 +415,7 @@ public class JobsTests
 			God.store.awardCurrency(false, 1000);
 			fromAna.buttonPlay.GetComponent<Button>().onClick.Invoke();
 			UIPlayerSelect select = home.uiPlayerSelect;
+			Assert.Equal(new[] { "PlayerSelect" }, World.Shown(home));
 			MatchMulti played = Assert.IsType<MatchMulti>(select.match);
 			Assert.Equal(MultiplayerEntry.friendly_pending, played.Entry.tipo);
 			int lifes = God.usuari.Lifes;
@@ -419,6 +438,7 @@ public class JobsTests
 			Host.Frame(2);
 			Assert.False(CameraMainController.vullAanarAMulti);
 			Assert.Equal(1, UIHome.Instance.animBody.GetInteger("Screen"));
+			Assert.Equal(new[] { "Multiplayer" }, World.Shown(UIHome.Instance));
 			log.AssertNoErrors();
 		}
 	}
@@ -498,7 +518,7 @@ public class JobsTests
 			World.RunUntil(() => ServerData.isCloudConnected());
 
 			UISocial social = home.uiSocial;
-			World.ShowScreen(home, social, EHomeSrcreen.HS_SOCIAL);
+			World.ShowScreen(home, social);
 			Host.Frame(1);
 
 			UIMCSocial[] rows = social.content.GetComponentsInChildren<UIMCSocial>();
@@ -509,13 +529,13 @@ public class JobsTests
 			rows[0].SendLife();
 
 			// The friends popup, to pick a friend for a match for fun, offers both.
-			World.ShowScreen(home, home.uiMultiplayer, EHomeSrcreen.HS_MULTIPLAYER);
+			World.ShowScreen(home, home.uiMultiplayer);
 			home.uiMultiplayer.buttonForFun.GetComponent<Button>().onClick.Invoke();
 			UIFriendsPopup picker = UIGenericPopup.Instance.popupFriends;
 			Assert.Equal(friends, picker.content.GetComponentsInChildren<UIMCFriendsPopupEntry>().Select(r => r.name.text));
 
 			// Shown again, the list is rebuilt, not doubled.
-			World.ShowScreen(home, social, EHomeSrcreen.HS_SOCIAL);
+			World.ShowScreen(home, social);
 			Host.Frame(1);
 			Assert.Equal(2, social.content.GetComponentsInChildren<UIMCSocial>().Length);
 
@@ -558,7 +578,7 @@ public class JobsTests
 			// Play, to the map: the glory screen comes in, and its animation event refreshes it.
 			home.uiArcade.tutorial.buttonPlay.onClick.Invoke();
 			Host.Frame(6);
-			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
+			Assert.Equal(new[] { "Glory" }, World.Shown(home));
 
 			// The coach speaks twice; then a hand points at the first level, the arrows locked.
 			Assert.Equal(1, tutorial.step);
@@ -575,7 +595,7 @@ public class JobsTests
 			TapTheOpenLevel();
 			Assert.Same(God.arcadeData[0].Matches[0], home.uiPlayerSelect.match);
 			Assert.Equal(3, tutorial.step);
-			World.ShowScreen(home, home.uiPlayerSelect, null);
+			Assert.Equal(new[] { "PlayerSelect" }, World.Shown(home));
 			Assert.Equal(LocaleManager.getLiteral("tutorial_2", "nombre", string.Empty), CoachSpeaks());
 			Assert.Equal(4, tutorial.step);
 			TutorialPlayerSelectBody selectTutorial = home.uiPlayerSelect.tutorialPlayerSelect;
@@ -591,7 +611,6 @@ public class JobsTests
 			// line and mission 2 opens with the tutorial still on.
 			home = WinTutorialMission("game_singleplayer");
 			Assert.Equal(Tutorial.ETutorialState.T_FASE2_ARCADE, God.gameStates.loadUser().tutorialState);
-			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_3", "nombre", string.Empty), CoachSpeaks());
 			TapTheOpenLevel();
 			Assert.Same(God.arcadeData[0].Matches[1], home.uiPlayerSelect.match);
@@ -601,7 +620,6 @@ public class JobsTests
 			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 			home = WinTutorialMission("game_singleplayer");
 			Assert.Equal(Tutorial.ETutorialState.T_FASE3, tutorial.status);
-			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			TapTheOpenLevel();
 			MatchPlay.Press(home.uiPlayerSelect.gameObject, "ButtonPlay");
 			home = WinTutorialMission("game_3p");
@@ -609,11 +627,10 @@ public class JobsTests
 
 			// The item: from the map back to the career screen, to the team, where only the user's
 			// own player shows, with the hand; his edit opens on the ball given, put on.
-			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_6", "nombre", string.Empty), CoachSpeaks());
 			MatchPlay.Press(home.uiGlory.gameObject, "ButtonBack");
 			Host.Frame(2);
-			World.ShowScreen(home, home.uiArcade, EHomeSrcreen.HS_ARCADE);
+			Assert.Equal(new[] { "Arcade" }, World.Shown(home));
 			home.uiArcade.tutorial.buttonTeam.onClick.Invoke();
 			GameObject[] slots = home.uiTeamManager.playerUIButton;
 			Assert.Equal(new[] { true, false, false, false, false }, slots.Select(s => s.activeSelf));
@@ -657,14 +674,13 @@ public class JobsTests
 			// Back; on the team only the slot the boss opened shows, with the hand under its Block.
 			home = World.MenuIntro();
 			Host.Frame(6);
-			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
+			Assert.Equal(new[] { "Glory" }, World.Shown(home));
 			Host.Frame(35);
 			Assert.Equal(LocaleManager.getLiteral("1_5_final_win", "nombre", string.Empty), CoachSpeaks());
 			Host.Frame(35);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_11", "nombre", string.Empty), CoachSpeaks());
 			MatchPlay.Press(home.uiGlory.gameObject, "ButtonBack");
 			Host.Frame(2);
-			World.ShowScreen(home, home.uiArcade, EHomeSrcreen.HS_ARCADE);
 			MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
 			Host.Frame(8);
 			slots = home.uiTeamManager.playerUIButton;
@@ -672,15 +688,14 @@ public class JobsTests
 			Assert.NotNull(slots[1].transform.Find("Block/Mano(Clone)"));
 
 			// The draft in the team's place; the bronze player bought (what the missions paid varies
-			// from run to run, so his price is given), and the draft's Back: the coach's last line
+			// from run to run, so his price is given) brings the team back: the coach's last line
 			// ends the tutorial, and the new member's slot is his, with his edit and delete.
 			God.store.awardCurrency(false, StoreValues.PURCHASE_PLAYER[0].val);
 			MatchPlay.Press(slots[1], "Block");
 			UIPlayerDraft draft = home.animBody.GetComponentInChildren<UIPlayerDraft>();
 			Host.Frame(8);
 			MatchPlay.Press(draft.gameObject, "ButtonBuyBronze");
-			Assert.Equal(7, tutorial.step);
-			MatchPlay.Press(draft.gameObject, "ButtonBack");
+			Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
 			Host.Frame(8);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_13", "nombre", string.Empty), CoachSpeaks());
 			Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.gameStates.loadUser().tutorialState);
@@ -709,17 +724,16 @@ public class JobsTests
 	static UIHome PlayTutorialMission(UIHome home, string coach)
 	{
 		Host.Frame(6);
-		World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
+		Assert.Equal(new[] { "Glory" }, World.Shown(home));
 		Assert.Equal(LocaleManager.getLiteral(coach, "nombre", string.Empty), CoachSpeaks());
 		TapTheOpenLevel();
-		World.ShowScreen(home, home.uiPlayerSelect, null);
 		return home;
 	}
 
 	// The level the map's hand points at, tapped.
 	static void TapTheOpenLevel()
 	{
-		Assert.Single(CareerMenuTests.Nodes("Enabled")).GetComponent<Button>().onClick.Invoke();
+		MatchPlay.Press(Assert.Single(CareerMenuTests.Nodes("Enabled")).gameObject, "Enabled");
 	}
 
 	// The 1v1 played to its end panel: every shot of the user's goes in, every one of the
@@ -762,7 +776,6 @@ public class JobsTests
 			UIHome home = MainMenu(false);
 			home.uiArcade.tutorial.buttonPlay.onClick.Invoke();
 			Host.Frame(6);
-			World.ShowScreen(home, home.uiGlory, EHomeSrcreen.HS_GLORY);
 			UIBoss boss = UIGenericPopup.Instance.boss;
 			Host.Frame(4);
 			Assert.True(boss.skipButton.gameObject.activeSelf);

@@ -158,7 +158,7 @@ public class MatchTests
 		{
 			World.Boot();
 			Connection.swipe2Url = GameServer.Server.Start(0);
-			MatchPlay.RegisterMenuLoads();
+			Scenes.Register();
 			UIMultiplayer.goToMultiplayer = false;
 
 			// A friend has challenged the user; the server holds the challenge pending.
@@ -192,7 +192,8 @@ public class MatchTests
 			Host.Frame(30);
 			Assert.True(game.timeLeft < left);
 
-			// Exit, confirmed: the challenge is declined on the server and the menu loads.
+			// Exit, confirmed: the challenge is declined on the server and the menu opens on the
+			// multiplayer screen.
 			Host.SetKeyDown(KeyCode.Escape);
 			Host.Frame(1);
 			Assert.True(game.isPaused);
@@ -202,6 +203,9 @@ public class MatchTests
 			JObject challenge = MatchPlay.Challenge(friend);
 			Assert.Equal("played", (string)challenge["state"]);
 			Assert.Equal(0, (int)challenge["res2"]);
+			UIHome home = World.MenuIntro();
+			Host.Frame(1);
+			Assert.Equal(new[] { "Multiplayer" }, World.Shown(home));
 			log.AssertNoErrors();
 		}
 	}

@@ -260,13 +260,11 @@ public class MenuTests
 		Assert.Equal(draft.bronzeLevel.text, bought.avatar.name);
 		Assert.Equal(400, God.usuari.SoftCurrency);
 		Assert.NotNull(God.gameStates.loadUser().userTeam.players[1]);
-		Host.Frame(5);
 
-		// Back on the team, the new member has his edit and delete; deleting asks first, and the
-		// confirmed slot is freed and saved.
-		MatchPlay.Press(draft.gameObject, "ButtonBack");
-		Host.Frame(8);
+		// The team comes back, where the new member has his edit and delete; deleting asks first,
+		// and the confirmed slot is freed and saved.
 		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
+		Host.Frame(8);
 		Assert.Equal(new[] { false, true, true, false }, World.SlotShows(slots[1]));
 		MatchPlay.Press(slots[1], "Delete");
 		UIGenericPopup popup = UIGenericPopup.Instance;
@@ -330,9 +328,19 @@ public class MenuTests
 		int i = God.missionsData.FindIndex(m => m.difficulty == 0 || m.difficulty == 1);
 		Mission mission = God.missionsData[i];
 		mission.currentValue = mission.valueToComplete;
+		mission.hasToShowReward = true;
 		int balls = God.usuari.GoodRouletteBalls + God.usuari.BadRouletteBalls;
 
-		MatchPlay.Press(home.uiArcade.gameObject, "ButtonMissions");
+		// Back in the menu after the match that completed it, a popup tells of it, and its yes
+		// opens the daily missions.
+		Application.LoadLevel("main_menu");
+		Host.Frame(1);
+		home = World.MenuIntro();
+		UIGenericPopupBox told = UIGenericPopup.Instance.popupGeneric;
+		Assert.Equal(LocaleManager.getLiteral("_mission_complete"), told.textTitle.text);
+		MatchPlay.Press(told.gameObject, "ButtonOk");
+		Assert.Equal(new[] { "DailyMissions" }, World.Shown(home));
+		Assert.True(home.uiMissions.footer.gameObject.activeSelf);
 		MatchPlay.Press(home.uiMissions.gameObject, "BoxList/Mission" + (i + 1) + "/ButtonEnabled");
 		MatchPlay.Press(home.uiMissions.gameObject, "BoxList/Mission" + (i + 1) + "/ButtonEnabled");
 
@@ -394,12 +402,13 @@ public class MenuTests
 		foreach (UIMCMailEntry entry in entries)
 			MatchPlay.Press(entry.boxLife, "ButtonAccept");
 		Host.Frame(1);
+		Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
 
 		Assert.Equal(soft + 250, God.usuari.SoftCurrency);
 		Assert.Equal(1, God.usuari.RewardedItems[item.ItemID]);
 		Assert.True(UIGenericPopup.Instance.itemRewarded.activeSelf);
 		Assert.Equal(4, God.usuari.Lifes);
-		// The player joins the second slot, which opens for him.
+		// The player joins the second slot, which opens for him, and the team came in.
 		Assert.Equal(Player.playerRank.Bronze, God.usuari.userTeam.players[1].rank);
 		Assert.Equal(2, God.usuari.userTeam.teamLevel);
 		Assert.Empty(home.uiMail.content.GetComponentsInChildren<UIMCMailEntry>(true));
@@ -462,7 +471,7 @@ public class MenuTests
 		World.RunUntil(() => God.eventsData != null);
 		UIEvents events = home.uiEvents;
 		events.rankNumber.text = string.Empty;
-		World.ShowScreen(home, events, EHomeSrcreen.HS_GLOBAL_EVENTS);
+		World.ShowScreen(home, events);
 		Assert.True(events.eventActive.activeSelf);
 		Assert.Equal(LocaleManager.getLiteral(God.eventsData.EventName), events.eventTitle.text);
 		Assert.Equal(LocaleManager.formatNumber(God.eventsData.individualRanking[0]), events.progressBar.transform.FindChild("TextLvl1").GetComponent<Text>().text);
@@ -474,7 +483,7 @@ public class MenuTests
 		ServerData.newMatchFriend("friend-7", "3", "25", God.gameStates.GetAsString(new MatchData()), (data, success) => reply = data);
 		World.RunUntil(() => reply != null);
 		UIMultiplayer multi = home.uiMultiplayer;
-		World.ShowScreen(home, multi, EHomeSrcreen.HS_MULTIPLAYER);
+		World.ShowScreen(home, multi);
 		World.RunUntil(() => multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length == 1);
 		Assert.True(multi.boxList.activeSelf);
 		Assert.Equal("3", multi.content.GetComponentInChildren<UIMCMultiplayerEntry>().level.text);
@@ -527,7 +536,10 @@ public class MenuTests
 		tutorial.SetState(Tutorial.ETutorialState.T_FINISHED);
 		Assert.Equal(Tutorial.ETutorialState.T_FINISHED, God.gameStates.loadUser().tutorialState);
 		Assert.True(career.goAlert.activeSelf);
-		World.ShowScreen(home, draft.GetComponent<UIPlayerDraft>(), null);
+		God.usuari.userTeam.teamLevel = 2;
+		MatchPlay.Press(home.uiArcade.gameObject, "ButtonTeam");
+		MatchPlay.Press(home.uiTeamManager.playerUIButton[1], "Block");
+		Assert.Equal(new[] { "PlayerDraft" }, World.Shown(home));
 		Assert.Contains(draft, tutorial.lTutorials);
 		Assert.True(draft.buttonBuy1.interactable && draft.buttonBuy3.interactable);
 

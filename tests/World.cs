@@ -65,24 +65,23 @@ static class World
 		return god;
 	}
 
-	// The main menu's intro clip, as the engine would play it once the scene's first frame has run:
-	// the body leaves its entry state "PreIntro", and the menu camera takes the routing requests
-	// from then on.
+	// The main menu once its first frame has run: its body has left "PreIntro", and the menu camera
+	// takes the routing requests from the next frame on.
 	public static UIHome MenuIntro()
 	{
 		Host.Frame(1);
-		UIHome.Instance.animBody.Play("Intro");
+		Assert.True(UIHome.Instance.animBody.GetCurrentAnimatorStateInfo(0).IsName("Intro"));
 		return UIHome.Instance;
 	}
 
-	// The part of a clip src plays on the menu's body (or a way in the menu has no control for): the
-	// body shows only this screen, and the clip's last event, if it has one, names it.
-	public static void ShowScreen(UIHome home, BaseUI screen, EHomeSrcreen? name)
+	// A screen the menu shows no control for (the events, multiplayer and friends screens, whose
+	// career buttons UIArcade hides), as a clip would bring it in: the body shows only it, and the
+	// clip's last event names it.
+	public static void ShowScreen(UIHome home, BaseUI screen)
 	{
 		foreach (Transform s in home.animBody.transform)
 			s.gameObject.SetActive(s == screen.transform);
-		if (name != null)
-			home.animBody.GetComponent<EventsUI>().UpdateDataBody(name.Value);
+		home.animBody.GetComponent<EventsUI>().UpdateDataBody(screen.GetScreen());
 		Host.Frame(1);
 	}
 

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> gameObjects = new List<GameObject>();
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static List<Animator> animators = new List<Animator>(); // those with a controller
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<InvokeTimer> invokes = new List<InvokeTimer>();
         static List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
@@ -97,6 +98,8 @@ namespace UnityEngine
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) return null;
             return Invoke(m, mb, m.GetParameters().Length == 1 ? new object[] { value } : null) as IEnumerator;
         }
+
+        internal static void AddAnimator(Animator a) { if (!animators.Exists(x => ReferenceEquals(x, a))) animators.Add(a); }
 
         // ---- lifecycle ----
         internal static void Register(Component c)
@@ -443,6 +446,9 @@ namespace UnityEngine
                 RunMessage("Update");
                 ResumeCoroutines(false);
                 RunInvokes();
+                animators.RemoveAll(a => a.destroyed);
+                foreach (Animator a in animators.ToArray())
+                    if (a.isActiveAndEnabled) a.Advance();
                 RunMessage("LateUpdate");
 
                 pastEndOfFrame = true;
