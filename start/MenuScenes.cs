@@ -1004,6 +1004,7 @@ public static partial class Scenes
 		{ EHomeSrcreen.HS_PLAYER_EDIT, "PlayerEdit" }, { EHomeSrcreen.HS_SHOP, "Shop" }, { EHomeSrcreen.HS_DAILYMISSIONS, "DailyMissions" },
 		{ EHomeSrcreen.HS_ACHIEVEMENTS, "Achievements" }, { EHomeSrcreen.HS_MAILBOX, "Mailbox" }, { EHomeSrcreen.HS_GLOBAL_EVENTS, "Events" },
 		{ EHomeSrcreen.HS_MULTIPLAYER, "Multiplayer" }, { EHomeSrcreen.HS_OPTIONS, "Options" }, { EHomeSrcreen.HS_PLAYER_SELECT, "PlayerSelect" },
+		{ EHomeSrcreen.HS_SOCIAL, "Social" },
 	};
 
 	// The body's "Screen" of the screens that CameraMainController's routes set it for.
@@ -1041,7 +1042,7 @@ public static partial class Scenes
 	// with their footer; a screen with a number sets it as "Screen" (then the team comes in as
 	// CameraMainController's route brings it, by showMyTeam); the clip's last event tells the body's
 	// EventsUI, but for the player select's: who opens it fills it.
-	static void ShowScreen(UIHome home, EHomeSrcreen target)
+	public static void ShowScreen(UIHome home, EHomeSrcreen target)
 	{
 		foreach (Transform screen in home.animBody.transform)
 			screen.gameObject.SetActive(screen.name == screenNames[target]);

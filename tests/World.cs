@@ -75,13 +75,10 @@ static class World
 	}
 
 	// A screen the menu shows no control for (the events, multiplayer and friends screens, whose
-	// career buttons UIArcade hides), as a clip would bring it in: the body shows only it, and the
-	// clip's last event names it.
+	// career buttons UIArcade hides), brought in by the start's screen change, then a frame.
 	public static void ShowScreen(UIHome home, BaseUI screen)
 	{
-		foreach (Transform s in home.animBody.transform)
-			s.gameObject.SetActive(s == screen.transform);
-		home.animBody.GetComponent<EventsUI>().UpdateDataBody(screen.GetScreen());
+		Scenes.ShowScreen(home, screen.GetScreen());
 		Host.Frame(1);
 	}
 
