@@ -695,6 +695,7 @@ public class JobsTests
 			UIPlayerDraft draft = home.animBody.GetComponentInChildren<UIPlayerDraft>();
 			Host.Frame(8);
 			MatchPlay.Press(draft.gameObject, "ButtonBuyBronze");
+			Assert.Equal(8, tutorial.step);
 			Assert.Equal(new[] { "TeamManager" }, World.Shown(home));
 			Host.Frame(8);
 			Assert.Equal(LocaleManager.getLiteral("tutorial_13", "nombre", string.Empty), CoachSpeaks());
