@@ -1030,6 +1030,9 @@ public static partial class Scenes
 		controller.exits["PreIntro"] = "Intro";
 		controller.onSet = (body, name) =>
 		{
+			// The intro clip's event fills the header each time the menu comes in.
+			if (name == "Intro")
+				body.GetComponent<EventsUI>().UpdateHeader();
 			EHomeSrcreen target;
 			if (name == "Screen" ? screenNumbers.TryGetValue(body.GetInteger(name), out target) : bodyClips.TryGetValue(name, out target))
 				if (!body.transform.Find(screenNames[target]).gameObject.activeSelf)

@@ -74,6 +74,9 @@ public class CareerMatchTests
 			home = World.MenuIntro();
 			Host.Frame(6);
 			Assert.Equal(new[] { "Glory" }, World.Shown(home));
+			// Its header, filled by the intro clip's event, shows the lives and the coins left.
+			Assert.Equal(God.usuari.Lifes + string.Empty, home.uiHeader.textLifes.text);
+			Assert.Equal(LocaleManager.formatNumber(God.usuari.SoftCurrency), home.uiHeader.textSoftCurrency.text);
 
 			// The medal is saved with the user and the career.
 			MatchResult.TypeResult won = (MatchResult.TypeResult)medal;

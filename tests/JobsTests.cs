@@ -188,9 +188,6 @@ public class JobsTests
 			relay.UpdateDataBody(EHomeSrcreen.HS_SHOP);
 			Assert.Equal(EHomeSrcreen.HS_SHOP, home.currentStateEnum);
 			Assert.Equal(LocaleManager.formatNumber(500), home.uiShop.powerups_cost[0].text);
-			God.usuari.Lifes = 7;
-			relay.UpdateHeader();
-			Assert.Equal("7", home.uiHeader.textLifes.text);
 			popup.ShowLoading();
 			relay.HideLoading();
 			Assert.False(popup.loading.activeSelf);
@@ -200,6 +197,18 @@ public class JobsTests
 			God.store.awardCurrency(false, 1200);
 			relay.UpdateDataBody(EHomeSrcreen.HS_ARCADE);
 			Assert.True(home.uiArcade.shopAlert.gameObject.activeSelf);
+
+			// A menu loaded again, as after a match, shows the user's lives, coins and level in its header.
+			God.usuari.Lifes = 7;
+			God.usuari.changeCurrency(true, 3);
+			God.usuari.userTeam.teamLevel = 4;
+			Application.LoadLevel("main_menu");
+			Host.Frame(2);
+			home = World.MenuIntro();
+			Assert.Equal("7", home.uiHeader.textLifes.text);
+			Assert.Equal(LocaleManager.formatNumber(God.usuari.SoftCurrency), home.uiHeader.textSoftCurrency.text);
+			Assert.Equal(LocaleManager.formatNumber(God.usuari.HardCurrency), home.uiHeader.textHardCurrency.text);
+			Assert.Equal("4", home.uiHeader.textLevel.text);
 			log.AssertNoErrors();
 		}
 	}
