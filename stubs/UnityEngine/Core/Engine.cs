@@ -448,7 +448,12 @@ namespace UnityEngine
                 RunInvokes();
                 animators.RemoveAll(a => a.destroyed);
                 foreach (Animator a in animators.ToArray())
-                    if (a.isActiveAndEnabled) a.Advance();
+                    if (a.isActiveAndEnabled)
+                    {
+                        // As an animation event's exception is, logged.
+                        try { a.Advance(); }
+                        catch (Exception e) { Debug.LogException(e); }
+                    }
                 RunMessage("LateUpdate");
 
                 pastEndOfFrame = true;
