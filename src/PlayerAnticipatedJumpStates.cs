@@ -77,7 +77,8 @@ public class PlayerAnticipateLeft : BasePlayerState {
         }
 
 		// Makes the covering defender drop any jump in progress so it can react to this new feint.
-		Game.Instance.GetDefenderFromAttacker(playerController).shouldResetCoverJump = true;
+		PlayerStateController coverer = Game.Instance.GetDefenderFromAttacker(playerController);
+		if (coverer != null) coverer.shouldResetCoverJump = true;
 		PositionData nextAttacking = playerController.currentPos.nextLeft;
         Vector3 dest = nextAttacking.transform.position;
         rInit = playerController.transform.rotation;
@@ -207,7 +208,8 @@ public class PlayerAnticipateRight : BasePlayerState {
             } 
         }
 
- 		Game.Instance.GetDefenderFromAttacker(playerController).shouldResetCoverJump = true;
+ 		PlayerStateController coverer = Game.Instance.GetDefenderFromAttacker(playerController);
+ 		if (coverer != null) coverer.shouldResetCoverJump = true;
         PositionData nextAttacking = playerController.currentPos.nextRight;
         Vector3 dest = nextAttacking.transform.position;
         rInit = playerController.transform.rotation;

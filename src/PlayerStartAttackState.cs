@@ -95,7 +95,9 @@ public class PlayerStartAttackState : BasePlayerState
     {
         state = 0;
 
-        Game.Instance.GetDefenderFromAttacker( playerController ).ChangeState( EPlayerState.PS_COVERING );       
+        PlayerStateController defensePlayer = Game.Instance.GetDefenderFromAttacker( playerController );
+        if (defensePlayer != null)
+            defensePlayer.ChangeState( EPlayerState.PS_COVERING );
         playerController.ChangeState(EPlayerState.PS_TEAM_IDLE_BOUNCING);
         // Possession time only starts counting once the walk-in ends.
         Game.Instance.isCountingPosession = true;

@@ -22,8 +22,8 @@ public class PlayerTeamShootingState : BasePlayerState {
             else playerController.CurrentBall.points = playerController.input.Points;
         }
 
-        // CurrentBall is read here even when the check above failed.
-        playerController.animator.SetInteger("shotPoints", playerController.CurrentBall.points);
+        if (playerController.CurrentBall != null)
+            playerController.animator.SetInteger("shotPoints", playerController.CurrentBall.points);
 
         playerController.ResetAllTriggers();
         playerController.animator.SetTrigger("shoot");

@@ -224,7 +224,7 @@ public class PowerStateController : MonoBehaviour
 
                 List<EPowerType> possiblePowers = new List<EPowerType>();
 
-                if (Game.instance.matchData.GameType == MatchData.EGameType.Arcade)
+                if (Game.instance.matchData != null && Game.instance.matchData.GameType == MatchData.EGameType.Arcade)
                 {
                     possiblePowers.Add(EPowerType.P_BONUS_SCORE);
                     possiblePowers.Add(EPowerType.P_BULLETTIME);
