@@ -31,8 +31,8 @@ public class CameraTeamAttackState : BaseCameraState
 	}
 	public override void OnEnterState()
 	{
-		// The carrier is looked up only once; later entries reuse the first player found.
-		if (player == null)
+		// The carrier is looked up again whenever the one kept no longer has the ball.
+		if (player == null || !player.hasBall)
 		{
 			player = Game.Instance.GetPlayerWithBall();
 		}

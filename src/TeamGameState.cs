@@ -331,9 +331,8 @@ public class TeamGameState : BaseGameState
 			{
 				Game.Instance.Team2[i].newPossession = true;
 				Game.Instance.Team2[i].instantTransition = true;
-				// Every Team2 player is marked as having the ball here, while Team1's branch marks
-				// only the first player.
-				Game.Instance.Team2[i].hasBall = true;
+				// Only the first player, who is given the ball below, is marked as having it.
+				Game.Instance.Team2[i].hasBall = i == 0;
 				if (i == 0) {
 					Game.Instance.Team2[i].ChangeState (EPlayerState.PS_TEAM_INTRO_ATTACK);
 					Game.Instance.Team2[i].GiveBall (Game.Instance.ball);
