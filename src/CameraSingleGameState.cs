@@ -86,7 +86,7 @@ public class CameraSingleGameState : BaseCameraState
 		hoopToPlayer = hoopToPlayer.normalized;
 		Vector3 playerToHoop = player.canasta.position - ((Component)player).transform.position;
 		playerToHoop.y = 0f;
-		Vector3 side = -Vector3.Cross(playerToHoop, Vector3.up);
+		Vector3 side = -Vector3.Cross(playerToHoop.normalized, Vector3.up);
 		position = ((Component)player).transform.position + hoopToPlayer * cameraController.zRelOffset;
 		position.y = cameraController.yRelOffset;
 		position += side * cameraController.xRelOffset;
@@ -108,7 +108,7 @@ public class CameraSingleGameState : BaseCameraState
 		if (Physics.Raycast(origin, toCamera.normalized, out hit, magnitude))
 		{
 			float distance = hit.distance;
-			targetPosition = virtualPosition - toCamera.normalized * (magnitude - distance - 0.8f);
+			targetPosition = virtualPosition - toCamera.normalized * (magnitude - distance + 0.8f);
 			((Component)cameraController).transform.position = Vector3.Lerp(((Component)cameraController).transform.position, targetPosition, TimeManagement.GetDT() * 20f);
 		}
 		else
