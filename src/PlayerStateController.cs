@@ -612,7 +612,7 @@ public class PlayerStateController : MonoBehaviour
             mumberConsecutiveClean = 0;
 
         //LOGRO 3 aciertos consecutivos
-        if (isControlled && numberConsecutiveShots >= 3)
+        if (isControlled && numberConsecutiveShots >= 2)
         {
             if (eOnConsecutiveShots != null)
                 eOnConsecutiveShots();
@@ -632,8 +632,8 @@ public class PlayerStateController : MonoBehaviour
 
 
         shotsIn++;
-        // The streak counter goes up only after the "3 in a row" check above has read it. So that
-        // event fires on the 4th straight make onwards, not on the 3rd.
+        // The streak counter goes up only after the "3 in a row" check above has read it, so that
+        // check counts this make by testing for 2 before it: it fires on the 3rd straight make on.
         numberConsecutiveShots++;
 
         if (numberConsecutiveShots > maxConsecutiveShots)
@@ -679,7 +679,8 @@ public class PlayerStateController : MonoBehaviour
             multiplier = 1.0f + (numberConsecutiveShots / 3);
             if (b.neta == true && isControlled)
                 Game.Instance.uiGame.info.ShowText(LocaleManager.getLiteral("clean"));
-            AudioSource.PlayClipAtPoint(audio_clean_ball, this.transform.position);
+            if (b.neta == true)
+                AudioSource.PlayClipAtPoint(audio_clean_ball, this.transform.position);
         }
 
         // Points are (base + clean bonus) times the floored product of streak multiplier, ball
