@@ -57,6 +57,8 @@ public class UIMultiplier : MonoBehaviour {
 
         // Make sure that we have the latest value always
         // This is because the order of Updates is undetermined
+        if (player.multiplier >= 1.5f)
+            currentMult = Mathf.RoundToInt(player.multiplier);
         textMultiplier.text = "x" + currentMult.ToString();
 
 
@@ -72,7 +74,6 @@ public class UIMultiplier : MonoBehaviour {
                 ShowMultiplier();
             }
 
-            currentMult = Mathf.RoundToInt(player.multiplier);
             textMultiplier.color = Color.Lerp(colorMin, colorMax, (((float)(player.multiplier)) / 9) - (1f / 9));
             
 
