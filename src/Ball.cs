@@ -136,7 +136,7 @@ public class Ball : MonoBehaviour, IPause
 				{
 					timeQuietBall = 3f;
 				}
-				else if (timeQuietBall > -1f)
+				else if (timeQuietBall > 0f)
 				{
 					timeQuietBall -= Time.deltaTime;
 					if (timeQuietBall <= 0f)
