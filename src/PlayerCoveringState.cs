@@ -53,6 +53,7 @@ public class PlayerCoveringState : BasePlayerState {
         acceleration = playerController.MoveSpeed * 0.7f;
         currentV = 0;
         timeInFrontJump = 0.0f;
+        jump = false;
     }
 
     public override void OnExitState() {
