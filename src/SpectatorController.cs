@@ -49,6 +49,16 @@ public class SpectatorController : MonoBehaviour {
 		}
 	}
 	
+	// Start hooks the events the first time; an enable after OnDisable hooks them again.
+	void OnEnable () {
+		if (game != null) {
+			PlayerStateController.eOnScored += OnPlayerScored;
+			PlayerStateController.eOnFail += OnPlayerFail;
+			PlayerStateController.eOnDunk += Hurray;
+			PlayerStateController.eOnConsecutiveShots += Hurray;
+		}
+	}
+
 	void OnDisable () {
 		PlayerStateController.eOnScored -= OnPlayerScored;
 		PlayerStateController.eOnFail -= OnPlayerFail;
