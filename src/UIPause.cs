@@ -130,8 +130,7 @@ public class UIPause : MonoBehaviour {
                         MatchMulti mm = (MatchMulti) Game.Instance.match;
                         MultiplayerEntry entryy = mm.Entry;
                         // A pending friendly match is declined on the server before leaving; its
-                        // callback schedules SceneJump a second time, alongside the unconditional
-                        // call below.
+                        // callback schedules SceneJump in place of the call below.
                         if ( entryy.tipo == MultiplayerEntry.friendly_pending )
                         {
                             // cancel missatge
@@ -142,6 +141,7 @@ public class UIPause : MonoBehaviour {
                                     Invoke("SceneJump", .8f);
                                 }
                             );
+                            return;
                         }
                     }
 
