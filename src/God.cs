@@ -295,12 +295,12 @@ public class God : MonoBehaviour
 	{
 		// Adds at most one second per frame, however many whole seconds passed since the last
 		// frame.
-		if ((int)Time.timeSinceLevelLoad > lastupdatesecond) {
+		if ((int)Time.time > lastupdatesecond) {
 			gameTotalSpentTime++;
-			lastupdatesecond = (int)Time.timeSinceLevelLoad;
+			lastupdatesecond = (int)Time.time;
             
             // Saves about every 20 seconds; up to 20 seconds of play are lost on a crash.
-            if ((int)Time.timeSinceLevelLoad > gameTimeSavePeriod)
+            if ((int)Time.time > gameTimeSavePeriod)
             {
                 gameTimeSavePeriod = lastupdatesecond + 20;
                 PlayerPrefsEncrypted.SetInt("swipe2 - gameTotalSpentTime", gameTotalSpentTime);

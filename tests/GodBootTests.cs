@@ -61,6 +61,11 @@ public class GodBootTests
 		Host.Frame(30 * 22);
 		Assert.True(God.gameTotalSpentTime >= before + 21);
 		Assert.True(PlayerPrefsEncrypted.GetInt("swipe2 - gameTotalSpentTime", 0) >= before + 20);
+		// It goes on counting in the next scene.
+		RouteThroughLoadingScreen();
+		before = God.gameTotalSpentTime;
+		Host.Frame(30 * 5);
+		Assert.True(God.gameTotalSpentTime >= before + 4);
 
 		God.usuari.Lifes = 3;
 		god.SendMessage("OnApplicationFocus", false);
