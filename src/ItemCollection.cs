@@ -188,6 +188,9 @@ public class ItemCollection {
 		// se mira linea a linea y se convierte a diccionario con los text del TSV
 		foreach(string line in allLinesFromFile.Split('\n'))
 		{			
+			// Blank lines, such as the one after a final newline, hold no item.
+			if (line.Trim() == string.Empty)
+				continue;
 			// crea una nueva ubicacion en el ItemCollectionArray en base a los datos del TSV
 			ItemClothing item = ItemClothing.Parse(line);
 			

@@ -60,6 +60,9 @@ public class ServicesTests
 		try
 		{
 			Assert.Null(ItemCollection.loadFromResources("player_items_changed", God.ITEMS_CHECKSUM));
+			// With no checksum asked for, a blank line and a last line ending in a newline are passed over.
+			File.WriteAllText(Path.Combine(resources, "player_items_changed.txt"), text.Replace("\n", "\n\n") + "\n");
+			Assert.Equal("Ball3", ItemCollection.loadFromResources("player_items_changed", null).findById(184).Name);
 		}
 		finally
 		{
