@@ -245,11 +245,13 @@ public class God : MonoBehaviour
             }
         }
 
-        // Every line, including a trailing empty one, is parsed into a mission.
+        // Every line but a blank one (such as the one after a final newline) is parsed into a mission.
         string[] rows = missionsCSV.Split("\n".ToCharArray());
         List<Mission> res = new List<Mission>(rows.Length);
         for (int i = 0; i < rows.Length; i++)
         {
+            if (rows[i].Trim() == string.Empty)
+                continue;
             Mission mission = new Mission();
             Mission _m = mission.ParseFromCSVRow(rows[i]);
             res.Add(_m);
