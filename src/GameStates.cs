@@ -178,10 +178,10 @@ public class GameStates
         }
         else if (desired.ToLower() == "double")
         {
-            // A float source returns here still boxed as float, so the later float branch is never
+            // A float source returns here, widened to double, so the later float branch is never
             // reached.
             if (data.GetType() == typeof(float))
-                return (float)data;
+                return (double)(float)data;
             else if (data.GetType() == typeof(double))
                 return (double)data;
             else if (data.GetType() == typeof(int))

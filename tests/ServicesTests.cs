@@ -90,6 +90,12 @@ public class ServicesTests
 			Assert.NotNull(items.getUnlockedItem(level % 2 == 0, level % 3 == 0, level));
 	}
 
+	[Fact]
+	public void LooseValuesConvertToTheNamedTypeOnAnyDevice()
+	{
+		Assert.Equal(1.5, (double)GameStates.parseShitData(1.5f, "double"));
+	}
+
 	static InterstialManager StartInterstitials(double minutesSinceInstall)
 	{
 		PlayerPrefs.SetString("first_install_time", DateTime.Now.AddMinutes(-minutesSinceInstall).ToString("yyyy/MM/dd HH:mm:ss"));
