@@ -192,7 +192,7 @@ public class GameStates
                 return (double)(float)data;
             else if (data.GetType() == typeof(string))
             {
-                return double.Parse(((string)data).Trim());
+                return double.Parse(((string)data).Trim(), System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         else if (desired.ToLower() == "long")
@@ -221,7 +221,7 @@ public class GameStates
             else if (data.GetType() == typeof(double))
                 return (float)(double)data;
             else if (data.GetType() == typeof(string))
-                return float.Parse(((string)data).Trim());
+                return float.Parse(((string)data).Trim(), System.Globalization.CultureInfo.InvariantCulture);
 
         }
         else if (desired.ToLower() == "string")

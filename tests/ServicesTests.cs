@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -94,6 +95,15 @@ public class ServicesTests
 	public void LooseValuesConvertToTheNamedTypeOnAnyDevice()
 	{
 		Assert.Equal(1.5, (double)GameStates.parseShitData(1.5f, "double"));
+		// A dotted number reads the same where the device's language writes decimals with a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(12.5, (double)GameStates.parseShitData("12.5", "double"));
+			Assert.Equal(12.5f, (float)GameStates.parseShitData("12.5", "float"));
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	static InterstialManager StartInterstitials(double minutesSinceInstall)
