@@ -18,14 +18,15 @@ public class HTTPRequest
 		// Timeout in milliseconds, here 20 seconds.
 		webRequest.Timeout = 20 * 1000;
 
-		if(cookie != null){
+		if(!string.IsNullOrEmpty(cookie)){
 			webRequest.Headers.Add("Cookie: "+cookie);
 		}
 
 		HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse ();
 			
-		// The cookie is captured only once, so later Set-Cookie headers are ignored.
-		if(cookie == null){
+		// The first cookie set is kept, so later Set-Cookie headers are ignored; an answer that sets
+		// none (an empty header) leaves it to a later one.
+		if(string.IsNullOrEmpty(cookie)){
 			cookie = webResponse.GetResponseHeader("Set-Cookie");
 		}
 

@@ -170,4 +170,33 @@ public class ServerTests
 			God.maxLifes = God.startingLifes;
 		}
 	}
+
+	[Fact]
+	public void AGetSendsBackTheFirstCookieTheServerSets()
+	{
+		// The first answer sets no cookie, the second sets one: the third request sends it back.
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		string[] cookies = new string[3];
+		using (HttpListener listener = new HttpListener())
+		{
+			listener.Prefixes.Add(url);
+			listener.Start();
+			ThreadPool.QueueUserWorkItem(_ =>
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					HttpListenerContext c = listener.GetContext();
+					cookies[i] = c.Request.Headers["Cookie"];
+					if (i == 1) c.Response.AppendHeader("Set-Cookie", "s=1");
+					c.Response.Close();
+				}
+			});
+			for (int i = 0; i < 3; i++)
+				Assert.NotNull(HTTPRequest.getResponse(url));
+		}
+		Assert.Equal(new string[] { null, null, "s=1" }, cookies);
+	}
 }
