@@ -77,6 +77,8 @@ public class Team
 						break;	
 					}				
 				}
+				// The player moved into the gap is checked in turn.
+				x--;
 			}
 		}
 		
