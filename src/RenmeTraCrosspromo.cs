@@ -153,6 +153,7 @@ public class RenmeTraCrosspromo: MonoBehaviour {
 		{
 			text = connector.text;
 		}
+		connector.Dispose();
 		
 		if (callback != null)
 		{
