@@ -87,6 +87,7 @@ public class UIBoss : MonoBehaviour
 			yield return null;
 			UIGenericPopup.Instance.HideLoading ();
         }
+        imageSubject.enabled = true;
         if (intrussive)
         {
             this.animBG.Play("BossBGIN", 0, 0.0f);

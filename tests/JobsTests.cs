@@ -32,13 +32,14 @@ public class JobsTests
 		return animator.GetCurrentAnimatorStateInfo(0).IsName(state);
 	}
 
-	// The coach's popup as its animation runs it: the portrait loads, the entrance event shows the
-	// text, a tap continues and the end event closes it. Returns what the coach said.
+	// The coach's popup as its animation runs it: the portrait loads and shows, the entrance event
+	// shows the text, a tap continues and the end event closes it. Returns what the coach said.
 	internal static string CoachSpeaks()
 	{
 		UIBoss boss = UIGenericPopup.Instance.boss;
 		Assert.True(boss.gameObject.activeSelf);
 		Host.Frame(4);
+		Assert.True(boss.imageSubject.enabled);
 		BossBGAnimEvents events = boss.animBG.GetComponent<BossBGAnimEvents>();
 		events.BeginEntrancePlayer();
 		string said = boss.bocadillo_text.text;
