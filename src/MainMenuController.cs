@@ -149,7 +149,7 @@ public class MainMenuController : MonoBehaviour
 					{
 						if (ServerData.isCloudConnected())
 						{
-							DataEvent ev = von.evento.evento;
+							DataEvent ev = von.evento != null ? von.evento.evento : null;
 							if (ev != null && God.tempServerData != null)
 							{
 								God.eventsData = new MatchEvent();

@@ -523,6 +523,23 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ADailyReplyWithNoEventStillAppliesTheMissions()
+	{
+		GameServer.Server.RunEvent(string.Empty);
+		try
+		{
+			OpenMainMenu();
+			World.RunUntil(() => PlayerPrefs.HasKey("missionsID"));
+			Assert.Null(God.eventsData);
+			Assert.Equal(3, God.missionsData.Count);
+		}
+		finally
+		{
+			GameServer.Server.RunEvent(null);
+		}
+	}
+
+	[Fact]
 	public void ATutorialStageIsSavedAndEveryListenerFollowsIt()
 	{
 		UIHome home = OpenMainMenu();

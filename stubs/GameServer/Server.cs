@@ -99,7 +99,7 @@ namespace GameServer
 		}
 
 		// For a host or test: the event that runs from now on, by its IDEvento (by default the events
-		// take turns week by week).
+		// take turns week by week; an empty id: none runs, and the daily data's event is null).
 		public static void RunEvent(string idEvento)
 		{
 			lock (gate)
@@ -318,7 +318,7 @@ namespace GameServer
 			o["dailyIni"] = day * Day;
 			o["dailyEnd"] = (day + 1) * Day;
 			o["daily"] = daily;
-			o["evento"] = new JObject(new JProperty("id", ev["IDEvento"]), new JProperty("evento", evento));
+			o["evento"] = eventOfTheWeek == string.Empty ? null : new JObject(new JProperty("id", ev["IDEvento"]), new JProperty("evento", evento));
 			o["usuario"] = me.data ?? JValue.CreateNull();
 			o["mensajes"] = new JArray(me.mensajes);
 			return o.ToString(Formatting.None);
