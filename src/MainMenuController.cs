@@ -298,12 +298,12 @@ public class MainMenuController : MonoBehaviour
 	            {
 		            long timeToShowAgain = long.Parse(PlayerPrefs.GetString ("swipe2-userReviewPlus2Days", "0"));
 
-		            if (GameStates.formatTime (timeToShowAgain) > DateTime.Now)
+		            if (GameStates.formatTime (timeToShowAgain) < DateTime.Now)
 		            {
 			            this.reviewAppState++;
 						PlayerPrefs.SetInt ("swipe2-userReviewState", this.reviewAppState);
 
-						PlayerPrefs.GetInt ("swipe2-userhasreviewed", 1);
+						PlayerPrefs.SetInt ("swipe2-userhasreviewed", 1);
 		            }
 	            }
 	        }

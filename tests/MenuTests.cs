@@ -519,7 +519,7 @@ public class MenuTests
 		Assert.True(popup.popupRateApp.activeSelf);
 		popup.OnRateAppCancel();
 		Host.Frame(31);
-		Assert.Equal(3, PlayerPrefs.GetInt("swipe2-userReviewState", 0));
+		Assert.Equal(2, PlayerPrefs.GetInt("swipe2-userReviewState", 0));
 	}
 
 	[Fact]
