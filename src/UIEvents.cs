@@ -98,6 +98,7 @@ public class UIEvents : BaseUI
 		Text rewardSoftText = rewardUI.transform.FindChild("RewardSoft").FindChild("Text").GetComponent<Text>();
 		Text rewardHardText = rewardUI.transform.FindChild("RewardHard").FindChild("Text").GetComponent<Text>();
 		Text rankPoints = rewardUI.transform.FindChild("Tick").FindChild("Text").GetComponent<Text>();
+		rewardUI.transform.FindChild("RewardHard").gameObject.SetActive(true);
 
 		rankPoints.text = "" + LocaleManager.formatNumber(data.individualRanking[rewardPos]) +"";
 
@@ -185,6 +186,8 @@ public class UIEvents : BaseUI
 				break;
 			}
 		}
+		else
+			rewardUI.transform.FindChild("RewardHard").gameObject.SetActive(false);
 	}
 
 	private string getRankingRangeText(int init, int end)
@@ -212,6 +215,7 @@ public class UIEvents : BaseUI
 		Text rewardSoftText = rewardUI.transform.FindChild("RewardSoft").FindChild("Text").GetComponent<Text>();
 		Text rewardHardText = rewardUI.transform.FindChild("RewardHard").FindChild("Text").GetComponent<Text>();
 		Text rankPoints = rewardUI.transform.FindChild("Tick").FindChild("TextRank").GetComponent<Text>();
+		rewardUI.transform.FindChild("RewardHard").gameObject.SetActive(true);
 
 		// The first multiplayer tier starts at rank 1; each later tier begins one rank after the
 		// end of the tier before it, so rankingMultiRewards must be ascending.
@@ -380,7 +384,8 @@ public class UIEvents : BaseUI
 					}
 				break;
 				case 3:
-					if(data.multiIdItemsDesechables[rewardPos] != 0)
+				case 4:
+					if(maxItems == 3 && data.multiIdItemsDesechables[rewardPos] != 0)
 					{
 						rewardHardIcon.sprite = Resources.Load<Sprite>("Icons/giftCons");
 						rewardHardText.text = ItemConsumable.GetItemConsumableText((ItemConsumable.EItemConsumable)(data.multiIdItemsDesechables[rewardPos] - 1));
@@ -414,17 +419,19 @@ public class UIEvents : BaseUI
 				break;
 			}
 		}
+		else
+			rewardUI.transform.FindChild("RewardHard").gameObject.SetActive(false);
 
 		
 	}
 
 	public void parseRewardsMulti(){
 		ranksObj.SetActive(true);
-		// The clones are made once and reused on every refresh, so the array length is fixed from
-		// the first event's data. A later event with more tiers would index past its end.
-		if(ranksClones == null)
+		// The clones are made once and reused on every refresh; the array grows for a later event
+		// with more tiers, and the rows past a later event's tiers are hidden after the loop.
+		if(ranksClones == null || ranksClones.Length < God.eventsData.multiAwardSoft.Length)
 		{
-			ranksClones = new GameObject[God.eventsData.multiAwardSoft.Length];
+			Array.Resize(ref ranksClones, God.eventsData.multiAwardSoft.Length);
 		}
 
 		for(int i = 0;i < God.eventsData.multiAwardSoft.Length;i++)
@@ -449,6 +456,10 @@ public class UIEvents : BaseUI
 			}
 			applyValuesMulti(i,ranksClones[i]);
 			ranksClones[i].SetActive(true);
+		}
+		for(int i = God.eventsData.multiAwardSoft.Length;i < ranksClones.Length;i++)
+		{
+			ranksClones[i].SetActive(false);
 		}
 		ranksObj.SetActive(false);
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -487,6 +488,41 @@ public class MenuTests
 		World.RunUntil(() => multi.content.GetComponentsInChildren<UIMCMultiplayerEntry>(true).Length == 1);
 		Assert.True(multi.boxList.activeSelf);
 		Assert.Equal("3", multi.content.GetComponentInChildren<UIMCMultiplayerEntry>().level.text);
+	}
+
+	[Fact]
+	public void TheEventsScreenRedrawsItsRankTiersForTheNextEvent()
+	{
+		GameServer.Server.RunEvent("2");
+		try
+		{
+			UIHome home = OpenMainMenu();
+			World.RunUntil(() => God.eventsData != null);
+			UIEvents events = home.uiEvents;
+			World.ShowScreen(home, events);
+			Func<Transform[]> rows = () => events.ranksObj.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.Find("Tick/TextRank") != null && t != events.ranksObj.transform).ToArray();
+			Assert.Equal(4, rows().Length);
+
+			// The next event, of five tiers, comes with the server's daily data: its tier of a
+			// consumable and a player shows both, its tier of a player alone one slot.
+			GameServer.Server.RunEvent("1");
+			God.hasToUpdateUser = true;
+			World.RunUntil(() => God.eventsData.IDEvento == "1");
+			Transform[] shown = rows();
+			Assert.Equal(5, shown.Length);
+			Assert.Equal(LocaleManager.getLiteral("bronzeRank"), shown[3].Find("RewardHard/Text").GetComponent<Text>().text);
+			Assert.False(shown[4].Find("RewardHard").gameObject.activeSelf);
+
+			// Back to four tiers: the fifth row goes.
+			GameServer.Server.RunEvent("2");
+			God.hasToUpdateUser = true;
+			World.RunUntil(() => God.eventsData.IDEvento == "2");
+			Assert.Equal(4, rows().Length);
+		}
+		finally
+		{
+			GameServer.Server.RunEvent(null);
+		}
 	}
 
 	[Fact]
