@@ -63,8 +63,6 @@ public class Ruleta : MonoBehaviour
 
 	void  Start () {
         UIGenericPopup.Instance.HideLoading();
-		// Unsubscribed in OnDisable; a second enable without Start would not subscribe again.
-		PlayerStateController.eOnScored+=OnScore;
 		Reset();
 		Object[] list=GameObject.FindObjectsOfType(typeof(CanvasScaler));
 		foreach(CanvasScaler cs in list)
@@ -93,6 +91,12 @@ public class Ruleta : MonoBehaviour
 		if (!animator.GetCurrentAnimatorStateInfo(0).IsName("loteria")) {
             animator.SetTrigger("loteria");
         }
+	}
+
+	// Subscribed on each enable, as OnDisable unsubscribes.
+	void OnEnable()
+	{
+		PlayerStateController.eOnScored+=OnScore;
 	}
 
 	void OnDisable()

@@ -292,6 +292,9 @@ public class MatchTests
 			Ruleta ruleta = UnityEngine.Object.FindObjectOfType<Ruleta>();
 			PlayerStateController p = game.Team1[0];
 			Assert.Equal(EGameState.GS_RULETA_GAME, game.gameStateController.currentStateEnum);
+			// The wheel switched off and on again still takes the baskets.
+			ruleta.gameObject.SetActive(false);
+			ruleta.gameObject.SetActive(true);
 			Assert.Equal(EPlayerState.PS_IDLE_NO_BALL, p.currentStateEnum);
 
 			// No gold ball left: the button buys one with hard coins, and the player gets it.
