@@ -175,6 +175,7 @@ public class UIMCMailEntry : MonoBehaviour
                     God.UIActual.GetComponent<UIHome>().uiHeader.UpdateData();
                     // The mail is deleted and the row destroyed only after the life is sent,
                     // inside the callback, so if it never returns the row stays.
+                    this.destroyMail = false;
                     God.facebookSwipe.sendLife(this._entry.sender.FacebookID, new Connection.GeneralCallback((string data, bool success) => {
                         Tracker.trackGUI("Mailbox", "Friend-ReceiveLife");
                         // The entry is checked again because the callback may run after the row is
@@ -189,7 +190,10 @@ public class UIMCMailEntry : MonoBehaviour
                         }
                         if (this._entry != null)
                         {
-                            ServerData.deleteMessage(this._entry.id + string.Empty, null);
+                            ServerData.deleteMessage(this._entry.id + string.Empty, new Connection.GeneralCallback((string d, bool s) => {
+                                God.mensajes.Remove(this._entry);
+                                this.mailUI.UpdateMessageNumber();
+                            }));
                         }
                         if (base.gameObject != null)
                         {
