@@ -293,7 +293,7 @@ public class UIMCMailEntry : MonoBehaviour
                     UnityEngine.Object.Destroy(this.confetiClon);
                 }
                 this.confetiClon = UnityEngine.Object.Instantiate(this.confeti, this.confeti.transform.position + new Vector3(-10f, 0f, 0f), this.confeti.transform.rotation) as GameObject;
-                base.Invoke("destroyConfeti", 1.5f);
+                UnityEngine.Object.Destroy(this.confetiClon, 1.5f);
             }
             // The row is destroyed at once, but the local list and counter change only when the
             // server answers the delete.
