@@ -117,8 +117,9 @@ public class UIMCMultiplayerEntry : MonoBehaviour
                 }
                 this.buttonPoke.SetActive(true);
                 this.buttonPoke.GetComponent<Button>().interactable = true;
-                // A nudge is allowed once per 86400 seconds (one day), measured with Time.time.
-                if (PlayerPrefs.HasKey("lastPoke_" + entry.idMultiplayer) && ((PlayerPrefs.GetFloat("lastPoke_" + entry.idMultiplayer) + 86400f) > Time.time))
+                // A nudge is allowed once per 86400 seconds (one day), measured with the device
+                // clock, so the wait holds across launches.
+                if (PlayerPrefs.HasKey("lastPoke_" + entry.idMultiplayer) && ((PlayerPrefs.GetFloat("lastPoke_" + entry.idMultiplayer) + 86400f) > GameStates.toTime(DateTime.Now)))
                 {
                     this.buttonPoke.GetComponent<Button>().interactable = false;
                 }
@@ -146,12 +147,12 @@ public class UIMCMultiplayerEntry : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns nudging back on once a day has passed and clears the stored time. It compares against
-    /// Time.time, which starts again at zero with each launch.
+    /// Turns nudging back on once a day has passed and clears the stored time, by the device clock
+    /// as the nudge stored it.
     /// </summary>
     private void Update()
     {
-        if (PlayerPrefs.HasKey("lastPoke_" + this._entry.idMultiplayer) && (Time.time - PlayerPrefs.GetFloat("lastPoke_" + this._entry.idMultiplayer)) >= 86400f)
+        if (PlayerPrefs.HasKey("lastPoke_" + this._entry.idMultiplayer) && (GameStates.toTime(DateTime.Now) - PlayerPrefs.GetFloat("lastPoke_" + this._entry.idMultiplayer)) >= 86400f)
         {
             PlayerPrefs.DeleteKey("lastPoke_" + this._entry.idMultiplayer);
             this.buttonPoke.GetComponent<Button>().interactable = true;
@@ -206,7 +207,7 @@ public class UIMCMultiplayerEntry : MonoBehaviour
         ServerData.friendMatchCall(this._entry.idMultiplayer, new Connection.GeneralCallback((string data, bool success) => {
         }));
         God.facebookSwipe.sendFriendMatchCall(this._entry.idPlayer2);
-        PlayerPrefs.SetFloat("lastPoke_" + this._entry.idMultiplayer, Time.time);
+        PlayerPrefs.SetFloat("lastPoke_" + this._entry.idMultiplayer, GameStates.toTime(DateTime.Now));
         PlayerPrefs.Save();
         this.buttonPoke.GetComponent<Button>().interactable = false;
     }
