@@ -27,9 +27,10 @@ public class UIMCFriend : MonoBehaviour {
 		} else if (rank == MatchResult.TypeResult.Gold) {
 			imgRank.sprite = spriteGold;
 		}
-		// The avatar is set when the fetch completes, and the success flag is not checked before
-		// using tex.
+		// The avatar is set when the fetch completes; a failed fetch (null tex) leaves it as it is.
 		God.connection.fetchImage(friend.Image,delegate(Texture2D tex,bool success) {
+			if (tex == null)
+				return;
 			// A pivot of (0,0) anchors the sprite at its bottom-left corner, with 128 pixels per
 			// unit.
 			Sprite newSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0,0), 128f);		
