@@ -175,7 +175,7 @@ public class UIShop : BaseUI
 						God.gameStates.saveUser ();
 						// Refreshes cost, bars and labels for the new level right after saving.
 						this.UpdateData ();
-						Tracker.trackStore("Powerups","ID" + powerup_types [index] + "-Level" + (int)powerup_types [index] , lista_precios_powerups[index][actlevel-1].val );	
+						Tracker.trackStore("Powerups","ID" + powerup_types [index] + "-Level" + (actlevel + 1) , lista_precios_powerups[index][actlevel-1].val );	
 					}
 				});
 			}
