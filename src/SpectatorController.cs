@@ -39,17 +39,12 @@ public class SpectatorController : MonoBehaviour {
 		// Without this bone the head-look in LateUpdate is skipped entirely; chatting and cheering
 		// still run.
 		headBone = transform.Find ("Bip_TurboHub001/Bip_TurboSpine1/Bip_TurboSpine2/Bip_TurboSpine3/Bip_TurboHub002/Bip_TurboSpine/Bip_TurboHub004");
-		if (game != null) {
-			// Events are only hooked when a Game exists; OnDisable unhooks them either way, which
-			// is harmless if they were never added.
-			PlayerStateController.eOnScored += OnPlayerScored;
-			PlayerStateController.eOnFail += OnPlayerFail;
-			PlayerStateController.eOnDunk += Hurray;
-			PlayerStateController.eOnConsecutiveShots += Hurray;
-		}
+		// Events are only hooked when a Game exists; OnDisable unhooks them either way, which
+		// is harmless if they were never added.
+		OnEnable();
 	}
 	
-	// Start hooks the events the first time; an enable after OnDisable hooks them again.
+	// Start hooks the events the first time, through here; an enable after OnDisable hooks them again.
 	void OnEnable () {
 		if (game != null) {
 			PlayerStateController.eOnScored += OnPlayerScored;
