@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 6, part B: the career's data, the match objectives, the prize wheel's odds and the
+// The career's data, the match objectives, the prize wheel's odds and the
 // server's career.
 public class CareerDataTests
 {

@@ -94,7 +94,7 @@ class PromoServer : IDisposable
 	}
 }
 
-// Issue 3: the cross-promotion banner and the ad video platforms.
+// The cross-promotion banner and the ad video platforms.
 public class CrossPromoAndAdsTests
 {
 	static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAYAAACddGYaAAAADklEQVR4nGP4jwQYkDkANvEX6SAXxcIAAAAASUVORK5CYII=");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the boot of the persistent God object, first and second start, play time and focus.
+// The boot of the persistent God object, first and second start, play time and focus.
 public class GodBootTests
 {
 	static string RouteThroughLoadingScreen()

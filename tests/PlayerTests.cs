@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6, part A: team and players, XP and rank, missions.
+// Team and players, XP and rank, missions.
 public class PlayerTests
 {
 	// Every part of the avatar is an item of the catalogue, of its type, that fits the avatar.

@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the game server stand-in through ServerData and Connection, profile pictures,
+// The game server stand-in through ServerData and Connection, profile pictures,
 // achievements, billing and Facebook.
 public class ServerTests
 {

@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: saving, the item catalogue, interstitial rules, rewarded video, localised text.
+// Saving, the item catalogue, interstitial rules, rewarded video, localised text.
 public class ServicesTests
 {
 	static List<string> Log(Action action)
