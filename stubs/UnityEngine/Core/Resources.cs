@@ -157,8 +157,7 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
-            string v = Get(key, "s");
-            return v ?? defaultValue;
+            return Get(key, "s") ?? defaultValue;
         }
 
         public static bool HasKey(string key) { Sync(); return data.ContainsKey(key); }
