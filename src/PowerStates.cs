@@ -84,15 +84,15 @@ public class BasePowerState
         }
         else if (powerType == EPowerType.P_FREE_THROW)
         {
-            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.A].levelDurations[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.A]];
+            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.FREE_THROW].levelDurations[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.FREE_THROW]];
         }
         else if (powerType == EPowerType.P_PRECISION)
         {
-            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.B].levelDurations[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.B]];
+            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.PRECISION].levelDurations[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.PRECISION]];
         }
         else if (powerType == EPowerType.P_RAMPAGE)
         {
-            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.D].levelDurations[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.D]];
+            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.RAMPAGE].levelDurations[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.RAMPAGE]];
         }
         else if (powerType == EPowerType.P_TELETRANSPORT)
         {
@@ -135,15 +135,15 @@ public class BasePowerState
         }
         else if (powerType == EPowerType.P_FREE_THROW)
         {
-            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.A].levelPowers[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.A]];
+            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.FREE_THROW].levelPowers[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.FREE_THROW]];
         }
         else if (powerType == EPowerType.P_PRECISION)
         {
-            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.B].levelPowers[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.B]];
+            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.PRECISION].levelPowers[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.PRECISION]];
         }
         else if (powerType == EPowerType.P_RAMPAGE)
         {
-            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.D].levelPowers[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.D]];
+            return PowerUpData.powerUps[(int)PowerUpData.ePowerUp.RAMPAGE].levelPowers[God.usuari.powerupLevels[(int)PowerUpData.ePowerUp.RAMPAGE]];
         }
         else if (powerType == EPowerType.P_TELETRANSPORT)
         {

@@ -13,9 +13,9 @@ public static class PowerUpData
 	{
 		NITRO = (int)EPowerType.P_BONUS_SCORE,
 		ECO = (int)EPowerType.P_BULLETTIME,
-		A = (int)EPowerType.P_FREE_THROW,
-		B = (int)EPowerType.P_PRECISION,
-		D = (int)EPowerType.P_RAMPAGE,
+		FREE_THROW = (int)EPowerType.P_FREE_THROW,
+		PRECISION = (int)EPowerType.P_PRECISION,
+		RAMPAGE = (int)EPowerType.P_RAMPAGE,
 		TELETRANSPORT = (int)EPowerType.P_TELETRANSPORT
 	}
 
