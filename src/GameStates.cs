@@ -34,11 +34,11 @@ public class GameStates
         // null.
         string returned_text = string.Empty;
         
-        TextAsset _text_ass = Resources.Load(file_path) as TextAsset;
+        TextAsset textAsset = Resources.Load(file_path) as TextAsset;
         
-        if (_text_ass != null)
+        if (textAsset != null)
         {
-            returned_text = _text_ass.text;
+            returned_text = textAsset.text;
         }
         
         return returned_text;
@@ -52,8 +52,7 @@ public class GameStates
 	public void SaveState (string nomVariable, object classe)
 	{
 		// Stored as compact JSON under nomVariable and replaces any earlier value.
-		string jsonData = GetJsonFromClass (classe);		
-		PlayerPrefsEncrypted.SetString (nomVariable, jsonData);
+		PlayerPrefsEncrypted.SetString (nomVariable, GetJsonFromClass (classe));
 	}
 
 	public static Dictionary<string, ProfileData> ParseFriends (string json)
@@ -63,8 +62,7 @@ public class GameStates
 			return null;
 		}
 
-		Dictionary<string, ProfileData> temp = JsonConvert.DeserializeObject<Dictionary<string, ProfileData>> (json);
-		return temp;
+		return JsonConvert.DeserializeObject<Dictionary<string, ProfileData>> (json);
 	}
 
 	/// <summary>
@@ -74,8 +72,7 @@ public class GameStates
 	/// <param name="classe">Classe.</param>
 	public void DebugState (string nomVariable, object classe)
 	{
-		string jsonData = GetJsonFromClass (classe);
-		Debug.Log (jsonData);
+		Debug.Log (GetJsonFromClass (classe));
 	}
 
     	/// <summary>
@@ -88,9 +85,7 @@ public class GameStates
         if (json == string.Empty)
             return default(Tipus);
         // Carga los datos del JSON en el tipo argumentado
-        Tipus variable = (Tipus)JsonConvert.DeserializeObject<Tipus>(json, new JsonSerializerSettings());
-
-		return variable;
+        return JsonConvert.DeserializeObject<Tipus>(json, new JsonSerializerSettings());
 	}
 
     public Tipus LoadStateFromResources<Tipus>(string path, string checksum)
@@ -116,8 +111,7 @@ public class GameStates
         }
 
         // Carga los datos del JSON en el tipo argumentado
-        Tipus variable = (Tipus)JsonConvert.DeserializeObject<Tipus>(json, new JsonSerializerSettings());
-        return variable;
+        return JsonConvert.DeserializeObject<Tipus>(json, new JsonSerializerSettings());
     }
 
 	/// <summary>
@@ -135,9 +129,7 @@ public class GameStates
 		if (json == string.Empty)
 			return default(Tipus);
 		// Carga los datos del JSON en el tipo argumentado
-		Tipus variable = (Tipus)JsonConvert.DeserializeObject<Tipus> (json, new JsonSerializerSettings ());
-
-		return variable;
+		return JsonConvert.DeserializeObject<Tipus> (json, new JsonSerializerSettings ());
 	}
 	
 	/// <summary>
@@ -147,9 +139,7 @@ public class GameStates
 	/// <param name="c">C.</param>
 	public string GetJsonFromClass (object c)
 	{
-		string jsonToSend = string.Empty;
-		jsonToSend = JsonConvert.SerializeObject (c, Newtonsoft.Json.Formatting.None, new JsonSerializerSettings ());
-		return jsonToSend;
+		return JsonConvert.SerializeObject (c, Newtonsoft.Json.Formatting.None, new JsonSerializerSettings ());
 	}
 
     /// <summary>
