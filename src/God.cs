@@ -253,20 +253,19 @@ public class God : MonoBehaviour
             if (rows[i].Trim() == string.Empty)
                 continue;
             Mission mission = new Mission();
-            Mission _m = mission.ParseFromCSVRow(rows[i]);
-            res.Add(_m);
+            res.Add(mission.ParseFromCSVRow(rows[i]));
         }
         return res;
     }
 
-    private void callBackInit (string jsonData, bool istrue)
+    private void callBackInit (string jsonData, bool success)
     {
         tempServerData = gameStates.loadServerData (jsonData);
         // Only sets the flag; code elsewhere reads it to push the user.
         hasToUpdateUser = true;
     }
 
-    public static void callbackEventScore (string jsonData, bool istrue)
+    public static void callbackEventScore (string jsonData, bool success)
     {
     }
 
@@ -514,16 +513,16 @@ public class God : MonoBehaviour
             {
                 // A player counts when all 3 power slots are filled, or, with superCharged, when
                 // all 3 are at level 5.
-                int i = 0;
+                int chargedPowers = 0;
                 for (int k = 0; k < usuari.userTeam.players[j].activePowers.Length; k++)
                 {
                     if (usuari.userTeam.players[j].activePowers[k] != null && !superCharged)
-                        i++;
+                        chargedPowers++;
                     else if (superCharged && usuari.userTeam.players[j].activePowers[k] != null && usuari.userTeam.players[j].activePowers[k].level == 5)
-                        i++;
+                        chargedPowers++;
                 }
 
-                if (i == 3)
+                if (chargedPowers == 3)
                     return true;
             }
         }
@@ -536,7 +535,7 @@ public class God : MonoBehaviour
         int quality = PlayerPrefs.GetInt("GRAPHCIS_QUALITY", -1);
         if (quality == -1)
         {
-            Debug.Log("memory=" + (int)SystemInfo.systemMemorySize + " cpus=" + SystemInfo.processorCount + " screen=" + Screen.height);
+            Debug.Log("memory=" + SystemInfo.systemMemorySize + " cpus=" + SystemInfo.processorCount + " screen=" + Screen.height);
             int ram = SystemInfo.systemMemorySize;
             int cpus = SystemInfo.processorCount;
 
