@@ -430,9 +430,9 @@ public class God : MonoBehaviour
             return 1;
         else if (type == MatchData.EGameType.Multiplayer)
             return 1;
-        else if (playground == 0)
+        else if (playground == (int)LocationLoader.SCENE.PARK)
             return 0;
-        else if (playground == 1 || playground == 2)
+        else if (playground == (int)LocationLoader.SCENE.GRAFITTI || playground == (int)LocationLoader.SCENE.GYM)
             return 1;
         else
             return 2;
