@@ -87,7 +87,6 @@ public class ItemCollection {
 	public ItemClothing[] getItemListByType(ItemClothing.ItemType type, bool isMale, bool isBlack,int level, bool only_unlocked , bool exact_level = false ){
 		
 		List<ItemClothing> 		tmpItemArray = new List<ItemClothing>(); 
-		ItemClothing[]			resultArray;
 		ItemClothing[] theItemPool = Closet[type];
 		
 		foreach( ItemClothing item in theItemPool){
@@ -113,8 +112,7 @@ public class ItemCollection {
 			}
 		}
 		
-		resultArray = tmpItemArray.ToArray();
-		return resultArray;
+		return tmpItemArray.ToArray();
 	}
 	
 	/// <summary>
