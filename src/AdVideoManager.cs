@@ -37,8 +37,8 @@ public class AdVideoManager : MonoBehaviour
 
 		if(!string.IsNullOrEmpty(s))
 		{
-			string[] tmp_ = s.Split(",".ToCharArray());
-			foreach(string plataformaString in tmp_)
+			string[] platformNames = s.Split(",".ToCharArray());
+			foreach(string plataformaString in platformNames)
 			{
 				switch (plataformaString) {
 				case "adcolony":
