@@ -192,9 +192,9 @@ public class AvatarEdit
 		
 		if(File.Exists(Application.persistentDataPath + "/" + filename))
 		{
-			byte[] m_imgData = File.ReadAllBytes(Application.persistentDataPath + "/" + filename);
+			byte[] imgData = File.ReadAllBytes(Application.persistentDataPath + "/" + filename);
 			img = new Texture2D(width, height);
-			img.LoadImage(m_imgData);
+			img.LoadImage(imgData);
 		}
 		return img;
 	}
