@@ -227,8 +227,7 @@ public class InterstialManager : MonoBehaviour {
 	/// blocking rule that matches without showing also ends it.
 	/// </summary>
 	public static void showInterstitial(KeyPoint keyp){
-		TimeSpan tss = DateTime.Now - session_start_time;
-		int timeSinceSessionStart = (int)tss.TotalMinutes;
+		int timeSinceSessionStart = (int)(DateTime.Now - session_start_time).TotalMinutes;
 		int timeSinceFirstInstall = (int) (DateTime.Now - install_start_time).TotalMinutes;
 
 		// Does nothing until Awake has loaded the rule file.
