@@ -195,8 +195,7 @@ public class InterstialManager : MonoBehaviour {
 			
 		// Rules for any other platform are dropped at load time by LoadConditionList.
 		current_platform = Platform.GooglePlay; // Hardcore for GP version
-		string data = GameStates.GetTextFile ("interstitials");
-		LoadConditionList(data);		
+		LoadConditionList(GameStates.GetTextFile ("interstitials"));		
 		DontDestroyOnLoad (gameObject);
 		session_start_time = DateTime.Now;
 
