@@ -174,9 +174,7 @@ public class RenmeTraCrosspromo: MonoBehaviour {
 		if (success)
 		{
 			tex = connector.texture;
-			Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0), 128);
-			
-			promoImage.sprite = sp;
+			promoImage.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0), 128);
 
 			isReadyToShow = true;
             if (show_auto)
