@@ -195,8 +195,7 @@ public class InterstialManager : MonoBehaviour {
 			
 		// Rules for any other platform are dropped at load time by LoadConditionList.
 		current_platform = Platform.GooglePlay; // Hardcore for GP version
-		string data = GameStates.GetTextFile ("interstitials");
-		LoadConditionList(data);		
+		LoadConditionList(GameStates.GetTextFile ("interstitials"));		
 		DontDestroyOnLoad (gameObject);
 		session_start_time = DateTime.Now;
 
@@ -227,8 +226,7 @@ public class InterstialManager : MonoBehaviour {
 	/// blocking rule that matches without showing also ends it.
 	/// </summary>
 	public static void showInterstitial(KeyPoint keyp){
-		TimeSpan tss = DateTime.Now - session_start_time;
-		int timeSinceSessionStart = (int)tss.TotalMinutes;
+		int timeSinceSessionStart = (int)(DateTime.Now - session_start_time).TotalMinutes;
 		int timeSinceFirstInstall = (int) (DateTime.Now - install_start_time).TotalMinutes;
 
 		// Does nothing until Awake has loaded the rule file.
