@@ -119,18 +119,18 @@ public class Ball : MonoBehaviour, IPause
 		}
 		// A ball released from its parent while the game is running turns dynamic again. A ball
 		// held under a parent or paused stays kinematic.
-		if (((Component)this).GetComponent<Rigidbody>().isKinematic && !Game.instance.isPaused && ((Object)((Component)this).transform.parent == (Object)null))
+		if (GetComponent<Rigidbody>().isKinematic && !Game.instance.isPaused && (transform.parent == null))
 		{
-			((Component)this).GetComponent<Rigidbody>().isKinematic = false;
+			GetComponent<Rigidbody>().isKinematic = false;
 		}
-		if (!Game.instance.isPaused && !((Component)this).GetComponent<Rigidbody>().isKinematic)
+		if (!Game.instance.isPaused && !GetComponent<Rigidbody>().isKinematic)
 		{
-			Vector3 velocity = ((Component)this).GetComponent<Rigidbody>().velocity;
+			Vector3 velocity = GetComponent<Rigidbody>().velocity;
 			// timeQuietBall acts as a small state machine. Reset sets it to -10. Below -5 it is
 			// armed at 3 seconds. It then counts down, and the achievement fires once it reaches
 			// 0. After that the value sits between 0 and -1, so neither branch runs again until
 			// the next Reset.
-			if (velocity.magnitude < 0.1f && Vector3.Distance(((Component)this).transform.position, Game.instance.canasta.position) < 1f)
+			if (velocity.magnitude < 0.1f && Vector3.Distance(transform.position, Game.instance.canasta.position) < 1f)
 			{
 				if (timeQuietBall < -5f)
 				{
@@ -150,10 +150,10 @@ public class Ball : MonoBehaviour, IPause
 		// bShouldGivePowerup stays true.
 		if (!fire_started && bShouldGivePowerup)
 		{
-			AudioSource.PlayClipAtPoint(audio_fire_ball, ((Component)this).transform.position);
+			AudioSource.PlayClipAtPoint(audio_fire_ball, transform.position);
 			fire_started = true;
 		}
-		if (!((Component)this).GetComponent<Rigidbody>().isKinematic)
+		if (!GetComponent<Rigidbody>().isKinematic)
 		{
 			// Every 5 seconds a dynamic ball gets a small upward push, so it cannot rest
 			// motionless forever.
@@ -161,25 +161,25 @@ public class Ball : MonoBehaviour, IPause
 			if (timeOut <= 0f)
 			{
 				timeOut = 5f;
-				((Component)this).GetComponent<Rigidbody>().AddForce(Vector3.up * 100f);
+				GetComponent<Rigidbody>().AddForce(Vector3.up * 100f);
 			}
 		}
 		// A kinematic ball gets no collision callbacks, so floor sounds come from height instead.
 		// The sound plays when y drops below 0.2 and is re-armed only after y rises above 0.5.
 		// This hysteresis prevents repeated sounds while the ball hovers near the floor.
-		if (((Component)this).GetComponent<Rigidbody>().isKinematic)
+		if (GetComponent<Rigidbody>().isKinematic)
 		{
 			if (has_bounced)
 			{
-				Vector3 position = ((Component)this).transform.position;
+				Vector3 position = transform.position;
 				if (position.y > up_bounce)
 				{
 					has_bounced = false;
 				}
 			}
-			else if (((Component)this).transform.position.y < down_bounce)
+			else if (transform.position.y < down_bounce)
 			{
-				AudioSource.PlayClipAtPoint(audio_floor_bounce, ((Component)this).transform.position);
+				AudioSource.PlayClipAtPoint(audio_floor_bounce, transform.position);
 				has_bounced = true;
 			}
 		}
@@ -188,15 +188,15 @@ public class Ball : MonoBehaviour, IPause
 			// The holder takes priority over the shooter when choosing whose active powers tint
 			// the ball.
 			PlayerStateController playerStateController = null;
-			if ((Object)player != (Object)null)
+			if (player != null)
 			{
 				playerStateController = player;
 			}
-			else if ((Object)playerShot != (Object)null)
+			else if (playerShot != null)
 			{
 				playerStateController = playerShot;
 			}
-			if (!((Object)playerStateController == (Object)null))
+			if (!(playerStateController == null))
 			{
 				// A multiplier above 1.01 also counts as bonus. The margin keeps a multiplier of
 				// exactly 1 from triggering it.
@@ -207,11 +207,11 @@ public class Ball : MonoBehaviour, IPause
 					{
 						fxBonus.SetActive(true);
 					}
-					((Component)this).GetComponent<Renderer>().material = matBonus;
+					GetComponent<Renderer>().material = matBonus;
 				}
 				else
 				{
-					((Component)this).GetComponent<Renderer>().material = mat1;
+					GetComponent<Renderer>().material = mat1;
 				}
 				if (playerStateController.powerController.Powers[3].IsActive && !fxPrec.activeSelf && !fxFire.activeSelf)
 				{
@@ -237,11 +237,11 @@ public class Ball : MonoBehaviour, IPause
 		fire_started = false;
 		timeOut = 5f;
 		mat1 = Game.Instance.matBall;
-		((Component)this).GetComponent<Rigidbody>().isKinematic = true;
-		((Component)this).GetComponent<Collider>().enabled = true;
+		GetComponent<Rigidbody>().isKinematic = true;
+		GetComponent<Collider>().enabled = true;
 		neta = true;
 		playerShot = null;
-		((Component)this).GetComponent<Rigidbody>().interpolation = RigidbodyInterpolation.None;
+		GetComponent<Rigidbody>().interpolation = RigidbodyInterpolation.None;
 		bActive = true;
 		bUpInTheAir = false;
 		oneTimeBloc = false;
@@ -264,19 +264,19 @@ public class Ball : MonoBehaviour, IPause
 				bShouldGivePowerup = true;
 			}
 		}
-		if ((bool)(Object)fxFire)
+		if (fxFire)
 		{
 			fxFire.SetActive(false);
 		}
-		if ((bool)(Object)fxBonus)
+		if (fxBonus)
 		{
 			fxBonus.SetActive(false);
 		}
-		if ((bool)(Object)fxPrec)
+		if (fxPrec)
 		{
 			fxPrec.SetActive(false);
 		}
-		if ((bool)(Object)fxRampage)
+		if (fxRampage)
 		{
 			fxRampage.SetActive(false);
 		}
@@ -287,7 +287,7 @@ public class Ball : MonoBehaviour, IPause
 		}
 		if (bShouldGivePowerup || Game.Instance.gameType == Game.GAME_TYPE.RULETA)
 		{
-			if ((bool)(Object)fxFire)
+			if (fxFire)
 			{
 				fxFire.SetActive(true);
 			}
@@ -302,19 +302,19 @@ public class Ball : MonoBehaviour, IPause
 
 	public void RemovePowerEffect()
 	{
-		if ((bool)(Object)fxFire)
+		if (fxFire)
 		{
 			fxFire.SetActive(false);
 		}
-		if ((bool)(Object)fxBonus)
+		if (fxBonus)
 		{
 			fxBonus.SetActive(false);
 		}
-		if ((bool)(Object)fxPrec)
+		if (fxPrec)
 		{
 			fxPrec.SetActive(false);
 		}
-		if ((bool)(Object)fxRampage)
+		if (fxRampage)
 		{
 			fxRampage.SetActive(false);
 		}
@@ -328,7 +328,7 @@ public class Ball : MonoBehaviour, IPause
 	{
 		if (name.Contains(check) && audio != null)
 		{
-			AudioSource.PlayClipAtPoint(audio, ((Component)this).transform.position);
+			AudioSource.PlayClipAtPoint(audio, transform.position);
 		}
 	}
 
@@ -336,16 +336,16 @@ public class Ball : MonoBehaviour, IPause
 	{
 		// Dunk rim sound and hoop animation run only during replays, while the shooter's animation
 		// is tagged "dunk".
-		if (((Object)((Component)other).gameObject).name == "canastaCheck" && Game.instance.replay != null && Game.instance.replay.isReplayOn && playerShot.animator.GetCurrentAnimatorStateInfo(0).IsTag("dunk"))
+		if (other.gameObject.name == "canastaCheck" && Game.instance.replay != null && Game.instance.replay.isReplayOn && playerShot.animator.GetCurrentAnimatorStateInfo(0).IsTag("dunk"))
 		{
-			AudioSource.PlayClipAtPoint(audio_aro_mate, ((Component)this).transform.position);
+			AudioSource.PlayClipAtPoint(audio_aro_mate, transform.position);
 			Game.Instance.animatorAro.Play("movedunk", 0, 0f);
 		}
 	}
 
 	private void OnCollisionEnter(Collision other)
 	{
-		if (other == null || !(bool)(Object)other.gameObject || (Object)other.collider == (Object)null)
+		if (other == null || !other.gameObject || other.collider == null)
 		{
 			return;
 		}
@@ -353,12 +353,12 @@ public class Ball : MonoBehaviour, IPause
 		{
 			touchedBoard = true;
 		}
-		playAudio(((Object)other.collider).name, "Court", audio_floor_bounce);
-		playAudio(((Object)other.collider).name, "floor", audio_floor_bounce);
-		playAudio(((Object)other.collider).name, "aro", audio_aro_bounce);
-		playAudio(((Object)other.collider).name, "tablerocollider", audio_tablero_bounce);
-		playAudio(((Object)other.collider).name, "Player", audio_player_bounce);
-		playAudio(((Object)other.collider).name, "HandsCollider", audio_player_bounce);
+		playAudio(other.collider.name, "Court", audio_floor_bounce);
+		playAudio(other.collider.name, "floor", audio_floor_bounce);
+		playAudio(other.collider.name, "aro", audio_aro_bounce);
+		playAudio(other.collider.name, "tablerocollider", audio_tablero_bounce);
+		playAudio(other.collider.name, "Player", audio_player_bounce);
+		playAudio(other.collider.name, "HandsCollider", audio_player_bounce);
 		// Replays play sounds only. Game state is not touched after this point.
 		if (Game.Instance.replay != null && Game.Instance.replay.isReplayOn)
 		{
@@ -366,7 +366,7 @@ public class Ball : MonoBehaviour, IPause
 		}
 		// oneTimeBloc limits block handling to the first hand contact per Reset, so streak resets
 		// and knock-back forces apply once.
-		if ((Object)playerShot != (Object)null && !oneTimeBloc && ((Object)other.gameObject).name == "HandsCollider")
+		if (playerShot != null && !oneTimeBloc && other.gameObject.name == "HandsCollider")
 		{
 			playerShot.didError = true;
 			oneTimeBloc = true;
@@ -375,26 +375,26 @@ public class Ball : MonoBehaviour, IPause
 			playerShot.numberConsecutiveShots = 0;
 			playerShot.numberPointsConsecutive = 0;
 			playerShot.multiplier = 1f;
-			if ((Object)((Component)this).GetComponent<Rigidbody>() != (Object)null)
+			if (GetComponent<Rigidbody>() != null)
 			{
-				((Component)this).GetComponent<Rigidbody>().AddForce(-((Component)playerShot).transform.forward * 50f + ((Random.Range(0, 2) != 0) ? (-1f) : 1f) * ((Component)playerShot).transform.right * 60f);
-				Vector3 velocity = ((Component)this).GetComponent<Rigidbody>().velocity;
+				GetComponent<Rigidbody>().AddForce(-playerShot.transform.forward * 50f + ((Random.Range(0, 2) != 0) ? (-1f) : 1f) * playerShot.transform.right * 60f);
+				Vector3 velocity = GetComponent<Rigidbody>().velocity;
 				velocity.y = 0f;
-				((Component)this).GetComponent<Rigidbody>().velocity = velocity;
-				((Component)this).GetComponent<Rigidbody>().AddForce(Vector3.up * 40f);
+				GetComponent<Rigidbody>().velocity = velocity;
+				GetComponent<Rigidbody>().AddForce(Vector3.up * 40f);
 			}
 			if (Game.instance.cameraController.currentState is CameraTeamShootingState)
 			{
 				(Game.Instance.cameraController.currentState as CameraTeamShootingState).Block();
 			}
 		}
-		if (((Object)other.collider).name.Contains("aro") || ((Object)other.collider).name.Contains("tablerocollider"))
+		if (other.collider.name.Contains("aro") || other.collider.name.Contains("tablerocollider"))
 		{
 			neta = false;
 		}
 		// The first floor contact while bActive counts as a miss. In team mode bActive stays true,
 		// so every floor hit calls ShotFail again.
-		if (!((Object)playerShot == (Object)null) && (((Object)other.collider).name.Contains("Court") || ((Object)other.collider).name.Contains("floor")))
+		if (!(playerShot == null) && (other.collider.name.Contains("Court") || other.collider.name.Contains("floor")))
 		{
 			if (bActive)
 			{
@@ -421,7 +421,7 @@ public class Ball : MonoBehaviour, IPause
 		}
 		// This repeats the miss handling for solo play, but bActive was already cleared above, so
 		// only the second-bounce hide has an effect here.
-		if ((Object)playerShot != (Object)null && !playerShot.bTeamMode && (((Object)other.collider).name.Contains("Court") || ((Object)other.collider).name.Contains("floor")))
+		if (playerShot != null && !playerShot.bTeamMode && (other.collider.name.Contains("Court") || other.collider.name.Contains("floor")))
 		{
 			bUpInTheAir = false;
 			if (bActive)
@@ -436,7 +436,7 @@ public class Ball : MonoBehaviour, IPause
 			}
 			if (bounces == 2)
 			{
-				((Component)this).gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 	}
@@ -447,17 +447,17 @@ public class Ball : MonoBehaviour, IPause
 	/// </summary>
 	public void OnPause()
 	{
-		lastVelocity = ((Component)this).GetComponent<Rigidbody>().velocity;
-		wasKinematic = ((Component)this).GetComponent<Rigidbody>().isKinematic;
-		((Component)this).GetComponent<Rigidbody>().isKinematic = true;
+		lastVelocity = GetComponent<Rigidbody>().velocity;
+		wasKinematic = GetComponent<Rigidbody>().isKinematic;
+		GetComponent<Rigidbody>().isKinematic = true;
 	}
 
 	public void OnResum()
 	{
-		((Component)this).GetComponent<Rigidbody>().isKinematic = wasKinematic;
-		if (!((Component)this).GetComponent<Rigidbody>().isKinematic)
+		GetComponent<Rigidbody>().isKinematic = wasKinematic;
+		if (!GetComponent<Rigidbody>().isKinematic)
 		{
-			((Component)this).GetComponent<Rigidbody>().velocity = lastVelocity;
+			GetComponent<Rigidbody>().velocity = lastVelocity;
 		}
 	}
 }
