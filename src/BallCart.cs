@@ -34,16 +34,16 @@ public class BallCart : MonoBehaviour
 		if (n == 1)
 		{
 			balls[0] = balls[4];
-			((Component)balls[0]).gameObject.SetActive(true);
+			balls[0].gameObject.SetActive(true);
 			return;
 		}
 		for (int i = 0; i < n - 1; i++)
 		{
-			((Component)balls[i]).gameObject.SetActive(true);
+			balls[i].gameObject.SetActive(true);
 			balls[i].mat1 = Game.Instance.matBall;
-			((Component)balls[i]).GetComponent<Renderer>().material = balls[i].mat1;
+			balls[i].GetComponent<Renderer>().material = balls[i].mat1;
 		}
-		((Component)balls[4]).gameObject.SetActive(true);
+		balls[4].gameObject.SetActive(true);
 		balls[n - 1] = balls[4];
 	}
 
@@ -51,7 +51,7 @@ public class BallCart : MonoBehaviour
 	{
 		for (int i = 0; i < balls.Count; i++)
 		{
-			((Component)balls[i]).gameObject.SetActive(false);
+			balls[i].gameObject.SetActive(false);
 		}
 		count = 0;
 	}
