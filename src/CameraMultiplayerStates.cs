@@ -35,15 +35,15 @@ public class CameraEnd3PState : BaseCameraState
 
 	public override void OnEnterState()
 	{
-		animator = ((Component)cameraController).gameObject.GetComponent<Animator>();
-		((Behaviour)animator).enabled = false;
+		animator = cameraController.gameObject.GetComponent<Animator>();
+		animator.enabled = false;
 		Game.Instance.Team1[0].Restore3PCam();
 		// Places the camera 1.9 units below the hoop and 2.5 units out toward the player
 		// horizontally, then aims it one unit above the player.
-		Vector3 hoopToPlayer = ((Component)Game.Instance.Team1[0]).transform.position - Game.Instance.canasta.position;
+		Vector3 hoopToPlayer = Game.Instance.Team1[0].transform.position - Game.Instance.canasta.position;
 		hoopToPlayer.y = 0f;
-		((Component)cameraController).transform.position = Game.Instance.canasta.position - Vector3.up * 1.9f + hoopToPlayer.normalized * 2.5f;
-		((Component)cameraController).transform.LookAt(((Component)Game.Instance.Team1[0]).transform.position + Vector3.up);
+		cameraController.transform.position = Game.Instance.canasta.position - Vector3.up * 1.9f + hoopToPlayer.normalized * 2.5f;
+		cameraController.transform.LookAt(Game.Instance.Team1[0].transform.position + Vector3.up);
 	}
 }
 public class CameraEndVersus : BaseCameraState
@@ -55,8 +55,8 @@ public class CameraEndVersus : BaseCameraState
 	public override void OnEnterState()
 	{
 		base.OnEnterState();
-		((Component)cameraController).transform.position = Vector3.zero - Vector3.right * 4f + Vector3.up * 1f;
-		((Component)cameraController).transform.rotation = Quaternion.LookRotation(Vector3.right);
+		cameraController.transform.position = Vector3.zero - Vector3.right * 4f + Vector3.up * 1f;
+		cameraController.transform.rotation = Quaternion.LookRotation(Vector3.right);
 	}
 }
 public class CameraGameRampage : BaseCameraState
@@ -70,19 +70,19 @@ public class CameraGameRampage : BaseCameraState
 
 	public override void OnEnterState()
 	{
-		if ((Object)player == (Object)null)
+		if (player == null)
 		{
 			player = Game.Instance.Team1[0];
 		}
 		PositionCamera();
-		((Behaviour)cameraController.cRampage).enabled = true;
-		((Behaviour)((Component)cameraController).GetComponent<Camera>()).enabled = false;
+		cameraController.cRampage.enabled = true;
+		cameraController.GetComponent<Camera>().enabled = false;
 	}
 
 	public override void OnExitState()
 	{
-		((Behaviour)cameraController.cRampage).enabled = false;
-		((Behaviour)((Component)cameraController).GetComponent<Camera>()).enabled = true;
+		cameraController.cRampage.enabled = false;
+		cameraController.GetComponent<Camera>().enabled = true;
 	}
 
 	public override void OnUpdate()
@@ -97,13 +97,13 @@ public class CameraGameRampage : BaseCameraState
 	private void PositionCamera()
 	{
 		Vector3 cameraPosition = default(Vector3);
-		Vector3 playerToHoop = player.canasta.position - ((Component)player).transform.position;
+		Vector3 playerToHoop = player.canasta.position - player.transform.position;
 		playerToHoop.y = 0f;
 		playerToHoop = playerToHoop.normalized;
 		cameraPosition = player.canasta.position + playerToHoop * 2f;
 		cameraPosition.y -= 1f;
-		((Component)cameraController.cRampage).transform.position = cameraPosition;
-		((Component)cameraController.cRampage).transform.LookAt(((Component)player).transform.position + Vector3.up * 2.8f);
+		cameraController.cRampage.transform.position = cameraPosition;
+		cameraController.cRampage.transform.LookAt(player.transform.position + Vector3.up * 2.8f);
 	}
 }
 public class CameraIntro3PState : BaseCameraState
@@ -117,8 +117,8 @@ public class CameraIntro3PState : BaseCameraState
 
 	public override void OnEnterState()
 	{
-		animator = ((Component)cameraController).gameObject.GetComponent<Animator>();
-		((Behaviour)animator).enabled = true;
+		animator = cameraController.gameObject.GetComponent<Animator>();
+		animator.enabled = true;
 		animator.Play("IntroCamera3P");
 	}
 
@@ -141,8 +141,8 @@ public class CameraIntroSingleState : BaseCameraState
 
 	public override void OnEnterState()
 	{
-		animator = ((Component)cameraController).gameObject.GetComponent<Animator>();
-		((Behaviour)animator).enabled = true;
+		animator = cameraController.gameObject.GetComponent<Animator>();
+		animator.enabled = true;
 		// Only the two versus modes play an intro clip. Other modes just enable the animator.
 		if (Game.Instance.gameType == Game.GAME_TYPE.VERSUS_COMPUTER)
 		{

@@ -24,13 +24,13 @@ public class CameraSingleGameState : BaseCameraState
 	public override void OnEnterState()
 	{
 		timeToFollowPlayer3P = -1000f;
-		if ((Object)player == (Object)null)
+		if (player == null)
 		{
 			player = Game.Instance.Team1[0];
 		}
-		virtualPosition = ((Component)cameraController).transform.position;
-		animator = ((Component)cameraController).gameObject.GetComponent<Animator>();
-		((Behaviour)animator).enabled = false;
+		virtualPosition = cameraController.transform.position;
+		animator = cameraController.gameObject.GetComponent<Animator>();
+		animator.enabled = false;
 		initial_lerp = 0f;
 		Recalculate();
 	}
@@ -41,17 +41,17 @@ public class CameraSingleGameState : BaseCameraState
 
 	public override void OnUpdate()
 	{
-		if ((Object)cameraController.cCurrentTreePoint == (Object)null || Game.Instance.gameType != Game.GAME_TYPE.THREE_POINT)
+		if (cameraController.cCurrentTreePoint == null || Game.Instance.gameType != Game.GAME_TYPE.THREE_POINT)
 		{
 			Recalculate();
 			return;
 		}
-		if ((Object)cameraController.cCurrentTreePoint != (Object)null && Game.Instance.gameType == Game.GAME_TYPE.THREE_POINT)
+		if (cameraController.cCurrentTreePoint != null && Game.Instance.gameType == Game.GAME_TYPE.THREE_POINT)
 		{
-			Vector3 ballPosition = ((Component)Game.Instance.Team1[0].ballShot).transform.position;
+			Vector3 ballPosition = Game.Instance.Team1[0].ballShot.transform.position;
 			// Once the ball falls to 0.5 units below the hoop, the timer is set to 0.25 seconds.
 			// After it expires, the three-point camera switches from the ball to the player.
-			if (ballPosition.y + 0.5f < ((Component)Game.Instance.canasta).transform.position.y && ((Component)Game.Instance.Team1[0].ballShot).GetComponent<Rigidbody>().velocity.y < 0f)
+			if (ballPosition.y + 0.5f < Game.Instance.canasta.transform.position.y && Game.Instance.Team1[0].ballShot.GetComponent<Rigidbody>().velocity.y < 0f)
 			{
 				timeToFollowPlayer3P = 0.25f;
 			}
@@ -67,9 +67,9 @@ public class CameraSingleGameState : BaseCameraState
 			// tracks the player at rate 2.
 			if (timeToFollowPlayer3P < -10f || cameraController.bCamera3PFollowPlayer)
 			{
-				Vector3 lookDirection = ((!cameraController.bCamera3PFollowPlayer) ? ((Component)Game.Instance.Team1[0].ballShot).transform.position : ((Component)Game.Instance.Team1[0]).transform.position) - ((Component)cameraController.cCurrentTreePoint).transform.position;
+				Vector3 lookDirection = ((!cameraController.bCamera3PFollowPlayer) ? Game.Instance.Team1[0].ballShot.transform.position : Game.Instance.Team1[0].transform.position) - cameraController.cCurrentTreePoint.transform.position;
 				Quaternion targetRotation = Quaternion.LookRotation(lookDirection.normalized);
-				((Component)cameraController.cCurrentTreePoint).transform.rotation = Quaternion.Lerp(((Component)cameraController.cCurrentTreePoint).transform.rotation, targetRotation, Time.deltaTime * ((!cameraController.bCamera3PFollowPlayer) ? 4f : 2f));
+				cameraController.cCurrentTreePoint.transform.rotation = Quaternion.Lerp(cameraController.cCurrentTreePoint.transform.rotation, targetRotation, Time.deltaTime * ((!cameraController.bCamera3PFollowPlayer) ? 4f : 2f));
 			}
 		}
 	}
@@ -80,14 +80,14 @@ public class CameraSingleGameState : BaseCameraState
 	/// </summary>
 	private void Recalculate()
 	{
-		Vector3 position = ((Component)cameraController).transform.position;
-		Vector3 hoopToPlayer = ((Component)player).transform.position - player.canasta.position;
+		Vector3 position = cameraController.transform.position;
+		Vector3 hoopToPlayer = player.transform.position - player.canasta.position;
 		hoopToPlayer.y = 0f;
 		hoopToPlayer = hoopToPlayer.normalized;
-		Vector3 playerToHoop = player.canasta.position - ((Component)player).transform.position;
+		Vector3 playerToHoop = player.canasta.position - player.transform.position;
 		playerToHoop.y = 0f;
 		Vector3 side = -Vector3.Cross(playerToHoop.normalized, Vector3.up);
-		position = ((Component)player).transform.position + hoopToPlayer * cameraController.zRelOffset;
+		position = player.transform.position + hoopToPlayer * cameraController.zRelOffset;
 		position.y = cameraController.yRelOffset;
 		position += side * cameraController.xRelOffset;
 		if (cameraController.immediateTransition)
@@ -96,9 +96,9 @@ public class CameraSingleGameState : BaseCameraState
 		}
 		virtualPosition = Vector3.Lerp(virtualPosition, position, initial_lerp);
 		Quaternion targetRotation = Quaternion.LookRotation(playerToHoop.normalized) * Quaternion.Euler(cameraController.eulerOffset);
-		((Component)cameraController).transform.rotation = Quaternion.Lerp(((Component)cameraController).transform.rotation, targetRotation, initial_lerp);
+		cameraController.transform.rotation = Quaternion.Lerp(cameraController.transform.rotation, targetRotation, initial_lerp);
 		RaycastHit hit = default(RaycastHit);
-		Vector3 origin = ((Component)Game.instance.Team1[0]).transform.position + Vector3.up;
+		Vector3 origin = Game.instance.Team1[0].transform.position + Vector3.up;
 		Vector3 toCamera = virtualPosition - origin;
 		float magnitude = toCamera.magnitude;
 		Vector3 targetPosition = virtualPosition;
@@ -109,11 +109,11 @@ public class CameraSingleGameState : BaseCameraState
 		{
 			float distance = hit.distance;
 			targetPosition = virtualPosition - toCamera.normalized * (magnitude - distance + 0.8f);
-			((Component)cameraController).transform.position = Vector3.Lerp(((Component)cameraController).transform.position, targetPosition, TimeManagement.GetDT() * 20f);
+			cameraController.transform.position = Vector3.Lerp(cameraController.transform.position, targetPosition, TimeManagement.GetDT() * 20f);
 		}
 		else
 		{
-			((Component)cameraController).transform.position = targetPosition;
+			cameraController.transform.position = targetPosition;
 		}
 		initial_lerp += TimeManagement.GetDT() * 1f;
 		// The return value is discarded, so initial_lerp keeps growing past 1, and Lerp then

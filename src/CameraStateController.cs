@@ -65,7 +65,7 @@ public class CameraStateController : MonoBehaviour
 
 	public void InitiStates()
 	{
-		animator = ((Component)this).GetComponent<Animator>();
+		animator = GetComponent<Animator>();
 		stateList = new Hashtable();
 		stateList.Add(ECameraState.CS_INTRO_SINGLEPLAYER, new CameraIntroSingleState(this));
 		stateList.Add(ECameraState.CS_GAME_SINGLEPLAYER, new CameraSingleGameState(this));
@@ -110,7 +110,7 @@ public class CameraStateController : MonoBehaviour
 	/// </summary>
 	private void LateUpdate()
 	{
-		if ((Object)Game.Instance != (Object)null && Game.Instance.isPaused)
+		if (Game.Instance != null && Game.Instance.isPaused)
 		{
 			animator.speed = 0f;
 			return;
