@@ -200,7 +200,7 @@ public class Ball : MonoBehaviour, IPause
 			{
 				// A multiplier above 1.01 also counts as bonus. The margin keeps a multiplier of
 				// exactly 1 from triggering it.
-				if (playerStateController.powerController.Powers[4].IsActive || multPower > 1.01f)
+				if (playerStateController.powerController.Powers[(int)EPowerType.P_BONUS_SCORE].IsActive || multPower > 1.01f)
 				{
 					// Extra effects are not stacked on top of the fire effect.
 					if (!fxBonus.activeSelf && !fxFire.activeSelf)
@@ -213,11 +213,11 @@ public class Ball : MonoBehaviour, IPause
 				{
 					GetComponent<Renderer>().material = mat1;
 				}
-				if (playerStateController.powerController.Powers[3].IsActive && !fxPrec.activeSelf && !fxFire.activeSelf)
+				if (playerStateController.powerController.Powers[(int)EPowerType.P_PRECISION].IsActive && !fxPrec.activeSelf && !fxFire.activeSelf)
 				{
 					fxPrec.SetActive(true);
 				}
-				if (playerStateController.powerController.Powers[0].IsActive && !fxRampage.activeSelf && !fxFire.activeSelf)
+				if (playerStateController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive && !fxRampage.activeSelf && !fxFire.activeSelf)
 				{
 					fxRampage.SetActive(true);
 				}
@@ -248,11 +248,11 @@ public class Ball : MonoBehaviour, IPause
 		bounces = 0;
 		bShouldGivePowerup = false;
 		// Power-up balls are rolled only in solo non-three-point play with powers enabled, the
-		// tutorial finished and a free slot. The chance is 1 in 4, or 1 in 20 while power 0 is
+		// tutorial finished and a free slot. The chance is 1 in 4, or 1 in 20 while rampage is
 		// active.
 		if (!player.bTeamMode && Game.Instance.gameType != Game.GAME_TYPE.THREE_POINT && player.ghost != null && !player.ghost.isFilled && Game.Instance.powerUpsEnabled && God.instance.tutorial.status == Tutorial.ETutorialState.T_FINISHED && player.powerController.IsThereFreeSlot())
 		{
-			if (player.powerController.Powers[0].IsActive)
+			if (player.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
 			{
 				if (Random.Range(0, 20) == 0)
 				{

@@ -571,7 +571,7 @@ public class PlayerStateController : MonoBehaviour
 
         // Each effect object is turned off and then on again, so its particle effect restarts even
         // when two baskets come close together.
-        if (powerController.Powers[4].IsActive)
+        if (powerController.Powers[(int)EPowerType.P_BONUS_SCORE].IsActive)
         {
             Game.Instance.fxCanasta.SetActive(false);
             Game.Instance.fxCanastaFire.SetActive(false);
@@ -1056,10 +1056,10 @@ public class PlayerStateController : MonoBehaviour
         // animation speed blow up, so the animator is frozen instead.
         if (Time.timeScale > 0.0001f)
         {
-            // While power 1 is active the animator speed is divided by the time scale, so the
+            // While bullet time is active the animator speed is divided by the time scale, so the
             // player animates at real-time speed while the world is slowed. At timeScale 0.25 it
             // runs at 4x.
-            if (powerController.Powers[1].IsActive)
+            if (powerController.Powers[(int)EPowerType.P_BULLETTIME].IsActive)
             {
                 animator.speed = multiplicadorExtra / Time.timeScale;
             }
@@ -1420,9 +1420,9 @@ public class PlayerStateController : MonoBehaviour
     public Vector3 GetNewCourtPosition()
     {
         Vector3 result = Vector3.zero;
-        // While power 2 is active the player is placed on a fixed free-throw spot. Team 1 with no
+        // While the free-throw power is active the player takes a fixed free-throw spot. Team 1 with no
         // second team member uses the centre spot.
-        if (powerController.Powers[2].IsActive)
+        if (powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive)
         {
             if(team == 1)
             {
