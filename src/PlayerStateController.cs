@@ -528,7 +528,7 @@ public class PlayerStateController : MonoBehaviour
 
         if (Game.Instance.matchData != null && Game.Instance.matchData.Items != null && isControlled)
         {
-            for (int i = 0; i < (int)Game.Instance.matchData.Items.Length; ++i)
+            for (int i = 0; i < Game.Instance.matchData.Items.Length; ++i)
             {
                 // The factor is applied once for every speed item in the list, so two speed items
                 // give 1.25 * 1.25 = 1.5625.
@@ -658,11 +658,10 @@ public class PlayerStateController : MonoBehaviour
         float multiplicadorExtra = 1.0f;
         if (Game.Instance.matchData != null && Game.Instance.matchData.Items != null && isControlled)
         {
-            for (int i = 0; i < (int)Game.Instance.matchData.Items.Length; ++i)
+            for (int i = 0; i < Game.Instance.matchData.Items.Length; ++i)
             {
-                // Casting to int and testing for 0 matches the first value of the consumable item
-                // enum. One such item doubles the points of this player's baskets.
-                if ((int)Game.Instance.matchData.Items[i] == 0)
+                // A 2X item doubles the points of this player's baskets.
+                if (Game.Instance.matchData.Items[i] == ItemConsumable.EItemConsumable.IC_2X)
                     multiplicadorExtra = 2.0f;
             }
         }
@@ -1040,7 +1039,7 @@ public class PlayerStateController : MonoBehaviour
         {
             if (isControlled)
             {
-                for (int i = 0; i < (int)Game.Instance.matchData.Items.Length; ++i)
+                for (int i = 0; i < Game.Instance.matchData.Items.Length; ++i)
                 {
                     if (Game.Instance.matchData.Items[i] == ItemConsumable.EItemConsumable.IC_SPEED)
                         multiplicadorExtra = 1.2f;
