@@ -107,8 +107,7 @@ public class CameraSingleGameState : BaseCameraState
 		// to the target.
 		if (Physics.Raycast(origin, toCamera.normalized, out hit, magnitude))
 		{
-			float distance = hit.distance;
-			targetPosition = virtualPosition - toCamera.normalized * (magnitude - distance + 0.8f);
+			targetPosition = virtualPosition - toCamera.normalized * (magnitude - hit.distance + 0.8f);
 			cameraController.transform.position = Vector3.Lerp(cameraController.transform.position, targetPosition, TimeManagement.GetDT() * 20f);
 		}
 		else

@@ -29,8 +29,7 @@ public class PlayerFaintState : BasePlayerState {
 
         Vector3 dirMirar =  Game.Instance.canasta.transform.position-playerController.transform.position;
         dirMirar.y = 0;
-        Quaternion rFinal = Quaternion.LookRotation(dirMirar.normalized);
-        playerController.transform.rotation = rFinal;
+        playerController.transform.rotation = Quaternion.LookRotation(dirMirar.normalized);
 
         // The fake stops the dribble.
         playerController.playerIsBouncing = false;

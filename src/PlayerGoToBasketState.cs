@@ -128,8 +128,7 @@ public class PlayerGoToBasketState : BasePlayerState
 			float angleOffset = 40;
 			if (IsDefenderInFront())
 			{
-				float d2 = GetDistanceFromDefender();
-				if (d2 <= 1.0f)
+				if (GetDistanceFromDefender() <= 1.0f)
 				{
 					angleOffset = 55;
 				}
@@ -216,9 +215,8 @@ public class PlayerGoToBasketState : BasePlayerState
 		}
 		else if (state == 3)
 		{
-			Vector3 pos1 = playerController.transform.position;
 			// Flat distance on x and z only, so height never keeps the arrival test from passing.
-			float distanceXZ = Vector2.Distance(new Vector2(pos1.x, playerController.transform.position.z), new Vector2(destinyPos.x, destinyPos.z));
+			float distanceXZ = Vector2.Distance(new Vector2(playerController.transform.position.x, playerController.transform.position.z), new Vector2(destinyPos.x, destinyPos.z));
 
 			Quaternion rot = UpdateDirection();
 			if (straight)

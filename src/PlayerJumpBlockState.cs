@@ -22,9 +22,8 @@ public class PlayerJumpBlockState : BasePlayerState
 		Vector3 diff = playerController.playerDefending.transform.position - playerController.transform.position;
 		diff.y = 0;
 
-		Quaternion rot = Quaternion.LookRotation(diff.normalized);
 		// Face the attacker at once so the block animation points at the carrier.
-		playerController.transform.rotation = rot;
+		playerController.transform.rotation = Quaternion.LookRotation(diff.normalized);
 
 	}
 

@@ -68,8 +68,7 @@ public class PlayerStartAttackState : BasePlayerState
 
         if (state == 3)
         {
-            Vector3 pos1 = playerController.transform.position;
-            float distanceXZ = Vector2.Distance( new Vector2(pos1.x, playerController.transform.position.z), new Vector2( destinyPos.x, destinyPos.z ) );
+            float distanceXZ = Vector2.Distance( new Vector2(playerController.transform.position.x, playerController.transform.position.z), new Vector2( destinyPos.x, destinyPos.z ) );
 
             dirMove = playerController.transform.forward;
             dirMove.y = 0;

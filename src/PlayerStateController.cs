@@ -1296,9 +1296,8 @@ public class PlayerStateController : MonoBehaviour
         // The main camera is turned off while the cart camera follows the shot. Restore3PCam turns
         // it back on.
         Game.Instance.cameraController.GetComponent<Camera>().enabled = false;
-        Vector3 aux = ballShot.transform.position - Game.Instance.cameraController.cCurrentTreePoint.transform.position;
-        Quaternion rot = Quaternion.LookRotation(aux.normalized);
-        Game.Instance.cameraController.cCurrentTreePoint.transform.rotation = rot;
+        Vector3 toBall = ballShot.transform.position - Game.Instance.cameraController.cCurrentTreePoint.transform.position;
+        Game.Instance.cameraController.cCurrentTreePoint.transform.rotation = Quaternion.LookRotation(toBall.normalized);
     }
 
     public void Restore3PCam()
