@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerHoldPositionState : BasePlayerState
 {
 	float time;
-	float time2;
+	float leaveDelay;
 
 	public PlayerHoldPositionState(PlayerStateController pc) : base(pc) { }
 
@@ -52,21 +52,21 @@ public class PlayerHoldPositionState : BasePlayerState
 		{
 			// Time before giving up the position: controlled players wait 0.2 to 1 second, longer
 			// for lower velocity skill; AI players wait less as difficulty rises.
-			time2 = Mathf.Lerp(0.2f, 1f, (100 - playerController.skills.velocity)/100.0f);
+			leaveDelay = Mathf.Lerp(0.2f, 1f, (100 - playerController.skills.velocity)/100.0f);
 		}
 		else
 		{
 			if (playerController.difficultyIA < 20)
 			{
-				time2 = 1.0f;
+				leaveDelay = 1.0f;
 			}
 			else if (playerController.difficultyIA < 50)
 			{
-				time2 = Mathf.Lerp(0.2f, 0.6f, (100 - playerController.difficultyIA) / 100.0f);
+				leaveDelay = Mathf.Lerp(0.2f, 0.6f, (100 - playerController.difficultyIA) / 100.0f);
 			}
 			else
 			{
-				time2 = Mathf.Lerp(0.0f, 0.2f, (100 - playerController.difficultyIA) / 100.0f);
+				leaveDelay = Mathf.Lerp(0.0f, 0.2f, (100 - playerController.difficultyIA) / 100.0f);
 			}
 			
 		}
@@ -105,8 +105,8 @@ public class PlayerHoldPositionState : BasePlayerState
 			|| Vector3.Angle( a, b ) >= 15f
 			)
 		{
-			time2 -= Time.deltaTime;
-			if (time2 <= 0)
+			leaveDelay -= Time.deltaTime;
+			if (leaveDelay <= 0)
 			{
 				playerController.ChangeState(EPlayerState.PS_COVERING);
 			}
