@@ -57,7 +57,7 @@ public class CameraTeamAttackState : BaseCameraState
 	}
 	public override void OnUpdate()
 	{
-		UpdateStuff();
+		UpdateTarget();
 
 		// Time runs at 0.05 only for the first 0.1 of the blend; since the blend advances with
 		// TimeManagement.GetDT, how long that takes in real time depends on that helper.
@@ -89,7 +89,7 @@ public class CameraTeamAttackState : BaseCameraState
 		
 		
 	}
-	void UpdateStuff()
+	void UpdateTarget()
 	{
 		// The side offset slides at 6 units per second toward the dribbling hand and stops at plus
 		// or minus xOffset, 2.
