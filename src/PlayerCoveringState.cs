@@ -230,15 +230,15 @@ public class PlayerCoveringState : BasePlayerState {
         dirBallPlayerA = dirBallPlayerA - dirBallPlayerA.normalized;
 
 
-        float diff;
+        float scale;
         if (playerController.playerDefending.hasBall) {
-            diff = 0.9f;
+            scale = 0.9f;
         } else {
-            diff = 0.4f;
+            scale = 0.4f;
         }	
 
         Vector3 canastaPos = Game.Instance.canasta.position;
-        aux = new Vector3(canastaPos.x, 0, Game.Instance.canasta.position.z) + dirBallPlayerA * diff;
+        aux = new Vector3(canastaPos.x, 0, Game.Instance.canasta.position.z) + dirBallPlayerA * scale;
 
 
         Debug.DrawRay(aux, Vector3.up, Color.blue);
