@@ -55,19 +55,19 @@ public class CameraTeamDefenseState : BaseCameraState
 		}
 		Vector3 p = cameraController.transform.position;
 		
-		Vector3 toCanasta = (player.transform.position - Game.Instance.canasta.transform.position); 
-		toCanasta.y = 0;
-		toCanasta = toCanasta.normalized;
+		Vector3 fromCanasta = (player.transform.position - Game.Instance.canasta.transform.position); 
+		fromCanasta.y = 0;
+		fromCanasta = fromCanasta.normalized;
 
-		Vector3 dir = toCanasta;
+		Vector3 dir = fromCanasta;
 		dir.y = 0;
 		Vector3 left = -Vector3.Cross(dir.normalized, Vector3.up);
 		// zOffset is negative, so the camera sits 3.2 units from the player toward the hoop.
-		p = player.transform.position + toCanasta * zOffset;
+		p = player.transform.position + fromCanasta * zOffset;
 		p.y = yOffset;
 		p += left.normalized * currentXOffset;
 		// Look point is half a unit toward the hoop from the player, 1.1 up.
-		Vector3 lookAt = player.transform.position - toCanasta * 0.5f +Vector3.up*1.1f;	
+		Vector3 lookAt = player.transform.position - fromCanasta * 0.5f +Vector3.up*1.1f;	
 
 		if ( cameraController.immediateTransition)
 		{
