@@ -196,7 +196,7 @@ public class Ball : MonoBehaviour, IPause
 			{
 				playerStateController = playerShot;
 			}
-			if (!(playerStateController == null))
+			if (playerStateController != null)
 			{
 				// A multiplier above 1.01 also counts as bonus. The margin keeps a multiplier of
 				// exactly 1 from triggering it.
@@ -394,7 +394,7 @@ public class Ball : MonoBehaviour, IPause
 		}
 		// The first floor contact while bActive counts as a miss. In team mode bActive stays true,
 		// so every floor hit calls ShotFail again.
-		if (!(playerShot == null) && (other.collider.name.Contains("Court") || other.collider.name.Contains("floor")))
+		if (playerShot != null && (other.collider.name.Contains("Court") || other.collider.name.Contains("floor")))
 		{
 			if (bActive)
 			{
