@@ -528,7 +528,7 @@ public class PlayerStateController : MonoBehaviour
 
         if (Game.Instance.matchData != null && Game.Instance.matchData.Items != null && isControlled)
         {
-            for (int i = 0; i < (int)Game.Instance.matchData.Items.Length; ++i)
+            for (int i = 0; i < Game.Instance.matchData.Items.Length; ++i)
             {
                 // The factor is applied once for every speed item in the list, so two speed items
                 // give 1.25 * 1.25 = 1.5625.
@@ -571,7 +571,7 @@ public class PlayerStateController : MonoBehaviour
 
         // Each effect object is turned off and then on again, so its particle effect restarts even
         // when two baskets come close together.
-        if (powerController.Powers[4].IsActive)
+        if (powerController.Powers[(int)EPowerType.P_BONUS_SCORE].IsActive)
         {
             Game.Instance.fxCanasta.SetActive(false);
             Game.Instance.fxCanastaFire.SetActive(false);
@@ -658,11 +658,10 @@ public class PlayerStateController : MonoBehaviour
         float multiplicadorExtra = 1.0f;
         if (Game.Instance.matchData != null && Game.Instance.matchData.Items != null && isControlled)
         {
-            for (int i = 0; i < (int)Game.Instance.matchData.Items.Length; ++i)
+            for (int i = 0; i < Game.Instance.matchData.Items.Length; ++i)
             {
-                // Casting to int and testing for 0 matches the first value of the consumable item
-                // enum. One such item doubles the points of this player's baskets.
-                if ((int)Game.Instance.matchData.Items[i] == 0)
+                // A 2X item doubles the points of this player's baskets.
+                if (Game.Instance.matchData.Items[i] == ItemConsumable.EItemConsumable.IC_2X)
                     multiplicadorExtra = 2.0f;
             }
         }
@@ -1040,7 +1039,7 @@ public class PlayerStateController : MonoBehaviour
         {
             if (isControlled)
             {
-                for (int i = 0; i < (int)Game.Instance.matchData.Items.Length; ++i)
+                for (int i = 0; i < Game.Instance.matchData.Items.Length; ++i)
                 {
                     if (Game.Instance.matchData.Items[i] == ItemConsumable.EItemConsumable.IC_SPEED)
                         multiplicadorExtra = 1.2f;
@@ -1056,10 +1055,10 @@ public class PlayerStateController : MonoBehaviour
         // animation speed blow up, so the animator is frozen instead.
         if (Time.timeScale > 0.0001f)
         {
-            // While power 1 is active the animator speed is divided by the time scale, so the
+            // While bullet time is active the animator speed is divided by the time scale, so the
             // player animates at real-time speed while the world is slowed. At timeScale 0.25 it
             // runs at 4x.
-            if (powerController.Powers[1].IsActive)
+            if (powerController.Powers[(int)EPowerType.P_BULLETTIME].IsActive)
             {
                 animator.speed = multiplicadorExtra / Time.timeScale;
             }
@@ -1297,9 +1296,8 @@ public class PlayerStateController : MonoBehaviour
         // The main camera is turned off while the cart camera follows the shot. Restore3PCam turns
         // it back on.
         Game.Instance.cameraController.GetComponent<Camera>().enabled = false;
-        Vector3 aux = ballShot.transform.position - Game.Instance.cameraController.cCurrentTreePoint.transform.position;
-        Quaternion rot = Quaternion.LookRotation(aux.normalized);
-        Game.Instance.cameraController.cCurrentTreePoint.transform.rotation = rot;
+        Vector3 toBall = ballShot.transform.position - Game.Instance.cameraController.cCurrentTreePoint.transform.position;
+        Game.Instance.cameraController.cCurrentTreePoint.transform.rotation = Quaternion.LookRotation(toBall.normalized);
     }
 
     public void Restore3PCam()
@@ -1420,9 +1418,9 @@ public class PlayerStateController : MonoBehaviour
     public Vector3 GetNewCourtPosition()
     {
         Vector3 result = Vector3.zero;
-        // While power 2 is active the player is placed on a fixed free-throw spot. Team 1 with no
+        // While the free-throw power is active the player takes a fixed free-throw spot. Team 1 with no
         // second team member uses the centre spot.
-        if (powerController.Powers[2].IsActive)
+        if (powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive)
         {
             if(team == 1)
             {
