@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: a career match from the main menu, with the scenes registered as the start registers
+// A career match from the main menu, with the scenes registered as the start registers
 // them: a level of the map, the player select, the loading screen, the match scene, its result
 // and back to the map.
 public class CareerMatchTests

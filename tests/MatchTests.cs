@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the match (Game, its state machine, the HUD, the end of a match) and the prize wheel.
+// The match (Game, its state machine, the HUD, the end of a match) and the prize wheel.
 // The host's part is done here as the engine would: the swipe of the frame, the release-ball
 // animation event, the hoop trigger and the floor's collision, the countdown's animation events.
 public class MatchTests
@@ -334,7 +334,7 @@ public class MatchTests
 		}
 	}
 
-	// ---- rules the jobs rest on ----
+	// ---- single rules of the match ----
 
 	[Fact]
 	public void RetrySpendsTheLivesAndReloadsOnlyWhenThereAreEnough()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the player's state machine, its input and the computer opponent. The host's part is
+// The player's state machine, its input and the computer opponent. The host's part is
 // done here as the engine would: the swipe of the frame, the release-ball animation event, the
 // animations that end a state, the hoop trigger and the collisions.
 public class PlayerStateTests
@@ -278,7 +278,7 @@ public class PlayerStateTests
 		}
 	}
 
-	// ---- rules the jobs rest on ----
+	// ---- single rules of the player ----
 
 	[Fact]
 	public void OnlyAnUpwardSwipeShootsAndTheSpotGivesThePoints()
