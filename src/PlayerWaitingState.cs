@@ -15,7 +15,7 @@ public class PlayerWaitingState : BasePlayerState {
         // Computer player waits between 0.1 and 0.3 seconds of scaled time before shooting.
         timeWaitingIA = UnityEngine.Random.Range(0.1f,0.3f);
         playerController.GetBall();
-        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[0].IsActive);
+        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive);
         playerController.ResetAllTriggers();
         playerController.animator.SetTrigger("waiting_to_shoot_idle");
         playerController.input.Reset();
@@ -42,12 +42,12 @@ public class PlayerWaitingState : BasePlayerState {
             return;
         }
 
-        // Keeps the animator flag in step with the first power, which can switch on or off while
+        // Keeps the animator flag in step with the rampage power, which can switch on or off while
         // waiting.
-        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[0].IsActive);
-        if(playerController.powerController.Powers[0].IsActive)
+        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive);
+        if(playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
         {
-            // If the first power is on but the rampage idle is not playing, retrigger the idle so
+            // If the rampage power is on but the rampage idle is not playing, retrigger the idle so
             // the animator picks the rampage branch.
             AnimatorStateInfo st = playerController.animator.GetCurrentAnimatorStateInfo(0);
             if(!st.IsName("rampage_idle"))
@@ -56,7 +56,7 @@ public class PlayerWaitingState : BasePlayerState {
             }
         }
 
-        if(!playerController.powerController.Powers[0].IsActive)
+        if(!playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
         {
             // If the power has ended while the rampage idle is still playing, retrigger so it
             // drops back to the normal idle.

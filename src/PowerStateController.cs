@@ -276,12 +276,12 @@ public class PowerStateController : MonoBehaviour
     /// </summary>
     public void StopAllPowers()
     {
-        powers[0].OnExit();
-        powers[1].OnExit();
-        powers[2].OnExit();
-        powers[5].OnExit();
-        powers[3].OnExit();
-        powers[4].OnExit();
+        powers[(int)EPowerType.P_RAMPAGE].OnExit();
+        powers[(int)EPowerType.P_BULLETTIME].OnExit();
+        powers[(int)EPowerType.P_FREE_THROW].OnExit();
+        powers[(int)EPowerType.P_TELETRANSPORT].OnExit();
+        powers[(int)EPowerType.P_PRECISION].OnExit();
+        powers[(int)EPowerType.P_BONUS_SCORE].OnExit();
 
         TimeManagement.SetTimeScale(1);
     }

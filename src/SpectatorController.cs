@@ -101,14 +101,14 @@ public class SpectatorController : MonoBehaviour {
        		animator.speed = 0;
        	} else {
        		float animSpeed;
-       		if (Game.Instance.Team1[0].powerController.Powers[1].IsActive) {
+       		if (Game.Instance.Team1[0].powerController.Powers[(int)EPowerType.P_BULLETTIME].IsActive) {
        			animSpeed = 0.1f;
        		} else {
        			animSpeed = 1.0f;
        		}
        		// Dividing by timeScale keeps the crowd at normal speed during slow motion, e.g.
-       		// 1.0/0.25 gives animator speed 4; the 0.1 case slows them while power 1 of the first
-       		// player is active.
+       		// 1.0/0.25 gives animator speed 4; the 0.1 case slows them while the first player's
+       		// bullet time is active.
        		animator.speed = animSpeed/Time.timeScale;
        	}
        	// The wait is re-rolled every frame between 10 and 25 seconds, so a chat fires on the
