@@ -85,7 +85,7 @@ public class SceneJumper {
 				// index (i + 1) to pick the boss; the flag stops the outer loop once found.
 				for(int i = 0; i < God.arcadeData.Count && !parar; i++){
 					for(int u = 0; u < God.arcadeData[i].Matches.Count; u++){
-						if((object)God.arcadeData[i].Matches[u] == (object)m){
+						if(God.arcadeData[i].Matches[u] == m){
 							parar = true;
 							// Overwrites the enemy avatar on the shared Match object, so the boss
 							// model stays set for later loads of the same match.
@@ -218,14 +218,14 @@ public class SceneJumper {
 	/// multiplayer.
 	/// </summary>
 	public static void EndGame(Match data, int stars, bool retry = false ){
-		bool playSound = true;
+		bool loadMenu = true;
 		if(Game.instance.matchData.GameType != MatchData.EGameType.Tutorial){
 			God.UpdateMission(Mission.EMissionType.ConsecutivePointsInGame, Game.Instance.Team1[0].maxConsecutivePoints);
 			God.UpdateMission(Mission.EMissionType.ConsecutiveShotsInGame, Game.Instance.Team1[0].maxConsecutiveShots);
 			God.UpdateMission(Mission.EMissionType.NumberShots2InOverall, Game.Instance.Team1[0].num2Shots);
 			God.UpdateMission(Mission.EMissionType.NumberShots3InOverall, Game.Instance.Team1[0].num3Shots);
 			// Shooting percentage rounded to an integer, e.g. 7 in of 10 fired gives 70.
-			God.UpdateMission (Mission.EMissionType.PercentInGame, 	Mathf.RoundToInt((((float)Game.Instance.Team1[0].shotsIn)/((float)Game.Instance.Team1[0].shotsFired)) * 100f ));
+			God.UpdateMission (Mission.EMissionType.PercentInGame, 	Mathf.RoundToInt((((float)Game.Instance.Team1[0].shotsIn)/Game.Instance.Team1[0].shotsFired) * 100f ));
 			God.UpdateMission(Mission.EMissionType.TotalPointsInGame, Game.Instance.Team1[0].score);
 			God.UpdateMission(Mission.EMissionType.TotalPointsOverall, Game.Instance.Team1[0].score);
             God.gameStates.saveMissions();
@@ -348,14 +348,14 @@ public class SceneJumper {
 			// The new player popup takes over the scene load, so the default load below is
 			// skipped.
 			if(showPopupNewPlayer && God.instance.tutorial.IsFinished()){
-				playSound = false;
+				loadMenu = false;
 				showNewPlayerInfo();
 			}else{
 				showPopupNewPlayer = false;
 			}
 		}
 
-		if(playSound){
+		if(loadMenu){
 			UIGenericPopup.Instance.ShowLoading();
 			LoadingController.sceneToLoad = "main_menu";
 			Application.LoadLevel("LoadingScreen");
