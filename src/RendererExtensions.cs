@@ -16,7 +16,7 @@ public static class RendererExtensions
 			return false;
 
 		float tanHalfV = (float)System.Math.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
-		float tanHalfH = tanHalfV * ((float)Screen.width / (float)Screen.height);
+		float tanHalfH = tanHalfV * ((float)Screen.width / Screen.height);
 
 		return Mathf.Abs(local.y / local.z) <= tanHalfV && Mathf.Abs(local.x / local.z) <= tanHalfH;
 	}

@@ -46,7 +46,7 @@ public class UIMultiplier : MonoBehaviour {
         {
             // Maps a multiplier of 1..10 onto text speed 0.2..1; e.g. x5 gives 4/9, about 0.56,
             // before timeScale correction.
-            animatorText.speed = Mathf.Lerp(0.2f, 1, (((float)(player.multiplier)) / 9) - (1f / 9)) / (Time.timeScale);
+            animatorText.speed = Mathf.Lerp(0.2f, 1, (player.multiplier / 9) - (1f / 9)) / (Time.timeScale);
             animator.speed = 1f / Time.timeScale;
         }
         else
@@ -74,7 +74,7 @@ public class UIMultiplier : MonoBehaviour {
                 ShowMultiplier();
             }
 
-            textMultiplier.color = Color.Lerp(colorMin, colorMax, (((float)(player.multiplier)) / 9) - (1f / 9));
+            textMultiplier.color = Color.Lerp(colorMin, colorMax, (player.multiplier / 9) - (1f / 9));
             
 
         }
