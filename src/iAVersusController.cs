@@ -88,7 +88,7 @@ public class iAVersusController
         }
 
         PlayerStateController defender = Game.Instance.GetDefenderFromAttacker(playerController);
-        bool ismAtFront = playerController.CurrentState.IsDefenderInFront();
+        bool defenderInFront = playerController.CurrentState.IsDefenderInFront();
 
         // The reaction fires once per defender block, hold or fall, and only when the defender is
         // in front. It shortens the pending wait by difficulty percent, e.g. 0.4 s at difficulty
@@ -99,7 +99,7 @@ public class iAVersusController
         {
             if (!alreadyReacted)
             {
-                if (ismAtFront)
+                if (defenderInFront)
                 {
                     alreadyReacted = true;
                     waitTimeToAction -= (waitTimeToAction * difficultyIA / 100.0f);
@@ -125,7 +125,7 @@ public class iAVersusController
             float distance = playerController.CurrentState.GetDistanceToBasket();
             // No defender in front: under 2 units from the basket it uses the undefended-close
             // action, otherwise it acts only if it is not already driving or anticipating.
-            if (ismAtFront == false)
+            if (defenderInFront == false)
             {
                 if (distance < 2.0f)
                 {
@@ -197,8 +197,7 @@ public class iAVersusController
     /// </summary>
     void AI_AttackToBasket()
     {
-        int iRand = Random.Range(0, 2);
-        if (iRand == 0)
+        if (Random.Range(0, 2) == 0)
         {
             playerController.goToBasketDir = 1;
             playerController.ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_RIGHT);
