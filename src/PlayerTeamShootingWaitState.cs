@@ -6,14 +6,14 @@ public class PlayerTeamShootingWaitState : BasePlayerState {
 
     float remaining;
     float distanceToCanasta;
-    float t;
+    float cameraDelay;
 
     public override void OnEnterState()
     {
 
         remaining = 2.5f;
         distanceToCanasta = GetDistanceToBasket();
-        t = 0.01f;
+        cameraDelay = 0.01f;
     }
 
     public override void OnExitState()
@@ -32,8 +32,8 @@ public class PlayerTeamShootingWaitState : BasePlayerState {
         // zeroing the distance keeps it from firing twice.
         if ( distanceToCanasta >= 0.1f )
         {
-            t -= Time.deltaTime;
-            if ( t <= 0 )
+            cameraDelay -= Time.deltaTime;
+            if ( cameraDelay <= 0 )
             {
                 distanceToCanasta = 0;
 
