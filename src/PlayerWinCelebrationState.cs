@@ -16,8 +16,8 @@ public class PlayerWinCelebrationState : BasePlayerState {
     }
 
     public override void OnUpdate(ref bool finished) {
-		AnimatorStateInfo i = playerController.animator.GetCurrentAnimatorStateInfo(0);
-		if (i.IsTag("WIN")) {
+		AnimatorStateInfo state = playerController.animator.GetCurrentAnimatorStateInfo(0);
+		if (state.IsTag("WIN")) {
 			// Near 1 rather than exactly 1, since normalized time may stop just short of the end.
 			if(playerController.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.99999f) {
             	finished = true;
