@@ -107,18 +107,18 @@ public class UIGameBar : MonoBehaviour {
 			float target = player.input.IndicatorHeight - player.input.DMult;
 			// Maps input heights 0..1 onto anchored y -148..153, e.g. 0.5 gives 2.5; the window
 			// spans height ± DMult.
-			float t = Mathf.Lerp(-148, 153, target);
+			float targetY = Mathf.Lerp(-148, 153, target);
 			
-			posBottom.y = Mathf.Lerp(posBottom.y, t, Time.deltaTime * 30);
+			posBottom.y = Mathf.Lerp(posBottom.y, targetY, Time.deltaTime * 30);
 			rectArrowBottom.anchoredPosition = posBottom;
 		}
 		Vector2 posTop = rectArrowTop.anchoredPosition;
 		if (player!=null)
 		{
 			float target = player.input.IndicatorHeight + player.input.DMult;
-			float t = Mathf.Lerp(-148, 153, target);
+			float targetY = Mathf.Lerp(-148, 153, target);
 			
-			posTop.y = Mathf.Lerp(posTop.y, t, Time.deltaTime * 30);
+			posTop.y = Mathf.Lerp(posTop.y, targetY, Time.deltaTime * 30);
 			rectArrowTop.anchoredPosition = posTop;
 		}
 		Vector2 pos = rectIndicator.anchoredPosition;
@@ -127,9 +127,9 @@ public class UIGameBar : MonoBehaviour {
 		// scale indicator
 		float delta = -(posBottom.y - posTop.y);
 		rectIndicator.anchoredPosition = pos;
-		Vector2 s2 = rectIndicator.sizeDelta;
-		s2.y = delta;
-		rectIndicator.sizeDelta = s2;
+		Vector2 size = rectIndicator.sizeDelta;
+		size.y = delta;
+		rectIndicator.sizeDelta = size;
 	}
 	
 	
