@@ -128,13 +128,13 @@ public class UIPause : MonoBehaviour {
                     if ( Game.Instance.matchData.GameType == MatchData.EGameType.Multiplayer )
                     {
                         MatchMulti mm = (MatchMulti) Game.Instance.match;
-                        MultiplayerEntry entryy = mm.Entry;
+                        MultiplayerEntry entry = mm.Entry;
                         // A pending friendly match is declined on the server before leaving; its
                         // callback schedules SceneJump in place of the call below.
-                        if ( entryy.tipo == MultiplayerEntry.friendly_pending )
+                        if ( entry.tipo == MultiplayerEntry.friendly_pending )
                         {
                             // cancel missatge
-                            ServerData.respondFriendMatch( entryy.idMultiplayer, "0",
+                            ServerData.respondFriendMatch( entry.idMultiplayer, "0",
                                 delegate(string datos, bool success)
                                 {
                                     UIMultiplayer.goToMultiplayer = true;
