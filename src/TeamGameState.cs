@@ -258,8 +258,7 @@ public class TeamGameState : BaseGameState
     {
 		if ( delay < 0.0f )
 		{
-			int g = (Game.Instance.teamAttacking == 1 ? 2 : 1);
-            SetInitialState(g);
+            SetInitialState(Game.Instance.teamAttacking == 1 ? 2 : 1);
 		}
         else
         {
