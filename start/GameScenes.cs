@@ -337,8 +337,7 @@ public static partial class Scenes
 
 	static Ball GsBall(GameObject parent, string name)
 	{
-		GameObject go = UiChild(parent, name);
-		return GsBallParts(go);
+		return GsBallParts(UiChild(parent, name));
 	}
 
 	static Ball GsBallParts(GameObject go)
