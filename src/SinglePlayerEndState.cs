@@ -27,7 +27,7 @@ public class SinglePlayerEndState : ThreePointEnd
 			Game.Instance.Team2[i].SetInitialState(team1Won ? EPlayerState.PS_LOOSE : EPlayerState.PS_WIN_CELEBRATION);
 		}
 
-		t = 1;
+		panelDelay = 1;
 		once = false;
 	}
 }

@@ -7,7 +7,7 @@ public class TeamEndState : BaseGameState
 {
 
 	float timeToExit;
-	float t;
+	float panelDelay;
 	bool once = false;
 	int result;
 
@@ -17,7 +17,7 @@ public class TeamEndState : BaseGameState
 	{
 		Game.Instance.ball.gameObject.SetActive (false);
 
-		t = 1;
+		panelDelay = 1;
 		once = false;
 
 	}
@@ -34,9 +34,9 @@ public class TeamEndState : BaseGameState
 		if (once) 
 			return;
 		
-		t -= Time.deltaTime;
+		panelDelay -= Time.deltaTime;
 
-		if (t <= 0.0f) {
+		if (panelDelay <= 0.0f) {
 			once = true;
 
 			Game.Instance.uiGame.missionComplete.gameObject.SetActive (true);

@@ -7,7 +7,7 @@ using UnityEngine;
 public class ThreePointEnd : BaseGameState  
 {
 
-	protected float t;
+	protected float panelDelay;
 	protected bool once = false;
 
 	int result;
@@ -19,7 +19,7 @@ public class ThreePointEnd : BaseGameState
 		Game.Instance.Team1[0].DropBall ();
 
 		Game.Instance.cameraController.ChangeState( ECameraState.CS_3P_END );
-		t = 1;
+		panelDelay = 1;
 		once = false;
 	}
 
@@ -31,9 +31,9 @@ public class ThreePointEnd : BaseGameState
 		if (once) 
 			return;
 
-		t -= Time.deltaTime;
+		panelDelay -= Time.deltaTime;
 
-		if (t <= 0.0f) {
+		if (panelDelay <= 0.0f) {
 			once = true;
 			Game.Instance.uiGame.missionComplete.gameObject.SetActive (true);
 		}
