@@ -254,10 +254,10 @@ public class Replay : MonoBehaviour {
 		
 		if (isReplayOn) {
 			// Playback starts at index 0, the oldest frame still held.
-			R_BALL np = ball[currentPlayFrame];
+			R_BALL frame = ball[currentPlayFrame];
 			// An inactive frame means the recording ended before this point, or nothing was
 			// recorded, so the replay finishes early.
-			if ( !np.active) {	// loaded from another match, invalid
+			if ( !frame.active) {	// loaded from another match, invalid
 				EndReplay();
 				if (callback != null) callback();
 				return;
