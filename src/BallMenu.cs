@@ -19,7 +19,7 @@ public class BallMenu : MonoBehaviour
 	{
 		if (audio_canasta_bounce != null)
 		{
-			AudioSource.PlayClipAtPoint(audio_canasta_bounce, ((Component)this).transform.position);
+			AudioSource.PlayClipAtPoint(audio_canasta_bounce, transform.position);
 		}
 	}
 
