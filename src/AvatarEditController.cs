@@ -190,7 +190,7 @@ public class AvatarEditController : MonoBehaviour {
 		{
 			byte[] m_imgData = File.ReadAllBytes(Application.persistentDataPath + "/" + avatar.getCacheNameSkin());
 			
-			Texture2D img = new Texture2D(TEXTURE_SKIN_WIDTH, 512);
+			Texture2D img = new Texture2D(TEXTURE_SKIN_WIDTH, TEXTURE_SKIN_HEIGHT);
 			img.LoadImage(m_imgData);
 			return img;
 		}
