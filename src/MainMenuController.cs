@@ -13,9 +13,9 @@ public class MainMenuController : MonoBehaviour
 	private int reviewAppState;
 	private bool shouldShowLoadFromFB=false;
 	private static bool first;
-	private ServerDataUpdates _udp;
-	private string _a;
-	private string _b;
+	private ServerDataUpdates _pendingUpdate;
+	private string _numLevels;
+	private string _plural;
 
 	void Start()
 	{
@@ -64,14 +64,14 @@ public class MainMenuController : MonoBehaviour
 			UIGenericPopup.Instance.ShowGeneric( 
 				LocaleManager.getLiteral("_facebook_save_game_replace"), 
 				LocaleManager.getLiteral("_facebook_save_game_replace_text", 
-					"numLevels", _a,
-					"s", _b
+					"numLevels", _numLevels,
+					"s", _plural
 				), 
 				true, 
 				delegate(bool ok){
 					UIGenericPopup.Instance.Hide(null);
 					if(ok)
-						replaceUser(_udp.usuario);
+						replaceUser(_pendingUpdate.usuario);
 					else
 						ServerData.updateUserData(null);
 
@@ -135,25 +135,25 @@ public class MainMenuController : MonoBehaviour
 			{
 				if(success) 
 				{
-					ServerDataUpdates von = null;
+					ServerDataUpdates serverUpdate = null;
 				try
 					{
-						von = God.gameStates.loadServerUpdate(data);
+						serverUpdate = God.gameStates.loadServerUpdate(data);
 					} 
 					catch (Exception e)
 					{
 						Debug.Log(e.Message);
 						Debug.Log(e.StackTrace);
 					}
-					if(von != null) 
+					if(serverUpdate != null) 
 					{
 						if (ServerData.isCloudConnected())
 						{
-							DataEvent ev = von.evento != null ? von.evento.evento : null;
+							DataEvent ev = serverUpdate.evento != null ? serverUpdate.evento.evento : null;
 							if (ev != null && God.tempServerData != null)
 							{
 								God.eventsData = new MatchEvent();
-								God.eventsData = God.tempServerData.getEventFromID(von.evento.evento.id);
+								God.eventsData = God.tempServerData.getEventFromID(serverUpdate.evento.evento.id);
 								God.eventsData.individualScore = (double)GameStates.parseShitData(ev.IndividualScore, "double");
 								God.eventsData.claimedReward = ev.claimedReward;
 								God.eventsData.rankingMultiPosition = ev.posMulti;
@@ -170,42 +170,42 @@ public class MainMenuController : MonoBehaviour
 								}
 							}
 
-							if (von.usuario != null && von.mensajes != null)
+							if (serverUpdate.usuario != null && serverUpdate.mensajes != null)
 							{
 								// A cloud save with a different saveName and a higher version asks
 								// the player first. With the same name, a higher version replaces
 								// the local user without asking.
-								if (God.usuari.saveName != von.usuario.saveName && von.usuario.versionNumber > God.usuari.versionNumber)
+								if (God.usuari.saveName != serverUpdate.usuario.saveName && serverUpdate.usuario.versionNumber > God.usuari.versionNumber)
 								{
-									string s = von.usuario.CampaignResults.Count + string.Empty;
+									string s = serverUpdate.usuario.CampaignResults.Count + string.Empty;
 									// Plural suffix for the popup text: "s" unless the count is
 									// exactly 1.
 									string S = (!s.Equals("1")) ? "s" : string.Empty;
-									_a = s;
-									_b = S;
+									_numLevels = s;
+									_plural = S;
 
-									_udp =von;
+									_pendingUpdate =serverUpdate;
 									shouldShowLoadFromFB = true;
 									Debug.Log("shouldShowLoadFromFB");
 
 								}
 								else
 								{
-									if(von.usuario.versionNumber > God.usuari.versionNumber)
-										replaceUser(von.usuario);
+									if(serverUpdate.usuario.versionNumber > God.usuari.versionNumber)
+										replaceUser(serverUpdate.usuario);
 								}
-								God.mensajes = von.mensajes;
+								God.mensajes = serverUpdate.mensajes;
 								if(UIHome.Instance.uiMail != null)
 									UIHome.Instance.uiMail.UpdateData();
 							}
 
-							if(von.evento != null)
-								God.cloudEventID = int.Parse(von.evento.id);
+							if(serverUpdate.evento != null)
+								God.cloudEventID = int.Parse(serverUpdate.evento.id);
 						}
 
 
 						//MissionsData
-						if (God.missionsData == null || God.missionDayID != von.dailyId)
+						if (God.missionsData == null || God.missionDayID != serverUpdate.dailyId)
 						{
 							// Three daily missions. A new day id rebuilds them. The same day only
 							// ever sets claimed flags from false to true.
@@ -213,8 +213,8 @@ public class MainMenuController : MonoBehaviour
 
 							for (int i = 0; i < 3; i++)
 							{
-								God.missionsData.Insert(i,  God.tempServerData.getMissionFromID((von.daily[i].id)));
-								God.missionsData[i].claimedReward = von.daily[i].paid;
+								God.missionsData.Insert(i,  God.tempServerData.getMissionFromID((serverUpdate.daily[i].id)));
+								God.missionsData[i].claimedReward = serverUpdate.daily[i].paid;
 							}
 						}
 						else
@@ -223,25 +223,25 @@ public class MainMenuController : MonoBehaviour
 							{
 								//els que estaven pagats els tornem a dir que estan pagats, forcem true
 								if (!God.missionsData[i].claimedReward)
-									God.missionsData[i].claimedReward = von.daily[i].paid;
+									God.missionsData[i].claimedReward = serverUpdate.daily[i].paid;
 
 							}
 						}
-						God.missionDayID = von.dailyId;
+						God.missionDayID = serverUpdate.dailyId;
 
-						God.missionsEndTime = von.dailyEnd;
+						God.missionsEndTime = serverUpdate.dailyEnd;
 						//Refill energy sync
-						God.usuari.thisTimeCheckin = von.thisTimeCheckin;
+						God.usuari.thisTimeCheckin = serverUpdate.thisTimeCheckin;
 						// Offset in seconds between the device clock and the server check-in time,
 						// used for energy refill timing.
 						God.localTimeOffset = (int)DateTime.Now.Subtract(GameStates.formatTime(God.usuari.thisTimeCheckin)).TotalSeconds;
 
 
-						int ene = (God.usuari.Items.Count <= 4 ? 0 : God.usuari.Items[4].Quantity);
-						// Item 4's quantity adds 5 lives per unit, capped at 4 units, e.g.
+						int lifeSlots = (God.usuari.Items.Count <= (int)ItemConsumable.EItemConsumable.IC_MAX_LIFE ? 0 : God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity);
+						// The IC_MAX_LIFE item's quantity adds 5 lives per unit, capped at 4 units, e.g.
 						// quantity 7 gives startingLifes + 20.
-						God.maxLifes = God.startingLifes + 5 * (ene > 4 ? 4 : ene);
-						PlayerPrefs.SetInt("missionsID", von.dailyId);
+						God.maxLifes = God.startingLifes + 5 * (lifeSlots > 4 ? 4 : lifeSlots);
+						PlayerPrefs.SetInt("missionsID", serverUpdate.dailyId);
 						God.gameStates.saveMissions();
 						God.usuari.initTiming();//reset counter because of new timeNow
 
