@@ -12,7 +12,7 @@ public class LevelArcadeController : MonoBehaviour {
 	Text textDisabled;
 	Text textEnabled;
 	Text textBronze;
-	Text textSiver;
+	Text textSilver;
 	Text textGold;
 
 	Match match;
@@ -33,7 +33,7 @@ public class LevelArcadeController : MonoBehaviour {
 		textDisabled = goDisabled.transform.FindChild("Text").GetComponent<Text>();
 		textEnabled = goEnabled.transform.FindChild("Text").GetComponent<Text>();
 		textBronze = goBronze.transform.FindChild("Text").GetComponent<Text>();
-		textSiver = goSilver.transform.FindChild("Text").GetComponent<Text>();
+		textSilver = goSilver.transform.FindChild("Text").GetComponent<Text>();
 		textGold = goGold.transform.FindChild("Text").GetComponent<Text>();
 
         GGManager.Log("LevelArcadeController Awake");
@@ -54,83 +54,83 @@ public class LevelArcadeController : MonoBehaviour {
         {
             Debug.Log("gameObject name ------------" + go.gameObject.name);
             Button[] botonets = go.GetComponentsInChildren<Button>(true);
-            for (int deusosao = 0; deusosao < botonets.Length; deusosao++)
+            for (int i = 0; i < botonets.Length; i++)
             {
-                Debug.Log(" gameObject text -------------" + botonets[deusosao].name);
-                if (botonets[deusosao].name == "ButtonMultiplayer")
+                Debug.Log(" gameObject text -------------" + botonets[i].name);
+                if (botonets[i].name == "ButtonMultiplayer")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonEvents")
+                else if (botonets[i].name == "ButtonEvents")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonMail")
+                else if (botonets[i].name == "ButtonMail")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonRanking")
+                else if (botonets[i].name == "ButtonRanking")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonLeaderboard")
+                else if (botonets[i].name == "ButtonLeaderboard")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonSocial")
+                else if (botonets[i].name == "ButtonSocial")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonFriends")
+                else if (botonets[i].name == "ButtonFriends")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonRenmetra")
+                else if (botonets[i].name == "ButtonRenmetra")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "ButtonGoogle")
+                else if (botonets[i].name == "ButtonGoogle")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "")
+                else if (botonets[i].name == "")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "")
+                else if (botonets[i].name == "")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "")
+                else if (botonets[i].name == "")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "")
+                else if (botonets[i].name == "")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "")
+                else if (botonets[i].name == "")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
-                else if (botonets[deusosao].name == "")
+                else if (botonets[i].name == "")
                 {
-                    botonets[deusosao].gameObject.SetActive(false);
-                    botonets[deusosao].transform.localScale = Vector3.zero;
+                    botonets[i].gameObject.SetActive(false);
+                    botonets[i].transform.localScale = Vector3.zero;
                 }
             }
         }
@@ -151,38 +151,38 @@ public class LevelArcadeController : MonoBehaviour {
             // Worlds are grouped into display chapters of growing size: world numbers 1, 2-3, 4-6,
             // 7-10 and 11 upward map to chapters 1 to 5.
             _world++;
-			int _missionToShow = _world;
+			int _chapterToShow = _world;
 			int _missionNumber = _mission;
 
-			if(_missionToShow >= 11)
+			if(_chapterToShow >= 11)
 			{
 				// Later worlds in a chapter continue the mission numbering in steps of 5, e.g.
 				// world index 8 with mission 2 is world 9, so 2 + 5*(9-7) = 12 and the label reads
 				// "4-12".
-				_missionNumber += 5 * (_missionToShow-11);
-				_missionToShow = 5;
+				_missionNumber += 5 * (_chapterToShow-11);
+				_chapterToShow = 5;
 			}
-			else if(_missionToShow >= 7)
+			else if(_chapterToShow >= 7)
 			{
-				_missionNumber += 5 * (_missionToShow-7);
-				_missionToShow = 4;
+				_missionNumber += 5 * (_chapterToShow-7);
+				_chapterToShow = 4;
 			}
-			else if(_missionToShow >= 4)
+			else if(_chapterToShow >= 4)
 			{
-				_missionNumber += 5 * (_missionToShow-4);
-				_missionToShow = 3;
+				_missionNumber += 5 * (_chapterToShow-4);
+				_chapterToShow = 3;
 			}
-			else if(_missionToShow >= 2)
+			else if(_chapterToShow >= 2)
 			{
-				_missionNumber += 5 * (_missionToShow-2);
-				_missionToShow = 2;
+				_missionNumber += 5 * (_chapterToShow-2);
+				_chapterToShow = 2;
 			}
 			
-			string s = _missionToShow.ToString() + "-" + _missionNumber;
+			string s = _chapterToShow.ToString() + "-" + _missionNumber;
 			textDisabled.text = s;
 			textEnabled.text = s;
 			textBronze.text = s;
-			textSiver.text = s;
+			textSilver.text = s;
 			textGold.text = s;
 		}
 		
