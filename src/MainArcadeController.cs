@@ -293,9 +293,9 @@ public class MainArcadeController : MonoBehaviour
 			bool fin = false;
 			for(int i = 0; i < 3; i++)
 			{
-				float deltaTime = (float) swipe * swipeSpeed;
-				activeArcades[i].transform.position += Vector3.forward * deltaTime;
-				activeArcades[i].accum += Mathf.Abs(deltaTime);
+				float step = swipe * swipeSpeed;
+				activeArcades[i].transform.position += Vector3.forward * step;
+				activeArcades[i].accum += Mathf.Abs(step);
 				if(activeArcades[i].accum >= width)
 				{
 					// Snapping to the start position plus width removes overshoot, e.g. 10 steps
