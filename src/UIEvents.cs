@@ -91,7 +91,7 @@ public class UIEvents : BaseUI
 	public void applyValuesSingle(int rewardPos, GameObject rewardUI){
 		
 		MatchEvent data = God.eventsData;
-		int maxItems = 0;
+		int softSlotKind = 0;
 
 		Image rewardSoftIcon = rewardUI.transform.FindChild("RewardSoft").FindChild("Icon").GetComponent<Image>();
 		Image rewardHardIcon = rewardUI.transform.FindChild("RewardHard").FindChild("Icon").GetComponent<Image>();
@@ -107,20 +107,20 @@ public class UIEvents : BaseUI
 		{
 			rewardSoftText.text = "" + LocaleManager.formatNumber(data.awardSoft[rewardPos]) + "";
 			rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/softCur");
-			maxItems = 1;
+			softSlotKind = 1;
 
 		}
 		else if(data.awardHard[rewardPos] != 0)
 			{
 				rewardSoftText.text =  "" + LocaleManager.formatNumber(data.awardHard[rewardPos]);
 				rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/hardCur");
-				maxItems = 2;
+				softSlotKind = 2;
 			}
 		else if(data.idItemRewards[rewardPos] != 0)
 			{
 				rewardSoftText.text = God.itemCollection.findById(data.idItemRewards[rewardPos]).GetItemTypeText();
 				rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/giftShirt");
-				maxItems = 3;
+				softSlotKind = 3;
 			}
 		else if(data.idItemsDesechables[rewardPos] != 0)
 			{
@@ -128,13 +128,13 @@ public class UIEvents : BaseUI
 				// subtracted to get the enum value.
 				rewardSoftText.text = ItemConsumable.GetItemConsumableText((ItemConsumable.EItemConsumable)(data.idItemsDesechables[rewardPos] - 1));
 				rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/giftCons");
-				maxItems = 4;
+				softSlotKind = 4;
 			}
 
 		//calculamos el item a mostrar en el hard
-		if(maxItems <= 3)
+		if(softSlotKind <= 3)
 		{
-			switch(maxItems)
+			switch(softSlotKind)
 			{
 				case 1:
 					if(data.awardHard[rewardPos] != 0)
@@ -208,7 +208,7 @@ public class UIEvents : BaseUI
 	public void applyValuesMulti(int rewardPos, GameObject rewardUI){
 		
 		MatchEvent data = God.eventsData;
-		int maxItems = 0;
+		int softSlotKind = 0;
 
 		Image rewardSoftIcon = rewardUI.transform.FindChild("RewardSoft").FindChild("Icon").GetComponent<Image>();
 		Image rewardHardIcon = rewardUI.transform.FindChild("RewardHard").FindChild("Icon").GetComponent<Image>();
@@ -244,27 +244,27 @@ public class UIEvents : BaseUI
 		{
 			rewardSoftText.text = "" + LocaleManager.formatNumber(data.multiAwardSoft[rewardPos]) + "";
 			rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/softCur");
-			maxItems = 1;
+			softSlotKind = 1;
 
 		}
 		else if(data.multiAwardHard[rewardPos] != 0)
 			{
 				rewardSoftText.text = "" + LocaleManager.formatNumber(data.multiAwardHard[rewardPos]) + "";
 				rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/hardCur");
-				maxItems = 2;
+				softSlotKind = 2;
 			}
 		else if(data.multiIdItemRewards[rewardPos] != 0)
 			{
 				rewardSoftText.text = God.itemCollection.findById(data.multiIdItemRewards[rewardPos]).GetItemTypeText();
 				rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/giftShirt");
-				maxItems = 3;
+				softSlotKind = 3;
 			}
 		else if(data.multiIdItemsDesechables[rewardPos] != 0)
 			{
 				rewardSoftText.text = "" + data.multiIdItemsDesechables[rewardPos];
 				rewardSoftText.text = ItemConsumable.GetItemConsumableText((ItemConsumable.EItemConsumable)(data.multiIdItemsDesechables[rewardPos] - 1));
 				rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/giftCons");
-				maxItems = 4;
+				softSlotKind = 4;
 			}
 		else if(data.multiPlayerRewards[rewardPos] != 0)
 			{
@@ -287,7 +287,7 @@ public class UIEvents : BaseUI
 						rewardSoftIcon.sprite = Resources.Load<Sprite>("Icons/playerLegend");
 					break;
 				}
-				maxItems = 5;
+				softSlotKind = 5;
 			}
 		else
 		{
@@ -298,9 +298,9 @@ public class UIEvents : BaseUI
 	
 
 		//calculamos el item a mostrar en el hard
-		if(maxItems <= 4)
+		if(softSlotKind <= 4)
 		{
-			switch(maxItems)
+			switch(softSlotKind)
 			{
 				case 1:
 					if(data.multiAwardHard[rewardPos] != 0)
@@ -385,7 +385,7 @@ public class UIEvents : BaseUI
 				break;
 				case 3:
 				case 4:
-					if(maxItems == 3 && data.multiIdItemsDesechables[rewardPos] != 0)
+					if(softSlotKind == 3 && data.multiIdItemsDesechables[rewardPos] != 0)
 					{
 						rewardHardIcon.sprite = Resources.Load<Sprite>("Icons/giftCons");
 						rewardHardText.text = ItemConsumable.GetItemConsumableText((ItemConsumable.EItemConsumable)(data.multiIdItemsDesechables[rewardPos] - 1));
