@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the menu screens and the career map.
+// The menu screens and the career map.
 public class CareerMenuTests
 {
 	// The career map of the main menu that start/MenuScenes.cs builds.

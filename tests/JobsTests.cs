@@ -6,9 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 12: one test for each job of shared/JOBS.md that no other test takes through the game's
-// own code: home navigation, achievement toasts, an event match, multiplayer challenges, lives in
-// the mailbox, friends, the tutorial's first stage and the device integration.
+// The game's own code taken through home navigation, achievement toasts, an event match,
+// multiplayer challenges, lives in the mailbox, friends, the tutorial's first stage and the device
+// integration.
 public class JobsTests
 {
 	// ---- the host's part ----
@@ -133,7 +133,7 @@ public class JobsTests
 		return log;
 	}
 
-	// ---- 5. home navigation ----
+	// ---- home navigation ----
 
 	[Fact]
 	public void TheMenuCameraRoutesOneRequestAFrameAndTheAnimationEventsRelayToTheHome()
@@ -214,7 +214,7 @@ public class JobsTests
 		}
 	}
 
-	// ---- 19. achievements ----
+	// ---- achievements ----
 
 	[Fact]
 	public void AchievementsWonInAMatchAreToastedOneAfterTheOther()
@@ -268,7 +268,7 @@ public class JobsTests
 		}
 	}
 
-	// ---- 20. events ----
+	// ---- events ----
 
 	[Fact]
 	public void AnEventMatchFromTheEventsScreenPaysItsTierAndGoesBackToTheEvents()
@@ -355,7 +355,7 @@ public class JobsTests
 		}
 	}
 
-	// ---- 21. multiplayer ----
+	// ---- multiplayer ----
 
 	[Fact]
 	public void ChallengesArePlayedPokedViewedAndDeletedAndAPlayedOneSendsTheScore()
@@ -453,7 +453,7 @@ public class JobsTests
 		}
 	}
 
-	// ---- 22. mailbox ----
+	// ---- mailbox ----
 
 	[Fact]
 	public void AFriendsAskForALifeAndAGivenLifeAreAnsweredFromTheMailbox()
@@ -495,7 +495,7 @@ public class JobsTests
 		}
 	}
 
-	// ---- 23. friends ----
+	// ---- friends ----
 
 	[Fact]
 	public void TheFriendsScreenListsTheFriendsWithTheirPicturesAndAFriendsRowShowsTheScore()
@@ -568,7 +568,7 @@ public class JobsTests
 		}
 	}
 
-	// ---- 25. tutorial ----
+	// ---- tutorial ----
 
 	[Fact]
 	public void TheTutorialLeadsANewPlayerFromTheMapThroughHisFirstMissions()
@@ -800,7 +800,7 @@ public class JobsTests
 		}
 	}
 
-	// ---- 27. device integration ----
+	// ---- device integration ----
 
 	[Fact]
 	public void TheDeviceIsToldOfRefilledLivesAndTheEventsEndAndTheRatingOpensTheMarket()

@@ -6,8 +6,8 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: the popups, the header and the first commit's menu screens, in the menu scenes as
-// start/MenuScenes.cs builds them, with the game server stand-in answering.
+// The popups, the header and the menu screens, in the menu scenes as start/MenuScenes.cs builds
+// them, with the game server stand-in answering.
 public class MenuTests
 {
 	public MenuTests()
