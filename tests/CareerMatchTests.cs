@@ -115,7 +115,7 @@ public class CareerMatchTests
 
 		// The first win over the second boss opens the third team slot; Continue tells of the new
 		// player, and his yes opens the team with three slots bought.
-		MatchPlay.Press(JobsTests.WinBossMatch(game).gameObject, "ButtonContinue");
+		MatchPlay.Press(GameFlowTests.WinBossMatch(game).gameObject, "ButtonContinue");
 		Assert.Equal(3, God.gameStates.loadUser().userTeam.teamLevel);
 		UIGenericPopupBox popup = UIGenericPopup.Instance.popupGeneric;
 		Assert.Equal(LocaleManager.getLiteral("new_player_available"), popup.textTitle.text);
@@ -132,14 +132,14 @@ public class CareerMatchTests
 		SceneJumper.PrepareAndLoadMatch(fifth, God.usuari.userTeam.players[0]);
 		MatchPlay.Until(() => Application.loadedLevelName == "game_oneonone", 15);
 		Host.Frame(1);
-		MatchPlay.Press(JobsTests.WinBossMatch(Game.Instance).gameObject, "ButtonContinue");
+		MatchPlay.Press(GameFlowTests.WinBossMatch(Game.Instance).gameObject, "ButtonContinue");
 		Assert.Equal(3, God.gameStates.loadUser().userTeam.teamLevel);
 		Assert.False(popup.gameObject.activeSelf);
 		MatchPlay.Until(() => Application.loadedLevelName == "main_menu", 15);
 		home = World.MenuIntro();
 		Host.Frame(6);
 		Assert.Equal(new[] { "Glory" }, World.Shown(home));
-		Assert.Equal(LocaleManager.getLiteral(fifth.cartoonLiteralWin, "nombre", God.usuari.userTeam.players[0].avatar.name), JobsTests.CoachSpeaks());
+		Assert.Equal(LocaleManager.getLiteral(fifth.cartoonLiteralWin, "nombre", God.usuari.userTeam.players[0].avatar.name), GameFlowTests.CoachSpeaks());
 		Host.Frame(6);
 		Assert.False(UIGenericPopup.Instance.boss.gameObject.activeSelf);
 	}

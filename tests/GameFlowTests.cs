@@ -9,7 +9,7 @@ using Xunit;
 // The game's own code taken through home navigation, achievement toasts, an event match,
 // multiplayer challenges, lives in the mailbox, friends, the tutorial's first stage and the device
 // integration.
-public class JobsTests
+public class GameFlowTests
 {
 	// ---- the host's part ----
 
