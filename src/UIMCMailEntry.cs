@@ -51,13 +51,12 @@ public class UIMCMailEntry : MonoBehaviour
             {
                 // The picture arrives later through a callback; a null texture leaves the current
                 // sprite in place.
-                God.connection.fetchImage(entry.sender.Image, new Connection.ImageFetchCallback((Texture2D tex, bool success2) => {
+                God.connection.fetchImage(entry.sender.Image, new Connection.ImageFetchCallback((Texture2D tex, bool success) => {
                     if (tex == null)
                     {
                         return;
                     }
-                    Sprite sprite = Sprite.Create(tex, new Rect(0f, 0f, (float) tex.width, (float) tex.height), new Vector2(0f, 0f), 128f);
-                    this.friend.sprite = sprite;
+                    this.friend.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0f, 0f), 128f);
                 }));
             }
         }
@@ -219,7 +218,7 @@ public class UIMCMailEntry : MonoBehaviour
                     {
                         // The id counts from 1 and the enum from 0, so id 3 adds enum value 2;
                         // this is repeated once per unit of the gift amount.
-                        God.usuari.AddConsumableItem((ItemConsumable.EItemConsumable) ((int) Enum.Parse(typeof(ItemConsumable.EItemConsumable), (this.id_regalo - 1) + string.Empty)));
+                        God.usuari.AddConsumableItem((ItemConsumable.EItemConsumable) Enum.Parse(typeof(ItemConsumable.EItemConsumable), (this.id_regalo - 1) + string.Empty));
                     }
                 }
                 else if (this.tipo_regalo == Mensaje.REGALO_ITEM)
@@ -279,10 +278,10 @@ public class UIMCMailEntry : MonoBehaviour
                     Tracker.trackGUI("Mailbox", "Friend-ReceiveLife");
                     if (!string.IsNullOrEmpty(this._entry.fbrequest))
                     {
-                        FBrequest request2 = God.facebookSwipe.findRequest(this._entry.fbrequest);
-                        if (request2 != null)
+                        FBrequest request = God.facebookSwipe.findRequest(this._entry.fbrequest);
+                        if (request != null)
                         {
-                            God.facebookSwipe.DeleteRequest(request2);
+                            God.facebookSwipe.DeleteRequest(request);
                         }
                     }
                 }

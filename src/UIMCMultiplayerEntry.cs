@@ -93,11 +93,10 @@ public class UIMCMultiplayerEntry : MonoBehaviour
         this.buttonPlay.SetActive(false);
         if (entry.rival != null)
         {
-            God.connection.fetchImage(entry.rival.Image, new Connection.ImageFetchCallback((Texture2D tex, bool success2) => {
+            God.connection.fetchImage(entry.rival.Image, new Connection.ImageFetchCallback((Texture2D tex, bool success) => {
                 if (tex != null)
                 {
-                    Sprite sprite = Sprite.Create(tex, new Rect(0f, 0f, (float) tex.width, (float) tex.height), new Vector2(0f, 0f), 128f);
-                    this.friend.sprite = sprite;
+                    this.friend.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0f, 0f), 128f);
                 }
                 else
                 {
@@ -183,12 +182,12 @@ public class UIMCMultiplayerEntry : MonoBehaviour
         MultiplayerEntry entry = this._entry;
         if (entry.partidoDatos != null)
         {
-            UIHome component = God.UIActual.GetComponent<UIHome>();
+            UIHome home = God.UIActual.GetComponent<UIHome>();
             UIPlayerSelect.gameType = MatchData.EGameType.Multiplayer;
             UIPlayerSelect.forFun = true;
             UIPlayerSelect.multiEntryFriend = entry;
-            component.animBody.Play("PlayerSelectIn");
-            component.animFooter.Play("FooterPlayerSelectIn");
+            home.animBody.Play("PlayerSelectIn");
+            home.animFooter.Play("FooterPlayerSelectIn");
             UIHome.Instance.uiPlayerSelect.UpdateData();
             Tracker.trackGUI("Mailbox", "Friend-Accepted");
         }

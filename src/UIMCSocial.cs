@@ -35,13 +35,11 @@ public class UIMCSocial : MonoBehaviour {
                 {
                     // Pivot at the bottom-left corner and 128 pixels per unit; failed or null
                     // fetches keep the old sprite.
-                    Sprite spritefromTexture = Sprite.Create(
+                    image.sprite = Sprite.Create(
                         tex, 
                         new Rect(0f, 0f, tex.width, tex.height), 
                         new Vector2(0f, 0f), 
                         128);
-
-                    image.sprite = spritefromTexture;
                 }
             }
         );

@@ -62,13 +62,11 @@ public class UIPopupMatchInfo : MonoBehaviour {
                 if ( !success || tex == null )
                     return;
 
-                Sprite spritefromTexture = Sprite.Create(
+                rivalImage.sprite = Sprite.Create(
                     tex,
                     new Rect(0f, 0f, tex.width, tex.height),
                     new Vector2(0f, 0f),
                     128);
-
-                rivalImage.sprite = spritefromTexture;
             }
         );
 
