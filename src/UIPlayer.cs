@@ -45,8 +45,8 @@ public class UIPlayer : MonoBehaviour
 	            // Outcome branch: shown either outside anticipation or once the covering player's
 	            // jump is judged correct.
 	            if ((thisPlayer.currentStateEnum != EPlayerState.PS_TEAM_ANTICIPATE_LEFT && thisPlayer.currentStateEnum != EPlayerState.PS_TEAM_ANTICIPATE_RIGHT) ||
-	                ((object)Game.Instance.Team1[0].CurrentState is PlayerCoveringState && ((PlayerCoveringState)Game.Instance.Team1[0].CurrentState).didJumpcorrect)) {
-	                if ((object)Game.Instance.Team1[0].CurrentState is PlayerCoveringState && ((PlayerCoveringState)Game.Instance.Team1[0].CurrentState).didJumpcorrect) {
+	                (Game.Instance.Team1[0].CurrentState is PlayerCoveringState && ((PlayerCoveringState)Game.Instance.Team1[0].CurrentState).didJumpcorrect)) {
+	                if (Game.Instance.Team1[0].CurrentState is PlayerCoveringState && ((PlayerCoveringState)Game.Instance.Team1[0].CurrentState).didJumpcorrect) {
 	                    // ja s'ha anticipat correctament
 	                    if(dir == 1)
 	                        bubbleRight.ShowTick (dir);
@@ -78,17 +78,17 @@ public class UIPlayer : MonoBehaviour
                     bubbleRight.ShowIcon ();
 	            } else if (thisPlayer.currentStateEnum == EPlayerState.PS_TEAM_ANTICIPATE_RIGHT) {
 	                dir = -1;
-                    float per2 = 1f;
+                    float per = 1f;
                     AnimatorStateInfo animatorStateInfoRight = thisPlayer.animator.GetCurrentAnimatorStateInfo(0);
                     if (animatorStateInfoRight.IsTag("anticipateR") || animatorStateInfoRight.IsTag("anticipateL")){
-                        per2 = (0.8f - animatorStateInfoRight.normalizedTime) / 0.8f;
+                        per = (0.8f - animatorStateInfoRight.normalizedTime) / 0.8f;
                     }
-                    bubbleLeft.SetPercent (per2);
+                    bubbleLeft.SetPercent (per);
 	                bubbleLeft.ShowIcon ();
 	            }
 	        } else if (thisPlayer.currentStateEnum == EPlayerState.PS_TEAM_HOLD) {
 	        
-	            PlayerStateController holderP = (PlayerStateController)Game.Instance.Team1[0];
+	            PlayerStateController holderP = Game.Instance.Team1[0];
 
                 if (holderP == null) return;
 

@@ -35,8 +35,7 @@ public class UIPlayerBubble : MonoBehaviour {
 	
 	public void HideAlert()
 	{
-        AnimatorStateInfo animatorState = animator.GetCurrentAnimatorStateInfo(0);
-        if (!animatorState.IsName("BubbleAlertOut"))
+        if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleAlertOut"))
         {
             if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleDisabled"))
             {
@@ -57,8 +56,7 @@ public class UIPlayerBubble : MonoBehaviour {
 
     public void HideIcon()
     {
-        AnimatorStateInfo animatorState = animator.GetCurrentAnimatorStateInfo(0);
-        if (!animatorState.IsName("BubbleIconOut"))
+        if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleIconOut"))
         {
             if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleDisabled"))
             {
@@ -70,8 +68,7 @@ public class UIPlayerBubble : MonoBehaviour {
 
     public void ShowCreu()
     {
-        AnimatorStateInfo animatorState = animator.GetCurrentAnimatorStateInfo(0);
-        if (!animatorState.IsName("BubbleIconFail"))
+        if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleIconFail"))
         {
             // A bubble that is disabled never plays a result, so no sound fires for a hint that
             // was never shown.
@@ -90,11 +87,9 @@ public class UIPlayerBubble : MonoBehaviour {
 
     public void ShowTick(int dir)
     {
-        AnimatorStateInfo animatorState = animator.GetCurrentAnimatorStateInfo(0);
-        if (!animatorState.IsName("BubbleIconGoodLeft"))
+        if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleIconGoodLeft"))
         {
-            AnimatorStateInfo animatorState2 = animator.GetCurrentAnimatorStateInfo(0);
-            if (!animatorState2.IsName("BubbleIconGoodRight"))
+            if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleIconGoodRight"))
             {
                 if (!animator.GetCurrentAnimatorStateInfo(0).IsName("BubbleDisabled"))
                 {
