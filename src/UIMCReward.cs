@@ -121,7 +121,7 @@ public class UIMCReward : MonoBehaviour
                 break;
             }
         }
-        return ((noneActive || allEnded) ? true : false);
+        return (noneActive || allEnded);
     }
 
     /// <summary>

@@ -57,8 +57,8 @@ public class UIMCRewardItem : MonoBehaviour {
     public GameObject iconHard;
     public GameObject pCurrecySoft;
     public GameObject pCurrecyHard;
-    bool Sbool;
-    bool Hbool;
+    bool softTransferred;
+    bool hardTransferred;
     
     // Use this for initialization
     void Start () 
@@ -174,7 +174,7 @@ public class UIMCRewardItem : MonoBehaviour {
             iTween.MoveTo(softImgs[i].gameObject, iTween.Hash("position", iconSoft.transform.position, "time", 0.32f, "delay", (i * 0.1f), "oncompletetarget", gameObject, "oncomplete", "OnCompleteGive", "oncompleteparams", softImgs[i]));
             iTween.ScaleTo(softImgs[i].gameObject, iTween.Hash("scale", new Vector3(0.6f,0.6f,1f), "time", 0.32f, "delay", (i * 0.1f)));
         }
-        Sbool = true;
+        softTransferred = true;
     }
 
     public void PlayHardTransfer()
@@ -192,7 +192,7 @@ public class UIMCRewardItem : MonoBehaviour {
             iTween.MoveTo(hardImgs[i].gameObject, iTween.Hash("position", iconHard.transform.position, "time", 0.32f, "delay", (i * 0.1f), "oncompletetarget", gameObject, "oncomplete", "OnCompleteGive", "oncompleteparams", hardImgs[i]));
 			iTween.ScaleTo(hardImgs[i].gameObject, iTween.Hash("scale", new Vector3(0.6f, 0.6f, 1f), "time", 0.32f, "delay", (i * 0.1f)));
         }
-        Hbool = true;
+        hardTransferred = true;
     }
 
     void SetFillXP(float percent)
@@ -376,9 +376,9 @@ public class UIMCRewardItem : MonoBehaviour {
 
     void delayProcess()
     {
-        if (Sbool)
+        if (softTransferred)
             pCurrecySoft.gameObject.SetActive(true);
-        if (Hbool)
+        if (hardTransferred)
             pCurrecyHard.gameObject.SetActive(true);
     }
     /// <summary>
