@@ -36,8 +36,7 @@ public class UIXP : MonoBehaviour {
 		levelCurrent.text = currentPlayer.level.ToString();
 		levelNext.text = (currentPlayer.level+1).ToString();
 		float xpRequired = Player.GetXPRequiredToLevelUp(currentPlayer.level);
-		float amount = 0 + currentPlayer.experience;
-		float xp = amount/xpRequired;
+		float xp = currentPlayer.experience/xpRequired;
 		// The bar art only spans part of the image, so progress maps to 0.207..0.786; half the
 		// required XP gives 0.579*0.5+0.207, about 0.497.
 		xp = 0.579f * xp + 0.207f;
@@ -55,8 +54,7 @@ public class UIXP : MonoBehaviour {
 		levelCurrent.text = currentPlayer.level.ToString();
 		levelNext.text = (currentPlayer.level+1).ToString();
 		float xpRequired = Player.GetXPRequiredToLevelUp(currentPlayer.level);
-		float amount = 0 + currentPlayer.experience;
-		float xp = amount/xpRequired;
+		float xp = currentPlayer.experience/xpRequired;
 		xp = 0.579f * xp + 0.207f;
 		// Reaching the requirement tries a level up; if it is refused, the player waits for a paid
 		// rank up instead.
@@ -80,7 +78,7 @@ public class UIXP : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any rank other than 0 is priced and titled as the silver-to-gold step.
+	/// Any rank other than bronze is priced and titled as the silver-to-gold step.
 	/// </summary>
 	public void OnButtonRankUp() {
 		
@@ -91,8 +89,8 @@ public class UIXP : MonoBehaviour {
 		
 		UIGenericPopup.Instance.ShowPopupRankShow( 
 			                LocaleManager.getLiteral("rank_up_popup_title"), 
-			LocaleManager.getLiteral(((int)currentPlayer.rank == 0)? "rank_up_popup_bronze_title" : "rank_up_popup_silver_title"), 
-                ((int)currentPlayer.rank == 0)? StoreValues.RANK_UP_TO_SILVER : StoreValues.RANK_UP_TO_GOLD,
+			LocaleManager.getLiteral((currentPlayer.rank == Player.playerRank.Bronze)? "rank_up_popup_bronze_title" : "rank_up_popup_silver_title"), 
+                (currentPlayer.rank == Player.playerRank.Bronze)? StoreValues.RANK_UP_TO_SILVER : StoreValues.RANK_UP_TO_GOLD,
 			currentPlayer.rank,
 			currentPlayer.rank + 1, 
 			delegate (bool ok)
