@@ -111,10 +111,10 @@ public class UIShop : BaseUI
                 int id = 6;
                 buy_maxLifes.interactable = true;
 
-                // Items[4] holds the count of extra life slots already bought; each count maps to
+                // The IC_MAX_LIFE count is the extra life slots already bought; each count maps to
                 // the next in-app product id, and at 4 the button is disabled. A count above 4
                 // keeps id 6 and leaves the button enabled.
-                switch (God.usuari.Items[4].Quantity)
+                switch (God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity)
                 {
                     case 0: id = 6;
                         break;
@@ -147,8 +147,7 @@ public class UIShop : BaseUI
 
 		if(God.instance.tutorial.ShouldShowPWStoreTutorial())
 		{
-			UIBoss.Delegate_OnClose tuto = () => { God.instance.tutorial.CompletePWStore(); };
-			UIGenericPopup.Instance.ShowBoss(EditedMatch.PopupType.CoachPose1, "tutorial_25", "", tuto, false);
+			UIGenericPopup.Instance.ShowBoss(EditedMatch.PopupType.CoachPose1, "tutorial_25", "", () => { God.instance.tutorial.CompletePWStore(); }, false);
 		}	
 		if(God.IsCharged(false))
 			God.logros.CompletarLogro("ACHIEVEMENT_ID_PLACEHOLDER_1");
@@ -201,7 +200,7 @@ public class UIShop : BaseUI
                 int id = 6;
                 // Must match the id mapping in UpdateData so the purchased product is the one
                 // whose price was displayed.
-                switch (God.usuari.Items[4].Quantity)
+                switch (God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity)
                 {
                     case 0: id = 6;
                         break;
@@ -215,7 +214,7 @@ public class UIShop : BaseUI
                         break;
                 }
                 // At 4 slots no purchase is requested, mirroring the disabled button.
-                if (God.usuari.Items[4].Quantity < 4)
+                if (God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity < 4)
                 {
                     InAppBase.InAppProduct product = InAppBase.GetInstance().getProductByID(id);
                     InAppBase.GetInstance().RequestPurchase(product.name_id);
