@@ -43,7 +43,7 @@ public class UIPlayerDraft : BaseUI {
 	}
 
 	override public EHomeSrcreen GetScreen(){
-        return default(EHomeSrcreen);
+        return EHomeSrcreen.HS_ARCADE;
 	}
 
 	public void initPossibleBuys(){

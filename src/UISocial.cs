@@ -46,11 +46,11 @@ public class UISocial : BaseUI {
 				obj.GetComponent<UIMCSocial>().Fill(pair.Value);
 			}
 
-			RectTransform rend = content.GetComponent<RectTransform>();
+			RectTransform rect = content.GetComponent<RectTransform>();
 			// Height grows by 137 per friend, e.g. 3 friends give 411.
-			rend.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 137 * God.userFriends.Count);
+			rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 137 * God.userFriends.Count);
 			// Shifts the content down by 411 per friend, e.g. 2 friends place it at -822.
-			rend.localPosition = new Vector3(rend.localPosition.x, -411 * God.userFriends.Count, rend.localPosition.z);
+			rect.localPosition = new Vector3(rect.localPosition.x, -411 * God.userFriends.Count, rect.localPosition.z);
 		}
 	}
 }

@@ -50,7 +50,7 @@ public class UITeamManager : BaseUI {
 	/// Cached once and reused by every locked-slot popup, so the callback must not capture per-call
 	/// state.
 	/// </summary>
-	private static UIGenericPopupBox.Delegate_OnButton ada;
+	private static UIGenericPopupBox.Delegate_OnButton onLockedSlotAnswer;
 
 	void Update () {
 
@@ -234,7 +234,7 @@ public class UITeamManager : BaseUI {
 			UIGenericPopup.Instance.ShowGeneric(LocaleManager.getLiteral("_player_slot_locked"), 
 				LocaleManager.getLiteral("_player_slot_locked_level", "level", 
 				                         LocaleManager.getLiteral(player_unlock_levels[God.usuari.userTeam.teamLevel - 1]))
-				, true, ada ?? (ada = (bool ok) => {
+				, true, onLockedSlotAnswer ?? (onLockedSlotAnswer = (bool ok) => {
 				UIGenericPopup.Instance.Hide();
 				
 				// Confirming the popup only sets the arcade flag; the popup is hidden either way.

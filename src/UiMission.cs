@@ -76,8 +76,8 @@ public class UiMissions : BaseUI {
 
 		if (missEndTime > now) {
 			// Hours excludes whole days, so 26h 5m left shows as 02时 05分 00秒.
-			TimeSpan t1 = missEndTime - now;
-			string temporal = string.Format ("{0:00}时 {1:00}分 {2:00}秒" , t1.Hours, t1.Minutes, t1.Seconds);
+			TimeSpan timeLeft = missEndTime - now;
+			string temporal = string.Format ("{0:00}时 {1:00}分 {2:00}秒" , timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
 			for( int i = 0; i < 3; i++ ) {
 				missionTime[i].text = temporal;
 			}
