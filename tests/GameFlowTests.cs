@@ -6,9 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The game's own code taken through home navigation, achievement toasts, an event match,
-// multiplayer challenges, lives in the mailbox, friends, the tutorial's first stage and the device
-// integration.
+// Home navigation, achievement toasts, an event match, multiplayer challenges, lives in the
+// mailbox, friends, the tutorial's first stage and the device integration, each through the game's
+// own code.
 public class GameFlowTests
 {
 	// ---- the host's part ----
